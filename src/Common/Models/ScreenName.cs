@@ -1,0 +1,18 @@
+using Parsing.Attributes;
+
+namespace Common.Models
+{
+    /// <summary>
+    /// Member names pass through EnumToLowercase; values are implicit 0 to 5.
+    /// </summary>
+    [EnumToLowercase]
+    public enum ScreenName
+    {
+        Debug,
+        Top,
+        Tournament,
+        League,
+        Friends,
+        Guild
+    }
+}

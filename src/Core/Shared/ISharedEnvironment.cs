@@ -1,0 +1,14 @@
+namespace Core.Shared {
+    public interface ISharedEnvironment {
+
+        double GetServerTimeNow();
+        void SyncTime(double serverTimeNow);
+
+        /// <summary>
+        /// Commit and Rollback take no arguments and return nothing.
+        /// </summary>
+        void Commit();
+
+        void Rollback();
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using Dragonlands.Config.SecondaryResources;
+using Dragonlands.Config.Settings;
+using Garsatia.Gui;
+using Garsatia.Gui.ViewModels;
+using UnityEngine;
+
+/// <summary>
+/// Inspector-filled references for one dragon info panel. It has no logic of its own.
+/// </summary>
+public class DLFDragonInfo : MonoBehaviour
+{
+	public String mId;
+
+	public UILabel dragonName;
+	public UILabel dragonType;
+	public UILabel dragonExpLabel;
+	public CarouselElementList mElementListManager;
+	public DragonRankLabel draconRank;
+	public DLFCompositeColorSlider DragonExpSlider;
+	public DragonArmorPicture dragonArmor;
+
+	public GameObject libraryAttackContainer;
+	public UILabel libraryAttackLabel;
+
+	public GameObject libraryHealthContainer;
+	public UILabel libraryHealthLabel;
+}

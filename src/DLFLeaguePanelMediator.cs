@@ -1,0 +1,5 @@
+/// <summary>
+/// All behaviour comes from GuiMediatorBase; this type adds nothing.
+/// </summary>
+public class DLFLeaguePanelMediator : GuiMediatorBase {
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DLFMusicInGame;
+
+public class DebugMemoryChartTask : ContainerTask
+{
+    public DebugMemoryChartTask()
+    {
+    }
+
+    public override void Start()
+    {
+        base.Start();
+
+        // Starts the debug memory chart kept in the container.
+        Container.Use<SimpleLineChart>().Init();
+    }
+}

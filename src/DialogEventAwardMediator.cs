@@ -1,0 +1,32 @@
+using Assets.Scripts.GameData.ViewModels;
+using Prime31;
+using Assets.Scripts.Model;
+using UnityEngine;
+
+/// <summary>
+/// Mediator for DialogEventAward
+/// </summary>
+
+public class DialogEventAwardMediator : GuiMediatorBase
+{
+    [SerializeField] private UILabel mCaptionLabel;
+    [SerializeField] private UILabel mCollectButtonLabel;
+    [SerializeField] private UIButton mCollectButton;
+    [SerializeField] private UITexture mTexture;
+
+    public void Init()
+    {
+    }
+
+    public void onCreate()
+    {
+    }
+
+    /// <summary>
+    /// Shown as a dialog; Init and onCreate set nothing up.
+    /// </summary>
+    public override ViewType ViewType
+    {
+        get { return ViewType.Dialog; }
+    }
+}

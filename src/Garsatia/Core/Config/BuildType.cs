@@ -1,0 +1,26 @@
+using System;
+
+namespace Garsatia.Core.Config
+{
+    /// <summary>
+    /// No flag uses 4. Combine members with bitwise OR and test them with HasFlag.
+    /// </summary>
+    [Flags]
+    public enum BuildType
+    {
+        iOS = 1,
+        iOSHD = 2,
+        Android = 8,
+        Amazon = 16,
+        Web = 32,
+        iOS_INT = 64,
+        iOS_INT_HD = 128,
+        Android_INT = 256,
+        Wp = 512,
+        Wp_INT = 1024,
+        /// <summary>
+        /// 2011 = 1024+512+256+128+64+16+8+2+1: every flag except Web (32).
+        /// </summary>
+        Mobile = 2011,
+    }
+}

@@ -1,0 +1,18 @@
+using Guilds.Models;
+using Dragonlands.Binding;
+using Garsatia.Core.Config;
+using Garsatia.Core.Facade;
+
+/// <summary>
+/// View model for the guild event drop-down. It adds only the event id.
+/// </summary>
+public class GuildEventDropDownVM : DropDownDialogViewModel
+{
+    public GuildEventDropDownVM(IServiceContainer container, IViewModelFactory factory) : base(container, factory)
+    { }
+
+    /// <summary>
+    /// Not read by GuildEventDropDownDialogMediator, because OnSelect carries no payload.
+    /// </summary>
+    public int EventId { get; set; }
+}

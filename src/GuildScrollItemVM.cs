@@ -1,0 +1,15 @@
+using Dragonlands.Binding;
+using Garsatia.Core.Config;
+using Garsatia.Core.Facade;
+using Guilds.Models;
+
+/// <summary>
+/// View model for one guild list entry's drop-down. It holds the guild shown in that entry.
+/// </summary>
+public class GuildScrollItemVM : DropDownDialogViewModel
+{
+    public GuildScrollItemVM(IServiceContainer container, IViewModelFactory factory) : base(container, factory)
+    { }
+
+    public IGuildInfo data;
+}

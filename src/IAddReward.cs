@@ -1,0 +1,7 @@
+public interface IAddReward
+{
+    /// <summary>
+    /// Grants the reward the implementer holds.
+    /// </summary>
+    void GetReward();
+}

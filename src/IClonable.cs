@@ -1,0 +1,7 @@
+/// <summary>
+/// Produces a copy typed as T.
+/// </summary>
+public interface IClonable<T>
+{
+	T Clone();
+}

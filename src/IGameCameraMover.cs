@@ -1,0 +1,10 @@
+/// <summary>
+/// IGameCameraMover
+/// </summary>
+public interface IGameCameraMover
+{
+    /// <summary>
+    /// Moves the camera to IGameCamera
+    /// </summary>
+    void MoveCamera(IGameCamera gameCamera);
+}

@@ -1,0 +1,16 @@
+using System;
+
+using System;
+using UnityEngine;
+
+public interface IGuiMap:IServiceBase
+{
+    /// <summary>
+    /// Maps view types and prefab names to mediator types, and types to prefabs.
+    /// </summary>
+    Type GetMediatorType(Type type);
+
+    Type GetMediatorType(string prefabName);
+
+    string GetPrefabName(Type type);
+}

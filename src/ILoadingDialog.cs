@@ -1,0 +1,12 @@
+using System.Runtime.Remoting.Messaging;
+
+/// <summary>
+/// Loading view dialog interface.
+/// </summary>
+public interface ILoadingDialog
+{
+    /// <summary>
+    /// Close dialog.
+    /// </summary>
+    void Close();
+}

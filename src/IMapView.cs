@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public interface IMapView : IViewService, IServiceBase {
+
+    InputFilter<int> Filter { get; }
+
+    int[] Items { get; }
+
+    void AddObjectView(IObjectView view);
+
+    void RemoveObjectView(IObjectView view);
+
+    void DestroyViews();
+
+    /// <summary>
+    /// Views are looked up by integer id. HasView checks presence without fetching the view.
+    /// </summary>
+    IObjectView GetView(int viewId);
+
+    IObjectView FindByTypeId(string name);
+
+    T[] GetViews<T>() where T : IObjectView;
+
+    bool HasView(int itemId);
+}

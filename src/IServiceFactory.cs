@@ -1,0 +1,8 @@
+using Game.Plarform;
+
+/// <summary>
+/// Returns an AServiceCall for a CustomService id, like IServiceCenter.
+/// </summary>
+public interface IServiceFactory : IServiceBase {
+    AServiceCall GetServiceCall(CustomService serviceId);
+}

@@ -1,0 +1,7 @@
+public interface ISharedDefinitions
+{
+	/// <summary>
+	/// Returns the shared definitions.
+	/// </summary>
+	Definitions GetDefinitions();
+}

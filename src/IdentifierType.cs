@@ -1,0 +1,10 @@
+/// <summary>
+/// Kinds of device identifier the client can report.
+/// </summary>
+public enum IdentifierType
+{
+	Odin,
+	OUDID,
+	AdvertisingId,
+	Mac,
+}

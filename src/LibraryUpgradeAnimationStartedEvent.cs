@@ -1,0 +1,6 @@
+/// <summary>
+/// A marker event with no payload, raised when an upgrade animation starts.
+/// </summary>
+public class LibraryUpgradeAnimationStartedEvent : IEvent
+{
+}

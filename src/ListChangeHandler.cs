@@ -1,0 +1,10 @@
+/// <summary>
+/// Kinds of list change; Sorted reorders without adding or removing.
+/// </summary>
+public enum ListChangedEvent {
+    Added,
+    Removed,
+    Sorted
+}
+
+public delegate void ListEventHandler(ListChangedEventArgs eventArgs);

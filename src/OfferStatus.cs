@@ -1,0 +1,13 @@
+/// <summary>
+/// Each member carries its JSON string; keep those strings stable when renaming members.
+/// </summary>
+public enum OfferStatus {
+    [JsonValue("created")]
+    Created,
+    [JsonValue("accepted")]
+    Accepted,
+    [JsonValue("done")]
+    Done,
+    [JsonValue("finished")]
+    Finished,
+}

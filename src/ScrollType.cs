@@ -1,0 +1,8 @@
+/// <summary>
+/// Axis a list scrolls along.
+/// </summary>
+public enum ScrollType
+{
+	Horizontal,
+	Vertical,
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Helper;
+
+public class SharedDebug
+{
+	public static void SendDebugInfo(string _objName, string _funcName, IJSValue _params, bool _executor = false)
+	{
+		if (Config.Instance.ShowLogButton == false)
+		{
+			return;
+		}
+	}
+
+	/// <summary>
+	/// The packet is sent _count times to the first resolved address over IPv4.
+	/// </summary>
+	public static void SendUdp(String _hostNameOrAddress, int _destinationPort, String _data, int _count)
+	{
+		IPAddress addr = Dns.GetHostAddresses(_hostNameOrAddress)[0];
+		IPEndPoint ep = new IPEndPoint(addr, _destinationPort);
+		byte[] arrData = Encoding.ASCII.GetBytes(_data);
+
+		//Send the packet using a new socket
+		Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+
+		for (int i = 0; i < _count; i++)
+		{
+			s.SendTo(arrData, ep);
+		}
+
+		s.Close();
+	}
+
+	/// <summary>
+	/// Builds JSON members without braces, e.g. "a": 1, "b": "x". String values are not escaped,
+	/// and empty objects or arrays are skipped.
+	/// </summary>
+	public static string GetJsParams(IJSValue _params)
+	{
+		List<string> propertyNames = _params.GetPropertyNames();
+		string js = string.Empty;
+		foreach (string propertyName in propertyNames)
+		{
+			if (_params.HasProperty(propertyName) == false)
+			{
+				continue;
+			}
+			if (_params[propertyName].IsString)
+			{
+				js += "\"" + propertyName + "\": \"" + _params[propertyName].AsString + "\", ";
+			}
+			else if (_params[propertyName].IsNumber)
+			{
+				js += "\"" + propertyName + "\": " + _params[propertyName].AsNumber + ", ";
+			}
+			else if (_params[propertyName].IsBool)
+			{
+				string boolValue = _params[propertyName].AsBool ? "true" : "false";
+				js += "\"" + propertyName + "\": " + boolValue + ", ";
+			}
+			else if (_params[propertyName].IsNull)
+			{
+				js += "\"" + propertyName + "\": null, ";
+			}
+			else if (_params[propertyName].IsObject)
+			{
+				List<string> field = _params[propertyName].GetPropertyNames();
+				if (field.Count > 0)
+				{
+					string obj = Helper.JSON.ToString(_params[propertyName]);
+					js += "\"" + propertyName + "\": " + obj + ", ";
+				}
+			}
+		}
+		return js.Trim(' ', ',');
+	}
+}

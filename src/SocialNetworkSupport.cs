@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether social features may be turned on.
+/// </summary>
+public enum SocialNetworkSupport
+{
+	Disable,
+	EnableIfSupported,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What kind of object is being moved.
+/// </summary>
+public enum TransferType
+{
+	None,
+	Dragon,
+	MapItem,
+}

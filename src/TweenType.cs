@@ -1,0 +1,8 @@
+/// <summary>
+/// Easing style for a tween.
+/// </summary>
+public enum TweenType
+{
+	Lerp,
+	Bounce,
+}
