@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Guilds.Models;
-using Guilds.Models.GuildHouse;
+using static Guilds.Models.GuildHouse;
 
 /// <summary>
 /// Holds the guild search filters, seeded from the search-option definitions. Builds the search

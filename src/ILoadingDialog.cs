@@ -1,4 +1,3 @@
-using System.Runtime.Remoting.Messaging;
 
 /// <summary>
 /// Loading view dialog interface.

@@ -1,10 +1,7 @@
 using System;
 
-public interface IView : IDisposable
+public partial interface IView : IDisposable
 {
-    //Container provides services for View's and Mediator's links
-    void SetContainer(IServiceContainer container);
-
     /// <summary>
     /// Applies the window permissions to the view.
     /// </summary>

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public interface IView : IDisposable {
+public partial interface IView : IDisposable {
 
     Type ViewModelType { get; }
 

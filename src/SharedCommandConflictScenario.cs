@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Common.Models;
-using Core.Shared;
+using CoreShared;
 
 public class SharedCommandConflictScenario : ScenarioBase<ConflictVm>
 {

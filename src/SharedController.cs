@@ -4,7 +4,7 @@ using Assets.Scripts.Items;
 using Assets.Scripts.Scenarios;
 using Common.Models;
 using Core;
-using Core.Shared;
+using CoreShared;
 using Garsatia.Core.Config;
 using Guilds.Models;
 using Newtonsoft.Json;
@@ -381,7 +381,7 @@ public class SharedController : ServiceBase, ISharedController
     bool isCritical,
     string name,
     Dictionary<string, object> @params,
-    Core.Shared.Error error)
+    CoreShared.Error error)
   {
     string message = string.Format("Catch on {0} {1} ", isSharedCommand ? (object) "shared" : (object) string.Empty, (object) name);
     StringBuilder stringBuilder = new StringBuilder();
@@ -401,7 +401,7 @@ public class SharedController : ServiceBase, ISharedController
 
   private static void RunGameDataReload() => Locator.Updater.GameDataReload("time_hack_found", "need_restart_title");
 
-  private void LogError(string name, Dictionary<string, object> args, Core.Shared.Error error)
+  private void LogError(string name, Dictionary<string, object> args, CoreShared.Error error)
   {
     DebugLogs.D.Log((object) "SharedLogic", (object) ("request: " + name + " " + JsonUtils.Serialize(args)));
     DebugLogs.D.Log((object) "SharedLogic", (object) ("error: " + JsonUtils.Serialize((object) error)));
@@ -806,7 +806,7 @@ public class SharedController : ServiceBase, ISharedController
   {
     // Reports the error code of the first failed service that is not skippable. Nothing is
     // reported when all of them are skippable.
-    Core.Shared.ServiceError nonSkippable = failedServices.ToList().Select<AJSValue, Core.Shared.ServiceError>((Func<AJSValue, Core.Shared.ServiceError>) (p => this.Use<Parsing.IModelParser>().Parse<Core.Shared.ServiceError>(p))).FirstOrDefault<Core.Shared.ServiceError>((Func<Core.Shared.ServiceError, bool>) (p => !this._context.IsSkippableService(p.ServiceId)));
+    CoreShared.ServiceError nonSkippable = failedServices.ToList().Select<AJSValue, CoreShared.ServiceError>((Func<AJSValue, CoreShared.ServiceError>) (p => this.Use<Parsing.IModelParser>().Parse<CoreShared.ServiceError>(p))).FirstOrDefault<CoreShared.ServiceError>((Func<CoreShared.ServiceError, bool>) (p => !this._context.IsSkippableService(p.ServiceId)));
     if (nonSkippable == null)
       return;
     this.NotifyConflict(commandName, commandParams, nonSkippable.ErrorCode);
@@ -815,7 +815,7 @@ public class SharedController : ServiceBase, ISharedController
   /// <summary>
   /// True for an empty list, because All holds when there are no elements.
   /// </summary>
-  public bool OnlySkippableServices(AJSValue failedServices) => failedServices.ToList().Select<AJSValue, Core.Shared.ServiceError>((Func<AJSValue, Core.Shared.ServiceError>) (p => this.Use<Parsing.IModelParser>().Parse<Core.Shared.ServiceError>(p))).All<Core.Shared.ServiceError>((Func<Core.Shared.ServiceError, bool>) (p => this._context.IsSkippableService(p.ServiceId)));
+  public bool OnlySkippableServices(AJSValue failedServices) => failedServices.ToList().Select<AJSValue, CoreShared.ServiceError>((Func<AJSValue, CoreShared.ServiceError>) (p => this.Use<Parsing.IModelParser>().Parse<CoreShared.ServiceError>(p))).All<CoreShared.ServiceError>((Func<CoreShared.ServiceError, bool>) (p => this._context.IsSkippableService(p.ServiceId)));
 
   private void NotifyConflict(string commandName, Dictionary<string, object> commandParams, ErrorCode errorCode)
   {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Helper;
+using static Helper;
 
 public struct Sphere
 {

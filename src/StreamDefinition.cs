@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using Helper;
+using static Helper;
 
 public class StreamDefinition
 {

@@ -2,7 +2,7 @@ namespace Guilds
 {
     using System;
     using Common.Models;
-    using Constants.Styles;
+    using static Constants.Styles;
     using Guilds.Models;
     using Guilds.Models.Messages.Incoming;
     using Guilds.Models.Requests;

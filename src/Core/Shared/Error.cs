@@ -1,7 +1,7 @@
 using Common.Models;
 using Parsing;
 
-namespace Core.Shared
+namespace CoreShared
 {
     /// <summary>
     /// Message, ErrorCode, Column and Line print in that order, as "Message ErrorCode:X; column:C

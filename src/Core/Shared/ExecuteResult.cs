@@ -1,6 +1,6 @@
 using Common.Models;
 
-namespace Core.Shared
+namespace CoreShared
 {
     public class ExecuteResult
     {

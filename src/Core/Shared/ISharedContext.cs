@@ -1,4 +1,4 @@
-namespace Core.Shared {
+namespace CoreShared {
 
     /// <summary>
     /// Commands are identified by name. The Is* queries classify a command name or a service id.

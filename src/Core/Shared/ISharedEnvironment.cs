@@ -1,4 +1,4 @@
-namespace Core.Shared {
+namespace CoreShared {
     public interface ISharedEnvironment {
 
         double GetServerTimeNow();

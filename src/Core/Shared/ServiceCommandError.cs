@@ -1,7 +1,7 @@
 using Guilds.Models;
 using Parsing;
 
-namespace Core.Shared
+namespace CoreShared
 {
     /// <summary>
     /// A failed service command by name, with its guild id and raw parameters.

@@ -1,7 +1,7 @@
 using Common.Models;
 using Parsing;
 
-namespace Core.Shared
+namespace CoreShared
 {
     /// <summary>
     /// An error reported for one service, identified by ServiceId.

@@ -1,4 +1,4 @@
-using Core.Shared;
+using CoreShared;
 namespace Guilds.Models
 {
     /// <summary>
