@@ -1,0 +1,132 @@
+// Stand-in for the Unity engine: Matrix4x4 (column vectors, as transforms use it).
+namespace UnityEngine
+{
+    public struct Matrix4x4
+    {
+        public float m00, m01, m02, m03;
+        public float m10, m11, m12, m13;
+        public float m20, m21, m22, m23;
+        public float m30, m31, m32, m33;
+
+        public static Matrix4x4 identity
+        {
+            get
+            {
+                Matrix4x4 m = new Matrix4x4();
+                m.m00 = m.m11 = m.m22 = m.m33 = 1f;
+                return m;
+            }
+        }
+
+        public float this[int row, int column]
+        {
+            get
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
+                    case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
+                    case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
+                    case 12: return m30; case 13: return m31; case 14: return m32; default: return m33;
+                }
+            }
+            set
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
+                    case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
+                    case 8: m20 = value; break; case 9: m21 = value; break; case 10: m22 = value; break; case 11: m23 = value; break;
+                    case 12: m30 = value; break; case 13: m31 = value; break; case 14: m32 = value; break; default: m33 = value; break;
+                }
+            }
+        }
+
+        // Scale, then rotate, then translate.
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            Vector3 r = q * new Vector3(s.x, 0f, 0f), u = q * new Vector3(0f, s.y, 0f), f = q * new Vector3(0f, 0f, s.z);
+            Matrix4x4 m = new Matrix4x4();
+            m.m00 = r.x; m.m01 = u.x; m.m02 = f.x; m.m03 = pos.x;
+            m.m10 = r.y; m.m11 = u.y; m.m12 = f.y; m.m13 = pos.y;
+            m.m20 = r.z; m.m21 = u.z; m.m22 = f.z; m.m23 = pos.z;
+            m.m33 = 1f;
+            return m;
+        }
+
+        public Matrix4x4 inverse
+        {
+            get
+            {
+                float[] a = new float[16], inv = new float[16];
+                for (int i = 0; i < 16; i++) a[i] = this[i / 4, i % 4];
+                // Gauss-Jordan elimination with partial pivoting.
+                for (int i = 0; i < 4; i++) inv[i * 5] = 1f;
+                for (int c = 0; c < 4; c++)
+                {
+                    int p = c;
+                    for (int r = c + 1; r < 4; r++)
+                        if (System.Math.Abs(a[r * 4 + c]) > System.Math.Abs(a[p * 4 + c])) p = r;
+                    if (a[p * 4 + c] == 0f) return new Matrix4x4();
+                    for (int k = 0; k < 4; k++)
+                    {
+                        float t = a[c * 4 + k]; a[c * 4 + k] = a[p * 4 + k]; a[p * 4 + k] = t;
+                        t = inv[c * 4 + k]; inv[c * 4 + k] = inv[p * 4 + k]; inv[p * 4 + k] = t;
+                    }
+                    float d = a[c * 4 + c];
+                    for (int k = 0; k < 4; k++) { a[c * 4 + k] /= d; inv[c * 4 + k] /= d; }
+                    for (int r = 0; r < 4; r++)
+                    {
+                        if (r == c) continue;
+                        float f = a[r * 4 + c];
+                        for (int k = 0; k < 4; k++) { a[r * 4 + k] -= f * a[c * 4 + k]; inv[r * 4 + k] -= f * inv[c * 4 + k]; }
+                    }
+                }
+                Matrix4x4 m = new Matrix4x4();
+                for (int i = 0; i < 16; i++) m[i / 4, i % 4] = inv[i];
+                return m;
+            }
+        }
+
+        public Vector3 MultiplyPoint(Vector3 p)
+        {
+            Vector3 v = MultiplyPoint3x4(p);
+            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
+            return v / w;
+        }
+
+        public Vector3 MultiplyPoint3x4(Vector3 p)
+        {
+            return new Vector3(
+                m00 * p.x + m01 * p.y + m02 * p.z + m03,
+                m10 * p.x + m11 * p.y + m12 * p.z + m13,
+                m20 * p.x + m21 * p.y + m22 * p.z + m23);
+        }
+
+        public Vector3 MultiplyVector(Vector3 v)
+        {
+            return new Vector3(
+                m00 * v.x + m01 * v.y + m02 * v.z,
+                m10 * v.x + m11 * v.y + m12 * v.z,
+                m20 * v.x + m21 * v.y + m22 * v.z);
+        }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            Matrix4x4 m = new Matrix4x4();
+            for (int r = 0; r < 4; r++)
+                for (int c = 0; c < 4; c++)
+                    m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
+            return m;
+        }
+
+        public static Vector4 operator *(Matrix4x4 m, Vector4 v)
+        {
+            return new Vector4(
+                m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
+                m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
+                m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
+                m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
+        }
+    }
+}
