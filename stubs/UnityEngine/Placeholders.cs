@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine: wires a script added to a placeholder prefab as the missing prefab would have (blank widgets).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        // How deep blank widgets may nest under a placeholder (a view, its sub-views, their widgets).
+        private const int MaxDepth = 3;
+
+        // Each stored field of a game script that is still empty gets what a prefab would hold:
+        // a blank child object (with the component), an empty string, array or list.
+        internal static void Fill(Component c, int depth)
+        {
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Cloner.Stored(f)) continue;
+                    object value = f.GetValue(c);
+                    Type ft = f.FieldType;
+                    if (value != null && !(value is Object && !(Object)value)) continue;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (depth < MaxDepth && ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name, depth));
+                    else if (depth < MaxDepth && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
+                    {
+                        GameObject child = Child(c.gameObject, f.Name, depth);
+                        f.SetValue(c, child.AddComponent(ft));
+                    }
+                }
+            }
+        }
+
+        private static GameObject Child(GameObject parent, string name, int depth)
+        {
+            GameObject child = new GameObject(name, parent.mIsAsset);
+            child.mPlaceholderDepth = depth + 1;
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+    }
+}
