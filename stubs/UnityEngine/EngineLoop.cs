@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -24,11 +25,15 @@ namespace UnityEngine
         private static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
         private static readonly List<Timer> sTimers = new List<Timer>();
         private static readonly List<KeyValuePair<Object, float>> sDestroys = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Task> sPending = new List<Task>();
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> sMethods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
         // One frame: Start for new behaviours, Update, timed calls, coroutines, LateUpdate, end-of-frame waits, destroys.
         public static void RunFrame()
         {
+            // While requests are out, a frame lasts as long as it would in real time (or until one comes back).
+            sPending.RemoveAll(t => t.IsCompleted);
+            if (sPending.Count > 0) Task.WaitAny(sPending.ToArray(), (int)(FrameTime * 1000f));
             Time.sFrameCount++;
             Time.sUnscaledTime += FrameTime;
             Time.sDeltaTime = FrameTime * Time.timeScale;
@@ -121,6 +126,8 @@ namespace UnityEngine
             foreach (MonoBehaviour b in sBehaviours.ToArray())
                 if (!b.mDestroyed && b.isActiveAndEnabled && (b.mStarted || !startedOnly)) Call(b, message, arg);
         }
+
+        internal static void AddPending(Task task) { sPending.Add(task); }
 
         internal static void Register(GameObject go) { sObjects.Add(go); }
 

@@ -29,12 +29,14 @@ namespace UnityEngine
         {
             mUrl = url;
             mTask = Run(content, null);
+            EngineLoop.AddPending(mTask);
         }
 
         private WWW(string url, Func<Task<byte[]>> fetch)
         {
             mUrl = url;
             mTask = Run(null, fetch);
+            EngineLoop.AddPending(mTask);
         }
 
         // Keeps the download in Caching's folder, by address and version; a later call reads it from there.
