@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 using Guilds.Models;
 using Newtonsoft.Json;
 
