@@ -1,0 +1,8 @@
+// Stand-in for the shared logic's missing globals class: holds the context the commands and modules run in.
+namespace haxe.root
+{
+	public class globals
+	{
+		public static global::haxe.root.Context context;
+	}
+}

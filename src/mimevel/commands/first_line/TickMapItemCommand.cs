@@ -1,0 +1,45 @@
+// Stand-in for the shared logic's missing TickMapItemCommand: moves a map item whose state is over on to its next state (args item_id, time).
+namespace mimevel.commands.first_line
+{
+	public class TickMapItemCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject
+	{
+		public TickMapItemCommand(global::haxe.lang.EmptyObject empty)
+		{
+		}
+		
+		
+		public TickMapItemCommand()
+		{
+		}
+		
+		
+		public virtual object mimevel_core_ICommand_cast<T_c>()
+		{
+			return this;
+		}
+		
+		
+		/// <summary>
+		/// The next state starts when the finished one ended; nothing happens while the state
+		/// runs or when the definition has no next state.
+		/// </summary>
+		public virtual void execute(object args)
+		{
+			int itemId = ((int) (global::haxe.lang.Runtime.getField_f(args, "item_id", 1602280135, true)) );
+			double time = global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true);
+			global::mimevel.modules.Map map = global::haxe.root.globals.context.map;
+			map.checkItemExists(itemId);
+			int stateId = map.stateId(itemId);
+			if (( ! (map.isStateFinished(itemId, time)) || ( map.stateDef(map.getItemType(itemId), ( stateId + 1 )) == null ) ))
+			{
+				return ;
+			}
+			
+			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state"), false);
+			double ended = ( (state == null) ? time : ( global::haxe.lang.Runtime.getField_f(state, "start_time", 150425674, true) + global::haxe.lang.Runtime.getField_f(state, "duration", 344854356, true) ) );
+			map.changeMapItemState(itemId, ( stateId + 1 ), ended, default(global::haxe.lang.Null<double>), default(global::haxe.lang.Null<double>), default(global::haxe.lang.Null<bool>));
+		}
+		
+		
+	}
+}

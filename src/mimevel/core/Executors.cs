@@ -1,0 +1,87 @@
+// Stand-in for the shared logic's missing Executors: the table from each command name to its command class.
+namespace mimevel.core
+{
+	public class Executors : global::haxe.lang.HxObject
+	{
+		public Executors(global::haxe.lang.EmptyObject empty)
+		{
+		}
+		
+		
+		/// <summary>
+		/// Each name is the command class name without "Command", in snake case, as the client
+		/// sends it ("feed_dragon", "buy_next_state", "first_time_game_center_reward").
+		/// </summary>
+		public Executors()
+		{
+			this.classBindings = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{});
+			this.register("clean_obstacle_dragon", typeof(global::mimevel.commands.first_line.CleanObstacleDragonCommand));
+			this.register("feed_dragon", typeof(global::mimevel.commands.first_line.FeedDragonCommand));
+			this.register("first_time_facebook_reward", typeof(global::mimevel.commands.first_line.FirstTimeFacebookRewardCommand));
+			this.register("first_time_game_center_reward", typeof(global::mimevel.commands.first_line.FirstTimeGameCenterRewardCommand));
+			this.register("get_deferred_reward", typeof(global::mimevel.commands.first_line.GetDeferredRewardCommand));
+			this.register("get_month_daily_reward", typeof(global::mimevel.commands.first_line.GetMonthDailyRewardCommand));
+			this.register("gift_for_review_status_report", typeof(global::mimevel.commands.first_line.GiftForReviewStatusReportCommand));
+			this.register("guild_use_guild_service_result", typeof(global::mimevel.commands.first_line.Guild_UseGuildServiceResultCommand));
+			this.register("skip_tutorial", typeof(global::mimevel.commands.first_line.SkipTutorialCommand));
+			this.register("buy_map_item", typeof(global::mimevel.commands.first_line.BuyMapItemCommand));
+			this.register("buy_next_state", typeof(global::mimevel.commands.first_line.BuyNextStateCommand));
+			this.register("click", typeof(global::mimevel.commands.first_line.ClickCommand));
+			this.register("buy_egg", typeof(global::mimevel.commands.first_line.BuyEggCommand));
+			this.register("hatch_dragon", typeof(global::mimevel.commands.first_line.HatchDragonCommand));
+			this.register("tick_map_item", typeof(global::mimevel.commands.first_line.TickMapItemCommand));
+		}
+		
+		
+		public static global::mimevel.core.Executors instance = new global::mimevel.core.Executors();
+		
+		/// <summary>
+		/// Command name to its ExecutorRecord.
+		/// </summary>
+		public object classBindings;
+		
+		public static bool isRegistered(string name)
+		{
+			return global::haxe.root.Reflect.hasField(global::mimevel.core.Executors.instance.classBindings, name);
+		}
+		
+		
+		public virtual global::mimevel.core.ExecutorRecord register(string name, global::System.Type executorClass)
+		{
+			global::mimevel.core.ExecutorRecord record = new global::mimevel.core.ExecutorRecord(name, executorClass, null);
+			global::haxe.root.Reflect.setField(this.classBindings, name, record);
+			return record;
+		}
+		
+		
+		/// <summary>
+		/// An executor that makes a new command of the registered class for each run.
+		/// </summary>
+		public virtual object getExecutor(string name)
+		{
+			global::mimevel.core.ExecutorRecord record = ((global::mimevel.core.ExecutorRecord) (global::haxe.root.Reflect.field(this.classBindings, name)) );
+			return new global::mimevel.core.Executors.ClassExecutor(record.executorClass);
+		}
+		
+		
+		public class ClassExecutor : global::mimevel.core.ICommandExecutor
+		{
+			public ClassExecutor(global::System.Type executorClass)
+			{
+				this.executorClass = executorClass;
+			}
+			
+			
+			public global::System.Type executorClass;
+			
+			public void execute(object args)
+			{
+				((global::mimevel.core.ICommand<object>) (global::System.Activator.CreateInstance(this.executorClass)) ).execute(args);
+			}
+			
+			
+		}
+		
+		
+	}
+}

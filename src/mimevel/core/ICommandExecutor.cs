@@ -1,0 +1,8 @@
+// Stand-in for the shared logic's missing ICommandExecutor: what Executors hands out to run a registered command.
+namespace mimevel.core
+{
+	public interface ICommandExecutor
+	{
+		void execute(object args);
+	}
+}

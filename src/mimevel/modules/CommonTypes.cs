@@ -1,0 +1,29 @@
+// Stand-in for the shared logic's missing CommonTypes: cooldowns, {TimeStart, Duration} in seconds,
+// measured against the context's execution time.
+namespace mimevel.modules
+{
+	public class CommonTypes
+	{
+		public static object createCooldown(double duration)
+		{
+			return new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{1523525877, 1849674612}, new double[]{global::haxe.root.globals.context.execution_time, duration});
+		}
+		
+		
+		/// <summary>
+		/// On from TimeStart until TimeStart + Duration; a missing cooldown is off.
+		/// </summary>
+		public static bool cooldownIsOn(object cooldown)
+		{
+			if (( cooldown == null ))
+			{
+				return false;
+			}
+			
+			double end = ( global::haxe.lang.Runtime.getField_f(cooldown, "TimeStart", 1523525877, true) + global::haxe.lang.Runtime.getField_f(cooldown, "Duration", 1849674612, true) );
+			return ( global::haxe.root.globals.context.execution_time < end );
+		}
+		
+		
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for the shared logic's missing InviteGifts module: the invite gift queries' target; no command calls into it.
+namespace mimevel.modules
+{
+	public class InviteGifts : global::haxe.lang.HxObject
+	{
+		public InviteGifts(global::haxe.lang.EmptyObject empty)
+		{
+		}
+		
+		
+		public InviteGifts()
+		{
+		}
+		
+		
+	}
+}
