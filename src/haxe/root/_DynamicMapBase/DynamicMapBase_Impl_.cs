@@ -1,7 +1,7 @@
 // Stand-in for the shared logic's missing DynamicMapBase_Impl_: the keys of a dynamic object used as a map, in a fixed order.
 namespace haxe.root._DynamicMapBase
 {
-	public sealed class DynamicMapBase_Impl_
+	public class DynamicMapBase_Impl_
 	{
 		/// <summary>
 		/// Keys that are whole numbers come first in numeric order ("2" before "10"), then the
