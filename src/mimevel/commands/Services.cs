@@ -48,7 +48,7 @@ namespace mimevel.commands
 			{
 				if (record.notifyOnFail)
 				{
-					global::haxe.root.globals.context.storage.set_event("service_failed", new global::haxe.lang.DynamicObject(new int[]{1262999280, 2101159141}, new object[]{global::haxe.lang.Runtime.getField(args, "executor_error_code", 1262999280, true), serviceId}, new int[]{}, new double[]{}));
+					global::haxe.root.globals.context.storage.set_event("service_failed", global::mimevel.core.DataStorage.record(new object[]{"executor_error_code", global::haxe.lang.Runtime.getField(args, "executor_error_code", 1262999280, true), "service_id", serviceId}));
 				}
 				
 				return ;

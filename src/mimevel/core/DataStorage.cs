@@ -98,6 +98,24 @@ namespace mimevel.core
 		}
 		
 		
+		/// <summary>
+		/// A new object from name, value pairs; whole numbers are kept as ints.
+		/// </summary>
+		public static object record(object[] namesAndValues)
+		{
+			object result = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{});
+			int i = 0;
+			while (( i < namesAndValues.Length ))
+			{
+				object @value = namesAndValues[( i + 1 )];
+				global::haxe.root.Reflect.setField(result, global::haxe.lang.Runtime.toString(namesAndValues[i]), ( (@value is double) ? global::mimevel.modules.Player.number(((double) (@value) )) : @value ));
+				i += 2;
+			}
+			
+			return result;
+		}
+		
+		
 		public virtual object find(global::haxe.root.Array<object> keys)
 		{
 			object node = this.data;

@@ -6,7 +6,7 @@ namespace mimevel.modules
 	{
 		public static object createCooldown(double duration)
 		{
-			return new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{1523525877, 1849674612}, new double[]{global::haxe.root.globals.context.execution_time, duration});
+			return global::mimevel.core.DataStorage.record(new object[]{"TimeStart", ((double) (global::haxe.root.globals.context.execution_time) ), "Duration", ((double) (duration) )});
 		}
 		
 		

@@ -28,8 +28,8 @@ namespace mimevel.modules
 			
 			object cost = global::CopyObject.copyObject<object>(global::haxe.root.globals.context.defs.searchProperty(new global::haxe.root.Array<object>(new object[]{"map_items", cropType, "buy_cost"})));
 			global::haxe.root.globals.context.market.buy(cropType, cost, global::mimevel.modules._Reason.Reason_Impl_.CreateBuy(cropType), new global::haxe.lang.Null<bool>(true, true));
-			object state = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{150425674, 344854356, 1602706569}, new double[]{time, global::haxe.root.globals.context.map.stateDuration(cropType, 0), 0});
-			object crop = new global::haxe.lang.DynamicObject(new int[]{67859985, 2027188096}, new object[]{state, cropType}, new int[]{54727397}, new double[]{farmId});
+			object state = global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(cropType, 0)) ), "state_id", ((double) (0) )});
+			object crop = global::mimevel.core.DataStorage.record(new object[]{"state", state, "type_id", cropType, "location_id", ((double) (farmId) )});
 			int cropId = global::haxe.root.globals.context.map.items.addItem(crop, null);
 			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(farm, ".crop_id"), cropId);
 			return cropId;

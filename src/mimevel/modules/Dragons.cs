@@ -265,12 +265,12 @@ namespace mimevel.modules
 				}
 			}
 			
-			object activity = new global::haxe.lang.DynamicObject(new int[]{1292432058}, new object[]{"breeding"}, new int[]{54727397}, new double[]{caveId});
+			object activity = global::mimevel.core.DataStorage.record(new object[]{"type", "breeding", "location_id", ((double) (caveId) )});
 			this.setActivity(motherId, activity, time, default(global::haxe.lang.Null<bool>));
 			this.setActivity(fatherId, activity, time, default(global::haxe.lang.Null<bool>));
 			object breedTime = global::haxe.root.globals.context.defs.searchProperty(new global::haxe.root.Array<object>(new object[]{"map_items", child, "breed_time"}));
 			string cave = global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(caveId));
-			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(cave, ".breeding"), new global::haxe.lang.DynamicObject(new int[]{2027188096}, new object[]{child}, new int[]{406832606, 2107368087}, new double[]{fatherId, motherId}));
+			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(cave, ".breeding"), global::mimevel.core.DataStorage.record(new object[]{"type_id", child, "father_id", ((double) (fatherId) ), "mother_id", ((double) (motherId) )}));
 			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(cave, ".state.state_id"), false);
 			global::haxe.root.globals.context.map.changeMapItemState(caveId, ( (state == null) ? 0 : global::haxe.lang.Runtime.toInt(state) ), time, default(global::haxe.lang.Null<double>), new global::haxe.lang.Null<double>(( (breedTime == null) ? 0.0 : global::haxe.lang.Runtime.toDouble(breedTime) ), true), default(global::haxe.lang.Null<bool>));
 		}

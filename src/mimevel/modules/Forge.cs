@@ -31,7 +31,7 @@ namespace mimevel.modules
 		{
 			int id = ( ((int) (global::mimevel.modules.Player.amountAt("forge.last_id")) ) + 1 );
 			global::haxe.root.globals.context.storage.set_property("forge.last_id", id);
-			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat("forge.items.", global::haxe.lang.Runtime.toString(id)), new global::haxe.lang.DynamicObject(new int[]{1826096294, 2027188096}, new object[]{item_type, type_id}, new int[]{26872, 1919096196}, new double[]{0, 0}));
+			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat("forge.items.", global::haxe.lang.Runtime.toString(id)), global::mimevel.core.DataStorage.record(new object[]{"item_type", item_type, "type_id", type_id, "xp", ((double) (0) ), "level", ((double) (0) )}));
 			return id;
 		}
 		

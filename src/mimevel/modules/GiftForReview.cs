@@ -39,7 +39,7 @@ namespace mimevel.modules
 		
 		public virtual void setStatus(double time, string id, int status)
 		{
-			global::haxe.root.globals.context.storage.set_property("player.gift_for_review.current", new global::haxe.lang.DynamicObject(new int[]{23515}, new object[]{id}, new int[]{100394802, 1291635725}, new double[]{status, time}));
+			global::haxe.root.globals.context.storage.set_property("player.gift_for_review.current", global::mimevel.core.DataStorage.record(new object[]{"id", id, "status", ((double) (status) ), "time", ((double) (time) )}));
 		}
 		
 		

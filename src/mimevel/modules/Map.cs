@@ -76,7 +76,7 @@ namespace mimevel.modules
 		public virtual void changeMapItemState(int itemId, int stateId, double time, global::haxe.lang.Null<double> price, global::haxe.lang.Null<double> duration, global::haxe.lang.Null<bool> silent)
 		{
 			double length = ( duration.hasValue ? duration.@value : this.stateDuration(this.getItemType(itemId), stateId) );
-			object state = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{150425674, 344854356, 1602706569}, new double[]{time, length, stateId});
+			object state = global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (length) ), "state_id", ((double) (stateId) )});
 			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state"), state);
 		}
 		

@@ -19,7 +19,7 @@ namespace mimevel.modules{
 			}
 			
 			
-			global::mimevel.core.ExecutorRecord record = ((global::mimevel.core.ExecutorRecord) (global::haxe.lang.Runtime.getField(global::mimevel.core.Executors.instance.classBindings, "switch_ruin", 1373966215, false)) );
+			global::mimevel.core.ExecutorRecord record = ((global::mimevel.core.ExecutorRecord) (global::haxe.lang.Runtime.getField(global::mimevel.core.Executors.instance.classBindings, "switch_ruin", 1595323347, false)) );
 			// The guild check runs before any executor, so a player outside a guild gets an error
 			// and nothing is executed.
 			if (record.onlyInGuild) {

@@ -40,7 +40,7 @@ namespace mimevel.modules
 			int day = ((int) (global::mimevel.modules.Player.amountAt("player.month_daily_rewards.day")) );
 			object entry = rewards[( day % rewards.length )];
 			global::haxe.root.globals.context.player.change_resource_balance(global::haxe.lang.Runtime.getField(entry, "resources", 967890917, true), true, null, null, new global::haxe.lang.Null<bool>(true, true));
-			global::haxe.root.globals.context.storage.set_property("player.month_daily_rewards", new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{4994652, 1291635725}, new double[]{( day + 1 ), time}));
+			global::haxe.root.globals.context.storage.set_property("player.month_daily_rewards", global::mimevel.core.DataStorage.record(new object[]{"day", ((double) (( day + 1 )) ), "time", ((double) (time) )}));
 		}
 		
 		

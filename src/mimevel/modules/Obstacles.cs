@@ -60,7 +60,7 @@ namespace mimevel.modules
 			double width = ( (def == null) ? 1.0 : global::haxe.lang.Runtime.getField_f(def, "width", 1247983110, true) );
 			double height = ( (def == null) ? 1.0 : global::haxe.lang.Runtime.getField_f(def, "height", 38537191, true) );
 			object coords = global::haxe.lang.Runtime.getField(item, "coords", 1216652318, true);
-			return new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{104, 119, 120, 121}, new double[]{( notRotated ? height : width ), ( notRotated ? width : height ), global::haxe.lang.Runtime.getField_f(coords, "x", 120, true), global::haxe.lang.Runtime.getField_f(coords, "y", 121, true)});
+			return global::mimevel.core.DataStorage.record(new object[]{"h", ((double) (( notRotated ? height : width )) ), "w", ((double) (( notRotated ? width : height )) ), "x", ((double) (global::haxe.lang.Runtime.getField_f(coords, "x", 120, true)) ), "y", ((double) (global::haxe.lang.Runtime.getField_f(coords, "y", 121, true)) )});
 		}
 		
 		

@@ -80,7 +80,7 @@ namespace mimevel.modules
 				}
 			}
 			
-			return new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{1048915087}, new double[]{total});
+			return global::mimevel.core.DataStorage.record(new object[]{"game_balance", ((double) (total) )});
 		}
 		
 		
@@ -89,7 +89,7 @@ namespace mimevel.modules
 		/// </summary>
 		public virtual void addResources(object resources, global::haxe.root.Array<object> reason, global::haxe.lang.Null<int> item_id, global::haxe.lang.Null<bool> check)
 		{
-			object payment = new global::haxe.lang.DynamicObject(new int[]{967890917}, new object[]{resources}, new int[]{}, new double[]{});
+			object payment = global::mimevel.core.DataStorage.record(new object[]{"resources", resources});
 			global::haxe.root.globals.context.player.change_resource_balance(payment, true, reason, item_id, check);
 		}
 		

@@ -83,7 +83,7 @@ namespace mimevel.modules
 			while (( i < count ))
 			{
 				i++;
-				global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat("player.item_storage.items.", global::haxe.lang.Runtime.toString(global::haxe.root.globals.context.player.itemsStorage.incremenId())), new global::haxe.lang.DynamicObject(new int[]{1826096294, 2027188096}, new object[]{itemType, typeId}, new int[]{}, new double[]{}));
+				global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat("player.item_storage.items.", global::haxe.lang.Runtime.toString(global::haxe.root.globals.context.player.itemsStorage.incremenId())), global::mimevel.core.DataStorage.record(new object[]{"item_type", itemType, "type_id", typeId}));
 			}
 		}
 		

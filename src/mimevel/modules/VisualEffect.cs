@@ -18,7 +18,7 @@ namespace mimevel.modules
 		/// </summary>
 		public virtual void showResourceEffects(int item_id, object resources, int kind)
 		{
-			global::haxe.root.globals.context.storage.set_event("show_resource_effects", new global::haxe.lang.DynamicObject(new int[]{967890917}, new object[]{resources}, new int[]{1292432058, 1602280135}, new double[]{kind, item_id}));
+			global::haxe.root.globals.context.storage.set_event("show_resource_effects", global::mimevel.core.DataStorage.record(new object[]{"resources", resources, "type", ((double) (kind) ), "item_id", ((double) (item_id) )}));
 		}
 		
 		

@@ -33,7 +33,7 @@ namespace mimevel.commands.first_line
 			object egg = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{});
 			global::haxe.root.Reflect.setField(egg, "type_id", typeId);
 			global::haxe.root.Reflect.setField(egg, "location_id", global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "nursery_id", 82608086, true)));
-			global::haxe.root.Reflect.setField(egg, "state", new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{150425674, 344854356, 1602706569}, new double[]{time, global::haxe.root.globals.context.map.stateDuration(typeId, 0), 0}));
+			global::haxe.root.Reflect.setField(egg, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(typeId, 0)) ), "state_id", ((double) (0) )}));
 			global::haxe.root.globals.context.map.items.addItem(egg, null);
 		}
 		

@@ -43,7 +43,7 @@ namespace mimevel.commands.first_line
 			global::haxe.root.Reflect.setField(item, "type_id", typeId);
 			global::haxe.root.Reflect.setField(item, "coords", global::CopyObject.copyObject<object>(global::haxe.lang.Runtime.getField(args, "coords", 1216652318, true)));
 			global::haxe.root.Reflect.setField(item, "rotation", ( global::haxe.root.Reflect.hasField(args, "rotation") ? global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "rotation", 143015230, true)) : 0 ));
-			global::haxe.root.Reflect.setField(item, "state", new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{150425674, 344854356, 1602706569}, new double[]{time, global::haxe.root.globals.context.map.stateDuration(typeId, 0), 0}));
+			global::haxe.root.Reflect.setField(item, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(typeId, 0)) ), "state_id", ((double) (0) )}));
 			string archipelago = ( global::haxe.root.Reflect.hasField(args, "archipelago_id") ? global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "archipelago_id", 1064340661, true)) : null );
 			global::haxe.root.globals.context.map.items.addItem(item, archipelago);
 		}

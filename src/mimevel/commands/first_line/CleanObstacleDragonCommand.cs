@@ -31,7 +31,7 @@ namespace mimevel.commands.first_line {
                 bool id1IsNumber = id1Number is double || (id1Number is int || id1Number is uint);
                 bool id1IsWhole = false;
                 if (id1IsNumber) {
-                    id1IsWhole = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "id_1", 1169398669, true)) % 1 == 0;
+                    id1IsWhole = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(args, "id_1", 1169398669, true)) % 1 == 0;
                 }
                 if (!(id1IsNumber && id1IsWhole)) {
                     throw global::haxe.lang.HaxeException.wrap(new global::haxe.root.Error("args.id_1: \u0417\u043D\u0430\u0447\u0435\u043D\u0438\u0435 \u0434\u043E\u043B\u0436\u043D\u043E \u0431\u044B\u0442\u044C \u0446\u0435\u043B\u044B\u043C", (string)null));
@@ -46,7 +46,7 @@ namespace mimevel.commands.first_line {
                     bool id2IsNumber = id2Number is double || (id2Number is int || id2Number is uint);
                     bool id2IsWhole = false;
                     if (id2IsNumber) {
-                        id2IsWhole = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "id_2", 1169398670, true)) % 1 == 0;
+                        id2IsWhole = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(args, "id_2", 1169398670, true)) % 1 == 0;
                     }
                     if (!(id2IsNumber && id2IsWhole)) {
                         throw global::haxe.lang.HaxeException.wrap(new global::haxe.root.Error("args.id_2: \u0417\u043D\u0430\u0447\u0435\u043D\u0438\u0435 \u0434\u043E\u043B\u0436\u043D\u043E \u0431\u044B\u0442\u044C \u0446\u0435\u043B\u044B\u043C", (string)null));
@@ -61,7 +61,7 @@ namespace mimevel.commands.first_line {
                     bool id3IsNumber = id3Number is double || (id3Number is int || id3Number is uint);
                     bool id3IsWhole = false;
                     if (id3IsNumber) {
-                        id3IsWhole = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "id_3", 1169398671, true)) % 1 == 0;
+                        id3IsWhole = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(args, "id_3", 1169398671, true)) % 1 == 0;
                     }
                     if (!(id3IsNumber && id3IsWhole)) {
                         throw global::haxe.lang.HaxeException.wrap(new global::haxe.root.Error("args.id_3: \u0417\u043D\u0430\u0447\u0435\u043D\u0438\u0435 \u0434\u043E\u043B\u0436\u043D\u043E \u0431\u044B\u0442\u044C \u0446\u0435\u043B\u044B\u043C", (string)null));
@@ -78,7 +78,7 @@ namespace mimevel.commands.first_line {
                 bool itemIdIsNumber = itemIdNumber is double || (itemIdNumber is int || itemIdNumber is uint);
                 bool itemIdIsWhole = false;
                 if (itemIdIsNumber) {
-                    itemIdIsWhole = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "item_id", 1602280135, true)) % 1 == 0;
+                    itemIdIsWhole = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(args, "item_id", 1602280135, true)) % 1 == 0;
                 }
                 if (!(itemIdIsNumber && itemIdIsWhole)) {
                     throw global::haxe.lang.HaxeException.wrap(new global::haxe.root.Error("args.item_id: \u0417\u043D\u0430\u0447\u0435\u043D\u0438\u0435 \u0434\u043E\u043B\u0436\u043D\u043E \u0431\u044B\u0442\u044C \u0446\u0435\u043B\u044B\u043C", (string)null));

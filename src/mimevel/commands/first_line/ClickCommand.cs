@@ -43,7 +43,7 @@ namespace mimevel.commands.first_line
 				storage.set_property(global::haxe.lang.Runtime.concat(itemPath, ".crop_id"), null);
 				if (( food != null ))
 				{
-					global::haxe.root.globals.context.player.change_resource_balance(new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{1136680606}, new double[]{global::haxe.lang.Runtime.toDouble(food)}), true, null, itemId, new global::haxe.lang.Null<bool>(true, true));
+					global::haxe.root.globals.context.player.change_resource_balance(global::mimevel.core.DataStorage.record(new object[]{"food", ((double) (global::haxe.lang.Runtime.toDouble(food)) )}), true, null, itemId, new global::haxe.lang.Null<bool>(true, true));
 				}
 				
 				return ;
@@ -57,7 +57,7 @@ namespace mimevel.commands.first_line
 				object egg = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{});
 				global::haxe.root.Reflect.setField(egg, "type_id", child);
 				global::haxe.root.Reflect.setField(egg, "location_id", itemId);
-				global::haxe.root.Reflect.setField(egg, "state", new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{150425674, 344854356, 1602706569}, new double[]{time, map.stateDuration(child, 0), 0}));
+				global::haxe.root.Reflect.setField(egg, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (map.stateDuration(child, 0)) ), "state_id", ((double) (0) )}));
 				map.items.addItem(egg, null);
 				map.dragons.clearActivity(global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(breeding, "mother_id", 2107368087, true)));
 				map.dragons.clearActivity(global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(breeding, "father_id", 406832606, true)));

@@ -33,7 +33,7 @@ namespace mimevel.commands.first_line {
 			bool cond1 = false;
 			if (!(isInt)) {
 				bool isNumber = ( value is double || value is int || value is uint );
-				cond1 = !(( isNumber && global::haxe.lang.Runtime.toInt(value) % 1 == 0 ));
+				cond1 = !(( isNumber && global::haxe.lang.Runtime.toDouble(value) % 1 == 0 ));
 			}
 			
 			if (cond1) {

@@ -57,7 +57,7 @@ namespace mimevel.commands.first_line {
 			bool cond2 = false;
 			if (!(isInt)) {
 				bool isNumber = ( value2 is double || value2 is int || value2 is uint );
-				cond2 = !(( isNumber && global::haxe.lang.Runtime.toInt(value2) % 1 == 0 ));
+				cond2 = !(( isNumber && global::haxe.lang.Runtime.toDouble(value2) % 1 == 0 ));
 			}
 			
 			if (cond2) {
@@ -77,7 +77,7 @@ namespace mimevel.commands.first_line {
 				bool isInt1 = ( value4 is int || value4 is uint || global::haxe.lang.Runtime.isInt(value4) );
 				if (!(isInt1)) {
 					bool isNumber1 = ( value4 is double || value4 is int || value4 is uint );
-					cond3 = !(( isNumber1 && global::haxe.lang.Runtime.toInt(value4) % 1 == 0 ));
+					cond3 = !(( isNumber1 && global::haxe.lang.Runtime.toDouble(value4) % 1 == 0 ));
 				}
 				
 			}

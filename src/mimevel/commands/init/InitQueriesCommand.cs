@@ -238,7 +238,7 @@ namespace mimevel.commands.init
 			global::haxe.root.Reflect.setField(executor.records, "library.calculateParameterModifierQuery", new global::mimevel.core.QueryExecutorRecord("library.calculateParameterModifierQuery", (new global::haxe.lang.Closure( global::haxe.root.globals.context.player.library, "calculateParameterModifierQuery", 270970574))));
 			// The event queries use bare keys with no prefix and target context.event_manager.
 			// Callers must use the key string exactly as written here.
-			global::haxe.root.Reflect.setField(executor.records, "сanStartEvent", new global::mimevel.core.QueryExecutorRecord("сanStartEvent", (new global::haxe.lang.Closure( global::haxe.root.globals.context.event_manager, "canStartEvent", 1259850888))));
+			global::haxe.root.Reflect.setField(executor.records, "canStartEvent", new global::mimevel.core.QueryExecutorRecord("canStartEvent", (new global::haxe.lang.Closure( global::haxe.root.globals.context.event_manager, "canStartEvent", 1259850888))));
 			global::haxe.root.Reflect.setField(executor.records, "eventIsActive", new global::mimevel.core.QueryExecutorRecord("eventIsActive", (new global::haxe.lang.Closure( global::haxe.root.globals.context.event_manager, "eventIsActive", 682822538))));
 			global::haxe.root.Reflect.setField(executor.records, "checkEvents", new global::mimevel.core.QueryExecutorRecord("checkEvents", (new global::haxe.lang.Closure( global::haxe.root.globals.context.event_manager, "checkEvents", 2021401089))));
 
