@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public static void RegisterLogCallback(LogCallback handler) { sLegacyHandler = handler; }
 
+        internal static bool HasLogListeners { get { return !sInLog && (sLegacyHandler != null || logMessageReceived != null); } }
+
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
             if (sInLog) return;

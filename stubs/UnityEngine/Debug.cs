@@ -15,13 +15,13 @@ namespace UnityEngine
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
-        private static void Write(LogType type, object message) { Write(type, message, StackTraceUtility.ExtractStackTrace()); }
+        private static void Write(LogType type, object message) { Write(type, message, null); }
 
         private static void Write(LogType type, object message, string stackTrace)
         {
             string text = message == null ? "Null" : message.ToString();
             Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
-            Application.RaiseLog(text, stackTrace ?? "", type);
+            if (Application.HasLogListeners) Application.RaiseLog(text, stackTrace ?? StackTraceUtility.ExtractStackTrace(), type);
         }
     }
 }

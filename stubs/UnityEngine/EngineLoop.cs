@@ -98,6 +98,7 @@ namespace UnityEngine
             sCoroutines.Clear();
             sTimers.Clear();
             sDestroys.Clear();
+            sPending.Clear();
             Time.sTime = Time.sUnscaledTime = Time.sDeltaTime = 0f;
             Time.sFrameCount = 0;
             Time.timeScale = 1f;
