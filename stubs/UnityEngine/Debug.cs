@@ -11,6 +11,8 @@ namespace UnityEngine
 
         public static void LogError(object message) { Write(LogType.Error, message); }
 
+        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
