@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public override int GetHashCode() { return mInstanceId; }
 
-        public override string ToString() { return (mName ?? "") + " (" + GetType().FullName + ")"; }
+        public override string ToString() { return mDestroyed ? "null" : (name ?? "") + " (" + GetType().FullName + ")"; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
