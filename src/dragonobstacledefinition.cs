@@ -3,7 +3,6 @@ using Assets.Scripts.GameData.Definitions;
 using Assets.Scripts.GameData.Definitions.Interface;
 using Assets.Scripts.GameData.Parsing;
 using Common.Models;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// A map object cleared by dragons. Each entry of clean_dragons.dragons becomes one filter.

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine: a uGUI button; onClick.Invoke() runs its listeners as a click would.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent mOnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return mOnClick; }
+            set { mOnClick = value; }
+        }
+    }
+}
