@@ -1,10 +1,12 @@
 // Stand-in for the Unity engine: a uGUI toggle; changing isOn runs the onValueChanged listeners with the new value.
+using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class Toggle : Selectable
     {
+        [Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }
