@@ -1,0 +1,45 @@
+// Stand-in for NGUI: UIBasicSprite, the base of sprite and texture widgets (draw type, flip, fill).
+using UnityEngine;
+
+public abstract class UIBasicSprite : UIWidget
+{
+    public enum Type
+    {
+        Simple,
+        Sliced,
+        Tiled,
+        Filled,
+        Advanced,
+    }
+
+    public enum Flip
+    {
+        Nothing,
+        Horizontally,
+        Vertically,
+        Both,
+    }
+
+    [SerializeField] protected Type mType = Type.Simple;
+    [SerializeField] protected Flip mFlip = Flip.Nothing;
+    [SerializeField] protected float mFillAmount = 1f;
+
+    public Type type
+    {
+        get { return mType; }
+        set { mType = value; }
+    }
+
+    public Flip flip
+    {
+        get { return mFlip; }
+        set { mFlip = value; }
+    }
+
+    /// <summary>The filled part, 0 to 1.</summary>
+    public float fillAmount
+    {
+        get { return mFillAmount; }
+        set { mFillAmount = Mathf.Clamp01(value); }
+    }
+}
