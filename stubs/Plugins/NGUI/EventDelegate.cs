@@ -5,17 +5,11 @@ public class EventDelegate
 {
     public delegate void Callback();
 
-    public bool oneShot;
     private Callback mCallback;
 
     public EventDelegate(Callback call)
     {
         mCallback = call;
-    }
-
-    public bool isValid
-    {
-        get { return mCallback != null; }
     }
 
     public void Execute()
@@ -36,15 +30,13 @@ public class EventDelegate
         return mCallback != null ? mCallback.GetHashCode() : 0;
     }
 
-    /// <summary>Runs every delegate of the list in order; one-shot ones are removed after they run.</summary>
+    /// <summary>Runs the delegates of the list in order (those added meanwhile wait for the next run).</summary>
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
         foreach (EventDelegate del in list.ToArray())
         {
-            if (del == null) continue;
-            if (del.oneShot) list.Remove(del);
-            del.Execute();
+            if (del != null) del.Execute();
         }
     }
 
@@ -53,7 +45,7 @@ public class EventDelegate
         if (list == null) return false;
         foreach (EventDelegate del in list)
         {
-            if (del != null && del.isValid) return true;
+            if (del != null && del.mCallback != null) return true;
         }
         return false;
     }
@@ -61,18 +53,12 @@ public class EventDelegate
     /// <summary>Adds the callback unless the list already holds it; returns the list's entry.</summary>
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
-        return Add(list, callback, false);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
-    {
         if (list == null) return null;
         foreach (EventDelegate del in list)
         {
             if (del != null && del.Equals(callback)) return del;
         }
         EventDelegate added = new EventDelegate(callback);
-        added.oneShot = oneShot;
         list.Add(added);
         return added;
     }

@@ -19,7 +19,6 @@ public class UIButtonColor : MonoBehaviour
     public State state
     {
         get { return mState; }
-        set { SetState(value, false); }
     }
 
     public virtual void SetState(State state, bool instant)
