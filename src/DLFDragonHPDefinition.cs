@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// One health band per level range; modifier applies between min_level and max_level.

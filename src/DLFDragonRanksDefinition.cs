@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// A rank reached after required_victories wins, adding power_bonus_coef to power; icon_id names

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using P31RestKit;
 
 /// <summary>
 /// Coefficients keyed by opposing element id describe how ElementId interacts with each other

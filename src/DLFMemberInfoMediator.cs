@@ -1,5 +1,4 @@
 using Assets.Scripts.GameData.ViewModels;
-using DarkTonic.MasterAudio;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Assets.Scripts.GameData.ViewModels;
-using Prime31;
 using Assets.Scripts.Model;
 using UnityEngine;
 

@@ -10,7 +10,6 @@ using Garsatia.Gui.GuildEmblem;
 using GameData.Models.Map;
 using Gui;
 using Guilds.Models;
-using HutongGames.PlayMaker;
 using Location;
 using P31.Localization;
 using Parsing.Converters;

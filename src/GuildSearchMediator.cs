@@ -6,7 +6,6 @@ using DragonLands.Gui.DropDown;
 using Garsatia.Gui;
 using Gui;
 using Gui.Scenarios;
-using HutongGames.PlayMaker;
 using P31.Localization;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using P31RestKit;
 
 /// <summary>
 /// Perk identifiers as plain string keys; each value must match the key used in server perk data

@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using Guilds.Models;
-using P31RestKit.Utilities;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

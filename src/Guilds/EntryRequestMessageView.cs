@@ -7,7 +7,6 @@ namespace Guilds
     using Guilds.Models;
     using Guilds.SharedLogic;
     using GuildChat.uGUI;
-    using P31RestKit;
 
     [MediatorUguiAttribute(0.5f)]
     [Garsatia.Gui.PlatformSpecificView(Garsatia.Core.Config.RunPlatform.All, typeof(EntryRequestMessageView), "EntryRequestMessage")]

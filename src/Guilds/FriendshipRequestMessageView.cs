@@ -10,7 +10,6 @@ namespace Guilds
     using Guilds.Models.Services;
     using Guilds.SharedLogic;
     using GuildChat.uGUI;
-    using P31RestKit;
     using uGUI.Carousel;
 
     [MediatorUguiAttribute(0.5f)]

@@ -8,7 +8,6 @@ namespace Guilds
     using Guilds.Models.Messages.Incoming;
     using Guilds.Models.Requests;
     using GuildChat.uGUI;
-    using P31RestKit;
 
     [MediatorUguiAttribute(0.5f)]
     [Garsatia.Gui.PlatformSpecificView(Garsatia.Core.Config.RunPlatform.All, typeof(FriendshipResponseMessageView), "FriendshipResponseMessage")]

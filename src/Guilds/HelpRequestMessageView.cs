@@ -13,8 +13,6 @@ namespace Guilds
     using GuildChat.uGUI;
     using Holoville.HOTween;
     using Holoville.HOTween.Core;
-    using P31RestKit;
-    using P31RestKit.Localization;
     using uGUI.Carousel;
 
     [MediatorUguiAttribute(0.5f)]

@@ -1,5 +1,4 @@
 using Assets.Scripts.Utils;
-using P31RestKit;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;

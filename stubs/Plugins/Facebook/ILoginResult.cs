@@ -1,0 +1,7 @@
+// Stand-in for the Facebook SDK for Unity: the result of a login attempt (the code reads none of its members).
+namespace Facebook.Unity
+{
+    public interface ILoginResult
+    {
+    }
+}
