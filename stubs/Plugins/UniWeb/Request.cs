@@ -1,0 +1,92 @@
+// Stand-in for UniWeb's Request: sends the request through System.Net.Http and is polled through isDone.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace HTTP
+{
+    public class Request
+    {
+        /// <summary>Proxy for every request sent from now on; null sends them directly.</summary>
+        public static Uri proxy;
+
+        /// <summary>Seconds before the request fails with a TimeoutException; 0 or less waits without limit.</summary>
+        public float timeout;
+        public Exception exception;
+        public Response response;
+
+        private readonly string mMethod;
+        private readonly string mUri;
+        private byte[] mBody;
+        private Dictionary<string, string> mHeaders = new Dictionary<string, string>();
+        private volatile bool mDone;
+
+        public Request(string method, string uri)
+        {
+            mMethod = method;
+            mUri = uri;
+        }
+
+        public bool isDone
+        {
+            get { return mDone; }
+        }
+
+        public void Send()
+        {
+            Uri usedProxy = proxy;
+            Task.Run(() => Run(usedProxy));
+        }
+
+        private async Task Run(Uri usedProxy)
+        {
+            var handler = new HttpClientHandler();
+            if (usedProxy != null)
+            {
+                handler.Proxy = new WebProxy(usedProxy);
+                handler.UseProxy = true;
+            }
+            try
+            {
+                using (var client = new HttpClient(handler))
+                using (var message = new HttpRequestMessage(new HttpMethod(mMethod), mUri))
+                {
+                    client.Timeout = timeout > 0 ? TimeSpan.FromSeconds(timeout) : Timeout.InfiniteTimeSpan;
+                    string contentType = null;
+                    foreach (KeyValuePair<string, string> header in mHeaders)
+                    {
+                        if (string.Equals(header.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+                            contentType = header.Value;
+                        else
+                            message.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                    }
+                    if (mBody != null)
+                    {
+                        message.Content = new ByteArrayContent(mBody);
+                        if (contentType != null)
+                            message.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+                    }
+                    try
+                    {
+                        using (HttpResponseMessage answer = await client.SendAsync(message).ConfigureAwait(false))
+                        {
+                            response = new Response(await answer.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
+                        }
+                    }
+                    catch (TaskCanceledException e)
+                    {
+                        throw new TimeoutException("The request to " + mUri + " timed out", e);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                exception = e;
+            }
+            mDone = true;
+        }
+    }
+}

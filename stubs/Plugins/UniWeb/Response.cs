@@ -1,0 +1,13 @@
+// Stand-in for UniWeb's Response: the body of a finished request.
+namespace HTTP
+{
+    public class Response
+    {
+        public Response(byte[] bytes)
+        {
+            Bytes = bytes;
+        }
+
+        public byte[] Bytes { get; private set; }
+    }
+}
