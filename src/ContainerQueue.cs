@@ -1,0 +1,29 @@
+// Stand-in for the game's container task queue: a TaskQueue that hands each container task the
+// service container and itself before the task runs.
+public class ContainerQueue : TaskQueue
+{
+    private readonly IServiceContainer _container;
+
+    public ContainerQueue(IServiceContainer container, int simultaneouslyRunningTasks = 1)
+        : base(simultaneouslyRunningTasks)
+    {
+        _container = container;
+    }
+
+    public override void AddTask(ATask task, bool _start = false)
+    {
+        ContainerTask containerTask = task as ContainerTask;
+        if (containerTask != null)
+        {
+            containerTask.Container = _container;
+            containerTask.Queue = this;
+        }
+        ContainerAsyncTask asyncTask = task as ContainerAsyncTask;
+        if (asyncTask != null)
+        {
+            asyncTask.Container = _container;
+            asyncTask.Queue = this;
+        }
+        base.AddTask(task, _start);
+    }
+}

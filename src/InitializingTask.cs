@@ -1,0 +1,9 @@
+// Stand-in for the game's boot placeholder task: holds a loading step open until Stop (done) or
+// Cancel.
+public class InitializingTask : AAsyncTask
+{
+    public override void Stop()
+    {
+        CallComplete();
+    }
+}
