@@ -1,0 +1,10 @@
+// Stand-in for the game's Vertica apa sender: writes its events to the log.
+namespace Garsatia.Core.Log
+{
+    public class ApaVerticaSender : VerticaLogSender
+    {
+        public ApaVerticaSender() : base("apa", UserEventType.apa)
+        {
+        }
+    }
+}

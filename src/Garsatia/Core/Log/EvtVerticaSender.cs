@@ -1,0 +1,10 @@
+// Stand-in for the game's general Vertica event sender (every event): writes its events to the log.
+namespace Garsatia.Core.Log
+{
+    public class EvtVerticaSender : VerticaLogSender
+    {
+        public EvtVerticaSender() : base("evt")
+        {
+        }
+    }
+}

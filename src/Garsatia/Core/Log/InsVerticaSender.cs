@@ -1,0 +1,10 @@
+// Stand-in for the game's Vertica ins sender: writes its events to the log.
+namespace Garsatia.Core.Log
+{
+    public class InsVerticaSender : VerticaLogSender
+    {
+        public InsVerticaSender() : base("ins", UserEventType.ins)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the game's page request sender: writes its events to the log.
+namespace Garsatia.Core.Log
+{
+    public class PageRequestLogSender : VerticaLogSender
+    {
+        public PageRequestLogSender() : base("pgr", UserEventType.pgr)
+        {
+        }
+    }
+}
