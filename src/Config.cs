@@ -6,8 +6,9 @@ using JsonFx.Json;
 using Version = System.Version;
 
 using Network.WebRequestBridge;
+using Garsatia.Core.Config;
 
-public class Config {
+public partial class Config : IConfig {
     // JSON property names
     private const string BUILD_NUMBER_FIELD = "buildNumber";
     private const string REQUEST_TIMEOUT    = "requestTimeout";
@@ -528,23 +529,23 @@ public class Config {
     public string ClientType {
         get {
             string clientType = "default";
-            if (BuildTypeId == Config.BuildType.iOSHD) {
+            if (BuildTypeId == BuildType.iOSHD) {
                 clientType = "hd";
-            } else if (BuildTypeId == Config.BuildType.iOS) {
+            } else if (BuildTypeId == BuildType.iOS) {
                 clientType = "default";
-            } else if (BuildTypeId == Config.BuildType.iOS_INT) {
+            } else if (BuildTypeId == BuildType.iOS_INT) {
                 clientType = "default";
-            } else if (BuildTypeId == Config.BuildType.iOS_INT_HD) {
+            } else if (BuildTypeId == BuildType.iOS_INT_HD) {
                 clientType = "hd";
-            } else if (BuildTypeId == Config.BuildType.Alpha) {
+            } else if (BuildTypeId == BuildType.Alpha) {
                 clientType = "default";
-            } else if (BuildTypeId == Config.BuildType.Develop) {
+            } else if (BuildTypeId == BuildType.Develop) {
                 clientType = "develop";
-            } else if (BuildTypeId == Config.BuildType.Android) {
+            } else if (BuildTypeId == BuildType.Android) {
                 clientType = "google";
-            } else if (BuildTypeId == Config.BuildType.Android_INT) {
+            } else if (BuildTypeId == BuildType.Android_INT) {
                 clientType = "google";
-            } else if (BuildTypeId == Config.BuildType.Web) {
+            } else if (BuildTypeId == BuildType.Web) {
                 clientType = "web";
             }
             return clientType;
@@ -747,32 +748,7 @@ public class Config {
         return buildType.ToString().Contains("INT") || buildType.ToString().Contains("Web");
     }
     
-    /// <summary>
-    /// Names are matched against config strings, and by substring in IsBuildTypeInternational. When
-    /// no buildType is given, the field stays at iOS.
-    /// </summary>
-    public enum BuildType {
-        iOS,
-        iOSHD,
-        Alpha,
-        Develop,
-        Android,
-        Web,
-        iOS_INT,
-        iOS_INT_HD,
-        Android_INT
-    };
-
-    /// <summary>
-    /// CDN is 0, so a config without resourceLoader leaves mLoaderType at CDN.
-    /// </summary>
-    public enum ResourceLoaderType {
-        CDN = 0,
-        REMOTE,
-        LOCAL
-    }
-
-    private BuildType mBuildTypeId;
+    private BuildType mBuildTypeId = BuildType.iOS;
     private ResourceLoaderType mLoaderType;
     private Version mBuildVersion;
 

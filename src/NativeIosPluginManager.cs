@@ -214,15 +214,15 @@ public class NativeIosPluginManager : MonoBehaviour
 	public void OpenRateUsView()
 	{
 		string appStoreApplicationId = AppstoreApplicationId;
-		if (Config.Instance.BuildTypeId == Config.BuildType.iOSHD)
+		if (Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOSHD)
 		{
 			appStoreApplicationId = AppstoreApplicationIdHD;
 		}
-		if (Config.Instance.BuildTypeId == Config.BuildType.iOS_INT)
+		if (Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT)
 		{
 			appStoreApplicationId = AppstoreApplicationIdInt;
 		}
-		if (Config.Instance.BuildTypeId == Config.BuildType.iOS_INT_HD)
+		if (Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT_HD)
 		{
 			appStoreApplicationId = AppstoreApplicationIdIntHD;
 		}

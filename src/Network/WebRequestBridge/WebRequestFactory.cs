@@ -90,7 +90,7 @@ namespace Network.WebRequestBridge
     // Chosen once from Config.Instance.ResLoader. Reinit does not reset it.
     if( mNameProvider == null )
     {
-     if( Config.Instance.ResLoader == Config.ResourceLoaderType.REMOTE )
+     if( Config.Instance.ResLoader == Garsatia.Core.Config.ResourceLoaderType.REMOTE )
        mNameProvider = new PriteRen.Loading.Remote.BundleNameProvider();
      else
       mNameProvider = new PriteRen.Loading.CDN.BundleNameProvider();

@@ -3,7 +3,8 @@ using System;
 namespace Garsatia.Core.Config
 {
     /// <summary>
-    /// No flag uses 4. Combine members with bitwise OR and test them with HasFlag.
+    /// Combine members with bitwise OR and test them with HasFlag. Develop, Alpha and NN_KIDS are
+    /// the old Config.BuildType members, joined here; none of them is in Mobile.
     /// </summary>
     [Flags]
     public enum BuildType
@@ -18,6 +19,9 @@ namespace Garsatia.Core.Config
         Android_INT = 256,
         Wp = 512,
         Wp_INT = 1024,
+        Develop = 4,
+        Alpha = 2048,
+        NN_KIDS = 4096,
         /// <summary>
         /// 2011 = 1024+512+256+128+64+16+8+2+1: every flag except Web (32).
         /// </summary>

@@ -176,7 +176,7 @@ namespace PriteRen.Loading.CDN
             else
             {
                 StartEvent(EvtLoadingSender.LoadingEvent._0312_manifest_proxy_error);
-                if (Config.Instance.BuildTypeId == Config.BuildType.iOS_INT || Config.Instance.BuildTypeId == Config.BuildType.iOS_INT_HD || Config.Instance.BuildTypeId == Config.BuildType.Android_INT)
+                if (Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT_HD || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android_INT)
                     Application.OpenURL("http://forum.example/showthread.php?faq-en");
                 else Application.OpenURL("http://forum.example/forumdisplay.php?faq-ru");
                 InvokeErrorEvent();
@@ -399,9 +399,9 @@ namespace PriteRen.Loading.CDN
         {
             // A Web build is checked first; an iPad build gets the HD name, an Android build the
             // Android name, and all other builds the default name.
-            var isIpad = Config.Instance.BuildTypeId == Config.BuildType.iOSHD || Config.Instance.BuildTypeId == Config.BuildType.iOS_INT_HD;
-            var isAndroid = Config.Instance.BuildTypeId == Config.BuildType.Android || Config.Instance.BuildTypeId == Config.BuildType.Android_INT;
-            var isWeb = Config.Instance.BuildTypeId == Config.BuildType.Web;
+            var isIpad = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOSHD || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT_HD;
+            var isAndroid = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android_INT;
+            var isWeb = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Web;
             if (isWeb)
                 return CONTENT_WEB_NAME;
             else

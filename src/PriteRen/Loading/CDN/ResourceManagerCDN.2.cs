@@ -217,7 +217,7 @@ namespace PriteRen.Loading.CDN
 				// object.
 				this.StartEvent(EvtLoadingSender.LoadingEvent._0312_manifest_proxy_error);
 
-				if (Config.Instance.BuildTypeId == Config.BuildType.iOS_INT || Config.Instance.BuildTypeId == Config.BuildType.iOS_INT_HD || Config.Instance.BuildTypeId == Config.BuildType.Android_INT)
+				if (Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT_HD || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android_INT)
 				{
 					Application.OpenURL("http://forum.gamestudio.example/showthread.php?3348-Frequently-Asked-Questions");
 				}
@@ -494,11 +494,11 @@ namespace PriteRen.Loading.CDN
 		{
 			// Web takes priority over everything. Among the rest, HD wins over Android, and every
 			// other build type uses the default content name.
-			var isHDVersion = Config.Instance.BuildTypeId == Config.BuildType.iOSHD || Config.Instance.BuildTypeId == Config.BuildType.iOS_INT_HD;
+			var isHDVersion = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOSHD || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT_HD;
 
-			var isAndroid = Config.Instance.BuildTypeId == Config.BuildType.Android || Config.Instance.BuildTypeId == Config.BuildType.Android_INT;
+			var isAndroid = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android_INT;
 
-			var isWeb = Config.Instance.BuildTypeId == Config.BuildType.Web;
+			var isWeb = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Web;
 
 			if (isWeb)
 			{

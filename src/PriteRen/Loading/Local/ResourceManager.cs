@@ -113,8 +113,8 @@ namespace PriteRen.Loading.Local
             List<OneRes> resources = new List<OneRes>();
             var xml = new XmlDocument();
             xml.XmlResolver = null;
-            var isAndroid = Config.Instance.BuildTypeId == Config.BuildType.Android || Config.Instance.BuildTypeId == Config.BuildType.Android_INT;
-            var isWeb = Config.Instance.BuildTypeId == Config.BuildType.Web;
+            var isAndroid = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android || Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android_INT;
+            var isWeb = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Web;
             // The local list lives under Assets/Bundles, with the name chosen by build type. There
             // is no HD variant here.
             var resourcesPath = "Assets/Bundles/" + (isAndroid ? CONTENT_ANDROID_NAME : (isWeb ? CONTENT_WEB_NAME : CONTENT_NAME)) + ".xml";

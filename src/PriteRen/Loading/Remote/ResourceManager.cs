@@ -352,13 +352,13 @@ namespace PriteRen.Loading.Remote
 		
 		private string GetCurrentContentName()
 		{
-			bool isHDiOSBuild = Config.Instance.BuildTypeId == Config.BuildType.iOSHD || 
-				Config.Instance.BuildTypeId == Config.BuildType.iOS_INT_HD;
+			bool isHDiOSBuild = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOSHD || 
+				Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.iOS_INT_HD;
 
-			bool isAndroidBuild = Config.Instance.BuildTypeId == Config.BuildType.Android || 
-				Config.Instance.BuildTypeId == Config.BuildType.Android_INT;
+			bool isAndroidBuild = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android || 
+				Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Android_INT;
 
-			bool isWebBuild = Config.Instance.BuildTypeId == Config.BuildType.Web;
+			bool isWebBuild = Config.Instance.BuildTypeId == Garsatia.Core.Config.BuildType.Web;
 
 			if (isWebBuild) 
 			{

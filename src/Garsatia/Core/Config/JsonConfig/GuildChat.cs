@@ -1,0 +1,8 @@
+// Stand-in for the game's guild chat settings from the server config; the client reads none of
+// their fields.
+namespace Garsatia.Core.Config.JsonConfig
+{
+    public class GuildChat
+    {
+    }
+}

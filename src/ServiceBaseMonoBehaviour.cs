@@ -1,0 +1,37 @@
+// Stand-in for the game's MonoBehaviour service base: a component service that holds its
+// container and disposes once.
+using System;
+using UnityEngine;
+
+public abstract class ServiceBaseMonoBehaviour : MonoBehaviour, IServiceBase, IDisposable
+{
+    public IServiceContainer Container { get; private set; }
+
+    public bool IsDisposed { get; private set; }
+
+    public virtual void SetContainer(IServiceContainer container)
+    {
+        Container = container;
+    }
+
+    public virtual void OnContainerSet()
+    {
+    }
+
+    protected T Use<T>() where T : class, IServiceBase
+    {
+        return Container.Use<T>();
+    }
+
+    public void Dispose()
+    {
+        if (IsDisposed)
+            return;
+        IsDisposed = true;
+        OnDispose();
+    }
+
+    protected virtual void OnDispose()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the game's serializer interface (JSONSerializer implements it).
+namespace Utils
+{
+    public interface ISerializer
+    {
+        string Serialize<T>(T data);
+
+        T Deserialize<T>(string serializedData);
+    }
+}
