@@ -16,12 +16,6 @@ public partial class Locale : ILocale
         return GetString(key, args);
     }
 
-    /// <summary>The old boot's start: the language the config names, no key map.</summary>
-    public void Init()
-    {
-        Apply(null, new LanguageInfo { Shortcut = Config.Instance.GetLocale() });
-    }
-
     public void Initialize(LocaleCompatibility compatibility, LanguageInfo curLanguageInfo)
     {
         Apply(compatibility, curLanguageInfo);
