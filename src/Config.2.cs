@@ -112,6 +112,24 @@ public partial class Config
         }
     }
 
+    public bool UseCDN
+    {
+        get { return ResLoader == ResourceLoaderType.CDN; }
+    }
+
+    public bool UseLocalAssets
+    {
+        get { return ResLoader == ResourceLoaderType.LOCAL; }
+    }
+
+    /// <summary>Bundles not marked LoadOnStart wait until asked for; no config turns this on.</summary>
+    public bool LoadOnDemand { get; private set; }
+
+    public string SERVICE_PAYMENT_URL
+    {
+        get { return GetRouteURL(PaymentRoute); }
+    }
+
     public string GetLanguageShortcut()
     {
         return GetLocale();

@@ -78,7 +78,7 @@ public class SharedController : ServiceBase, ISharedController
     this.IsInitialized = false;
     this.OnSwitchRoomCompleted = (Action) null;
     this.OnRecursiveActionCallError = (Action) null;
-    this.Use<CoroutineDispatcher>().StopForObject((MonoBehaviour) this);
+    this.Use<CoroutineDispatcher>().StopForObject(this);
     this.ClearInitTask();
     this.Container.Reset<IGameDataLoader>();
     this.Container.Reset<ISharedLogicLoader>();
@@ -686,7 +686,7 @@ public class SharedController : ServiceBase, ISharedController
     // 3rd resets the count and raises InitFailed.
     if (this._errorCount < 3)
     {
-      this.Use<CoroutineDispatcher>().InvokeMethod((MonoBehaviour) this, new Action(this.ReInit), this._errorTimes[this._errorCount]);
+      this.Use<CoroutineDispatcher>().InvokeMethod(this, new Action(this.ReInit), this._errorTimes[this._errorCount]);
     }
     else
     {
@@ -728,7 +728,7 @@ public class SharedController : ServiceBase, ISharedController
     ++this._errorCount;
     if (this._errorCount >= 3)
       return;
-    this.Use<CoroutineDispatcher>().InvokeMethod((MonoBehaviour) this, new Action(this.SwitchRoom), this._errorTimes[this._errorCount]);
+    this.Use<CoroutineDispatcher>().InvokeMethod(this, new Action(this.SwitchRoom), this._errorTimes[this._errorCount]);
   }
 
   public void RemoveListeners() => this.OnSwitchRoomCompleted = (Action) null;

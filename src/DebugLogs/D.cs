@@ -13,7 +13,7 @@ namespace DebugLogs
     /// Static logger. Each call adds a tag and a trailing newline and checks ShowLevel; the
     /// exception variants also dump the open UI layers.
     /// </summary>
-    public static class D
+    public static partial class D
     {
         private const string UNKNOWN_TAG = "UNKNOWN";
 
