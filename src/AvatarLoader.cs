@@ -105,7 +105,7 @@ internal class FacebookAvatarLoader : AvatarLoader, IWWWAcceptor
     /// <summary>
     /// Shared by every Facebook and Wp loader instance.
     /// </summary>
-    private static readonly WWWSharedLoader mLoader = new MobileClientWWWSharedLoader(2);
+    private static readonly WWWShaerdLoader mLoader = new WWWShaerdLoader(2);
 
     public override void LoadAvatar()
     {

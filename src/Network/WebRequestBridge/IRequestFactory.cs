@@ -16,5 +16,10 @@ namespace Network.WebRequestBridge
         AWebRequest CreateCachedBundleRequest(string url, float timeout);
         AWebRequest CreateBundleRequest(string url, string crc, float timeout);
         AWebRequest CreateCachedBundleRequest(string url, string crc, float timeout);
+
+        AWebRequest CreateWebRequest(string url, IServiceContainer container);
+        AWebRequest CreateBundleRequest(string url, float timeout, IServiceContainer container);
+        AWebRequest CreateBundleRequest(string url, string crc, float timeout, IServiceContainer container);
+        AWebRequest CreateBundleRequest(string url, int version, string crc, float timeout, IServiceContainer container);
     }
 }

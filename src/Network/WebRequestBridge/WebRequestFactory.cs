@@ -64,10 +64,9 @@ namespace Network.WebRequestBridge
   }
   static void Init( WebRequests _type )
   {
-    if( _type == WebRequests.UNIWEB )
-      mInstance = new UniWeb.WebRequestFactory();
-    else
-     mInstance = new Unity.WebRequestFactory();
+    // Both clients use the UniWeb factory, the fuller design; Unity/ builds request types that
+    // the project lacks.
+    mInstance = new UniWeb.WebRequestFactory();
   }
   /// <summary>
   /// References taken from Instance before this call keep the old factory.

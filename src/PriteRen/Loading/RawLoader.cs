@@ -1,0 +1,7 @@
+// Stand-in for the game's raw loader: a request loader read as plain text (RawData).
+namespace PriteRen.Loading
+{
+    public class RawLoader : RequestLoader
+    {
+    }
+}
