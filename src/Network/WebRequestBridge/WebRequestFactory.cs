@@ -64,10 +64,9 @@ namespace Network.WebRequestBridge
   }
   static void Init( WebRequests _type )
   {
-    if( _type == WebRequests.UNIWEB )
-      mInstance = new UniWeb.WebRequestFactory();
-    else
-     mInstance = new Unity.WebRequestFactory();
+    // Both clients use the UniWeb factory, the fuller design; Unity/ builds request types that
+    // the project lacks.
+    mInstance = new UniWeb.WebRequestFactory();
   }
   /// <summary>
   /// References taken from Instance before this call keep the old factory.
@@ -90,7 +89,7 @@ namespace Network.WebRequestBridge
     // Chosen once from Config.Instance.ResLoader. Reinit does not reset it.
     if( mNameProvider == null )
     {
-     if( Config.Instance.ResLoader == Config.ResourceLoaderType.REMOTE )
+     if( Config.Instance.ResLoader == Garsatia.Core.Config.ResourceLoaderType.REMOTE )
        mNameProvider = new PriteRen.Loading.Remote.BundleNameProvider();
      else
       mNameProvider = new PriteRen.Loading.CDN.BundleNameProvider();
