@@ -259,7 +259,7 @@ namespace haxe.lang
 			return (T) convert(obj, typeof(T));
 		}
 
-		static bool isNumber(object o)
+		internal static bool isNumber(object o)
 		{
 			System.IConvertible c = o as System.IConvertible;
 			if (c == null)
@@ -276,12 +276,12 @@ namespace haxe.lang
 			{
 				return true;
 			}
-			if (obj is double || obj is float)
+			if (!isNumber(obj))
 			{
-				double d = toDouble(obj);
-				return d >= int.MinValue && d <= int.MaxValue && d == System.Math.Floor(d);
+				return false;
 			}
-			return false;
+			double d = toDouble(obj);
+			return d >= int.MinValue && d <= int.MaxValue && d == System.Math.Floor(d);
 		}
 
 		public static string toString(object obj)

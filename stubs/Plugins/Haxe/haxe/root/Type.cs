@@ -13,11 +13,7 @@ namespace haxe.root
 			{
 				return ValueType.TBool;
 			}
-			if (v is int || v is uint || v is short || v is byte || v is long)
-			{
-				return ValueType.TInt;
-			}
-			if (v is double || v is float)
+			if (haxe.lang.Runtime.isNumber(v))
 			{
 				return haxe.lang.Runtime.isInt(v) ? ValueType.TInt : ValueType.TFloat;
 			}
