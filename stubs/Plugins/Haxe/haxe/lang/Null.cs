@@ -26,10 +26,5 @@ namespace haxe.lang
 		{
 			return this.hasValue ? (object) this.value : null;
 		}
-
-		public override string ToString()
-		{
-			return global::haxe.root.Std.@string(this.toDynamic());
-		}
 	}
 }
