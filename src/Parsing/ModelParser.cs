@@ -1,6 +1,6 @@
 using LanteVex;
 using LanteVex.HotSwap;
-using JsHelper = LanteVex.Scripts.Common.Helpers.JsHelper;
+using JsHelper = Scripts.Common.Helpers.JsHelper;
 
 using System;
 using System.Collections;
@@ -450,7 +450,7 @@ namespace Parsing
 		public void SetProperty<TEntity, TValue>(TEntity entity, Expression<Func<TEntity, TValue>> propertyExpression, TValue value, List<string> innerPropertyPath = null) where TEntity : INotifyingEntity
 		{
 			// The value is turned into a JS value so it goes through the same path as server data.
-			var val = LanteVex.Scripts.Common.Helpers.JsHelper.JSValueUtil(Use<IConfig>().Factory).ConvertToJsValue(value);
+			var val = Scripts.Common.Helpers.JsHelper.JSValueUtil(Use<IConfig>().Factory).ConvertToJsValue(value);
 
 			this.ParseProperty(entity, propertyExpression, val, innerPropertyPath);
 		}

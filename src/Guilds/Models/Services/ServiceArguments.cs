@@ -1,4 +1,5 @@
 using System;
+using Common.Models;
 using Guilds.Parsing;
 using Newtonsoft.Json;
 using Utils;

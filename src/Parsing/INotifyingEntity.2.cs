@@ -1,0 +1,7 @@
+// Stand-in for the game's model parsing: marks a model whose property changes the parser reports.
+namespace Parsing
+{
+    public interface INotifyingEntity
+    {
+    }
+}
