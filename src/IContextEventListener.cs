@@ -1,4 +1,3 @@
-using MagicaDragonLands;
 using UnityEngine;
 
 /// <summary>

@@ -12,8 +12,7 @@ namespace SharedLogic
     public class LogicContext : IContext
     {
         private readonly IEnvironment _env;
-        private object _definitions;
-        private object _group;
+        private string _definitions;
         private QueryExecutor _queries;
 
         public LogicContext(IEnvironment env)
@@ -23,20 +22,23 @@ namespace SharedLogic
 
         public haxe.root.Context Context { get; private set; }
 
+        /// <summary>The player's groups (group to definitions patch) the definitions are patched for.</summary>
+        public object Group { get; private set; }
+
         /// <summary>Builds the context over an empty storage; definitions is the JSON text of the definitions.</summary>
         public void init(string definitions, object group)
         {
-            _definitions = HaxeHelper.FromJson(definitions);
-            _group = group;
-            Context = new haxe.root.Context(null, _definitions, group, _env);
+            _definitions = definitions;
+            Group = group;
+            Context = new haxe.root.Context(null, HaxeHelper.FromJson(definitions), group, _env);
             _queries = new QueryExecutor();
             new mimevel.commands.init.InitQueriesCommand().execute(_queries);
         }
 
         public void updateGroup(object group)
         {
-            _group = group;
-            Context.defs = new mimevel.DefGenerator(_definitions, group);
+            Group = group;
+            Context.defs = new mimevel.DefGenerator(HaxeHelper.FromJson(_definitions), group);
         }
 
         public object execute(string name, object @params, string hash)
@@ -171,7 +173,7 @@ namespace SharedLogic
 
         public object getDefinitions()
         {
-            return _definitions;
+            return Context.defs.defs;
         }
 
         public bool isGuildCommand(string name)

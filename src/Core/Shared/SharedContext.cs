@@ -63,10 +63,16 @@ namespace CoreShared
             return new HaxeValue(_context.query(name, HaxeHelper.ToHaxe(args)));
         }
 
-        /// <summary>group: the JSON text of the player's A/B groups.</summary>
+        /// <summary>
+        /// group: the JSON text of the player's groups (group to definitions patch), or one group id
+        /// that names its patch.
+        /// </summary>
         public void SetGroup(string group)
         {
-            _context.updateGroup(string.IsNullOrEmpty(group) ? null : HaxeHelper.FromJson(group));
+            object groups = null;
+            if (!string.IsNullOrEmpty(group))
+                groups = group.TrimStart().StartsWith("{") ? HaxeHelper.FromJson(group) : mimevel.core.DataStorage.record(new object[] { group, group });
+            _context.updateGroup(groups);
         }
 
         public bool IsDelayedCommand(string name)

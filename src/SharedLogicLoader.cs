@@ -1,0 +1,12 @@
+// Stand-in for the game's shared-logic loader: the definitions come from Resources/Content/definitions
+// (none there: empty definitions).
+using UnityEngine;
+
+public class SharedLogicLoader : ASharedLogicLoader
+{
+    protected override string ReadDefinitions()
+    {
+        TextAsset definitions = Resources.Load<TextAsset>("Content/definitions");
+        return definitions != null ? definitions.text : "{}";
+    }
+}
