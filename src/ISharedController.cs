@@ -40,6 +40,11 @@ public interface ISharedController : IModelService, IResettable, IServiceBase {
     void CreateContextAndEnv();
     event Action OnRecursiveActionCallError;
 
+    /// <summary>The boot runs the coroutines the controller hands it.</summary>
+    event Action<System.Collections.IEnumerator> OnRoutineRequest;
+
+    void Uninit();
+
     /// <summary>
     /// Takes params object[] here, while ISharedContext.Query takes an AJSValue.
     /// </summary>

@@ -23,7 +23,7 @@ using Utils;
 /// uploaded, and differing server results are reported as conflicts. Only one command may run at a
 /// time, and nothing runs while a room switch is in progress.
 /// </summary>
-public class SharedController : ServiceBase, ISharedController
+public partial class SharedController : ServiceBase, ISharedController
 {
   private const int _maxConflicts = 5;
   private string _currentAction;
@@ -59,6 +59,8 @@ public class SharedController : ServiceBase, ISharedController
     base.OnContainerSet();
     DebugLogs.D.Log((object) "Loading", (object) "Context created");
     Locator.SharedController = (ISharedController) this;
+    if (this.Container.IsRegistred<ISharedLogicLoader>())
+      this.CreateContextAndEnv();
   }
 
   public bool IsOptionsInitialized => this.Options != null;
@@ -187,6 +189,10 @@ public class SharedController : ServiceBase, ISharedController
     {
       this.InitCompleteHandler(_task, _success);
       this.UnintTask((ATask) _task);
+      bool initialized = this._initTask == null;
+      this._initTask = (ServerLoaderTask) null;
+      if (!initialized)
+        return;
       this.IsInitialized = true;
       this.Use<IActiveEventsHolder>().UpdateCurrentEvents();
     });
@@ -305,6 +311,8 @@ public class SharedController : ServiceBase, ISharedController
           this.LogError(name, @params, executeResult.Error);
           this.SendErrorToVertica(flag1, executeResult.IsCritical, name, @params, executeResult.Error);
         }
+        else
+          this._environment.Rollback();
         // Only non-critical failures of delayed commands raise a conflict here. Other failures
         // just return their error code.
         if (flag1 && !executeResult.IsCritical)

@@ -1,4 +1,5 @@
 using Common.Models;
+using Guilds.Models.Services;
 using System.Linq;
 using System.Reflection;
 using Parsing;

@@ -1,5 +1,6 @@
 using System;
 using Common.Models;
+using Guilds.Models.Services;
 using Parsing;
 
 namespace Common.SharedLogic
