@@ -16,7 +16,7 @@ using GameData.Definitions.DLF;
 /// tables and settings are held in typed properties. Sections absent from the data leave their
 /// properties null.
 /// </summary>
-public class Definitions : GameScript
+public partial class Definitions : GameScript
 {
     /// <summary>
     /// The generator must be resolved before CreateDefinitions, because every section is built
@@ -61,7 +61,7 @@ public class Definitions : GameScript
     public PackSaleDefinition PackSale { get; private set; }
     public ClawDefinition Claw { get; private set; }
     public MarketSaleDefinition MarketSale { get; private set; }
-    public DLFSkillsUpgradeGameCurrency SkillsUpgradesDefinition { get; private set; }
+    public DLFSkillsUpgradeCostDefinition SkillsUpgradesDefinition { get; private set; }
     public DLFSlotsAvailabilityDefinition DragonSlotsAvailabilityDefinition { get; private set; }
     public GuildDefinition Guild { get; private set; }
     public GuildOptionsDefinition GuildOptions { get; private set; }
@@ -711,7 +711,7 @@ public class Definitions : GameScript
                     }
                     else if (dlfValueName == "skills_upgrage_cost_table")
                     {
-                        SkillsUpgradesDefinition = new DLFSkillsUpgradeGameCurrency(null, value, _mDefGenerator);
+                        SkillsUpgradesDefinition = new DLFSkillsUpgradeCostDefinition(null, value, _mDefGenerator);
                     }
                     else if (dlfValueName == "slots_number_requirement")
                     {

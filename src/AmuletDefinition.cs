@@ -1,0 +1,7 @@
+// Stand-in for the game's AmuletDefinition: one entry of AmuletTableDefinition, by its id.
+public class AmuletDefinition : ObjectDefinition
+{
+    public AmuletDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the game's ArchipelagoDefinition: an archipelago (archipelagos.<id>): the islands it holds.
+using System.Collections.Generic;
+
+public class ArchipelagoDefinition : BaseDefinition
+{
+    public ArchipelagoDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+        Islands = new List<string>();
+        if (hash.HasProperty("islands"))
+            foreach (var island in hash["islands"].ToList())
+                Islands.Add(island.AsString);
+    }
+
+    public List<string> Islands { get; private set; }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the game's ClawDefinition: the claw event settings (events.claw): how many habitat taps start it.
+public class ClawDefinition : BaseDefinition
+{
+    public ClawDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+        MinClicks = hash["min_clicks"].IsNull ? 0 : hash["min_clicks"].AsInt;
+        MaxClicks = hash["max_clicks"].IsNull ? 0 : hash["max_clicks"].AsInt;
+    }
+
+    public int MinClicks { get; private set; }
+    public int MaxClicks { get; private set; }
+}

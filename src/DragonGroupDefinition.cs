@@ -1,0 +1,15 @@
+// Stand-in for the game's DragonGroupDefinition: one dragon group (dragon_tokens.dragon_group.<id>): the dragons in it.
+using System.Collections.Generic;
+
+public class DragonGroupDefinition
+{
+    public DragonGroupDefinition(AJSValue hash)
+    {
+        Dragons = new List<string>();
+        foreach (var v in (hash.HasProperty("dragons") ? hash["dragons"] : hash).ToList())
+            if (v.IsString)
+                Dragons.Add(v.AsString);
+    }
+
+    public List<string> Dragons { get; private set; }
+}

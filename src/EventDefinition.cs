@@ -1,0 +1,64 @@
+// Stand-in for the game's EventDefinition: an event (events.events.<type>): its conditions, extra data and lifetime.
+using System.Collections.Generic;
+using Assets.Scripts.GameData.Definitions;
+
+public class EventDefinition : BaseDefinition, ITimeRanged
+{
+    public EventDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+        EventId = hash.HasProperty("event_id") ? hash["event_id"].AsString : typeId;
+        Extra = hash["extra"];
+        IconId = Extra.HasProperty("icon_id") ? Extra["icon_id"].AsString : null;
+        mPeriods = new List<KeyValuePair<double?, double?>>();
+        if (hash.HasProperty("conditions"))
+            foreach (var condition in hash["conditions"].ToList())
+                if (condition["type"].AsString == "period")
+                    mPeriods.Add(new KeyValuePair<double?, double?>(ConvertToNullable<double>(condition["start"]), ConvertToNullable<double>(condition["end"])));
+        if (Extra.HasProperty("lifetime"))
+            ActiveLifetime = new Lifetime(Extra["lifetime"]);
+    }
+
+    private readonly List<KeyValuePair<double?, double?>> mPeriods;
+
+    public string EventId { get; private set; }
+    public AJSValue Extra { get; private set; }
+    public string IconId { get; private set; }
+    public Lifetime ActiveLifetime { get; private set; }
+
+    /// <summary>The end of the last period, in the conditions' seconds; null when the event never ends.</summary>
+    public double? ExpiresDate
+    {
+        get
+        {
+            double? end = null;
+            foreach (var period in mPeriods)
+            {
+                if (period.Value == null) return null;
+                if (end == null || period.Value > end) end = period.Value;
+            }
+            return end;
+        }
+    }
+
+    /// <summary>
+    /// Active at time (seconds) when every "period" condition holds (start inclusive, end exclusive). The other
+    /// condition types read the player's state, which the shared logic checks; here they count as holding.
+    /// </summary>
+    public bool IsActive(double time)
+    {
+        foreach (var period in mPeriods)
+            if ((period.Key != null && time < period.Key) || (period.Value != null && time >= period.Value))
+                return false;
+        return true;
+    }
+
+    public class Lifetime
+    {
+        public Lifetime(AJSValue hash)
+        {
+            Duration = hash["duration"].IsNull ? 0 : hash["duration"].AsNumber;
+        }
+
+        public double Duration { get; private set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the game's QuestDefinition: a quest (quests.<id>; only those with a view are loaded).
+public class QuestDefinition : BaseDefinition
+{
+    public QuestDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+        View = hash["view"];
+        Reward = hash.HasProperty("reward") ? generator.GenerateDefinition<RewardDefinition>(typeId, hash["reward"]) : null;
+    }
+
+    public AJSValue View { get; private set; }
+    public RewardDefinition Reward { get; private set; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the game's ResourcesDefinition: the resources section (resources): each resource (essences and items) as an object definition.
+using System.Collections.Generic;
+
+public class ResourcesDefinition : BaseDefinition
+{
+    public ResourcesDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+        Resources = new Dictionary<string, ResourceDefinition>();
+        foreach (var id in hash.GetPropertyNames())
+            Resources[id] = generator.GenerateDefinition<ResourceDefinition>(id, hash[id]);
+    }
+
+    public Dictionary<string, ResourceDefinition> Resources { get; private set; }
+}

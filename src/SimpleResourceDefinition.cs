@@ -1,0 +1,7 @@
+// Stand-in for the game's SimpleResourceDefinition: one entry of SimpleResourcesDefinition, by its id.
+public class SimpleResourceDefinition : ObjectDefinition
+{
+    public SimpleResourceDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
+    {
+    }
+}
