@@ -1,5 +1,5 @@
 // Stand-in for the game's coroutine service: runs delayed calls for objects that are not
-// MonoBehaviours and can stop all of one owner's pending calls.
+// MonoBehaviours and can drop all of one owner's pending calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,8 +7,13 @@ using UnityEngine;
 
 public class CoroutineDispatcher : ServiceBaseMonoBehaviour
 {
+    private class Pending
+    {
+        public bool Cancelled;
+    }
+
     private static CoroutineDispatcher _instance;
-    private readonly Dictionary<object, List<Coroutine>> _pending = new Dictionary<object, List<Coroutine>>();
+    private readonly Dictionary<object, List<Pending>> _pending = new Dictionary<object, List<Pending>>();
 
     public static CoroutineDispatcher Instance
     {
@@ -33,12 +38,12 @@ public class CoroutineDispatcher : ServiceBaseMonoBehaviour
     /// <summary>Calls method after delay seconds, unless StopForObject(owner) comes first.</summary>
     public void InvokeMethod(object owner, Action method, float delay)
     {
-        List<Coroutine> list;
+        List<Pending> list;
         if (!_pending.TryGetValue(owner, out list))
-            _pending[owner] = list = new List<Coroutine>();
-        Coroutine[] handle = new Coroutine[1];
-        handle[0] = StartCoroutine(Run(owner, method, delay, handle));
-        list.Add(handle[0]);
+            _pending[owner] = list = new List<Pending>();
+        Pending pending = new Pending();
+        list.Add(pending);
+        StartCoroutine(Run(owner, method, delay, pending));
     }
 
     public void Invoke(object owner, Action method, float delay)
@@ -48,21 +53,23 @@ public class CoroutineDispatcher : ServiceBaseMonoBehaviour
 
     public void StopForObject(object owner)
     {
-        List<Coroutine> list;
+        List<Pending> list;
         if (!_pending.TryGetValue(owner, out list))
             return;
         _pending.Remove(owner);
-        foreach (Coroutine coroutine in list)
-            StopCoroutine(coroutine);
+        foreach (Pending pending in list)
+            pending.Cancelled = true;
     }
 
-    private IEnumerator Run(object owner, Action method, float delay, Coroutine[] handle)
+    private IEnumerator Run(object owner, Action method, float delay, Pending pending)
     {
         yield return new WaitForSeconds(delay);
-        List<Coroutine> list;
+        if (pending.Cancelled)
+            yield break;
+        List<Pending> list;
         if (_pending.TryGetValue(owner, out list))
         {
-            list.Remove(handle[0]);
+            list.Remove(pending);
             if (list.Count == 0)
                 _pending.Remove(owner);
         }

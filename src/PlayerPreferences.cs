@@ -21,13 +21,18 @@ public static partial class PlayerPreferences
 
     private static bool GetBool(string key, bool defaultValue = false)
     {
-        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) != 0 : defaultValue;
+        return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0;
     }
 
     private static void SetBool(string key, bool value)
     {
         PlayerPrefs.SetInt(key, value ? 1 : 0);
         PlayerPrefs.Save();
+    }
+
+    private static string GetString(string key, string defaultValue)
+    {
+        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : defaultValue;
     }
 
     private static void SetString(string key, string value)
@@ -70,7 +75,7 @@ public static partial class PlayerPreferences
         get { return UncaughtExceptionUnityFlag || UncaughtExceptionIosFlag || UncaughtExceptionAndroidFlag; }
     }
 
-    public static int CrashWithUnhandledExceptionFlag { get { return PlayerPrefs.GetInt("crash_with_unhandled_exception"); } set { SetInt("crash_with_unhandled_exception", value); } }
+    public static int CrashWithUnhandledExceptionFlag { get { return PlayerPrefs.GetInt("crash_with_unhandled_exception", 0); } set { SetInt("crash_with_unhandled_exception", value); } }
     public static string CrashBuildNumber { get { return PlayerPrefs.GetString("crash_build_number"); } set { SetString("crash_build_number", value); } }
     public static string LastPerformaceInfo { get { return PlayerPrefs.GetString("last_performance_info"); } set { SetString("last_performance_info", value); } }
 
@@ -89,13 +94,13 @@ public static partial class PlayerPreferences
     public static string PushNotificationsToken { get { return PlayerPrefs.GetString("push_notifications_token"); } set { SetString("push_notifications_token", value); } }
     public static string LastSocialId { get { return PlayerPrefs.GetString("last_social_id"); } set { SetString("last_social_id", value); } }
     public static string Locale { get { return PlayerPrefs.GetString("locale"); } set { SetString("locale", value); } }
-    public static int DragonsCount { get { return PlayerPrefs.GetInt("dragons_count"); } set { SetInt("dragons_count", value); } }
+    public static int DragonsCount { get { return PlayerPrefs.GetInt("dragons_count", 0); } set { SetInt("dragons_count", value); } }
 
     public static bool RateUsShown { get { return GetRateUsShownValue() == 1; } set { SetInt(RATE_US_SHOWN, value ? 1 : 0); } }
     public static int DaysIntervalForRateUs { get { return PlayerPrefs.GetInt("days_interval_for_rate_us", 3); } set { SetInt("days_interval_for_rate_us", value); } }
     public static int DaysCountForRateUsDialog { get { return PlayerPrefs.GetInt("days_count_for_rate_us", 3); } set { SetInt("days_count_for_rate_us", value); } }
     /// <summary>Unix seconds from which the rate-us prompt may show again.</summary>
-    public static int DateForRateUsDialog { get { return PlayerPrefs.GetInt("date_for_rate_us"); } set { SetInt("date_for_rate_us", value); } }
+    public static int DateForRateUsDialog { get { return PlayerPrefs.GetInt("date_for_rate_us", 0); } set { SetInt("date_for_rate_us", value); } }
     public static string LastRateUsDialogShowDate { get { return PlayerPrefs.GetString("last_rate_us_show_date"); } set { SetString("last_rate_us_show_date", value); } }
 
     /// <summary>"first" on a device that has not finished its first start, otherwise "returning".</summary>
@@ -161,7 +166,7 @@ public static partial class PlayerPreferences
     /// <summary>The last opened GUI prefab names as a JSON array, oldest first.</summary>
     public static string GetRecentGui()
     {
-        return PlayerPrefs.GetString(RECENT_GUI, "[]");
+        return GetString(RECENT_GUI, "[]");
     }
 
     public static string GetRecentGUI()
@@ -204,7 +209,7 @@ public static partial class PlayerPreferences
 
     private static List<string> ReadList(string key)
     {
-        return JsonConvert.DeserializeObject<List<string>>(PlayerPrefs.GetString(key, "[]")) ?? new List<string>();
+        return JsonConvert.DeserializeObject<List<string>>(GetString(key, "[]")) ?? new List<string>();
     }
 
     private static void RemoveFromList(string key, string value)
