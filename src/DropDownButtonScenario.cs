@@ -51,7 +51,7 @@ public abstract class DropDownButtonScenario<T> : ScenarioBase<T> where T : Drop
     void CreateDropDownMediator()
     {
         DropDownButtonDialogViewModel buttonDialogViewModel = ViewModel.CreateDropDownViewModel();
-        DropDown = Use<IGuiDropDownManager>().TryCreateView<DropDownButtonMediator>(viewModel: buttonDialogViewModel, id: Id);
+        DropDown = Use<IGuiDropDownManager>().TryCreateView<DropDownButtonMediator>(viewModel: buttonDialogViewModel, sourceId: Id);
     }
 
     public override void Close()

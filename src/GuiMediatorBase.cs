@@ -3,15 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum ViewType
-{
-    Dialog,
-    Screen,
-    Banner,
-    Scenario,
-    Mail
-}
-
 /// <summary>
 /// Base for every view: resolves services through the container, owns button mappings and per-frame
 /// animations, and tears them down once on dispose.
@@ -117,7 +108,7 @@ public abstract class GuiMediatorBase : MonoBehaviour, IDisposable
         {
             // Only notified when a container was set; a view built without one skips the scenario
             // service.
-            this.Use<IScenarioService>().OnViewDestroyed(this);
+            this.Use<IScenarioService>().OnViewDestroyed(this as IView);
         }
         OnDispose();
         _animations.Clear();

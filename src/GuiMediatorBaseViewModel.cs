@@ -66,7 +66,7 @@ public abstract class GuiMediatorBaseViewModel<T> : GuiMediatorBase, IView
         var subViews = currentTransform.GetComponentsInChildren<MonoBehaviour>(true).OfType<IView>().ToArray();
         foreach (var subView in subViews)
         {
-            if (subView == null || subView.IsHaveViewModel)
+            if (subView == null || subView.ContainsViewModel)
             {
                 continue;
             }
@@ -132,6 +132,104 @@ public abstract class GuiMediatorBaseViewModel<T> : GuiMediatorBase, IView
         base.OnDispose();
     }
 
+    /// <summary>
+    /// The two-argument form: the binding is keyed by, and reads, the view model expression.
+    /// </summary>
+    protected void BindValueFromViewModelToView<TQ>(Action<TQ> setAction, Expression<Func<T, TQ>> bindingProp)
+    {
+        BindValueFromViewModelToView(setAction, bindingProp, bindingProp.Compile());
+    }
+
+    /// <summary>
+    /// Runs every binding once with the view model's current values.
+    /// </summary>
+    protected void RefreshBindings()
+    {
+        if (!IsHaveViewModel)
+        {
+            return;
+        }
+        foreach (var actions in _bindings.Values.ToList())
+        {
+            actions.ToList().ForEach(a => a.Execute(_viewModel));
+        }
+    }
+
+    public override void Update()
+    {
+        base.Update();
+        if (_refreshOnce && IsHaveViewModel && _viewModel.CanRefreshBindings)
+        {
+            _refreshOnce = false;
+            RefreshBindings();
+        }
+    }
+
+    public override void Close()
+    {
+        var handler = _viewCloseHandler;
+        base.Close();
+        if (handler != null)
+        {
+            handler(this);
+        }
+    }
+
+    public bool ContainsViewModel
+    {
+        get { return IsHaveViewModel; }
+    }
+
+    public IViewModel GetViewModel()
+    {
+        return _viewModel;
+    }
+
+    public Component Component
+    {
+        get { return this; }
+    }
+
+    IView IView.Next
+    {
+        get { return Next as IView; }
+        set { Next = value as GuiMediatorBase; }
+    }
+
+    string IView.PrefabName
+    {
+        get { return PrefabName; }
+        set { PrefabName = value; }
+    }
+
+    /// <summary>
+    /// The bindings run once with the current values on the next Update at which the view model
+    /// allows it (CanRefreshBindings).
+    /// </summary>
+    public void EnableOnceLateUpdateCall()
+    {
+        _refreshOnce = true;
+    }
+
+    event Action<IView> IView.CloseHandler
+    {
+        add { _viewCloseHandler += value; }
+        remove { _viewCloseHandler -= value; }
+    }
+
+    public void ClearCloseHandler()
+    {
+        _viewCloseHandler = null;
+        CloseHandler = null;
+    }
+
+    public GuiWindowPermissions Permissions { get; private set; }
+
+    public void SetPermissions(GuiWindowPermissions permissions)
+    {
+        Permissions = permissions;
+    }
+
     protected void BindValueFromViewModelToView<TQ>( Action<TQ> setAction,
         Expression<Func<T, TQ>> bindingProp, Func<T, TQ> bindingExpr)
     {
@@ -148,7 +246,9 @@ public abstract class GuiMediatorBaseViewModel<T> : GuiMediatorBase, IView
     }
 
 
-    private Dictionary<string, List<IPair<T>>> _bindings;
+    private Dictionary<string, List<IPair<T>>> _bindings = new Dictionary<string, List<IPair<T>>>();
+    private Action<IView> _viewCloseHandler;
+    private bool _refreshOnce;
     private IViewModelFactory _factory;
     private T _viewModel;
 

@@ -1,4 +1,3 @@
-using Dragonlands.Binding;
 using Garsatia.Core.Config;
 using Garsatia.Core.Facade;
 using Garsatia.Gui;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Dragonlands.Binding;
 using Garsatia.Core.Config;
 using Garsatia.Core.Facade;
 using Guilds.Models;

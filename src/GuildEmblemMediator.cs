@@ -182,7 +182,7 @@ public class GuildEmblemMediator : View<GuildEmblemViewModel>
         {
             var dropDownManager = Use<IGuiDropDownManager>();
             var instanceId = ButtonForAnchor.GetInstanceID();
-            var view = dropDownManager.TryCreateView<GuildEmblemColorsDropDownDialogMediator>(dropdownAnchorObjectId: instanceId);
+            var view = dropDownManager.TryCreateView<GuildEmblemColorsDropDownDialogMediator>(sourceId: instanceId);
             if (view == null)
             {
                 yield break;

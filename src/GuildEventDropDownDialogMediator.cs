@@ -1,5 +1,4 @@
 using System;
-using Dragonlands.Binding;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Guilds.Models;
-using Dragonlands.Binding;
 using Garsatia.Core.Config;
 using Garsatia.Core.Facade;
 

@@ -21,4 +21,10 @@ public interface IDialogManager : IGuiMediatorManager
     T Find<T>() where T : class, IView;
 
     IView Find(Type type);
+
+    /// <summary>
+    /// Opens a dialog of type T (on the prefab given, else its own) as the show method says; the
+    /// callback runs when it comes to the front.
+    /// </summary>
+    T ShowDialog<T>(GameObject prefab = null, ShowMethod showMethod = ShowMethod.Queued, Action<T> callback = null) where T : class, IView;
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Raises OnPropertyChanged so listeners can react to changed values.
 /// </summary>
-public interface IPropertyChanged
+public partial interface IPropertyChanged
 {
 	event PropertyEventHandler OnPropertyChanged;
 }

@@ -1,5 +1,4 @@
 using System;
-using Gui;
 using UnityEngine;
 
 public interface IScenarioService : IViewService, IResettable, IServiceBase{

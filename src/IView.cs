@@ -62,5 +62,7 @@ public enum ViewType {
     ChildComponent,
     Effect,
     SceneObject,
-    Scenario
+    Scenario,
+    Banner,
+    Mail
 }

@@ -7,4 +7,3 @@ public enum ListChangedEvent {
     Sorted
 }
 
-public delegate void ListEventHandler(ListChangedEventArgs eventArgs);

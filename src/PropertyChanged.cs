@@ -3,7 +3,7 @@
 /// controls that a property has changed
 /// </summary>	
 
-public interface IPropertyChanged {
+public partial interface IPropertyChanged {
     event PropertyEventHandler PropertyChanged;
 }
 

@@ -1,0 +1,5 @@
+// Stand-in for the game's GUI framework: the older name of the GUI manager, the component the
+// scene holds; everything is GuiManager's.
+public class GUIManager : GuiManager
+{
+}

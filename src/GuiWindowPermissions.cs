@@ -1,0 +1,10 @@
+// Stand-in for the game's GUI framework: what a window lets the player do.
+using System;
+
+[Flags]
+public enum GuiWindowPermissions
+{
+    None = 0,
+    Read = 1,
+    Write = 2
+}

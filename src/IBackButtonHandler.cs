@@ -1,0 +1,5 @@
+// Stand-in for the game's GUI framework: a view that handles the back key itself.
+public interface IBackButtonHandler
+{
+    void OnBackButton();
+}
