@@ -1,8 +1,8 @@
-// Stand-in for the game's performance statistics sender: writes fps/memory metrics and the
-// events it is given to the log.
+// Stand-in for the game's performance statistics sender: writes the fps and memory metrics to
+// the log (it takes no user events).
 public class PerformanceStatSender : Garsatia.Core.Log.VerticaLogSender
 {
-    public PerformanceStatSender() : base("performance", UserEventType.cpu_data_dragonlands)
+    public PerformanceStatSender() : base("performance")
     {
     }
 

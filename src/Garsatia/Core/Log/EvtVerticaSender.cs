@@ -3,7 +3,7 @@ namespace Garsatia.Core.Log
 {
     public class EvtVerticaSender : VerticaLogSender
     {
-        public EvtVerticaSender() : base("evt")
+        public EvtVerticaSender() : base("evt", null)
         {
         }
     }
