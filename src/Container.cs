@@ -1,5 +1,5 @@
 // Stand-in for the game's service container: maps service types to one shared instance each,
-// created on first use (a MonoBehaviour service gets its own GameObject).
+// created on first use (a MonoBehaviour service on a GameObject, see CreateMonoObjectAttribute).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,8 +134,17 @@ public class Container : IServiceContainer
     {
         if (typeof(Component).IsAssignableFrom(impl))
         {
-            GameObject go = new GameObject(impl.Name);
-            UnityEngine.Object.DontDestroyOnLoad(go);
+            // [CreateMonoObject] names the object (several services may share one) and whether it
+            // outlives scene loads; otherwise the service gets its own lasting object.
+            CreateMonoObjectAttribute place = (CreateMonoObjectAttribute)Attribute.GetCustomAttribute(impl, typeof(CreateMonoObjectAttribute));
+            string name = place != null ? place.ObjectName : impl.Name;
+            GameObject go = place != null ? GameObject.Find(name) : null;
+            if (go == null)
+            {
+                go = new GameObject(name);
+                if (place == null || place.DontDestroyOnLoad)
+                    UnityEngine.Object.DontDestroyOnLoad(go);
+            }
             return go.AddComponent(impl);
         }
         var withContainer = impl.GetConstructor(new[] { typeof(IServiceContainer) });
