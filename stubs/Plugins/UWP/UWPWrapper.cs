@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.Reflection;
+using UnityEngine;
 
 namespace UWP
 {
@@ -51,6 +52,12 @@ namespace UWP
         public static MethodInfo Method(Delegate del)
         {
             return del.Method;
+        }
+
+        /// <summary>Frees the assets nothing uses any more; the caller only names who asks.</summary>
+        public static void UnloadUnusedAssets(MonoBehaviour caller)
+        {
+            Resources.UnloadUnusedAssets();
         }
 
         public static UnicodeCategory GetUnicodeCharCategory(char c)

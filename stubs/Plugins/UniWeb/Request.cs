@@ -1,10 +1,11 @@
 // Stand-in for UniWeb's Request: sends the request through System.Net.Http and is polled through isDone.
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace HTTP
 {
@@ -20,14 +21,22 @@ namespace HTTP
 
         private readonly string mMethod;
         private readonly string mUri;
-        private byte[] mBody;
-        private Dictionary<string, string> mHeaders = new Dictionary<string, string>();
+        private readonly HttpContent mBody;
         private volatile bool mDone;
 
         public Request(string method, string uri)
         {
             mMethod = method;
             mUri = uri;
+        }
+
+        /// <summary>A POST of the form's fields.</summary>
+        public Request(string uri, WWWForm form)
+            : this("POST", uri)
+        {
+            // The engine stand-in keeps the form's encoding to itself (WWWForm.Content), so it is
+            // read through reflection rather than encoded a second time here.
+            mBody = (HttpContent)typeof(WWWForm).GetMethod("Content", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
         }
 
         public bool isDone
@@ -55,20 +64,7 @@ namespace HTTP
                 using (var message = new HttpRequestMessage(new HttpMethod(mMethod), mUri))
                 {
                     client.Timeout = timeout > 0 ? TimeSpan.FromSeconds(timeout) : Timeout.InfiniteTimeSpan;
-                    string contentType = null;
-                    foreach (KeyValuePair<string, string> header in mHeaders)
-                    {
-                        if (string.Equals(header.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
-                            contentType = header.Value;
-                        else
-                            message.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                    }
-                    if (mBody != null)
-                    {
-                        message.Content = new ByteArrayContent(mBody);
-                        if (contentType != null)
-                            message.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
-                    }
+                    message.Content = mBody;
                     try
                     {
                         using (HttpResponseMessage answer = await client.SendAsync(message).ConfigureAwait(false))
