@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Text;
 using Device;
 using Garsatia.Core.Log;
-using Holoville.HOTween.Core;
 using Network.WebRequestBridge;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using Scripts.Gui.Dialog.Wrappers;

@@ -1,5 +1,5 @@
-// Stand-in for HOTween (Holoville.HOTween.Core): the callback types a tween calls.
-namespace Holoville.HOTween.Core
+// Stand-in for HOTween (Holoville.HOTween): the callback types a tween calls.
+namespace Holoville.HOTween
 {
     public class TweenDelegate
     {

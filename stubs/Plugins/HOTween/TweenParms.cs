@@ -1,6 +1,5 @@
 // Stand-in for HOTween (Holoville.HOTween): the settings of one tween, the properties it moves and its callbacks.
 using System.Collections.Generic;
-using Holoville.HOTween.Core;
 
 namespace Holoville.HOTween
 {
