@@ -12,7 +12,6 @@ namespace Guilds
     using GuildChat;
     using GuildChat.uGUI;
     using Holoville.HOTween;
-    using Holoville.HOTween.Core;
     using uGUI.Carousel;
 
     [MediatorUguiAttribute(0.5f)]
