@@ -156,7 +156,8 @@ public class LocalResourceLoader
 
     public UnityEngine.Object LoadLocalAsset(string _bundle, AssetInfo _asset)
     {
-        return null;
+        // The bundle's folder under Resources/ (Assets/Bundles/<bundle> without "Assets/").
+        return Resources.Load(GetLocalResourceFolder(_bundle).Substring("Assets/".Length) + _asset.LocalDir + "/" + _asset.Name);
     }
 
     /// <summary>

@@ -62,20 +62,20 @@ namespace PriteRen.Loading
 		/// Получает список имен ресурсов для указанного бандла.
 		/// </summary>
 		/// <param name="name">Имя бандла.</param>
-		public IEnumerable<AssetInfo> GetResourcesNamesFromBundle(string name)
+		public virtual IEnumerable<AssetInfo> GetResourcesNamesFromBundle(string name)
 		{
 			// Unknown bundles give an empty list; known ones give a read-only view of the stored
 			// list.
 			return _resInBundles.ContainsKey(name) ? _resInBundles[name].AsReadOnly() : new List<AssetInfo>();
 		}
 		
-		public int GetBundleVersionByName(string name)
+		public virtual int GetBundleVersionByName(string name)
 		{
 			// Unlike GetResourceVersion, an unknown bundle gives 0 here, not -1.
 			return _assetVersions.ContainsKey(name) ? _assetVersions[name].Key : 0;
 		}
 			
-		public string GetBundleCrc(string bundleName)
+		public virtual string GetBundleCrc(string bundleName)
 		{
 			if (!_assetVersions.ContainsKey(bundleName))
 			{
@@ -95,7 +95,7 @@ namespace PriteRen.Loading
 		public abstract bool IsUnCached(string name);
 		public abstract bool IsUnloadable(string name);
 
-		public bool AssetExists(string assetName)
+		public virtual bool AssetExists(string assetName)
 		{
 			// Scans every bundle on each call, so the cost grows with the total number of assets.
 			return _resInBundles.Any((_pair) => _pair.Value.Any((_info) => _info.Name == assetName));
@@ -119,17 +119,17 @@ namespace PriteRen.Loading
 				{
 					try
 					{
-						_internalConfig = PriteRen.Utils.JsonUtils.Deserialize<InnerResourceConfig>(manifestText);
+						_internalConfig = Utils.JsonUtils.Deserialize<InnerResourceConfig>(manifestText);
 					}
 					catch (Exception)
 					{
-						DebugLogs.D.Log(DebugConstants.Resources, "Inner manifest load error!");
+						DebugLogs.D.Log(DebugTags.Resources, "Inner manifest load error!");
 					}
 				}
 			}
 			else
 			{
-				DebugLogs.D.Log(DebugConstants.Resources, "Не удалось найти файл манифест по вшитым ресурсам");
+				DebugLogs.D.Log(DebugTags.Resources, "Не удалось найти файл манифест по вшитым ресурсам");
 			}
 		}
 		
@@ -152,7 +152,7 @@ namespace PriteRen.Loading
 		/// Returns the first bundle that contains the asset; an asset listed in several bundles
 		/// always resolves to the same one.
 		/// </summary>
-		public string GetBundleName(string prefabName)
+		public virtual string GetBundleName(string prefabName)
 		{
 			foreach (var bundlePair in _resInBundles)
 			{
@@ -165,11 +165,11 @@ namespace PriteRen.Loading
 				}
 			}
 			
-			DebugLogs.D.LogWarning(DebugConstants.Common, "Asset not found in bundles: " + prefabName);
+			DebugLogs.D.LogWarning(DebugTags.Common, "Asset not found in bundles: " + prefabName);
 			return null;
 		}
 		
-		public IEnumerable<AssetInfo> GetNeighbourAssets(string assetName)
+		public virtual IEnumerable<AssetInfo> GetNeighbourAssets(string assetName)
 		{
 			var bundleName = GetBundleName(assetName);
 			if (string.IsNullOrEmpty(bundleName) || !_resInBundles.ContainsKey(bundleName))

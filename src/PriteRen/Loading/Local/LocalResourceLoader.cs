@@ -79,7 +79,7 @@ namespace PriteRen.Loading.Local
 				if (!string.IsNullOrEmpty(assetName))
 				{
 					string directory = ExtractAttribute(node, "dir");
-					return new AssetInfo(assetName, directory);
+					return new AssetInfo(assetName, new PriteRen.Bundling.Bundle(directory));
 				}
 			}
 
@@ -110,7 +110,7 @@ namespace PriteRen.Loading.Local
 		public void LoadLocal(OneRes toLoad, Dictionary<string, List<AssetInfo>> resInBoundles)
 		{
 			var resFolder = GetLocalResourceFolder(toLoad.Name);
-			DebugLogs.D.Log(DebugConstants.Resources, "Loading local " + toLoad.Name + "  path: " + resFolder);
+			DebugLogs.D.Log(DebugTags.Resources, "Loading local " + toLoad.Name + "  path: " + resFolder);
 			var content = Resources.LoadAssetAtPath(resFolder + "/content.xml", typeof(TextAsset)) as TextAsset;
 			if (!resInBoundles.ContainsKey(toLoad.Name))
 			{
@@ -160,7 +160,7 @@ namespace PriteRen.Loading.Local
 						return true;
 					}
 					
-					DebugLogs.D.LogWarning(DebugConstants.Resources, "No resource with name: " + name);
+					DebugLogs.D.LogWarning(DebugTags.Resources, "No resource with name: " + name);
 				}
 			}
 			
@@ -169,7 +169,8 @@ namespace PriteRen.Loading.Local
 
 		public UnityEngine.Object LoadLocalAsset(string bundle, AssetInfo asset)
 		{
-			return null;
+			// The bundle's folder under Resources/ (Assets/Bundles/<bundle> without "Assets/").
+			return Resources.Load(GetLocalResourceFolder(bundle).Substring("Assets/".Length) + asset.Bundle.Dir + "/" + asset.Name);
 		}
 
 		/// <summary>

@@ -44,7 +44,7 @@ namespace PriteRen.Loading.Local
 			Network.WebRequestBridge.AWebRequest webRequest = _container.Use<Network.WebRequestBridge.IRequestFactory>().CreateWebRequest(
 				_container.Use<IConfig>().ManifestURL, _container);
 
-			DebugLogs.D.Log(DebugConstants.Resources, "start loading manifest:" + _container.Use<IConfig>().ManifestURL);
+			DebugLogs.D.Log(DebugTags.Resources, "start loading manifest:" + _container.Use<IConfig>().ManifestURL);
 
 			BundleLoader loader = new BundleLoader();
 			loader.OnComplete += ProcessInitialLoading;
@@ -54,7 +54,7 @@ namespace PriteRen.Loading.Local
 
 		private void LoaderOnError(RequestLoader requestLoader)
 		{
-			DebugLogs.D.Log(DebugConstants.Resources, "manifest loading error. script version will be in the content file");
+			DebugLogs.D.Log(DebugTags.Resources, "manifest loading error. script version will be in the content file");
 			// On failure the script version stays at -1, so the script bundle is registered with
 			// version -1.
 			this.InvokeInitDoneEvent(ParseContent());
@@ -66,7 +66,7 @@ namespace PriteRen.Loading.Local
 		/// <param name="manifest">Полученные данные.</param>
 		private void ProcessInitialLoading(RequestLoader manifest)
 		{
-			DebugLogs.D.Log(DebugConstants.Resources, "manifest loaded");
+			DebugLogs.D.Log(DebugTags.Resources, "manifest loaded");
 			bool error = false;
 			string wwwText = string.Empty;			
 			// Reading RawData can throw; the loader is closed in every case before the result is
@@ -77,7 +77,7 @@ namespace PriteRen.Loading.Local
 			}
 			catch (Exception ex)
 			{
-				DebugLogs.D.Log(DebugConstants.Resources, "ManifestParse: " + ex.Message);
+				DebugLogs.D.Log(DebugTags.Resources, "ManifestParse: " + ex.Message);
 				error = true;
 			}
 			finally
@@ -116,7 +116,7 @@ namespace PriteRen.Loading.Local
 			}
 			catch (Exception)
 			{
-				DebugLogs.D.Log(DebugConstants.Resources, "Manifest parse error!");				
+				DebugLogs.D.Log(DebugTags.Resources, "Manifest parse error!");				
 			}
 
 			if (jObject != null)
@@ -159,7 +159,7 @@ namespace PriteRen.Loading.Local
 		/// <returns>Список ресурсов, которые нужно загружать при старте игры.</returns>
 		private List<OneRes> ParseContent()
 		{
-			DebugLogs.D.Log(DebugConstants.Resources, "ParseContent");
+			DebugLogs.D.Log(DebugTags.Resources, "ParseContent");
 			List<OneRes> loadOnStart = new List<OneRes>();
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
@@ -171,7 +171,7 @@ namespace PriteRen.Loading.Local
 			{
 			}
 			string resourceToLoad = "Assets/Bundles/" + (HDMode ? CONTENT_ANDROID_NAME : webMode ? CONTENT_WEB_NAME : CONTENT_NAME) + ".xml";
-			DebugLogs.D.Log(DebugConstants.Resources, "content to load: " + resourceToLoad);
+			DebugLogs.D.Log(DebugTags.Resources, "content to load: " + resourceToLoad);
 			var content = Resources.LoadAssetAtPath(resourceToLoad, typeof(TextAsset)) as TextAsset;
 			// A missing content file yields no bundles to load at start, and the bundle map stays
 			// as it was.
@@ -220,7 +220,7 @@ namespace PriteRen.Loading.Local
 					child.LoadOnStart = Convert.ToBoolean(node.Attributes["LoadOnStart"].Value);
 					if (child.Name.Contains("ShopIcons.unity3d"))
 					{						
-						DebugLogs.D.Log(DebugConstants.Resources, "Force load shop atlas");
+						DebugLogs.D.Log(DebugTags.Resources, "Force load shop atlas");
 						// Once the shop icons bundle finishes loading, the "shop_icons" asset is
 						// requested with an empty callback so that it gets loaded.
 						child.OnDone.Add(delegate {ResourceStorage.Instance.Get("shop_icons", _g => {});});						

@@ -41,7 +41,7 @@ namespace PriteRen.Loading.Local
 
 		public override bool StartLoadingBundle(OneRes resource, string crc = "")
 		{
-			DebugLogs.D.Log(DebugConstants.Resources, resource.Name + " start loading");
+			DebugLogs.D.Log(DebugTags.Resources, resource.Name + " start loading");
 
 			if (string.IsNullOrEmpty(resource.Name))
 			{

@@ -52,7 +52,7 @@ namespace PriteRen.Loading.Remote
 			Network.WebRequestBridge.AWebRequest webRequest = this._container.Use<Network.WebRequestBridge.IRequestFactory>().CreateWebRequest(
 				this._container.Use<IConfig>().ManifestURL, _container);
 									
-			DebugLogs.D.Log(DebugConstants.Resources, "start loading manifest:" + _container.Use<IConfig>().ManifestURL);
+			DebugLogs.D.Log(DebugTags.Resources, "start loading manifest:" + _container.Use<IConfig>().ManifestURL);
 			
 			BundleLoader loader = new BundleLoader();
 			loader.OnComplete += ProcessInitialLoading;
@@ -62,7 +62,7 @@ namespace PriteRen.Loading.Remote
 
 		private void LoaderOnError(RequestLoader requestLoader)
 		{
-			DebugLogs.D.Log(DebugConstants.Resources, "manifest loading error. script version will be in the content file");				
+			DebugLogs.D.Log(DebugTags.Resources, "manifest loading error. script version will be in the content file");				
 			// Without the manifest the script version stays at -1, but the content bundle is still
 			// requested.
 			this.InitContentLoader();
@@ -74,7 +74,7 @@ namespace PriteRen.Loading.Remote
 		/// <param name="manifest">Полученные данные.</param>
 		private void ProcessInitialLoading(RequestLoader manifest)
 		{
-			DebugLogs.D.Log(DebugConstants.Resources, "manifest loaded");
+			DebugLogs.D.Log(DebugTags.Resources, "manifest loaded");
 			bool error = false;
 			string wwwText = string.Empty;			
 			try
@@ -83,7 +83,7 @@ namespace PriteRen.Loading.Remote
 			}
 			catch (Exception ex)
 			{
-				DebugLogs.D.Log(DebugConstants.Resources, "ManifestParse: " + ex.Message);
+				DebugLogs.D.Log(DebugTags.Resources, "ManifestParse: " + ex.Message);
 				error = true;
 			}
 			finally
@@ -122,7 +122,7 @@ namespace PriteRen.Loading.Remote
 			}
 			catch (Exception)
 			{
-				DebugLogs.D.Log(DebugConstants.Resources, "Manifest parse error!");				
+				DebugLogs.D.Log(DebugTags.Resources, "Manifest parse error!");				
 			}
 
 			
@@ -174,7 +174,7 @@ namespace PriteRen.Loading.Remote
 			loader.OnError += this.LoaderOnError;
 			loader.Load(webRequest, CONTENT_NAME);
 			    
-			DebugLogs.D.Log(DebugConstants.Resources, "Start loading content bundle : " + resourceName);
+			DebugLogs.D.Log(DebugTags.Resources, "Start loading content bundle : " + resourceName);
 		}
 		
 		/// <summary>
@@ -185,7 +185,7 @@ namespace PriteRen.Loading.Remote
 		{
 			if (content == null)
 			{
-				DebugLogs.D.LogWarning(DebugConstants.Resources, "content is null");
+				DebugLogs.D.LogWarning(DebugTags.Resources, "content is null");
 				this.InvokeErrorEvent();
 				return;
 			}
@@ -194,7 +194,7 @@ namespace PriteRen.Loading.Remote
 			// reported as an error.
 			if (!(content is BundleLoader))
 			{
-				DebugLogs.D.LogWarning(DebugConstants.Resources, "wrong parameter type: " + content.GetType());
+				DebugLogs.D.LogWarning(DebugTags.Resources, "wrong parameter type: " + content.GetType());
 				this.InvokeErrorEvent();
 				return;
 			}
@@ -202,7 +202,7 @@ namespace PriteRen.Loading.Remote
 			BundleLoader loader = content as BundleLoader;
 			if (loader.AssetBundle == null)
 			{
-				DebugLogs.D.LogWarning(DebugConstants.Resources, "content is null");
+				DebugLogs.D.LogWarning(DebugTags.Resources, "content is null");
 				this.InvokeErrorEvent();
 				return;				
 			}
@@ -253,7 +253,7 @@ namespace PriteRen.Loading.Remote
 			{
 				throw new ArgumentNullException("config");
 			}
-			DebugLogs.D.Log(DebugConstants.Resources, "ParseContent");
+			DebugLogs.D.Log(DebugTags.Resources, "ParseContent");
 			// Seeded from the tick count, so the choice of Low variants differs from one run to
 			// the next.
 			var rnd = new System.Random(Environment.TickCount);
@@ -326,7 +326,7 @@ namespace PriteRen.Loading.Remote
 					child.LoadOnStart = Convert.ToBoolean(node.Attributes["LoadOnStart"].Value);
 					if (child.Name.Contains("ShopIcons.unity3d"))
 					{
-						DebugLogs.D.Log(DebugConstants.Resources, "Force load shop atlas");
+						DebugLogs.D.Log(DebugTags.Resources, "Force load shop atlas");
 						child.OnDone.Add(delegate { ResourceStorage.Instance.Get("shop_icons", _g => {}); });						
 					}
 				}

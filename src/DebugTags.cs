@@ -1,0 +1,8 @@
+// Stand-in for the game's log tags: the names DebugLogs.D prints before a message.
+public static class DebugTags
+{
+    public const string Common = "Common";
+    public const string Resources = "Resources";
+    public const string Request = "Request";
+    public const string Social = "Social";
+}

@@ -1,0 +1,6 @@
+// Stand-in for the game's device bridge service: the component that forwards calls to the
+// platform's native code.
+public interface IDeviceBridgeService : IServiceBase
+{
+    DeviceBridge Bridge { get; }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the game's bundle entry: one bundle of the content list, its version and CRC, the
+// loader fetching it, and the callers waiting for it.
+using System;
+using System.Collections.Generic;
+
+namespace PriteRen.Loading
+{
+    public class OneRes
+    {
+        public OneRes()
+        {
+            OnDone = new List<Action>();
+            ResToLoad = new List<string>();
+            Crc = string.Empty;
+        }
+
+        public string Name { get; set; }
+
+        public int Version { get; set; }
+
+        public string Crc { get; set; }
+
+        public bool LoadOnStart { get; set; }
+
+        public bool UnloadBundle { get; set; }
+
+        /// <summary>The assets wanted from the bundle once it is loaded.</summary>
+        public List<string> ResToLoad { get; private set; }
+
+        public List<Action> OnDone { get; private set; }
+
+        public BundleLoader ResBundle { get; set; }
+
+        /// <summary>Runs the waiting callbacks once, in the order they were added.</summary>
+        public void NotifySubscribers()
+        {
+            List<Action> callbacks = new List<Action>(OnDone);
+            OnDone.Clear();
+            foreach (Action callback in callbacks)
+                callback();
+        }
+
+        public override string ToString()
+        {
+            return Name + " ver " + Version;
+        }
+    }
+}
