@@ -26,7 +26,7 @@ public class ResourceGUIHelper :  ServiceBase, IResourceGUIHelper
     {
         get
         {
-            return Use<IQuestHintPool>();
+            return sQuestHintPool ?? Use<IQuestHintPool>();
         }
     }
 
@@ -34,15 +34,28 @@ public class ResourceGUIHelper :  ServiceBase, IResourceGUIHelper
     {
         get
         {
-            return Use<IDataCenter>().Definitions;
+            return sDefinitions ?? Use<IDataCenter>().Definitions;
         }
     }
+
+    private static IQuestHintPool sQuestHintPool;
+    private static Definitions sDefinitions;
 
     /// <summary>
     /// Initialize.
     /// </summary>
     public ResourceGUIHelper()
     {}
+
+    /// <summary>
+    /// The GUI factory's start: the quest-hint pool and the definitions the helper works with,
+    /// used before those its container holds.
+    /// </summary>
+    public static void Init(IQuestHintPool questHintPool, Definitions definitions)
+    {
+        sQuestHintPool = questHintPool;
+        sDefinitions = definitions;
+    }
 
     public override void OnContainerSet()
     {
