@@ -444,7 +444,7 @@ namespace PriteRen.Loading.CDN
                     var assetsInBundle = new List<AssetInfo>();
                     foreach (XmlNode assetNode in node)
                     {
-                        AssetInfo ai = LocalResourceLoader.ParseAssetInfoFromXml(assetNode);
+                        AssetInfo ai = Local.LocalResourceLoader.ParseAssetInfoFromXml(assetNode);
                         if (ai != null)
                         {
                             assetsInBundle.Add(ai);

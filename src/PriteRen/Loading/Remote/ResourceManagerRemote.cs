@@ -354,7 +354,7 @@ namespace PriteRen.Loading.Remote
 					var resourceNames = new List<AssetInfo>();
 					foreach (XmlNode assetNode in node)
 					{
-						AssetInfo assetInfo = LocalResourceLoader.ParseAssetInfoFromXml(assetNode);
+						AssetInfo assetInfo = Local.LocalResourceLoader.ParseAssetInfoFromXml(assetNode);
 						if (assetInfo != null)
 						{
 							resourceNames.Add(assetInfo);
