@@ -1,3 +1,4 @@
+using Common.Models;
 using Assets.Scripts.Gui.Dialog;
 using System.Collections.Generic;
 

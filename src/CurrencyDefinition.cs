@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AJSON;
 
 /// <summary>
 /// Maps each currency name to the countries and country codes it applies to.
@@ -29,13 +28,13 @@ public class CurrencyDefinition : BaseDefinition
             // through ToString.
             foreach (var country in currency.GetProperty("countries").ToList())
             {
-                Data[name].Countries.Add(country.ToString());
+                Data[name].Countries.Add(country.AsString);
             }
 
             Data[name].CountryCodes = new List<string>();
             foreach (var countryCode in currency.GetProperty("country_codes").ToList())
             {
-                Data[name].CountryCodes.Add(countryCode.ToString());
+                Data[name].CountryCodes.Add(countryCode.AsString);
             }
         }
     }

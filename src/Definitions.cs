@@ -5,11 +5,10 @@ using Common.Models;
 using Garsatia.Core.Config;
 using Assets.Scripts.GameData.Definitions;
 using Assets.Scripts.GameData.Definitions.CommonDefinition;
-using Assets.Scripts.GameData.Definitions.DLF;
 using Assets.Scripts.GameData.Definitions.GuildHelp;
 using GameData.Definitions;
 using GameData.Definitions.Events;
-using GameData.Definitions.DLF;
+using EventManager = GameData.Definitions.EventManager;
 
 /// <summary>
 /// Holds every definition parsed from the configuration script. Items with ids live in mDefs, while

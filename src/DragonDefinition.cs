@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using AJSON;
-using Assets.Scripts.Common.Definitions;
+using Common.Models;
 using Assets.Scripts.Gui.Dialog;
 using UnityEngine;
 

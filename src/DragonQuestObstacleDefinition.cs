@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.GameData.Definitions.Interface;
 using Common.Models;
 using GameData.Definitions;
 

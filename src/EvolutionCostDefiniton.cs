@@ -1,4 +1,3 @@
-using AJSON;
 using Common.Models;
 using JetBrains.Annotations;
 

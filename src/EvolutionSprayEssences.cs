@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AJSON;
 
 /// <summary>
 /// Spray essence counts, one row per element count (row numElements - 1), each indexed by the

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Assets.P31GameClient.GameData.Definitions.Interface;
 using Common.Models;
 using UnityEngine;
-using GameData.Parsing;
 using Assets.Scripts.Gui.Dialog;
-using Assets.P31GameClient;
 
 /// <summary>
 /// Base for placed map objects: footprint, upgrade links, ruin state and bonus texts.

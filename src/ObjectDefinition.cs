@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AJSON;
 using Assets.Scripts.Gui.Dialog;
 using Common.Models;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AJSON;
 
 /// <summary>
 /// One random egg: a number per dragon type id in dragons, plus chanceIfPresent.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AJSON;
 
 /// <summary>
 /// Random eggs keyed by egg id. Each property of the hash becomes its own egg definition, whose

@@ -1,4 +1,3 @@
-using AJSON;
 
 /// <summary>
 /// One storage level. capacity is required; UpgradeCost stays null when upgrade_cost is missing.

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.GameData.Definitions;
-using Assets.Scripts.GameData.Definitions.Interface;
-using Assets.Scripts.GameData.Parsing;
 using Common.Models;
 
 /// <summary>

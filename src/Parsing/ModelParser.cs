@@ -1,5 +1,3 @@
-using LanteVex;
-using LanteVex.HotSwap;
 using JsHelper = Scripts.Common.Helpers.JsHelper;
 
 using System;
@@ -9,7 +7,8 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
-using LanteVex.Guilds.Models;
+using Guilds.Models;
+using Guilds.Attributes;
 using Parsing.Converters;
 using Parsing.Attributes;
 using System.Linq.Expressions;

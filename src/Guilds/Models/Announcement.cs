@@ -1,5 +1,6 @@
 using Parsing;
 using Parsing.Attributes;
+using Guilds.Attributes;
 
 namespace Guilds.Models
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Parsing;
 using Parsing.Attributes;
+using Guilds.Attributes;
 
 namespace Guilds.Models
 {

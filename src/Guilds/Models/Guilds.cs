@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Parsing;
 using Parsing.Attributes;
+using Guilds.Attributes;
 
 namespace Guilds.Models
 {

@@ -1,8 +1,8 @@
 using Assets.Scripts.Gui.Dialog;
 using Common.Models;
 using GameData.Definitions.LibraryUpgradesDefinition;
-using GameData.Parsing;
-using GameData.Parsing.Attributes;
+using Parsing;
+using Guilds.Attributes;
 using UnityEngine;
 
 namespace GameData.Definitions.LibraryUpgradesDefinition

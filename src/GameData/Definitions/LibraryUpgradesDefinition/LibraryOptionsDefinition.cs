@@ -1,5 +1,5 @@
 using GameData.Definitions.LibraryUpgradesDefinition;
-using GameData.Parsing;
+using Parsing;
 
 namespace GameData.Definitions.LibraryUpgradesDefinition
 {

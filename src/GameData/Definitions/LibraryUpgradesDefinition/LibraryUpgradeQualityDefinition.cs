@@ -1,7 +1,7 @@
 using Common.Models;
 using GameData.Definitions.LibraryUpgradesDefinition;
-using GameData.Parsing;
-using GameData.Parsing.Attributes;
+using Parsing;
+using Guilds.Attributes;
 
 namespace GameData.Definitions.LibraryUpgradesDefinition
 {

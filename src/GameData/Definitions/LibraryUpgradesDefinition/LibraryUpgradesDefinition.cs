@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GameData.Definitions.LibraryUpgradesDefinition;
-using GameData.Parsing;
+using Parsing;
 
 namespace GameData.Definitions.LibraryUpgradesDefinition
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.GameData.Parsing;
 
 namespace Assets.Scripts.GameData.Definitions.GuildHelp
 {

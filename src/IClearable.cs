@@ -1,0 +1,5 @@
+// Stand-in for the game's model interfaces: a model or service whose state Clear resets.
+public interface IClearable
+{
+    void Clear();
+}
