@@ -92,17 +92,21 @@ namespace Server
             }
         }
 
-        /// <summary>Listens on a free port of 127.0.0.1 and returns the base URL.</summary>
-        public string Start()
+        /// <summary>Listens on 127.0.0.1 (on the given port, else a free one) and returns the base URL.</summary>
+        public string Start(int fixedPort = 0)
         {
             if (_listener != null)
                 return BaseUrl;
             for (int attempt = 0; ; attempt++)
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                int port = fixedPort;
+                if (port == 0)
+                {
+                    var probe = new TcpListener(IPAddress.Loopback, 0);
+                    probe.Start();
+                    port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                    probe.Stop();
+                }
                 var listener = new HttpListener();
                 listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
                 try
@@ -112,7 +116,7 @@ namespace Server
                 catch (HttpListenerException)
                 {
                     listener.Close();
-                    if (attempt < 10)
+                    if (fixedPort == 0 && attempt < 10)
                         continue;
                     throw;
                 }

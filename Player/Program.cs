@@ -1,0 +1,65 @@
+// The start: does the engine's part for the game. It starts the server stand-in where the client
+// config's connection points, builds what the scene holds (the Core object with its serialized
+// references) and runs frames until the loading screen closes.
+using System;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    private const int MaxFrames = 30 * 120;
+
+    public static int Main(string[] args)
+    {
+        // The status URL comes from the client config, as the game reads it.
+        TextAsset config = Resources.Load<TextAsset>("Content/config");
+        JObject doc = JObject.Parse(config.text);
+        Uri statusUrl = new Uri((string)doc["connections"][(string)doc["currentConnection"]]);
+
+        Server.GameServer server = new Server.GameServer();
+        server.Start(statusUrl.IsLoopback ? statusUrl.Port : 0);
+        Console.WriteLine("Server stand-in at " + server.StatusUrl + ", data in " + Application.persistentDataPath);
+
+        Type coreType = Assembly.Load("Assembly-CSharp").GetType("Core");
+        if (coreType == null)
+        {
+            Console.WriteLine("Core is not in the build yet (see NotBuilt.props): nothing to start.");
+            server.Stop();
+            return 1;
+        }
+
+        GameObject coreObject = new GameObject("Core");
+        Component core = coreObject.AddComponent(coreType);
+        SetSerialized(core, "mGuiManager", "GUIManager", "GUIManager");
+        SetSerialized(core, "mMemoryChart", "SimpleLineChart", "MemoryChart");
+        SetSerialized(core, "mFpsMeter", "HUDFPS", "FPS");
+
+        bool ready = EngineLoop.RunUntil(() => IsReady(core), MaxFrames);
+        Console.WriteLine(ready ? "Game ready: the main screen is up after " + Time.frameCount + " frames."
+                                : "Game not ready after " + MaxFrames + " frames.");
+        server.Stop();
+        return ready ? 0 : 2;
+    }
+
+    // The scene wires each reference to an object of its own, as the serialized scene would.
+    private static void SetSerialized(Component owner, string field, string typeName, string objectName)
+    {
+        Type type = owner.GetType().Assembly.GetType(typeName);
+        FieldInfo info = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+        if (type != null && info != null)
+            info.SetValue(owner, new GameObject(objectName).AddComponent(type));
+    }
+
+    // Core drops the loading prefab once the Initializer has finished and the loading dialog closed.
+    private static bool IsReady(Component core)
+    {
+        return Get(core, "mInitializer") != null && Get(core, "mLoadingPrefab") == null && Time.frameCount > 1;
+    }
+
+    private static object Get(Component owner, string field)
+    {
+        return owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+}
