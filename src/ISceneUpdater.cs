@@ -5,6 +5,8 @@ using Common.Helpers;
 public interface ISceneUpdater : IServiceBase, IViewService {
 
     bool SkipAuthentication { get; set; }
+    bool mReloading { get; set; }
+    bool ReloadOnNextUpdate { get; }
     GameScene CurrentScene { get; }
     GameScene PreviousScene { get; }
 
@@ -19,6 +21,7 @@ public interface ISceneUpdater : IServiceBase, IViewService {
     /// defaults to true.
     /// </summary>
     void ReloadApp(ReloadResaon reason, bool resetDlfVisitId = true, params string[] additionaVerticaData);
+    void ReloadApp(string reason, bool resetDlfVisitId = true);
 
     /// <summary>
     /// state is a nullable EventOnBattleSceneStart that defaults to null.

@@ -19,7 +19,7 @@ using Debug = UnityEngine.Debug;
 /// server-error dialogs and sends fps and memory metrics about once a minute.
 /// </summary>
 [CreateMonoObject("SceneUpdater", true)]
-public class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
+public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
 {
     public event EventHandler OnReloadApp;
     private bool _savedCrashReportState;
