@@ -1,0 +1,44 @@
+using haxe.root;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using SharedLogic;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>The shared logic over a save and definitions written as JSON (names may go unquoted).</summary>
+    internal sealed class Logic
+    {
+        public readonly LogicEnvironment Env = new LogicEnvironment();
+        public readonly LogicContext Context;
+
+        public Logic(string defs, string state, string options = "{}", string groups = null)
+        {
+            Context = new LogicContext(Env);
+            Context.init(defs, groups == null ? null : HaxeHelper.FromJson(groups));
+            Context.handle_server_response(HaxeHelper.FromJson("{state:" + state + ", options:" + options + "}"));
+            Env.commit();
+        }
+
+        public object Execute(string name, string args)
+        {
+            return Context.execute(name, HaxeHelper.FromJson(args), null);
+        }
+
+        public static object Args(string json)
+        {
+            return HaxeHelper.FromJson(json);
+        }
+
+        public static object Read(string path)
+        {
+            return globals.context.storage.getProperty(path, false);
+        }
+
+        public static void AssertJson(string expected, object actual)
+        {
+            JToken actualJson = JToken.Parse(HaxeHelper.ToJson(actual));
+            Assert.True(JToken.DeepEquals(JToken.Parse(expected), actualJson), actualJson.ToString(Formatting.None));
+        }
+    }
+}
