@@ -35,10 +35,16 @@ namespace AssemblyCSharp.Tests
             return globals.context.storage.getProperty(path, false);
         }
 
+        /// <summary>A shared-logic value (or an AJSValue) as compact JSON text.</summary>
+        public static string Json(object value)
+        {
+            return JToken.Parse(HaxeHelper.ToJson(HaxeHelper.ToHaxe(value))).ToString(Formatting.None);
+        }
+
         public static void AssertJson(string expected, object actual)
         {
-            JToken actualJson = JToken.Parse(HaxeHelper.ToJson(actual));
-            Assert.True(JToken.DeepEquals(JToken.Parse(expected), actualJson), actualJson.ToString(Formatting.None));
+            string actualJson = Json(actual);
+            Assert.True(JToken.DeepEquals(JToken.Parse(expected), JToken.Parse(actualJson)), actualJson);
         }
     }
 }

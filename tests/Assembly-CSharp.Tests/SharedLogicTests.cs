@@ -6,12 +6,12 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class SharedLogicTests
     {
-        private const string DragonDefs = "common_data:{dragons:{feeds_per_level:3}}, ruin_buildings:{buildings:{}}";
+        private const string DragonDefs = "common_data:{dragons:{feeds_per_level:3}}";
         private const string Dragon7 = "dragons:{'7':{item_id:7, type_id:'fire_dragon', feed_counter:0}}";
 
         private static Logic Obstacle()
         {
-            return new Logic("{" + DragonDefs + ", map_items:{tree:{clean_dragons:{dragons:[{}]}, states:[{}, {duration:60}]}, fire_dragon:{}}}",
+            return new Logic("{map_items:{tree:{clean_dragons:{dragons:[{}]}, states:[{}, {duration:60}]}, fire_dragon:{}}}",
                 "{map:{items:{'12':{item_id:12, type_id:'tree'}}, " + Dragon7 + "}}");
         }
 
