@@ -9,15 +9,15 @@ namespace AssemblyCSharp.Tests
     /// <summary>The shared logic over a save and definitions written as JSON (names may go unquoted).</summary>
     internal sealed class Logic
     {
-        public readonly LogicEnvironment Env = new LogicEnvironment();
         public readonly LogicContext Context;
 
         public Logic(string defs, string state, string options = "{}", string groups = null)
         {
-            Context = new LogicContext(Env);
+            LogicEnvironment env = new LogicEnvironment();
+            Context = new LogicContext(env);
             Context.init(defs, groups == null ? null : HaxeHelper.FromJson(groups));
             Context.handle_server_response(HaxeHelper.FromJson("{state:" + state + ", options:" + options + "}"));
-            Env.commit();
+            env.commit();
         }
 
         public object Execute(string name, string args)
