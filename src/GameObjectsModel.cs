@@ -26,7 +26,7 @@ public class GameObjectsModel : AContextEventHandler, IGameObjectsModel
     /// </summary>
     private Dictionary<string, Dictionary<int, bool>> _typeHash = new Dictionary<string, Dictionary<int, bool>>();
 
-    public GameObjectsModel(Definitions defs, ObjectModelFactory factory, IWorldBoundsModel worldBoundsModel)
+    public GameObjectsModel(IServiceContainer container, Definitions defs, ObjectModelFactory factory, IWorldBoundsModel worldBoundsModel) : base(container)
     {
         _defs = defs;
         _factory = factory;
@@ -164,7 +164,7 @@ public class GameObjectsModel : AContextEventHandler, IGameObjectsModel
     {
         List<DragonObjectModel> res = new List<DragonObjectModel>();
         return _items.Values.OfType<DragonObjectModel>()
-                            .Reduce(delegate(List<DragonObjectModel> acc, DragonObjectModel d)
+                            .Aggregate(res, delegate(List<DragonObjectModel> acc, DragonObjectModel d)
                                     {
 
                                         // Zero or a negative mask means "any element", so every
@@ -181,14 +181,13 @@ public class GameObjectsModel : AContextEventHandler, IGameObjectsModel
                                             return acc;
                                         }
                                         return acc;
-                                    },
-                                    res);
+                                    });
     }
 
     public bool DoWeOwnDragonsOfElements(int elements)
     {
         // Unlike the method above, a mask of zero matches nothing here.
-        return _items.Values.OfType<DragonObjectModel>().Exists(dragon => (dragon.Definition.ElementTypes & elements) != 0);
+        return _items.Values.OfType<DragonObjectModel>().Any(dragon => (dragon.Definition.ElementTypes & elements) != 0);
     }
 
     public IEnumerable<T> GetObjects<T>(Predicate<T> filter = null)
@@ -314,7 +313,7 @@ public class GameObjectsModel : AContextEventHandler, IGameObjectsModel
                 model.OnStateIdChanged += _worldBoundsModel.OnIslandSummoned;
                 if (model.StateId == (int)BaseObjectStates.ISLAND_BUILDED)
                 {
-                    _worldBoundsModel.NewIslandAddedToMap(model);
+                    _worldBoundsModel.NewIslandAddedToMap(new[] { model.TypeId });
                 }
 
                 if (OnObjectCreated != null)

@@ -13,13 +13,14 @@ public class MapModel : AContextEventHandler, IMapModel
     private readonly Definitions mDefs;
 
     [Inject]
-    private IMapFactory _mapFactory;
+    private IObjectModelFactory _mapFactory;
 
     [Inject]
     private INavigationService _navigationService;
 
-    public MapModel(Definitions _defs, ArchipelagosIndexModel _archipelagosIndex)
+    public MapModel(IServiceContainer container, Definitions _defs, ArchipelagosIndexModel _archipelagosIndex) : base(container)
     {
+        InjectAttribute.InjectInto(this, container);
         if(_defs == null)
         {
             throw new ArgumentNullException("_defs");
@@ -258,7 +259,7 @@ public class MapModel : AContextEventHandler, IMapModel
 
                 string typeId0 = propertyValue["type_id"].AsString;
 
-                MapObjectModel model = _mapFactory.CreateModel(mDefs.GetDefinition<MapObjectDefinition>(typeId0), propertyValue);
+                MapObjectModel model = (MapObjectModel)_mapFactory.Create(mDefs.GetDefinition<MapObjectDefinition>(typeId0), propertyValue);
                 // Throws if the id is already present.
                 mItems.Add(model.ItemId, model);
                 bool isActiveObject = mArchipelagosIndex.HasItem(_navigationService.CurrentArchipelago, id);
