@@ -8,6 +8,7 @@ using System.Linq;
 using GameData.Definitions;
 using View = Garsatia.Gui.View<DialogLibraryViewModel>;
 using Garsatia.Core.Config;
+using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
 
 [MediatorUguiAttribute(.5f)]
 [PlatformSpecificView(RunPlatform.All, typeof(DialogLibraryView), "DialogLibrary")]

@@ -14,6 +14,7 @@ using MessageBroker;
 using Parsing;
 using Tools;
 using UnityEngine;
+using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
 
 public class DialogLibraryViewModel : ViewModelBase
 {

@@ -10,6 +10,7 @@ using GameData.Definitions;
 using UnityEngine;
 using UnityEngine.UI;
 using uGUI;
+using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
 
 /// <summary>
 /// Card view for one library book, a child component bound to LibraryBookViewModel; each rarity

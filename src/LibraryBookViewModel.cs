@@ -9,6 +9,7 @@ using LibraryUpgrades.SharedLogic;
 using Networking.Dto;
 using Parsing;
 using UnityEngine;
+using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
 
 public class LibraryBookViewModel : ViewModelBase
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GameData.Definitions;
 using UnityEngine;
+using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
 
 public class LibraryGradeListPopupViewModel : ViewModelBase
 {
