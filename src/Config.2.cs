@@ -39,9 +39,10 @@ public partial class Config
     public bool AdsFreeEnabled { get; private set; }
     public bool AdsRealEnabled { get; private set; }
     public string AdsAppId { get; private set; }
-    public string FindGuildURL { get; private set; }
-    public string GuildsTopUrl { get; private set; }
-    public string GetGuildInfoURL { get; private set; }
+    // The guild directory's routes, served beside the app routes the status reply lists.
+    public string FindGuildURL { get { return AppURL + "guild_search"; } }
+    public string GuildsTopUrl { get { return AppURL + "guilds_top"; } }
+    public string GetGuildInfoURL { get { return AppURL + "guild_info"; } }
     public Garsatia.Core.Config.JsonConfig.GuildChat GuildChat { get; private set; }
     public bool TaxHack { get; private set; }
 

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: answers the routes the client calls (status, auth, link, init,
-// batch, switch, get_group, set_token, player_info, leaderboards, payment, ad_reward) and the CDN
+// batch, switch, get_group, set_token, player_info, leaderboards, payment, ad_reward, and the guild
+// directory: guild_search, guilds_top, guild_info, answered from the guilds in the players' states) and the CDN
 // (manifest and bundle files from a folder) over HTTP on 127.0.0.1. It keeps the players in memory
 // and runs no game rules: the client's shared logic does. Replies are JSON written with Newtonsoft.Json.
 using System;
@@ -22,7 +23,8 @@ namespace Server
         public static readonly string[] Routes =
         {
             "player_info", "leaderboard", "hybrid_users", "payment", "auth", "link", "get_group", "set_token",
-            "init", "batch", "switch", "fighting_leaderboard", "fighting_player_info", "ad_reward"
+            "init", "batch", "switch", "fighting_leaderboard", "fighting_player_info", "ad_reward",
+            "guild_search", "guilds_top", "guild_info"
         };
 
         private readonly object _lock = new object();
@@ -229,7 +231,7 @@ namespace Server
                 case "init":
                     return new JObject
                     {
-                        ["options"] = Options(),
+                        ["options"] = Options(player.Uid),
                         ["state"] = player.State.DeepClone(),
                         ["defs"] = Definitions != null ? Definitions.DeepClone() : new JObject()
                     };
@@ -252,6 +254,14 @@ namespace Server
                 case "leaderboard":
                 case "fighting_leaderboard":
                     return new JObject { ["top"] = new JArray(_players.Values.Select(p => new JObject { ["uid"] = p.Uid })) };
+                case "guild_search":
+                    return GuildSearch(form);
+                case "guilds_top":
+                    return GuildList(Guilds().OrderByDescending(g => (int?)g["level"] ?? 0).ThenByDescending(g => (int?)g["tokens_count"] ?? 0).Take(100));
+                case "guild_info":
+                    JToken ids = ParseOrText(Field(form, "ids"));
+                    var wanted = new HashSet<string>((ids is JArray ? (JArray)ids : new JArray(ids)).Select(id => (string)id));
+                    return GuildList(Guilds().Where(g => wanted.Contains((string)g["guild_id"])));
                 case "payment":
                     // No store stands behind the server: no receipt is ever found paid.
                     return new JObject { ["error_code"] = "payment_not_verified", ["message"] = "no purchase was made" };
@@ -372,14 +382,72 @@ namespace Server
             return reply;
         }
 
-        private static JObject Options()
+        /// <summary>
+        /// The guilds the server holds: each guild as the last uploaded state of one of its members
+        /// has it ("guild", with guild_id).
+        /// </summary>
+        public List<JObject> Guilds()
         {
-            return new JObject
+            var guilds = new Dictionary<string, JObject>();
+            lock (_lock)
+            {
+                foreach (ServerPlayer player in _players.Values)
+                {
+                    JObject guild = player.State["guild"] as JObject;
+                    if (guild != null && guild["guild_id"] != null)
+                        guilds[(string)guild["guild_id"]] = guild;
+                }
+            }
+            return guilds.Values.ToList();
+        }
+
+        /// <summary>
+        /// name (part of the guild name, any case) and options {MinMembersCount, MaxMembersCount,
+        /// MinLevelToJoin, GuildTypes:[..], OnlyAccessible}: the guilds that match.
+        /// </summary>
+        private JObject GuildSearch(Dictionary<string, string> form)
+        {
+            string name = Field(form, "name") ?? "";
+            JObject options = ParseOrText(Field(form, "options")) as JObject ?? new JObject();
+            JArray types = options["GuildTypes"] as JArray;
+            return GuildList(Guilds().Where(g =>
+            {
+                int members = g["guild_members"] is JObject ? ((JObject)g["guild_members"]).Count : 0;
+                return ((string)g["name"] ?? "").IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0
+                    && (options["MinMembersCount"] == null || members >= (int)options["MinMembersCount"])
+                    && (options["MaxMembersCount"] == null || members <= (int)options["MaxMembersCount"])
+                    && (options["MinLevelToJoin"] == null || ((int?)g["minimum_entry_level"] ?? 0) <= (int)options["MinLevelToJoin"])
+                    && (types == null || types.Any(t => (int)t == ((int?)g["guild_type"] ?? 0)));
+            }));
+        }
+
+        /// <summary>{guild_id: the guild with members_count and members (ids)} for each guild.</summary>
+        private static JObject GuildList(IEnumerable<JObject> guilds)
+        {
+            var reply = new JObject();
+            foreach (JObject guild in guilds)
+            {
+                var info = (JObject)guild.DeepClone();
+                JObject members = guild["guild_members"] as JObject ?? new JObject();
+                info["members_count"] = members.Count;
+                info["members"] = new JArray(members.Properties().Select(p => p.Name));
+                reply[(string)guild["guild_id"]] = info;
+            }
+            return reply;
+        }
+
+        /// <summary>The session's options; uid (the player's own id) is given at init.</summary>
+        private static JObject Options(string uid = null)
+        {
+            JObject options = new JObject
             {
                 ["server_time"] = (double)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
                 ["sq_session_id"] = Guid.NewGuid().ToString("N"),
                 ["admin"] = false
             };
+            if (uid != null)
+                options["uid"] = uid;
+            return options;
         }
 
         private static JObject Error(string code)

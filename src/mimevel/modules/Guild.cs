@@ -261,7 +261,7 @@ namespace mimevel.modules
 			check(( request != null ), "message_not_found");
 			check(( arg(request, "requester_id") != this.me() ), "self_request");
 			check(( Runtime.toInt(Reflect.field(request, "given_amount")) < Runtime.toInt(Reflect.field(request, "requested_amount")) ), "request_completed");
-			check(( global::System.Array.IndexOf(global::HaxeHelper.Elements(Reflect.field(request, "helped_users_ids")), this.me()) < 0 ), "already_helped");
+			check(( global::System.Array.IndexOf(global::HaxeHelper.Elements(Reflect.field(request, "helped_users_ids")) ?? new object[0], this.me()) < 0 ), "already_helped");
 			check(globals.context.player.have_resources(helpCost(request)), "not_enough_resources");
 		}
 		
