@@ -32,8 +32,8 @@ namespace mimevel.core
 			this.register("tick_map_item", typeof(global::mimevel.commands.first_line.TickMapItemCommand));
 			// The guild commands run the player's guild module (context.player.guild); those marked
 			// in-guild are refused outside a guild. They run and commit on the device like the others.
-			string[] guildCommands = new string[]{"createGuild", "joinOpenGuild", "respondInvite", "requestEntry", "updateMute", "updatePreferences", "receiveInvitation", "setFriends"};
-			string[] inGuildCommands = new string[]{"changeGuild", "leaveGuild", "removeGuild", "kick", "assignNewRole", "becomeHead", "announcementAdd", "announcementDelete", "sendMessage", "sendHelpRequest", "respondHelp", "recieveHelp", "respondRequestEntry", "wipeHelps"};
+			string[] guildCommands = new string[]{"createGuild", "joinOpenGuild", "respondInvite", "requestEntry", "updateMute", "updatePreferences", "receiveInvitation", "setFriends", "sendPrivateMessage", "requestFriendship", "respondRequestFriendship"};
+			string[] inGuildCommands = new string[]{"changeGuild", "leaveGuild", "removeGuild", "kick", "assignNewRole", "becomeHead", "announcementAdd", "announcementDelete", "sendMessage", "sendHelpRequest", "respondHelp", "recieveHelp", "respondRequestEntry", "wipeHelps", "invite", "releaseHelpCooldown", "fillSelfEnergyHelpRequest"};
 			foreach (string method in guildCommands)
 			{
 				this.registerGuild(method, false);
@@ -66,7 +66,7 @@ namespace mimevel.core
 		public virtual void registerGuild(string method, bool inGuild)
 		{
 			string name = "guild_" + global::System.Text.RegularExpressions.Regex.Replace(method, "([A-Z])", "_$1").ToLowerInvariant();
-			global::System.Action<object> run = (object args) => global::haxe.root.Reflect.callMethod(null, global::haxe.root.Reflect.field(global::haxe.root.globals.context.player.guild, method), new global::haxe.root.Array<object>(new object[]{args}));
+			global::System.Action<object> run = (object args) => global::haxe.root.globals.context.player.guild.__hx_invokeField(method, 0, new global::haxe.root.Array<object>(new object[]{args}));
 			global::mimevel.core.ExecutorRecord record = new global::mimevel.core.ExecutorRecord(name, null, run);
 			record.onlyInGuild = inGuild;
 			global::haxe.root.Reflect.setField(this.classBindings, name, record);

@@ -583,6 +583,55 @@ namespace mimevel.modules
 		}
 		
 		
+		/// <summary>
+		/// The invitation goes to the invitee's side as the server command guild_receive_invitation.
+		/// </summary>
+		public virtual void invite(object args)
+		{
+			this.canInvite(args);
+			globals.context.env.createServerCommand("guild_receive_invitation", this.currentGuildId(), global::mimevel.core.DataStorage.record(new object[]{"InvitorId", this.me(), "InviteeId", arg(args, "InviteeId"), "Guild", S.getProperty("guild", true)}));
+		}
+		
+		
+		public virtual void sendPrivateMessage(object args)
+		{
+			globals.context.env.createServerCommand("guild_send_private_message", this.currentGuildId(), global::CopyObject.copyObject<object>(args));
+		}
+		
+		
+		public virtual void requestFriendship(object args)
+		{
+			this.canRequestFriendship(args);
+			globals.context.env.createServerCommand("guild_request_friendship", this.currentGuildId(), global::CopyObject.copyObject<object>(args));
+		}
+		
+		
+		public virtual void respondRequestFriendship(object args)
+		{
+			string path = "guild_local.private_messages." + arg(args, "MessageId") + ".friendship_request";
+			check(S.has_property(path), "message_not_found");
+			S.set_property(path + ".state", arg(args, "State"));
+		}
+		
+		
+		public virtual void releaseHelpCooldown(object args)
+		{
+			this.canReleaseHelpCooldown(args);
+			S.set_property("guild_local.help_cooldown", null);
+		}
+		
+		
+		/// <summary>
+		/// Energy gained while the player's own energy request is open fills it.
+		/// </summary>
+		public virtual void fillSelfEnergyHelpRequest(object args)
+		{
+			string path = "guild.chat.messages." + Runtime.toString(Player.amountAt("guild.guild_members." + this.me() + ".help_request_id")) + ".help_request.given_amount";
+			check(S.has_property(path), "request_expired");
+			Player.addAt(path, intArg(args, "Energy"), false);
+		}
+		
+		
 		public virtual void setFriends(object args)
 		{
 			S.set_property("guild_local.friendship.friends", global::CopyObject.copyObject<object>(Reflect.field(args, "FriendsIds")));
