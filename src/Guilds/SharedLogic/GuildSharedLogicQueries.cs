@@ -1,100 +1,44 @@
-// Stand-in for the game's guild queries: each asks the shared logic's "guild.<name>" query through ISharedController.Query.
+// Stand-in for the game's guild queries over the shared logic: each asks the guild module's query
+// "guild.<name>" (registered in InitQueriesCommand) and parses its answer.
 using Common.Models;
+using Common.SharedLogic;
 using Guilds.Models;
 using Guilds.Models.Services;
-using LibraryUpgrades.SharedLogic;
 
 namespace Guilds.SharedLogic
 {
-    public class GuildSharedLogicQueries : ServiceBase, IGuildSharedLogicQueries
+    internal class GuildSharedLogicQueries : SharedLogicQueries, IGuildSharedLogicQueries
     {
-        public CanRequestHelpQueryData CanRequestHelp(GuildHelpRequestArguments arguments)
+        public CanRequestHelpQueryData CanRequestHelp(GuildHelpRequestArguments arguments) { return Query<CanRequestHelpQueryData>("guild.canRequestHelp", arguments); }
+        public ErrorCode CanHelp(GuildHelpResponseArguments arguments) { return Query<ErrorCode>("guild.canHelp", arguments); }
+        public bool IsAbleToRevieveHelp() { return Query<bool>("guild.isAbleToRecieveHelp"); }
+        public ErrorCode CanCreateGuild(GuildCreationArguments arguments) { return Query<ErrorCode>("guild.canCreateGuild", arguments); }
+        public ErrorCode CanAssignNewRole(RoleChangingArguments arguments) { return Query<ErrorCode>("guild.canAssignNewRole", arguments); }
+        public ErrorCode CanJoinOpenGuild(JoinOpenGuildArguments arguments) { return Query<ErrorCode>("guild.canJoinOpenGuild", WithGuild(arguments)); }
+        public ErrorCode CanRequestEntry(EntryRequestArguments arguments) { return Query<ErrorCode>("guild.canRequestEntry", arguments); }
+        public ErrorCode CanRespondInvite(InvitationResponseArguments arguments) { return Query<ErrorCode>("guild.canRespondInvite", arguments); }
+        public ErrorCode CanRespondRequestEntry(EntryResponseArguments arguments) { return Query<ErrorCode>("guild.canRespondRequestEntry", arguments); }
+        public ErrorCode CanKick(KickingArguments arguments) { return Query<ErrorCode>("guild.canKick", arguments); }
+        public ErrorCode CanLeaveGuild(GuildLeavingArguments arguments) { return Query<ErrorCode>("guild.canLeaveGuild", arguments); }
+        public ErrorCode CanRemoveGuild(GuildRemovementArguments arguments) { return Query<ErrorCode>("guild.canRemoveGuild", arguments); }
+        public ErrorCode CanReleaseHelpCooldown(ReleaseHelpCooldownArguments arguments) { return Query<ErrorCode>("guild.canReleaseHelpCooldown", arguments); }
+        public ErrorCode CanInvite(InvitationRequestArguments arguments) { return Query<ErrorCode>("guild.canInvite", arguments); }
+        public ErrorCode HasNonExpiredHelpRequest() { return Query<ErrorCode>("guild.hasNonExpiredHelpRequest"); }
+
+        /// <summary>The join check reads the guild joined, as the join command carries it.</summary>
+        private JoinOpenGuildWithGuild WithGuild(JoinOpenGuildArguments arguments)
         {
-            return Use<Parsing.IModelParser>().Parse<CanRequestHelpQueryData>(Ask("guild.canRequestHelp", arguments));
+            return new JoinOpenGuildWithGuild
+            {
+                IncomerId = arguments.IncomerId, InvitingGuildId = arguments.InvitingGuildId, EntryWay = arguments.EntryWay,
+                StatisticsInfo = arguments.StatisticsInfo,
+                Guild = ((GuildService)Use<IGuildService>()).StoredGuild(arguments.InvitingGuildId.ToString())
+            };
         }
 
-        public ErrorCode CanHelp(GuildHelpResponseArguments arguments)
+        private class JoinOpenGuildWithGuild : JoinOpenGuildArguments
         {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canHelp", arguments)));
-        }
-
-        public bool IsAbleToRevieveHelp()
-        {
-            AJSValue value = Ask("guild.isAbleToRecieveHelp", null);
-            return !value.IsNull && value.AsBool;
-        }
-
-        public ErrorCode CanCreateGuild(GuildCreationArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canCreateGuild", arguments)));
-        }
-
-        public ErrorCode CanAssignNewRole(RoleChangingArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canAssignNewRole", arguments)));
-        }
-
-        public ErrorCode CanJoinOpenGuild(JoinOpenGuildArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canJoinOpenGuild", arguments)));
-        }
-
-        public ErrorCode CanRequestEntry(EntryRequestArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canRequestEntry", arguments)));
-        }
-
-        public ErrorCode CanRespondInvite(InvitationResponseArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canRespondInvite", arguments)));
-        }
-
-        public ErrorCode CanRespondRequestEntry(EntryResponseArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canRespondRequestEntry", arguments)));
-        }
-
-        public ErrorCode CanKick(KickingArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canKick", arguments)));
-        }
-
-        public ErrorCode CanLeaveGuild(GuildLeavingArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canLeaveGuild", arguments)));
-        }
-
-        public ErrorCode CanRemoveGuild(GuildRemovementArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canRemoveGuild", arguments)));
-        }
-
-        public ErrorCode CanReleaseHelpCooldown(ReleaseHelpCooldownArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canReleaseHelpCooldown", arguments)));
-        }
-
-        public ErrorCode CanInvite(InvitationRequestArguments arguments)
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.canInvite", arguments)));
-        }
-
-        public ErrorCode HasNonExpiredHelpRequest()
-        {
-            return LibrarySharedLogicQueries.ToErrorCode(Code(Ask("guild.hasNonExpiredHelpRequest", null)));
-        }
-
-        private AJSValue Ask(string name, ServiceArguments arguments)
-        {
-            if (arguments == null)
-                return Use<ISharedController>().Query(name);
-            arguments.Time = Use<ISharedController>().GetServerTimeNow();
-            return Use<ISharedController>().Query(name, LibrarySharedLogicCommands.ToParams(arguments));
-        }
-
-        private static string Code(AJSValue value)
-        {
-            return value.IsNull ? null : value.AsString;
+            public object Guild { get; set; }
         }
     }
 }
