@@ -1,6 +1,5 @@
 using Guilds.Models;
 using Garsatia.Core.Config;
-using Garsatia.Core.Facade;
 
 /// <summary>
 /// View model for the guild event drop-down. It adds only the event id.

@@ -1,4 +1,3 @@
-using Game.Plarform;
 
 /// <summary>
 /// Returns an AServiceCall for a CustomService id, like IServiceCenter.

@@ -1,4 +1,3 @@
-using ScriptableData;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using Assets.Scripts.Guilds.Infrastructure.Time;
-using Guilds.Infrastructure.Time;
 
 namespace Guilds.Models
 {

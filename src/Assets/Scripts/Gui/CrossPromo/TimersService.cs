@@ -1,4 +1,3 @@
-using Dragonlands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
