@@ -30,6 +30,12 @@ namespace mimevel.core
 			this.register("buy_egg", typeof(global::mimevel.commands.first_line.BuyEggCommand));
 			this.register("hatch_dragon", typeof(global::mimevel.commands.first_line.HatchDragonCommand));
 			this.register("tick_map_item", typeof(global::mimevel.commands.first_line.TickMapItemCommand));
+			// The DLF commands keep the names the client sends.
+			this.register("DLFStartBattle", typeof(global::mimevel.commands.dlf.DLFStartBattleCommand));
+			this.register("DLFTurnAction", typeof(global::mimevel.commands.dlf.DLFTurnActionCommand));
+			this.register("DLFEndBattle", typeof(global::mimevel.commands.dlf.DLFEndBattleCommand));
+			this.register("DLFUpdateLeague", typeof(global::mimevel.commands.dlf.DLFUpdateLeagueCommand));
+			this.register("DLFUpdateEnergy", typeof(global::mimevel.commands.dlf.DLFUpdateEnergyCommand));
 		}
 		
 		

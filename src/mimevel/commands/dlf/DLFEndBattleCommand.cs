@@ -1,0 +1,11 @@
+// Stand-in for the shared logic's missing DLFEndBattle command: ends the battle in progress.
+namespace mimevel.commands.dlf
+{
+	public class DLFEndBattleCommand : DLFCommand
+	{
+		public override void execute(object args)
+		{
+			global::mimevel.modules.DLFBattles.EndBattle(Arg(args, "battle_type"));
+		}
+	}
+}
