@@ -168,7 +168,7 @@ public class DLFBattleSceneManager : MonoBehaviour
 
     private void OnFightSelected(string battleType, string enemyLeagueId, string enemyName, Texture enemyAvatar)
     {
-        BattleManagerView.StartInitBattle(battleType, enemyLeagueId, enemyName, enemyAvatar, mResourceLoader);
+        BattleManagerView.StartInitBattle(battleType, new Guilds.Models.UserId(enemyLeagueId), enemyName, enemyAvatar, mResourceLoader);
     }
 
     private void OnFakeFightSelected()

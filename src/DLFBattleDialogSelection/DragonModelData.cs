@@ -51,7 +51,7 @@ namespace DLFBattleDialogSelection {
 		}
 		public int CurHP
 		{
-			get { return 9999; }
+			get { return mBattleDragon.CurHP; }
 		}
 		public int Rank
 		{

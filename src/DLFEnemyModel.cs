@@ -1,0 +1,26 @@
+// Stand-in for the game's DLFEnemyModel: one member of the player's league (player.league.enemies.<id>) and its team.
+using System.Collections.Generic;
+using Guilds.Models;
+
+public class DLFEnemyModel
+{
+    public UserId Id { get; private set; }
+    public string Name { get; private set; }
+    public int Level { get; private set; }
+    public bool Beaten { get; private set; }
+    /// <summary>Each team dragon's type id and level.</summary>
+    public List<KeyValuePair<string, int>> Team { get; private set; }
+
+    public static DLFEnemyModel Parse(AJSValue value)
+    {
+        DLFEnemyModel enemy = new DLFEnemyModel();
+        enemy.Id = new UserId(value["id"].AsString);
+        enemy.Name = value["name"].AsString;
+        enemy.Level = value["level"].AsInt;
+        enemy.Beaten = value["beaten"].AsBool;
+        enemy.Team = new List<KeyValuePair<string, int>>();
+        foreach (AJSValue dragon in value["team"].ToList())
+            enemy.Team.Add(new KeyValuePair<string, int>(dragon["type_id"].AsString, dragon["level"].AsInt));
+        return enemy;
+    }
+}

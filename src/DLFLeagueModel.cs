@@ -1,0 +1,34 @@
+// Stand-in for the game's DLFLeagueModel: the player's league (player.league): its stage and its members to fight.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public class DLFLeagueModel
+{
+    public event Action OnLeagueUpdated;
+
+    public int Stage { get; private set; }
+    public List<DLFEnemyModel> Enemies { get; private set; }
+
+    public DLFLeagueModel()
+    {
+        Enemies = new List<DLFEnemyModel>();
+    }
+
+    /// <summary>True once every member has been beaten (or there are none yet): DLFUpdateLeague then opens the next stage.</summary>
+    public bool IsFinished
+    {
+        get { return Enemies.All(e => e.Beaten); }
+    }
+
+    public void Update(AJSValue value)
+    {
+        Stage = value.HasProperty("stage") ? value["stage"].AsInt : 0;
+        Enemies = new List<DLFEnemyModel>();
+        if (value.HasProperty("enemies"))
+            foreach (string id in value["enemies"].GetPropertyNames())
+                Enemies.Add(DLFEnemyModel.Parse(value["enemies"][id]));
+        if (OnLeagueUpdated != null)
+            OnLeagueUpdated();
+    }
+}
