@@ -1,10 +1,28 @@
-// Stand-in for the game's DLFCommonDefinition: the battle common settings (dlf.dlf_common). Its fields are read by the views, which are not in the build yet; it keeps the section.
+// Stand-in for the game's DLFCommonDefinition: the battle common settings (dlf.dlf_common), the same values the shared logic's DLF rules read.
 public class DLFCommonDefinition : BaseDefinition
 {
     public DLFCommonDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
         Settings = hash;
+        TurnTime = Int(hash, "turn_time", 20);
+        TurnTimeBeforeTimer = Int(hash, "turn_time_before_timer", 5);
+        LeagueBattleEnergyCost = Int(hash, "league_battle_energy_cost", 1);
+        DragonLevelForBattleRequire = Int(hash, "dragon_level_for_battle_require", 1);
+        DragonLevelForTrainingRequire = Int(hash, "dragon_level_for_training_require", 1);
+        ArmorMergeEnabled = hash.HasProperty("armor_merge_enabled") && hash["armor_merge_enabled"].AsBool;
     }
+
+    private static int Int(AJSValue hash, string name, int def)
+    {
+        return hash.HasProperty(name) ? hash[name].AsInt : def;
+    }
+
+    public int TurnTime { get; private set; }
+    public int TurnTimeBeforeTimer { get; private set; }
+    public int LeagueBattleEnergyCost { get; private set; }
+    public int DragonLevelForBattleRequire { get; private set; }
+    public int DragonLevelForTrainingRequire { get; private set; }
+    public bool ArmorMergeEnabled { get; private set; }
 
     public AJSValue Settings { get; private set; }
 }

@@ -5,11 +5,10 @@ public class DLFSuperSkillsDefinition : BaseDefinition
 {
     public DLFSuperSkillsDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        SuperSkills = new Dictionary<string, AJSValue>();
+        SuperSkills = new Dictionary<string, DLFSuperSkillDefinition>();
         foreach (var id in hash.GetPropertyNames())
-            SuperSkills[id] = hash[id];
+            SuperSkills[id] = new DLFSuperSkillDefinition(hash[id]);
     }
 
-    /// <summary>Each super skill's data; the battle views read them as DLFSuperSkillDefinition, not in the build yet.</summary>
-    public Dictionary<string, AJSValue> SuperSkills { get; private set; }
+    public Dictionary<string, DLFSuperSkillDefinition> SuperSkills { get; private set; }
 }

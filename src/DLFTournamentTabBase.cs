@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Dlf tournament tab base. Base class for tabs in the tournament dialog.
 /// </summary>
-public class DLFTournamentTabBase : GuiMediatorBaseViewModel<Assets.Scripts.GameData.ViewModels.DLFTournamentTabBaseViewModel>
+public class DLFTournamentTabBase<T> : GuiMediatorBaseViewModel<T> where T : Assets.Scripts.GameData.ViewModels.DLFTournamentTabBaseViewModel
 {
     /// <summary>
     /// Gets the dialog tournament mediator.
