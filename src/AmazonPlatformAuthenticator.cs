@@ -1,11 +1,6 @@
 using UnityEngine;
-using Garsatia.Core.Databases.Models;
 using Garsatia.Core;
-using Dragonlands.Utilities;
-using Garsatia.Core.Databases;
-using Garsatia.Core.Services.Connection;
 using Garsatia.Core.Services.Social.Strategies;
-using Dragonlands.UI.Dialogs;
 
 /// <summary>
 /// Amazon builds reuse the Android sign-in flow and differ only in the silent sign-in on Init and

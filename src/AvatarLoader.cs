@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core;
-using Core.DebugUtilities;
-using DI;
 using Guilds;
 using Guilds.Models;
 using UnityEngine;

@@ -1,12 +1,7 @@
 using System;
 using UnityEngine;
-using Garsatia.Core.Databases.Models;
 using Garsatia.Core;
-using Dragonlands.Utilities;
-using Garsatia.Core.Databases;
-using Garsatia.Core.Services.Connection;
 using Garsatia.Core.Services.Social.Strategies;
-using Dragonlands.UI.Dialogs;
 
 /// <summary>
 /// Facebook variant: web builds reload the application on failure, other builds log out of Facebook

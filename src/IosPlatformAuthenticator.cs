@@ -1,11 +1,6 @@
 using UnityEngine;
-using Garsatia.Core.Databases.Models;
 using Garsatia.Core;
-using Dragonlands.Utilities;
-using Garsatia.Core.Databases;
-using Garsatia.Core.Services.Connection;
 using Garsatia.Core.Services.Social.Strategies;
-using Dragonlands.UI.Dialogs;
 
 /// <summary>
 /// iOS sign-in defers entirely to the base flow; only the new-world localization key is

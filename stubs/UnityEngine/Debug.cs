@@ -7,7 +7,11 @@ namespace UnityEngine
     {
         public static void Log(object message) { Write(LogType.Log, message); }
 
+        public static void Log(object message, Object context) { Write(LogType.Log, message); }
+
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
+
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
 
         public static void LogError(object message) { Write(LogType.Error, message); }
 
