@@ -1,7 +1,7 @@
 // Stand-in for the game's ArchipelagoDefinition: an archipelago (archipelagos.<id>): the islands it holds.
 using System.Collections.Generic;
 
-public class ArchipelagoDefinition : BaseDefinition
+public class ArchipelagoDefinition : BaseDefinition, IArchipelagoDefinition
 {
     public ArchipelagoDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {

@@ -66,6 +66,17 @@ namespace Guilds.Models
             return new UserId(info.Value);
         }
 
+        /// <summary>The hybrid id as a string, and back (callers pass and test it as one).</summary>
+        public static implicit operator string(UserId id)
+        {
+            return id.HybridId;
+        }
+
+        public static implicit operator UserId(string hybridId)
+        {
+            return new UserId(hybridId);
+        }
+
         public static implicit operator SId<UserInfo>(UserId id)
         {
             return new SId<UserInfo>(id.HybridId);

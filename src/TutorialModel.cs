@@ -1,0 +1,51 @@
+// Stand-in for the game's tutorial model: the tutorial state as the shared logic keeps it, in the
+// storage's quests (the tutorial runs until last_tutor_quest is completed or done).
+public class TutorialModel : AContextEventHandler, IDataCenterModel
+{
+    private const string LastTutorQuest = "last_tutor_quest";
+
+    private bool _completed;
+    private bool _done;
+
+    public TutorialModel(IServiceContainer container) : base(container)
+    {
+        container.Use<IContextEventDispatcher>().AddHandler("quests", this);
+    }
+
+    /// <summary>True from the first state that leaves the last tutorial quest unfinished, until it is finished.</summary>
+    public static bool InTutorial { get; private set; }
+
+    /// <summary>The tutorial flag the older views read; the same state.</summary>
+    public static bool InTutorialOld
+    {
+        get { return InTutorial; }
+    }
+
+    public override void HandleContextEvent(string[] splitPropertyName, AJSValue propertyValue)
+    {
+        bool empty = propertyValue == null || propertyValue.IsNull;
+        if (splitPropertyName.Length == 1)
+        {
+            _completed = !empty && Has(propertyValue, "completed");
+            _done = !empty && Has(propertyValue, "done");
+        }
+        else if (splitPropertyName[1] == "completed" || splitPropertyName[1] == "done")
+        {
+            bool finished = splitPropertyName.Length == 2 ? !empty && propertyValue.IsObject && propertyValue.HasProperty(LastTutorQuest) && !propertyValue[LastTutorQuest].IsNull
+                : splitPropertyName[2] == LastTutorQuest ? !empty : (splitPropertyName[1] == "completed" ? _completed : _done);
+            if (splitPropertyName[1] == "completed")
+                _completed = finished;
+            else
+                _done = finished;
+        }
+        InTutorial = !_completed && !_done;
+    }
+
+    private static bool Has(AJSValue quests, string state)
+    {
+        if (!quests.IsObject || !quests.HasProperty(state))
+            return false;
+        AJSValue ids = quests[state];
+        return ids.IsObject && ids.HasProperty(LastTutorQuest) && !ids[LastTutorQuest].IsNull;
+    }
+}
