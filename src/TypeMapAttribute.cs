@@ -2,12 +2,11 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using Assets.Scripts.Events;
 
 /// <summary>
 /// Maps an enum value to a type through the attribute placed on that value's field.
 /// </summary>
-[AttributeUsage(AttributeTargets.Field)]
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Class)]
 public class TypeMapAttribute : Attribute
 {
     private readonly Type Type;

@@ -776,7 +776,7 @@ namespace Parsing
 			if(existingItem != null)
 			{
 				// try remove wrong item
-				if(propertyValue != null && propertyValue.IsNull || newItemType != existingItem.GetType()) {
+				if(propertyValue != null && (propertyValue.IsNull || newItemType != existingItem.GetType())) {
 					dict.Remove(key);
 					NotifyDictionary(host, dictPropertyName, DictionaryEvent.ItemRemoved, key, existingItem);
 					ReleaseEntity(existingItem);
@@ -785,7 +785,7 @@ namespace Parsing
 			}
 
 			// return correct type
-			if(existingItem != null && existingItem.GetType() == newItemType) {
+			if(existingItem != null && (propertyValue == null || existingItem.GetType() == newItemType)) {
 				return existingItem;
 			}
 			// return null so we need to create a new object

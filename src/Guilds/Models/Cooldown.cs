@@ -1,5 +1,7 @@
 using System;
 using Guilds.Parsing;
+using Common.Models;
+using Parsing;
 using JetBrains.Annotations;
 
 namespace Guilds.Models

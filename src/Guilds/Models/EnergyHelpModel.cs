@@ -1,7 +1,4 @@
 using Assets.Scripts.GameData.Definitions.GuildHelp;
-using Assets.Scripts.Guilds.Infrastructure.Time;
-using Core;
-using Core.PropertyBinder;
 using Guilds.Models.Requests;
 using Guilds.Models.Services;
 using Guilds.SharedLogic;
@@ -12,7 +9,7 @@ namespace Guilds.Models
     /// Reports rises in the player's own energy towards the player's open energy help request,
     /// watching both the energy model and guild chat.
     /// </summary>
-    public class EnergyHelpModel : Parsing.DataCenterModel
+    public class EnergyHelpModel : global::Parsing.DataCenterModel
     {
         private int _lastEnergy;
         private readonly GuildModel _guild;
@@ -38,7 +35,7 @@ namespace Guilds.Models
                 BindEnergyChange();
             }
         }
-        private void ChatMessagesChanged(Parsing.DictionaryEvent evnt, int index, Messages.Message value)
+        private void ChatMessagesChanged(global::Parsing.DictionaryEvent evnt, int index, Messages.Message value)
         {
             // Only the player's own help requests for "energy" go on; every other message returns
             // before the switch, so only these can reach the throw.
@@ -52,23 +49,23 @@ namespace Guilds.Models
 
             switch(evnt)
             {
-                case Parsing.DictionaryEvent.Created:
-                case Parsing.DictionaryEvent.ItemAdded:
+                case global::Parsing.DictionaryEvent.Created:
+                case global::Parsing.DictionaryEvent.ItemAdded:
                     BindEnergyChange();
                     break;
-                case Parsing.DictionaryEvent.ItemRemoved:
+                case global::Parsing.DictionaryEvent.ItemRemoved:
                     UnbindEnergyChanged();
                     break;
-                case Parsing.DictionaryEvent.ItemUpdated:
+                case global::Parsing.DictionaryEvent.ItemUpdated:
 					// An update detaches only once the request is full; partial progress keeps
 					// listening.
 					if(RequestFinished(message.HelpRequest))
 						UnbindEnergyChanged();
 					break;
-                case Parsing.DictionaryEvent.Cleared:
+                case global::Parsing.DictionaryEvent.Cleared:
                     UnbindEnergyChanged();
                     break;
-                case Parsing.DictionaryEvent.Nulled:
+                case global::Parsing.DictionaryEvent.Nulled:
                     UnbindEnergyChanged();
                     break;
                 default:

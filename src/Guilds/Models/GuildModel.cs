@@ -1,5 +1,3 @@
-using Communication.Messages.Context;
-using Configs;
 using Parsing;
 
 namespace Guilds.Models

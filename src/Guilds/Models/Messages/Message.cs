@@ -5,14 +5,14 @@ namespace Guilds.Models.Messages
     /// <summary>
     /// Sorts by Lifetime.CreationTime; the constructor creates Lifetime so comparison has one.
     /// </summary>
-    public class Message : Parsing.INotifyingEntity, uGUI.Carousel.IData, IComparable
+    public class Message : global::Parsing.INotifyingEntity, uGUI.Carousel.IData, IComparable
     {
         public Message()
         {
             Lifetime = new Lifetime();
         }
 
-        [Parsing.Attributes.StateId]
+        [Guilds.Attributes.StateId]
         public Id<Message> Id { get; set; }
 
         public Lifetime Lifetime { get; set; }

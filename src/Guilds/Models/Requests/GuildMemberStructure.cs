@@ -1,8 +1,6 @@
 using System;
 using Common.Models;
-using Core.PropertyBinder.Attributes;
 using System.Collections.Generic;
-using Assets.Scripts.Guilds.Infrastructure.Time;
 
 namespace Guilds.Models.Requests
 {

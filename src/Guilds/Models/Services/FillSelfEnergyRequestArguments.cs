@@ -3,7 +3,7 @@ namespace Guilds.Models.Services
     /// <summary>
     /// Energy is the positive gain computed by EnergyHelpModel, never a total.
     /// </summary>
-    public class FillSelfEnergyRequestArguments : Common.Models.ServiceArguments
+    public class FillSelfEnergyRequestArguments : ServiceArguments
     {
        public int Energy{ get; set; }
     }

@@ -1,5 +1,4 @@
 using Assets.Scripts.Gui.Dialog;
-using Core.PropertyBinder.Attributes;
 
 namespace Guilds.Models.Messages.Incoming
 {

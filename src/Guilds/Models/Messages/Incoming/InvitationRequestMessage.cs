@@ -1,4 +1,3 @@
-using Core.PropertyBinder.Attributes;
 using Assets.Scripts.Gui.Dialog;
 using Guilds.Models;
 using Guilds.Models.Requests;
