@@ -1,5 +1,4 @@
 using Garsatia.Core.Config;
-using Garsatia.Core.Facade;
 using Garsatia.Gui;
 using Parsing;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Garsatia.Core.Config;
-using Garsatia.Core.Facade;
 using Guilds.Models;
 using Guilds.SharedLogic;
 using Guilds.Models.Services;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Garsatia.Core.Config;
-using Garsatia.Core.Facade;
 using Guilds.Models;
 using Guilds.Models.Services;
 using Guilds.SharedLogic;

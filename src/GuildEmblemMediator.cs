@@ -86,7 +86,7 @@ public class GuildEmblemMediator : View<GuildEmblemViewModel>
 
     private void OnBackgroundColorButtonClick()
     {
-        OnSymbolClick(ViewModel.Emblem.Symbol, _backgroundColorButton);
+        OnSymbolClick(ViewModel.Emblem.Background, _backgroundColorButton);
     }
 
     private void OnEmblemColorButtonClick()
@@ -96,7 +96,7 @@ public class GuildEmblemMediator : View<GuildEmblemViewModel>
 
     private void OnSymbolColorButtonClick()
     {
-        OnSymbolClick(ViewModel.Emblem.Background, _symbolColorButton);
+        OnSymbolClick(ViewModel.Emblem.Symbol, _symbolColorButton);
     }
 
     /// <summary>

@@ -572,15 +572,15 @@ public class GuildInfoViewModel : ViewModelBase, IEmblemHolder
 	{
 		get
 		{
-			// Leaving is tried before removal. NotAllowed on removal means the head must pick a
-			// successor first.
-			if (this.CanLeaveGuild.IsOk())
-			{
-				return "sure_want_quit_guild";
-			}
+			// Removal is tried before leaving, as RightButtonClick does. NotAllowed on removal means
+			// the head must pick a successor first.
 			if (this.CanRemoveGuild.IsOk())
 			{
 				return "sure_want_destroy_guild";
+			}
+			if (this.CanLeaveGuild.IsOk())
+			{
+				return "sure_want_quit_guild";
 			}
 			if (this.CanRemoveGuild == ErrorCode.NotAllowed)
 			{

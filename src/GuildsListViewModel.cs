@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Guilds.Models;
-using Guilds.Models.GuildHouse;
 using Parsing;
 
 public class GuildsListViewModel : ViewModelBase
