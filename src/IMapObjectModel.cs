@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common.Models;
-using Data;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GameData.Models.Map;
 
 /// <summary>
-/// Makes the model of a map item, island or other object from its definition's kind and the
+/// Makes the model of a map item, island, dragon or crop from its definition's kind and the
 /// server's record. Kinds are tested most derived first.
 /// </summary>
 public class ObjectModelFactory : ServiceBase, IObjectModelFactory
@@ -34,6 +34,10 @@ public class ObjectModelFactory : ServiceBase, IObjectModelFactory
 
     public IObjectModel Create(ObjectDefinition def, AJSValue value)
     {
+        if (def is DragonDefinition)
+            return new DragonObjectModel((DragonDefinition)def, Container, value);
+        if (def is CropDefinition)
+            return new CropObjectModel((CropDefinition)def, Container, value);
         MapObjectDefinition mapDef = def as MapObjectDefinition;
         if (mapDef == null)
             throw new NotSupportedException("No model for definition " + def.TypeId);

@@ -162,7 +162,7 @@ namespace DLFDialogSelectDragonsTeam
             {
                 switch (mDragon.ActivityType.Value)
                 {
-                    case DragonObjectModel.Activity.storage:
+                    case DragonObjectModel.Activity.Storage:
                         return DragonSelectionListElementMediator.DragonAvailability.Storage;
                     default:
                         return DragonSelectionListElementMediator.DragonAvailability.Activity;
