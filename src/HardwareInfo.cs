@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Garsatia.SocialManagement;
-using Dragonlands.GameAnalytics;
 
 public class TextReadWriteEditor {
     
@@ -186,7 +185,7 @@ public class HardwareInfo {
             try{
                 // Fetching the id may throw; the error is logged and registration still proceeds
                 // below.
-                PlayerPreferences.PushNotificationsToken = container.Use<IRemoteNotificationService>().GetRegistrationId();
+                PlayerPreferences.PushNotificationsToken = container.Use<IRemoteNotificationService>().GetToken();
             }
             catch(Exception ex)
             {

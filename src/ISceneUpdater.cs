@@ -1,6 +1,5 @@
 using Assets.Scripts.Common.Services;
 using System;
-using Common.Helpers;
 
 public interface ISceneUpdater : IServiceBase, IViewService {
 

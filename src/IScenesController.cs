@@ -1,4 +1,3 @@
-using Common.Gameplay;
 
 /// <summary>
 /// CurrentScene and PreviousScene have the same names and types as on ISceneUpdater.

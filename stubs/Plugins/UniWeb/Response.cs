@@ -9,5 +9,11 @@ namespace HTTP
         }
 
         public byte[] Bytes { get; private set; }
+
+        // Reads the body as an asset bundle, as the engine does with downloaded bytes.
+        public UnityEngine.AssetBundleCreateRequest AssetBundleCreateRequest()
+        {
+            return UnityEngine.AssetBundle.CreateFromMemory(Bytes);
+        }
     }
 }
