@@ -1,6 +1,5 @@
 using Assets.Scripts.Common.Services;
 using Common.Models;
-using Game.Gui.Dialog;
 using Guilds.Models;
 using System;
 using System.Collections.Generic;
