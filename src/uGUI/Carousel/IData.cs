@@ -1,0 +1,6 @@
+namespace uGUI.Carousel
+{
+	public interface IData
+	{
+	}
+}

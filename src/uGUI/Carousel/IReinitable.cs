@@ -1,0 +1,7 @@
+namespace uGUI.Carousel
+{
+	public interface IReinitable
+	{
+		IData Data { get; set; }
+	}
+}
