@@ -1,6 +1,4 @@
-using Data;
 using System.Collections.Generic;
-using Town.ScreenMapping;
 using UnityEngine;
 
 public interface IQuestHintPool : IServiceBase {
