@@ -42,6 +42,8 @@ public class GuiManager : MonoBehaviour, IGuiManager
 
     public TutorialObjectRegister TutorialObjectRegister { get; private set; }
 
+    public TutorGUI TutorGUI { get; private set; }
+
     public ScreenInput AllowedInput { get; set; }
 
     public bool LockBackButton { get; set; }
@@ -67,6 +69,10 @@ public class GuiManager : MonoBehaviour, IGuiManager
     {
         I = this;
         TutorialObjectRegister = new TutorialObjectRegister();
+        var tutorLayer = new GameObject("TutorGUI");
+        tutorLayer.transform.SetParent(transform, false);
+        tutorLayer.SetActive(false);
+        TutorGUI = new TutorGUI(tutorLayer);
         AllowedInput = ScreenInput.Ngui | ScreenInput.Ugui;
         _dialog = new DialogManager(this);
         _screen = new ScreensManager(this);

@@ -13,6 +13,8 @@ public interface IGuiManager : IViewService
 
     TutorialObjectRegister TutorialObjectRegister { get; }
 
+    TutorGUI TutorGUI { get; }
+
     ScreenInput AllowedInput { get; set; }
 
     bool LockBackButton { get; set; }
