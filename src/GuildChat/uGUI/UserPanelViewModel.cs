@@ -1,52 +1,44 @@
-using Guilds.Models;
-
 namespace GuildChat.uGUI
 {
-    /// <summary>
-    /// A chat message's user: name and level come from the user info the info loading service holds
-    /// or fetches for the UserId; IsMember marks a member of the player's guild.
-    /// </summary>
-    public class UserPanelViewModel : ViewModelBase
-    {
-        private UserId _userId;
-        private UserInfo _userInfo;
-        private bool _isMember;
+	/// <summary>
+	/// The user a message card names: setting UserId loads the user (from the cache or the
+	/// server) and shows the name and level once loaded. IsMember marks a guild member.
+	/// </summary>
+	public class UserPanelViewModel : ViewModelBase
+	{
+		private UserId _userId;
+		private UserInfo _user;
 
-        public UserPanelViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory)
-        {
-        }
+		public UserPanelViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory)
+		{
+		}
 
-        public UserId UserId
-        {
-            get { return _userId; }
-            set
-            {
-                _userId = value;
-                _userInfo = value != null ? Use<IInfoLoadingService>().GetUserFromCacheOrDownload(value) : null;
-                PropertyChanged(() => UserId);
-                PropertyChanged(() => Name);
-                PropertyChanged(() => Level);
-            }
-        }
+		public UserId UserId
+		{
+			get { return _userId; }
+			set
+			{
+				if (_user != null)
+					Binder.Release(_user, u => u.Loaded);
+				_userId = value;
+				_user = value == null ? null : Use<IInfoLoadingService>().GetUserFromCacheOrDownload(value);
+				if (_user != null && !_user.Loaded)
+					Binder.BindProperty(_user, u => u.Loaded, (o, n) => UserChanged());
+				UserChanged();
+			}
+		}
 
-        public string Name
-        {
-            get { return _userInfo != null ? _userInfo.UserName : string.Empty; }
-        }
+		public bool IsMember { get; set; }
 
-        public string Level
-        {
-            get { return _userInfo != null ? _userInfo.Level.ToString() : string.Empty; }
-        }
+		public string UserName { get { return _user != null && _user.Loaded ? _user.UserName : string.Empty; } }
 
-        public bool IsMember
-        {
-            get { return _isMember; }
-            set
-            {
-                _isMember = value;
-                PropertyChanged(() => IsMember);
-            }
-        }
-    }
+		public string Level { get { return _user != null && _user.Loaded ? _user.Level.ToString() : string.Empty; } }
+
+		private void UserChanged()
+		{
+			PropertyChanged(() => UserId);
+			PropertyChanged(() => UserName);
+			PropertyChanged(() => Level);
+		}
+	}
 }
