@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 [RequireComponent(typeof(Camera))]
 [RequireComponent(typeof(SphereCollider))]
-public class CameraMover : MonoBehaviour, IInputListener
+public partial class CameraMover : MonoBehaviour, IInputListener
 {
     #region Constants
     private    const float ANGLE_ERROR = 15;

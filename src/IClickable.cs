@@ -5,9 +5,9 @@ using System;
 /// </summary>
 public interface IClickable
 {
-	void Click(InputManager.InputEvent _click);
-	void Release(InputManager.InputEvent _click);
+	void Click(GameInput.InputEvent _click);
+	void Release(GameInput.InputEvent _click);
 
-	event Action<InputManager.InputEvent> OnClick;
-	event Action<InputManager.InputEvent> OnRelease;
+	event Action<GameInput.InputEvent> OnClick;
+	event Action<GameInput.InputEvent> OnRelease;
 }

@@ -34,5 +34,5 @@ public interface IToolManager : IServiceBase {
 
     void SetTarget(object target);
 
-    void SwitchTool(string name);
+    AToolBase SwitchTool(string name);
 }

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public interface IWorldBoundsModel : IModelService{
     void ReinitWorldBounds();
+    event System.Action<Vector2, float> WorldBoundsChanged;
     /// <summary>
     /// Center and radius describe a circular area; IZeppelinMover.UpdateWorldBounds takes the same
     /// pair.

@@ -2,40 +2,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class InputManager : MonoBehaviour {
+public partial class InputManager : MonoBehaviour {
 
     /// <summary>
     /// Snapshot of NGUI touch state at the moment the event is made; touch id, position and count
     /// come from UICamera, not from the callback.
     /// </summary>
-    public class InputEvent
+    public class InputEvent : GameInput.InputEvent
     {
-        public enum Type
-        {
-            Start,
-            Move,
-            MouseMove,
-            End,
-            Scroll,
-            Back
-        }
-
         public InputEvent(Type _type, float _scrollDelta = 0)
+            : base(_type, UICamera.currentTouchID.ToString(), UICamera.lastTouchPosition, UICamera.touchCount, _scrollDelta)
         {
-            CurrentType = _type;
-            TouchCount = UICamera.touchCount;
-            CurrentEventId = UICamera.currentTouchID.ToString();
-            CurrentPosition = UICamera.lastTouchPosition;
-            ScrollDelta = _scrollDelta;
-        }
-        public Type CurrentType {get; private set;}
-        public int TouchCount { get; private set; }
-        public string CurrentEventId { get; private set; }
-        public Vector2 CurrentPosition { get; private set; }
-        public float ScrollDelta { get; private set; }
-        public override string ToString()
-        {
-            return string.Format("[InputEvent: CurrentType={0}, TouchCount={1}, CurrentEventId={2}, CurrentPosition={3}, ScrollDelta={4}]", CurrentType, TouchCount, CurrentEventId, CurrentPosition, ScrollDelta);
         }
      }
     private LinkedList<IInputListener> mListenerList = new LinkedList<IInputListener>();

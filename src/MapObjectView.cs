@@ -734,7 +734,7 @@ public class MapObjectView : ObjectView, IGameCameraMover
         this.Clickable.TrySetIslandTextureByRaycast(point);
     }
 
-    public void MoveCamera(GameCamera gameCamera)
+    public void MoveCamera(IGameCamera gameCamera)
     {
         Vector3 position = Vector3.zero;
         // Before any game view exists, the centre comes from the model position and the normal

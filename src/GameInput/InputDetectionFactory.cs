@@ -1,0 +1,11 @@
+// Stand-in for the game's gesture detection factory: one detector a mover.
+namespace GameInput
+{
+    public static class InputDetectionFactory
+    {
+        public static InputDetection GetInputDetection()
+        {
+            return new InputDetection();
+        }
+    }
+}
