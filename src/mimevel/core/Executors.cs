@@ -44,6 +44,17 @@ namespace mimevel.core
 				this.registerGuild(method, true);
 			}
 			
+			// The library and event manager commands run the modules' methods by the names the
+			// client's facades send (LibrarySharedLogicCommands, EventManagerSharedLogicCommands).
+			this.registerFunction("library_buy_book", (object args) => global::haxe.root.globals.context.player.library.buyBook(args));
+			this.registerFunction("library_use_book", (object args) => global::haxe.root.globals.context.player.library.useBook(args));
+			this.registerFunction("library_roll_upgrade", (object args) => global::haxe.root.globals.context.player.library.rollUpgrade(args));
+			this.registerFunction("library_start_tutorial", (object args) => global::haxe.root.globals.context.player.library.startTutorial());
+			this.registerFunction("library_finish_tutorial", (object args) => global::haxe.root.globals.context.player.library.finishTutorial());
+			this.registerFunction("event_manager_start_event", (object args) => global::haxe.root.globals.context.event_manager.startEvent(args));
+			this.registerFunction("event_manager_end_event", (object args) => global::haxe.root.globals.context.event_manager.endEvent(args));
+			this.registerFunction("event_manager_delete_expired_quests", (object args) => global::haxe.root.globals.context.quest.delete_all_expired(global::haxe.lang.Runtime.getField_f(args, "Time", 936769581, true)));
+			
 			// The DLF commands keep the names the client sends.
 			this.register("DLFStartBattle", typeof(global::mimevel.commands.dlf.DLFStartBattleCommand));
 			this.register("DLFTurnAction", typeof(global::mimevel.commands.dlf.DLFTurnActionCommand));
@@ -76,6 +87,12 @@ namespace mimevel.core
 			global::mimevel.core.ExecutorRecord record = new global::mimevel.core.ExecutorRecord(name, null, run);
 			record.onlyInGuild = inGuild;
 			global::haxe.root.Reflect.setField(this.classBindings, name, record);
+		}
+		
+		
+		public virtual void registerFunction(string name, global::System.Action<object> run)
+		{
+			global::haxe.root.Reflect.setField(this.classBindings, name, new global::mimevel.core.ExecutorRecord(name, null, run));
 		}
 		
 		
