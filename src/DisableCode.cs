@@ -1,0 +1,9 @@
+// Stand-in for the game's missing DisableCode: why a shop item cannot be bought now (No: it can).
+public enum DisableCode
+{
+	No,
+	Level,
+	Count,
+	Buildings,
+	NotAvailable
+}

@@ -1,0 +1,8 @@
+// Stand-in for the game's missing DragonAvailability: why a dragon can or cannot be picked in a selection dialog.
+public enum DragonAvailability
+{
+	Available,
+	Storage,
+	Activity,
+	Level
+}
