@@ -8,6 +8,16 @@ public class BuyWealth : ServiceBase, IBuyWealth
 
 	private string _lastTypeId = string.Empty;
 	private bool _hasFail = false;
+
+	/// <summary>
+	/// Made by the boot with the products table, the service executor and the shared controller;
+	/// it works in the game's container, where those and the store are registered.
+	/// </summary>
+	public BuyWealth(ProductsTableDefinition productsTable, IServiceBase executor, ISharedController sharedController)
+	{
+		SetContainer(Locator.Container);
+	}
+
 	/// <summary>
 	/// One purchase at a time. A non-empty _lastTypeId means a purchase is in progress.
 	/// </summary>

@@ -12,6 +12,12 @@ public class ProductsTableDefinition : BaseDefinition
 
     public Dictionary<string, ProductDefinition> Products { get; private set; }
 
+    /// <summary>The store product id of a shop type id (the table is keyed by type id), or null when the store has no such product.</summary>
+    public string this[string typeId]
+    {
+        get { return Products.ContainsKey(typeId) ? typeId : null; }
+    }
+
     /// <summary>The product's price, or null for an unknown product.</summary>
     public float? GetItemCostByProductId(string productId)
     {
