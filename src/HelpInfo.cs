@@ -1,0 +1,27 @@
+// Stand-in for the game's HelpInfo: the habitats chosen on a friend's map for the player to help with.
+using System.Collections.Generic;
+
+public class HelpInfo
+{
+    public HelpInfo()
+    {
+        HabitatIds = new List<int>();
+    }
+
+    public List<int> HabitatIds { get; private set; }
+
+    /// <summary>True while no habitats are chosen: the visit then picks new ones.</summary>
+    public bool IsNeedNewSelection
+    {
+        get { return HabitatIds.Count == 0; }
+    }
+
+    /// <summary>A habitat list from the storage ([ids]); null clears it.</summary>
+    public void Update(AJSValue value)
+    {
+        HabitatIds.Clear();
+        if (value != null && !value.IsNull)
+            foreach (AJSValue id in value.ToList())
+                HabitatIds.Add(id.AsInt);
+    }
+}
