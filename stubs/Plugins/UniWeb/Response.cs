@@ -9,5 +9,11 @@ namespace HTTP
         }
 
         public byte[] Bytes { get; private set; }
+
+        /// <summary>Starts making an asset bundle from the body.</summary>
+        public UnityEngine.AssetBundleCreateRequest AssetBundleCreateRequest()
+        {
+            return UnityEngine.AssetBundle.CreateFromMemory(Bytes);
+        }
     }
 }
