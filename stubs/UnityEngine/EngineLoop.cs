@@ -128,7 +128,8 @@ namespace UnityEngine
                 if (!b.mDestroyed && b.isActiveAndEnabled && (b.mStarted || !startedOnly)) Call(b, message, arg);
         }
 
-        internal static void AddPending(Task task) { sPending.Add(task); }
+        // A request in flight (WWW, UniWeb): frames wait for it as long as a frame lasts.
+        public static void AddPending(Task task) { sPending.Add(task); }
 
         internal static void Register(GameObject go) { sObjects.Add(go); }
 

@@ -47,7 +47,7 @@ namespace HTTP
         public void Send()
         {
             Uri usedProxy = proxy;
-            Task.Run(() => Run(usedProxy));
+            EngineLoop.AddPending(Task.Run(() => Run(usedProxy)));
         }
 
         private async Task Run(Uri usedProxy)

@@ -81,6 +81,7 @@ namespace Network.WebRequestBridge.UniWeb
             if (!CheckCrc())
             {
                 cache.ClearCache(_name);
+                _cached = null;
                 // The error was set by CheckCrc on the stale copy; it must be reset, or the new
                 // download would still be reported as failed.
                 _errorCode = LoaderErrorCode.NONE;

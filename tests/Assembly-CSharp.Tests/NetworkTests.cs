@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Security.Cryptography;
+using Network.WebRequestBridge;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>The game's requests and service calls against the server stand-in (issue 8).</summary>
+    [Collection("SharedLogic")]
+    public class NetworkTests
+    {
+        [Fact]
+        public void ServiceCallPostsItsFieldsAndParsesTheReply()
+        {
+            using (Server.GameServer server = Game.StartServer())
+            {
+                Config config = Game.Config;
+                var call = new ParametrizedServiceCall(CustomService.PlayerInfo, config.GetRouteURL(config.AuthRoute), Game.Services());
+                var fields = new Dictionary<string, string> { { "link_code", "DEV" }, { "link_id", "d1" }, { "link_key", "k1" }, { "create", "true" } };
+                Assert.True(Game.Run(call, fields));
+                Server.ServerRequest request = server.Requests.Last();
+                Assert.Equal("app/auth", request.Route);
+                Assert.Equal("DEV", request.Form["link_code"]);
+                Assert.Equal("json", request.Form["format"]);
+                Server.ServerPlayer player = server.FindPlayer(call.Data["uid"].AsString);
+                Assert.Equal("d1", player.Links["DEV"]);
+                Assert.Equal(player.Key, call.Data["key"].AsString);
+            }
+        }
+
+        [Fact]
+        public void ServiceCallRefusesDataThatIsNotAFieldDictionary()
+        {
+            var call = new ParametrizedServiceCall(CustomService.PlayerInfo, "http://127.0.0.1:1/app/auth", Game.Services());
+            var queue = new TaskQueue();
+            call.Queue = queue;
+            Assert.Throws<InvalidOperationException>(() => call.Call(new Dictionary<string, object> { { "a", "1" } }));
+            Assert.False(queue.IsRunning);
+        }
+
+        [Fact]
+        public void AdRewardCallSendsTheClaimAndGetsTheServersRefusal()
+        {
+            using (Server.GameServer server = Game.StartServer())
+            {
+                var call = new AdRewardServiceCall(Game.Services());
+                Assert.True(Game.Run(call, new Dictionary<string, string> { { "referrer", "x" }, { "reward", "5" }, { "sig", "s" } }));
+                Server.ServerRequest request = server.Requests.Last();
+                Assert.Equal("app/ad_reward", request.Route);
+                Assert.Equal("5", request.Form["reward"]);
+                Assert.Equal("reward_not_verified", call.Data["error_code"].AsString);
+            }
+        }
+
+        private static byte[] Shop()
+        {
+            var bytes = new MemoryStream();
+            using (var zip = new ZipArchive(bytes, ZipArchiveMode.Create))
+            using (var entry = new StreamWriter(zip.CreateEntry("Shop.xml").Open()))
+                entry.Write("<Resources/>");
+            return bytes.ToArray();
+        }
+
+        private static string Md5(byte[] bytes)
+        {
+            return BitConverter.ToString(MD5.Create().ComputeHash(bytes)).Replace("-", "");
+        }
+
+        /// <summary>Shop.7.unity3d from the CDN through the bundle cache, with the cache holding the given bytes first.</summary>
+        private static AWebRequest LoadBundle(string crc, byte[] cached = null)
+        {
+            string folder = Path.Combine(Game.DataPath, "cdn");
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "Shop.unity3d"), Shop());
+            using (Server.GameServer server = Game.StartServer(folder))
+            {
+                IServiceContainer services = Game.Services();
+                services.Use<CacheProvider>().ClearCache("Shop");
+                if (cached != null)
+                    services.Use<CacheProvider>().SetBytes("Shop", 7, cached);
+                AWebRequest request = services.Use<IRequestFactory>().CreateBundleRequest(Game.Config.CdnURL + "Shop.7.unity3d", 7, crc, 30f, services);
+                request.StartRequest();
+                Assert.True(EngineLoop.RunUntil(() => request.Update(), 600), "no reply");
+                return request;
+            }
+        }
+
+        private static byte[] Cached()
+        {
+            return Game.Services().Use<CacheProvider>().GetBytes("Shop", 7);
+        }
+
+        [Fact]
+        public void BundleRequestRefusesDataWhoseMd5Differs()
+        {
+            AWebRequest request = LoadBundle(Md5(new byte[] { 1 }));
+            Assert.Equal(LoaderErrorCode.CRC_MISMATCH, request.ErrorCode);
+            Assert.Null(request.AssetBundle);
+            Assert.Null(Cached());
+        }
+
+        [Fact]
+        public void BundleRequestTakesMatchingDataAndCachesIt()
+        {
+            AWebRequest request = LoadBundle(Md5(Shop()).ToUpperInvariant());
+            Assert.Equal(LoaderErrorCode.NONE, request.ErrorCode);
+            Assert.NotNull(request.AssetBundle.Load("Shop", typeof(TextAsset)));
+            Assert.Equal(Shop(), Cached());
+        }
+
+        [Fact]
+        public void StaleCachedBundleIsDownloadedAgain()
+        {
+            AWebRequest request = LoadBundle(Md5(Shop()), new byte[] { 1, 2, 3 });
+            Assert.Equal(LoaderErrorCode.NONE, request.ErrorCode);
+            Assert.Equal(Shop(), Cached());
+        }
+    }
+}
