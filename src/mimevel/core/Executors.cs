@@ -44,6 +44,12 @@ namespace mimevel.core
 				this.registerGuild(method, true);
 			}
 			
+			// The DLF commands keep the names the client sends.
+			this.register("DLFStartBattle", typeof(global::mimevel.commands.dlf.DLFStartBattleCommand));
+			this.register("DLFTurnAction", typeof(global::mimevel.commands.dlf.DLFTurnActionCommand));
+			this.register("DLFEndBattle", typeof(global::mimevel.commands.dlf.DLFEndBattleCommand));
+			this.register("DLFUpdateLeague", typeof(global::mimevel.commands.dlf.DLFUpdateLeagueCommand));
+			this.register("DLFUpdateEnergy", typeof(global::mimevel.commands.dlf.DLFUpdateEnergyCommand));
 		}
 		
 		
