@@ -10,7 +10,7 @@ namespace HTTP
 
         public byte[] Bytes { get; private set; }
 
-        /// <summary>Starts making an asset bundle from the body.</summary>
+        // Reads the body as an asset bundle, as the engine does with downloaded bytes.
         public UnityEngine.AssetBundleCreateRequest AssetBundleCreateRequest()
         {
             return UnityEngine.AssetBundle.CreateFromMemory(Bytes);
