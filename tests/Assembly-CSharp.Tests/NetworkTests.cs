@@ -120,5 +120,49 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(LoaderErrorCode.NONE, request.ErrorCode);
             Assert.Equal(Shop(), Cached());
         }
+
+        /// <summary>Resolves the server's message, presses the dialog's button and gives the log and the callback's answers.</summary>
+        private static List<string> Dialog(string reply, bool press)
+        {
+            EngineLoop.Reset();
+            Locator.Container = new Container();
+            Locator.Container.RegisterType<INativeDialogManager, NativeDialogManager>();
+            var log = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => log.Add(text);
+            Application.logMessageReceived += onLog;
+            try
+            {
+                new ServerMessageResolver().ResolveMessage(Game.Value(reply), go => log.Add("continue " + go));
+                ((AndroidListener)Locator.DialogManager.ActionListener).Answer(press);
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
+            return log;
+        }
+
+        [Fact]
+        public void ServerDialogWithOneButtonShowsOkAndStops()
+        {
+            List<string> log = Dialog("{dialog:{message:'m {0}', args:['x'], buttons:[{break:true}]}}", true);
+            Assert.Equal(new[] { "Native dialog: : m x [ok]", "continue False" }, log);
+        }
+
+        [Fact]
+        public void ServerDialogWithTwoButtonsRunsTheChosenButtonsActions()
+        {
+            List<string> log = Dialog("{dialog:{message:'m', buttons:[{caption:'later'}, "
+                + "{caption:'update', break:true, actions:[{id:'gotolink', args:{link:'http://forum.example/'}}]}]}}", false);
+            Assert.Equal(new[] { "Native dialog: : m [later] [update]", "Application.OpenURL: http://forum.example/", "continue False" }, log);
+        }
+
+        [Fact]
+        public void MessageWithoutDialogContinuesAtOnce()
+        {
+            bool? answer = null;
+            new ServerMessageResolver().ResolveMessage(Game.Value("{uid:'u1', key:'k1'}"), go => answer = go);
+            Assert.True(answer);
+        }
     }
 }

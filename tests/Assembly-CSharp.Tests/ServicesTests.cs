@@ -84,5 +84,20 @@ namespace AssemblyCSharp.Tests
             EngineLoop.RunFrames(2);
             Assert.Equal(1, up);
         }
+
+        [Fact]
+        public void ServiceRegisteredOnceIsTheSameThroughUseAndLocator()
+        {
+            EngineLoop.Reset();
+            Locator.Container = new Container();
+            Locator.Container.RegisterType<INativeDialogManager, NativeDialogManager>();
+            INativeDialogManager manager = Locator.Container.Use<INativeDialogManager>();
+            Assert.Same(manager, Locator.DialogManager);
+            Assert.Same(manager, Object.FindObjectOfType(typeof(NativeDialogManager)));
+
+            Locator.Container = new Container();
+            Locator.DialogManager = manager;
+            Assert.Same(manager, Locator.Container.Use<INativeDialogManager>());
+        }
     }
 }
