@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Town.ScreenMapping;
 using UnityEngine;
 
 public interface IQuestHintPool : IServiceBase {
