@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Assets.Scripts.Common.Services;
 using Assets.Scripts.Core;
 
 using Garsatia.Core.Log;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Scripts.Gui.Map.Tools;
 using UnityEngine;
 
 namespace Assets.Scripts.Core
