@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
-using Device;
 using Garsatia.Core.Log;
 using Network.WebRequestBridge;
 using UnityEngine;
