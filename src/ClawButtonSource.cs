@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Assets.ClawEvent.Gui;
 
 /// <summary>
 /// Shop button for the claw offer, visible while an active hidden claw event exists.

@@ -1,4 +1,4 @@
-using Assets.Scripts.Common.Models;
+using Common.Models;
 using System.Collections.Generic;
 using UnityEngine;
 
