@@ -1,6 +1,5 @@
 namespace Garsatia.SocialManagement {
     using System;
-    using JsonFx.HybridSession;
 
     public abstract class AHybridSessionReceiver : ServiceBase, ISessionReciever {
 

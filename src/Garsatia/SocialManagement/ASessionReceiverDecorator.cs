@@ -1,5 +1,4 @@
 namespace Garsatia.SocialManagement {
-    using JsonFx.HybridSession;
 
     /// <summary>
     ///     This specific decorator becomes both an ancestor AND a descendant.

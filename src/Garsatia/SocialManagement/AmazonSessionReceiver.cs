@@ -1,5 +1,4 @@
 using Garsatia.SocialManagement;
-using JsonFx.HybridSession;
 
 namespace Garsatia.SocialManagement
 {

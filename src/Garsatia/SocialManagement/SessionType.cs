@@ -1,5 +1,4 @@
 using Garsatia.Core.Config;
-using Garsatia.SocialManagement.Reports;
 
 namespace Garsatia.SocialManagement
 {

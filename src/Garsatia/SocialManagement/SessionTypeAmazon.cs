@@ -1,4 +1,3 @@
-using Garsatia.SocialManagement.Reports;
 
 namespace Garsatia.SocialManagement
 {
