@@ -1,6 +1,6 @@
 using Garsatia.SocialManagement;
 
-public interface ISessionType :IUserSessionType
+public interface ISessionType :IUserSessionType, IServiceBase
 {
     /// <summary>
     /// Saves the stored session IDs.

@@ -136,7 +136,7 @@ public abstract class SocialReportManager
 		mPlayer.ActionEventDispatcher.OnAction(_command, _data);
 	}
 
-	public void PublishToFacebookFeed(PublishDefinition _streamDefinition, StreamReason _streamReason, string _actionId = "", bool _explicit = false)
+	public void PublishToFacebookFeed(StreamDefinition _streamDefinition, StreamReason _streamReason, string _actionId = "", bool _explicit = false)
 	{
 
 	}

@@ -30,6 +30,6 @@ namespace Garsatia.SocialManagement
 
         void AddAchievementToReport(string achievementId, float progress = 0f);
 
-        void PublishToFacebookFeed(PublishDefinition streamDefinition, StreamReason streamReason, string actionId = "", bool @explicit = false);
+        void PublishToFacebookFeed(StreamDefinition streamDefinition, StreamReason streamReason, string actionId = "", bool @explicit = false);
     }
 }
