@@ -16,16 +16,16 @@ namespace Assets.Scripts.GameData.ViewModels
             // entry, so an empty definition gives an empty list.
             var rewardElements = new List<RewardElementData>();
             if (rewardDef.ExpReward != null)
-                rewardElements.Add(RewardElementData.Create(RewardType.XP, (int)rewardDef.ExpReward));                                                                       
+                rewardElements.Add(RewardElementData.Create(RewardType.EXPERIENCE, (int)rewardDef.ExpReward));                                                                       
 
             if (rewardDef.GameBalanceReward != null)
-                rewardElements.Add(RewardElementData.Create(RewardType.COINS, (int)rewardDef.GameBalanceReward));
+                rewardElements.Add(RewardElementData.Create(RewardType.GAME_BALANCE, (int)rewardDef.GameBalanceReward));
 
             if (rewardDef.FoodReward != null)
                 rewardElements.Add(RewardElementData.Create(RewardType.FOOD, (int)rewardDef.FoodReward));
 
             if (rewardDef.RealBalanceReward != null)
-                rewardElements.Add(RewardElementData.Create(RewardType.GEMS, (int)rewardDef.RealBalanceReward));
+                rewardElements.Add(RewardElementData.Create(RewardType.REAL_BALANCE, (int)rewardDef.RealBalanceReward));
 
             if (rewardDef.DragonsReward != null)
             {
