@@ -1,15 +1,15 @@
-using Assets.Scripts.Rewards;
+using Assets.Scripts.Common;
 
 public class AdRewardEmpty : ServiceBase, IAdReward 
 {
     /// <summary>
     /// Both members do nothing, so no reward is given and no reward window is queued.
     /// </summary>
-    public void GetReward()
+    public void CheckRewards()
     {
     }
 
-    public void EnqueueRewardWindow(RecievedRewardsData recievedRewardsData)
+    public void EnqueueRewardWindow(ReceivedRewardsData recievedRewardsData)
     {
     }
 }

@@ -188,7 +188,7 @@ public class Initializer
         }
 
         CheckGifts();
-        AdRewardHelper.CheckRewards();
+        Locator.Container.Use<IAdReward>().CheckRewards();
 
         // Gift warnings are shown and cleared only outside the tutorial. Inside it they stay set
         // until a later call.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Assets.Scripts.Common;
 using Assets.Scripts.Core;
 using Assets.Scripts.Utils;
 
@@ -212,7 +213,7 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
             var reward = Use<IAdReward>();
             if (reward != null)
             {
-                reward.GetReward();
+                reward.CheckRewards();
             }
         }
     }

@@ -7,6 +7,16 @@ public abstract class ServiceBase : IServiceBase, IDisposable
 
     public bool IsDisposed { get; private set; }
 
+    protected ServiceBase()
+    {
+    }
+
+    // Services made by hand (not by the container) are given it here.
+    protected ServiceBase(IServiceContainer container)
+    {
+        Container = container;
+    }
+
     public virtual void SetContainer(IServiceContainer container)
     {
         Container = container;

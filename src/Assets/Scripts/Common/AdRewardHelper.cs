@@ -65,7 +65,7 @@ namespace Assets.Scripts.Common
 
         private void MakeRequest(Dictionary<string, string> parameters, string rewardFile)
         {
-            AServiceCall serviceCall = Use<IServiceExecutor>().Execute("ad_reward", parameters);
+            AServiceCall serviceCall = Use<IServiceExecutor>().Execute(CustomService.AdReward, parameters);
 
             // Declared first so the handler can unsubscribe itself.
             Action<ATask> onComplete = null;
