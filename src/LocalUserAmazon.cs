@@ -1,10 +1,10 @@
 // Stand-in for the game's Amazon GameCircle local user: nobody is signed in (see LocalUser).
 public class LocalUserAmazon : LocalUser
 {
-	public LocalUserAmazon(IServiceContainer container)
+	public LocalUserAmazon(IServiceContainer container) : base(container)
 	{
 		// Nothing on the platform side to start: no account is signed in.
 	}
 
-	protected override string PlatformCode { get { return "AMAZON"; } }
+	protected override SocialNetwork PlatformNetwork { get { return SocialNetwork.AMAZON; } }
 }

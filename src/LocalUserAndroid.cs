@@ -1,10 +1,10 @@
 // Stand-in for the game's Play Games local user: nobody is signed in (see LocalUser).
 public class LocalUserAndroid : LocalUser
 {
-	public LocalUserAndroid(IServiceContainer container)
+	public LocalUserAndroid(IServiceContainer container) : base(container)
 	{
 		// Nothing on the platform side to start: no account is signed in.
 	}
 
-	protected override string PlatformCode { get { return "GGS"; } }
+	protected override SocialNetwork PlatformNetwork { get { return SocialNetwork.GGS; } }
 }

@@ -1,10 +1,10 @@
 // Stand-in for the game's editor (develop build) local user: nobody is signed in (see LocalUser).
 public class LocalUserUnity : LocalUser
 {
-	public LocalUserUnity(IServiceContainer container)
+	public LocalUserUnity(IServiceContainer container) : base(container)
 	{
 		// Nothing on the platform side to start: no account is signed in.
 	}
 
-	protected override string PlatformCode { get { return "DEV"; } }
+	protected override SocialNetwork PlatformNetwork { get { return SocialNetwork.DEV; } }
 }
