@@ -50,9 +50,8 @@ public class EventButtonSource : BaseButtonSource
 
         if(eventDefinition!=null)
         {
-            // Throws if the active event has no map item overrides, even when an explicit icon id
-            // makes the key unused.
-            string mapItemId = eventDefinition.MapItemOverrides.Keys.First();
+            // An event with no map item overrides has no item id; its explicit icon id is used.
+            string mapItemId = eventDefinition.MapItemOverrides.Keys.FirstOrDefault();
 
             if(eventDefinition.IconId != null)
             {

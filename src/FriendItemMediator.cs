@@ -420,10 +420,7 @@ public class FriendItemMediator : View<FriendItemViewModel>, ICarouselItem<Frien
                 return false;
             }
         }
-        else
-        {
-            SendGiftFinally(gift, forReal);
-        }
+        SendGiftFinally(gift, forReal);
         return true;
     }
 
