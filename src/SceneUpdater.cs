@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Assets.Scripts.Common;
+using Assets.Scripts.Common.Services;
 using Assets.Scripts.Core;
-using Assets.Scripts.Utils;
 
 using Garsatia.Core.Log;
 

@@ -1,48 +1,56 @@
-// The game's texture loader widget: shows an icon, named by its resource id or fetched from a URL,
-// on its UITexture.
 using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// Puts an icon texture on its UITexture: by resource id from the ResourceStorage (a missing icon
+/// leaves the texture empty) or downloaded from a URL.
+/// </summary>
 public class TextureLoaderMediator : MonoBehaviour
 {
-	public UITexture mIcon;
+    [SerializeField]
+    public UITexture mIcon;
 
-	public UITexture Texture
-	{
-		get { return mIcon; }
-	}
+    private int mRequest;
 
-	public void LoadTexture(string _iconId, bool _makePixelPerfect = true)
-	{
-		Show(Resources.Load<Texture>(_iconId), _makePixelPerfect);
-	}
+    public UITexture Texture
+    {
+        get { return mIcon; }
+    }
 
-	public void LoadTextureFromUrl(string _url)
-	{
-		StartCoroutine(Download(_url));
-	}
+    public string TextureId { get; private set; }
 
-	private IEnumerator Download(string _url)
-	{
-		WWW www = new WWW(_url);
-		yield return www;
-		if (!string.IsNullOrEmpty(www.error))
-		{
-			DebugLogs.D.LogWarning("TextureLoader", "Can't load texture " + _url + ": " + www.error);
-			yield break;
-		}
-		Texture2D texture = new Texture2D(2, 2);
-		if (texture.LoadImage(www.bytes))
-		{
-			texture.name = _url;
-			Show(texture, true);
-		}
-	}
+    public void LoadTexture(string textureId, bool makePixelPerfect = true)
+    {
+        mRequest++;
+        TextureId = textureId;
+        ResourceStorage.Instance.GetUnsafe<Texture>(textureId, texture => SetTexture(texture, makePixelPerfect));
+    }
 
-	private void Show(Texture _texture, bool _makePixelPerfect)
-	{
-		mIcon.mainTexture = _texture;
-		if (_makePixelPerfect && _texture != null)
-			mIcon.MakePixelPerfect();
-	}
+    public void LoadTextureFromUrl(string url)
+    {
+        TextureId = url;
+        StartCoroutine(Download(url, ++mRequest));
+    }
+
+    private IEnumerator Download(string url, int request)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+        // A later LoadTexture or LoadTextureFromUrl wins over this one.
+        if (request == mRequest && string.IsNullOrEmpty(www.error))
+        {
+            Texture2D texture = new Texture2D(2, 2);
+            texture.LoadImage(www.bytes);
+            SetTexture(texture, true);
+        }
+    }
+
+    private void SetTexture(Texture texture, bool makePixelPerfect)
+    {
+        mIcon.mainTexture = texture;
+        if (makePixelPerfect && texture != null)
+        {
+            mIcon.MakePixelPerfect();
+        }
+    }
 }
