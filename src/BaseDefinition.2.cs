@@ -17,9 +17,27 @@ public class BaseDefinition : IDefinition
     {
         TypeId = typeId;
         _defGenerator = generator;
+        if (hash == null)
+            return;
+        Category = hash.HasProperty("category") ? hash["category"].AsString : null;
+        Filter = hash.HasProperty("filter") ? hash["filter"].AsString : null;
+        TryingKeepingSelectedTab = hash.HasProperty("trying_keeping_selected_tab") && hash["trying_keeping_selected_tab"].AsBool;
+        LookingDescendingSelectedTab = hash.HasProperty("looking_descending_selected_tab") && hash["looking_descending_selected_tab"].AsBool;
     }
 
     public string TypeId { get; protected set; }
+
+    /// <summary>The shop category (category), as MarketCategories names them; null off the shop.</summary>
+    public string Category { get; protected set; }
+
+    /// <summary>The packs filter the shop's present button opens (filter).</summary>
+    public string Filter { get; protected set; }
+
+    /// <summary>The shop stays on the open tab when it lists the item.</summary>
+    public bool TryingKeepingSelectedTab { get; protected set; }
+
+    /// <summary>The shop looks for the item from a category's last tab.</summary>
+    public bool LookingDescendingSelectedTab { get; protected set; }
 
     public static Version ParseAccessibleVersion(AJSValue hash)
     {

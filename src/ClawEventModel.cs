@@ -3,11 +3,17 @@ public class ClawEventModel : HiddenEventModel
 {
 	/// <summary>state is the events.Claw record: LifeTime (CreationTime, Duration) and ClawUsed.</summary>
 	public ClawEventModel(HiddenEventDefinition definition, ClawDefinition claw, AJSValue state)
-		: base(definition, state["LifeTime"]["CreationTime"].AsNumber, claw.ClawDuration)
+		: this(definition, claw, state["LifeTime"]["CreationTime"].AsNumber, !state["ClawUsed"].IsNull && state["ClawUsed"].AsBool)
+	{
+	}
+
+	/// <summary>The same from the parsed record's CreationTime and ClawUsed.</summary>
+	public ClawEventModel(HiddenEventDefinition definition, ClawDefinition claw, double pickDate, bool used)
+		: base(definition, pickDate, claw.ClawDuration)
 	{
 		Definition = claw;
 		PickDate = StartDate;
-		IsUsed = !state["ClawUsed"].IsNull && state["ClawUsed"].AsBool;
+		IsUsed = used;
 	}
 
 	/// <summary>The claw settings; the hidden event's definition stays in HiddenEventModel.Definition.</summary>

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Garsatia.Core.Log;
-using P31.Unity;
 using UnityEngine;
 
-public class DialogMarketMediator : GuiMediatorBaseViewModel<DialogMarketViewModel>, IBackButtonHandler,
+public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler,
 	INotifiable, ICarouselItemFactory<BaseDefinition>
 {
 	[SerializeField]
@@ -96,7 +95,7 @@ public class DialogMarketMediator : GuiMediatorBaseViewModel<DialogMarketViewMod
 
 	private bool ShowBottomBar => false;
 
-	public void Init(string gotoCaregory = null, string gotoTab = null, string selectItem = null,
+	public override void Init(string gotoCaregory = null, string gotoTab = null, string selectItem = null,
 		bool backButtonToStage0 = true, bool controlCamera = true, IMarketFilter filter = null)
 	{
 		_filter = filter;
@@ -261,7 +260,7 @@ public class DialogMarketMediator : GuiMediatorBaseViewModel<DialogMarketViewMod
 		return string.Format("{0}_{1}", prefix, id);
 	}
 
-	public ICarouselItem<BaseDefinition> CreateElementMediator(UnityEngine.GameObject parent, UnityEngine.GameObject pref = null)
+	public ICarouselItem<BaseDefinition> CreateElementMediator(UnityEngine.GameObject parent, BaseDefinition item, UnityEngine.GameObject pref = null)
 	{
 		// Falls back to the "MarketElement" resource when no prefab is given.
 		UnityEngine.GameObject gameObject = pref ?? ResourceStorage.Instance.Get<UnityEngine.GameObject>("MarketElement");

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 /// <summary>
 /// Lists hidden and regular events, split into active and inactive models.
 /// </summary>
-public interface IActiveEnentHolder : IContainerOwner
+public interface IActiveEnentHolder : IContainerOwner, IServiceBase
 {
     ReadOnlyCollection<HiddenEventDefinition> ActiveHiddenEvents { get; }
     ReadOnlyCollection<HiddenEventModel> ActiveHiddenModels { get; }

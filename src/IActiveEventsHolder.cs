@@ -1,7 +1,7 @@
 // Stand-in for the game's missing IActiveEventsHolder: IActiveEnentHolder (the same holder under its misspelt name) with the event look-ups its callers use; one holder serves both names.
 using GameData.Definitions.EventManager;
 
-public interface IActiveEventsHolder : IActiveEnentHolder
+public interface IActiveEventsHolder : IActiveEnentHolder, IViewService, IModelService
 {
 	/// <summary>The active event of that type, or null.</summary>
 	EventDefinition GetActiveEvent(EventTypes type);

@@ -10,4 +10,15 @@ public class MarketCategoryData
 	public string CategoryId { get; private set; }
 
 	public MarketTabData[] Tabs { get; private set; }
+
+	/// <summary>The locale key of its name.</summary>
+	public string Name
+	{
+		get { return "market_category_" + CategoryId; }
+	}
+
+	public string IconId
+	{
+		get { return "icon_market_" + CategoryId; }
+	}
 }

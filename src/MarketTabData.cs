@@ -10,4 +10,21 @@ public class MarketTabData
 	public string FilterId { get; private set; }
 
 	public BaseDefinition[] Items { get; set; }
+
+	/// <summary>The locale key of its name.</summary>
+	public string Name
+	{
+		get { return "market_tab_" + FilterId; }
+	}
+
+	public string IconId
+	{
+		get { return "icon_tab_" + FilterId; }
+	}
+
+	/// <summary>Element tabs show only their icon.</summary>
+	public bool HideLabel
+	{
+		get { return FilterId != MarketCategoriesFilters.All && char.IsDigit(FilterId[0]); }
+	}
 }

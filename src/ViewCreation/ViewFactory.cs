@@ -2,6 +2,7 @@
 // loaded through ResourceStorage; a scenario has none), the view component on it, the container
 // and the view model - and tears it down again.
 using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -23,6 +24,7 @@ namespace ViewCreation
 
         public IView Create(Type type, GameObject parent, IViewModel viewModel, GameObject prefab, CreationOptions creationOptions)
         {
+            type = Concrete(type);
             string prefabName = string.Empty;
             bool makeObject = (creationOptions & CreationOptions.CreateGameObject) != 0 || parent == null;
             if (prefab == null && makeObject && GetViewType(type) != ViewType.Scenario)
@@ -82,7 +84,13 @@ namespace ViewCreation
 
         public ViewType GetViewType(Type type)
         {
-            return ((IView)RuntimeHelpers.GetUninitializedObject(type)).ViewType;
+            return ((IView)RuntimeHelpers.GetUninitializedObject(Concrete(type))).ViewType;
+        }
+
+        // A view opened by its abstract base (DialogMarketMediatorBase) is the one view of that kind, as its prefab holds it.
+        private static Type Concrete(Type type)
+        {
+            return type.IsAbstract ? type.Assembly.GetTypes().Single(t => !t.IsAbstract && type.IsAssignableFrom(t)) : type;
         }
     }
 }

@@ -1,0 +1,8 @@
+// Stand-in for the game's dialog result: how a dialog was left.
+public enum DialogResult
+{
+	None,
+	Selected,
+	Closed,
+	Back
+}
