@@ -408,6 +408,7 @@ public class Initializer
 				// CheckDailyReward.
 				SharedLogicCommands.Init(mSharedController);
 				SharedLogicQuery.Init(mSharedController);
+				ActiveEventsHolder.Register(Locator.Container);
 				CheatCommands.Init(mSharedController);
 
 				mSharedController.InitCompleted += SharedControllerOnInitCompleted;

@@ -31,7 +31,7 @@ public class SharedLogicQuery : ServiceBase, ISharedLogicQuery
     }
 
     /// <summary>
-    /// Registers this facade, the library and event queries and the active events holder in Locator.Container, where the
+    /// Registers this facade and the library and event queries in Locator.Container, where the
     /// controller has registered itself; the static members and Instance use that one instance.
     /// </summary>
     public static void Init(ISharedController controller)
@@ -45,7 +45,6 @@ public class SharedLogicQuery : ServiceBase, ISharedLogicQuery
             container.RegisterType<LibrarySharedLogicQueries, LibrarySharedLogicQueries>();
         if (!container.IsRegistred<IEventManagerSharedLogicQueries>())
             container.RegisterType<IEventManagerSharedLogicQueries, EventManagerSharedLogicQueries>();
-        ActiveEventsHolder.Register(container);
     }
 
     public static ISharedLogicQuery Instance
