@@ -1,0 +1,89 @@
+// Stand-in for the game's shop contents (IMarketInitializer): the categories (Constants.MarketCategories and Treasures) with an "all" tab and, for eggs, one tab per element mask (for Treasures, one per currency by the item's filter), built from the definitions the shop lists; it also puts the shop's services in the container.
+using System.Collections.Generic;
+using System.Linq;
+using Common.Models;
+
+public class MarketInitializer : ServiceBase, IMarketInitializer
+{
+	private static MarketInitializer _instance;
+
+	private IDataCenter _dataCenter;
+
+	public static MarketInitializer Instance
+	{
+		get { return _instance ?? (_instance = new MarketInitializer()); }
+	}
+
+	public MarketCategoryData[] Data { get; private set; }
+
+	public void Init(IDataCenter dataCenter)
+	{
+		_dataCenter = dataCenter;
+		IServiceContainer container = Locator.Container;
+#pragma warning disable 618
+		container.RegisterInstance<IMarketInitializer>(this);
+#pragma warning restore 618
+		if (!container.IsRegistred<IMarketNewLabelHandler>())
+			container.RegisterType<IMarketNewLabelHandler, MarketNewLabelHandler>();
+		Build();
+	}
+
+	public void Clear()
+	{
+		Data = new MarketCategoryData[0];
+	}
+
+	public void UpdateMapOverrideItems()
+	{
+		Build();
+	}
+
+	/// <summary>Cheapest first (gems count above gold), then by type id; the order is changed in place.</summary>
+	public void Resort(BaseDefinition[] items)
+	{
+		BaseDefinition[] sorted = items.OrderBy(d => Price(d).RealBalance).ThenBy(d => Price(d).GameBalance).ThenBy(d => d.TypeId).ToArray();
+		sorted.CopyTo(items, 0);
+	}
+
+	/// <summary>For each object of the tab: No when the player may buy it now, else why not.</summary>
+	public Dictionary<ObjectDefinition, DisableCode> GetItemsAvailabilityFrom(string categoryId, string filterId)
+	{
+		MarketTabData tab = Data.First(c => c.CategoryId == categoryId).Tabs.First(t => t.FilterId == filterId);
+		Dictionary<ObjectDefinition, DisableCode> result = new Dictionary<ObjectDefinition, DisableCode>();
+		foreach (ObjectDefinition item in tab.Items.OfType<ObjectDefinition>())
+		{
+			DisableCode code = DisableCode.No;
+			if (!_dataCenter.Definitions.IsBuyable(item.TypeId))
+				code = DisableCode.NotAvailable;
+			else if (_dataCenter.Definitions.IsDefMinLevelRestrict(item) > _dataCenter.PlayerModel.Level)
+				code = DisableCode.Level;
+			result[item] = code;
+		}
+		return result;
+	}
+
+	private GameCurrency Price(BaseDefinition definition)
+	{
+		return definition is ObjectDefinition ? _dataCenter.Definitions.GetMapItemBuyCost(definition.TypeId).CostValue : GameCurrency.ZeroCost;
+	}
+
+	private void Build()
+	{
+		List<MarketCategoryData> categories = new List<MarketCategoryData>();
+		ObjectDefinition[] listed = _dataCenter.Definitions.Defs.OfType<ObjectDefinition>()
+			.Where(d => MarketHelper.CheckForShow(_dataCenter.PlayerModel, d)).ToArray();
+		foreach (string categoryId in Constants.MarketCategories.Concat(new[] { MarketCategories.Treasures }))
+		{
+			ObjectDefinition[] items = listed.Where(d => d.Category == categoryId).ToArray();
+			List<MarketTabData> tabs = new List<MarketTabData> { new MarketTabData(MarketCategoriesFilters.All, items) };
+			if (categoryId == MarketCategories.Dragons)
+				foreach (IGrouping<int, DragonDefinition> element in items.OfType<DragonDefinition>().GroupBy(d => d.ElementTypes).OrderBy(g => g.Key))
+					tabs.Add(new MarketTabData(MarketCategoriesFilters.ToFilter(element.Key), element.ToArray()));
+			if (categoryId == MarketCategories.Treasures)
+				foreach (string currency in new[] { MarketCategoriesFilters.Gold, MarketCategoriesFilters.Reals, MarketCategoriesFilters.Food })
+					tabs.Add(new MarketTabData(currency, items.Where(d => d.Filter == currency).ToArray()));
+			categories.Add(new MarketCategoryData(categoryId, tabs.ToArray()));
+		}
+		Data = categories.ToArray();
+	}
+}
