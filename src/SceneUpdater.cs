@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+<<<<<<< HEAD
 using Assets.Scripts.Common.Services;
+=======
+using Assets.Scripts.Common;
+>>>>>>> social
 using Assets.Scripts.Core;
 
 using Garsatia.Core.Log;
@@ -212,7 +216,7 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
             var reward = Use<IAdReward>();
             if (reward != null)
             {
-                reward.GetReward();
+                reward.CheckRewards();
             }
         }
     }
