@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-<<<<<<< HEAD
-using Assets.Scripts.Common.Services;
-=======
 using Assets.Scripts.Common;
->>>>>>> social
+using Assets.Scripts.Common.Services;
 using Assets.Scripts.Core;
 
 using Garsatia.Core.Log;
