@@ -1,9 +1,5 @@
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Time;
-using Assets.Scripts.Items;
-using Assets.Scripts.Scenarios;
 using Common.Models;
-using Core;
 using CoreShared;
 using Garsatia.Core.Config;
 using Guilds.Models;
