@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.Models;
 using Guilds.Models;
-using Gui;
 
 public interface IServiceExecutor : IServiceBase, IResettable {
     CacheStorage1<GuildInfo> GuildInfosCache { get; }
@@ -10,8 +9,9 @@ public interface IServiceExecutor : IServiceBase, IResettable {
     /// Returns an AServiceCall, the same type that IServiceFactory and IServiceCenter hand out.
     /// </summary>
     AServiceCall Execute(CustomService serviceId, object _params);
+    AServiceCall Execute(string serviceId, object _params);
     void ProcessUnusedServices(IEnumerable<UnusedServiceData> unusedServices);
-    event Action<Dictionary<string, UserInfo>> OnPlayerInfoReceived;
+    event Action<AJSValue> OnPlayerInfoReceived;
     event Action<ServiceExecutor.GuildInfoResponse> OnGuildInfoReceived;
     event Action<AJSValue> OnLeaderboardsReceived;
     event Action<AJSValue> OnTournamentTopReceived;
