@@ -648,7 +648,7 @@ public class Core : MonoBehaviour
                               "000", "0");
         TimeTracker.Instance.Start(EvtLoadingSender.LoadingEvent._060_initializing.ToString());
 
-        HardwareInfo.SetToken();
+        HardwareInfo.SetToken(Locator.Container);
 
         // mInitializer is created in LoaderOnInitDone. If resource loading finishes before that,
         // initialization stops here with an error log.

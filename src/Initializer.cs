@@ -87,7 +87,7 @@ public class Initializer
 	{
 		// Reuses the ServiceExecutor already registered in Locator, so a restart keeps the same
 		// executor instead of building a second one.
-		mExecutor = Locator.Services != null ? Locator.Services : new ServiceExecutor();
+		mExecutor = Locator.Services != null ? (ServiceExecutor)Locator.Services : new ServiceExecutor();
 		mCore = _core;
 	}
 
@@ -363,7 +363,7 @@ public class Initializer
 		}
 		else
 		{
-			mNetController = Locator.Transport;
+			mNetController = (GameDataLoader)Locator.Transport;
 			mNetController.SaveGameDataImmidiately(false);
 		}
 		UserEventLog.LogEvent(UserEventType.loading_evt, default(float?), EvtLoadingSender.LoadingEvent._062_transport_creating.ToString(), "100", TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._062_transport_creating.ToString()).ToString());
