@@ -1,58 +1,53 @@
-// The game's sign-in front for the old boot: asks the container's session type (ISessionType) for a
-// hybrid session - the stored one, a platform account's, or a new device world - and hands it to
-// the caller once; SaveState keeps the session ids for the next start.
+// The game's authorizer (old API): gets the hybrid session through the session type - the platform
+// login, or the device's world, created on the server when none is stored - and saves it.
 using System;
 using Garsatia.SocialManagement;
 
 public class Authorizer
 {
-    private ISessionReciever mReceiver;
-    private Action<DLSession> mCallback;
+	private Action<DLSession> mOnSession;
+	private ISessionReciever mReceiver;
 
-    // The session receivers show their own dialogs through the container's dialog manager.
-    public Authorizer(INativeDialogManager dialogManager)
-    {
-    }
+	public Authorizer(INativeDialogManager _dialogManager)
+	{
+		// The session receivers show their own dialogs.
+	}
 
-    /// <summary>
-    /// skipAuthentication (a return from a battle) lets the receiver hand back the session it holds
-    /// without asking the platform again.
-    /// </summary>
-    public void GetSessionKey(Action<DLSession> callback, bool skipAuthentication)
-    {
-        Unsubscribe();
-        mCallback = callback;
-        mReceiver = Locator.Container.Use<ISessionType>().SessionReciever;
-        mReceiver.OnHybridSessionReceived += OnHybridSessionReceived;
-        mReceiver.CreateHybridSession(skipAuthentication);
-    }
+	private ISessionType Session
+	{
+		get { return Locator.Container.Use<ISessionType>(); }
+	}
 
-    public void SaveState()
-    {
-        Locator.Container.Use<ISessionType>().SaveState();
-    }
+	public void GetSessionKey(Action<DLSession> _onSession, bool _skipAuthentication)
+	{
+		mOnSession = _onSession;
+		mReceiver = Session.SessionReciever;
+		mReceiver.OnHybridSessionReceived -= SessionReceived;
+		mReceiver.OnHybridSessionReceived += SessionReceived;
+		mReceiver.CreateHybridSession(_skipAuthentication);
+	}
 
-    public void Uninit()
-    {
-        Unsubscribe();
-        mCallback = null;
-    }
+	private void SessionReceived(DLSession _session)
+	{
+		mReceiver.OnHybridSessionReceived -= SessionReceived;
+		Action<DLSession> onSession = mOnSession;
+		mOnSession = null;
+		if (onSession != null)
+			onSession(_session);
+	}
 
-    private void OnHybridSessionReceived(DLSession session)
-    {
-        mReceiver.OnHybridSessionReceived -= OnHybridSessionReceived;
-        Action<DLSession> callback = mCallback;
-        mCallback = null;
-        if (callback != null)
-            callback(session);
-    }
+	public void SaveState()
+	{
+		Session.SaveState();
+	}
 
-    private void Unsubscribe()
-    {
-        if (mReceiver == null)
-            return;
-        mReceiver.OnHybridSessionReceived -= OnHybridSessionReceived;
-        mReceiver.Uninit();
-        mReceiver = null;
-    }
+	public void Uninit()
+	{
+		mOnSession = null;
+		if (mReceiver == null)
+			return;
+		mReceiver.OnHybridSessionReceived -= SessionReceived;
+		mReceiver.Uninit();
+		mReceiver = null;
+	}
 }
