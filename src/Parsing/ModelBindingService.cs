@@ -145,6 +145,72 @@ namespace Parsing
                 _service.Release(this);
             }
 
+            /// <summary>
+            /// Mirrors the source dictionary into the target one (entries passing the filter), now and
+            /// on each later change of the source, and tells the target's listeners. Only the entries
+            /// this stream brought in are removed again.
+            /// </summary>
+            public void StreamDictionary<TSource, TTarget, TKey, TValue>(TSource source, Expression<Func<TSource, Dictionary<TKey, TValue>>> sourceExpression,
+                TTarget target, Expression<Func<TTarget, Dictionary<TKey, TValue>>> targetExpression, Func<TValue, bool> filter = null)
+                where TSource : INotifyingEntity where TTarget : INotifyingEntity
+            {
+                Func<TSource, Dictionary<TKey, TValue>> read = sourceExpression.Compile();
+                Func<TTarget, Dictionary<TKey, TValue>> readTarget = targetExpression.Compile();
+                string targetName = ReflectUtils.GetMemberInfo(targetExpression).Name;
+                var streamed = new HashSet<TKey>();
+                Action<TKey> remove = key =>
+                {
+                    Dictionary<TKey, TValue> to = readTarget(target);
+                    TValue old;
+                    streamed.Remove(key);
+                    if (to != null && to.TryGetValue(key, out old))
+                    {
+                        to.Remove(key);
+                        _service.OnDictionaryChanged(target, targetName, DictionaryEvent.ItemRemoved, key, old);
+                    }
+                };
+                Action<TKey, TValue> put = (key, item) =>
+                {
+                    if (item == null || (filter != null && !filter(item)))
+                    {
+                        if (streamed.Contains(key))
+                            remove(key);
+                        return;
+                    }
+                    Dictionary<TKey, TValue> to = readTarget(target);
+                    bool had = to.ContainsKey(key);
+                    to[key] = item;
+                    streamed.Add(key);
+                    _service.OnDictionaryChanged(target, targetName, had ? DictionaryEvent.ItemUpdated : DictionaryEvent.ItemAdded, key, item);
+                };
+                Action copyAll = () =>
+                {
+                    Dictionary<TKey, TValue> from = read(source) ?? new Dictionary<TKey, TValue>();
+                    foreach (TKey key in streamed.Where(k => !from.ContainsKey(k)).ToList())
+                        remove(key);
+                    foreach (KeyValuePair<TKey, TValue> pair in from.ToList())
+                        put(pair.Key, pair.Value);
+                };
+                copyAll();
+                BindDictionary(source, sourceExpression, (e, key, item) =>
+                {
+                    switch (e)
+                    {
+                        case DictionaryEvent.ItemAdded:
+                        case DictionaryEvent.ItemUpdated:
+                            put(key, item);
+                            break;
+                        case DictionaryEvent.ItemRemoved:
+                            if (streamed.Contains(key))
+                                remove(key);
+                            break;
+                        default:
+                            copyAll();
+                            break;
+                    }
+                });
+            }
+
             public void Release(INotifyingEntity entity)
             {
                 _service.Release(this, entity);

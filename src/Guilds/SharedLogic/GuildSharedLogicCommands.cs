@@ -8,7 +8,7 @@ using Parsing;
 
 namespace Guilds.SharedLogic
 {
-    public class GuildSharedLogicCommands : SharedLogicCommands, IGuildSharedLogicCommands
+    public class GuildSharedLogicCommands : Common.SharedLogic.SharedLogicCommands, IGuildSharedLogicCommands
     {
         /// <summary>
         /// An entry into a guild also carries the guild joined, in its stored form as the guild

@@ -262,7 +262,7 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
                 // market.
                 Use<IMarketController>().ShowNotEnoughCurrencyDialog(price, CloseToShop);
             }
-            else if (canRequestHelpQueryData.Error.ErrorCode == ErrorCode.None)
+            else if (canRequestHelpQueryData.Error.ErrorCode == ErrorCode.Ok)
             {
                 if (ViewModel.AskForRealSpendConfirmation)
                 {
