@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Garsatia.Gui;
 using Guilds;
 using GuildChat;
 using Guilds.Models;

@@ -1,5 +1,3 @@
-using Assets.Scripts.Gui.WindowManager;
-using Controllers;
 using uGUI.Carousel;
 using Guilds.Models;
 using Guilds.Models.Messages.Chat;

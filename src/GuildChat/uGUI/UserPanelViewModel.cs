@@ -1,3 +1,5 @@
+using Guilds.Models;
+
 namespace GuildChat.uGUI
 {
 	/// <summary>
