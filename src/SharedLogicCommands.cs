@@ -4,7 +4,7 @@ using Guilds.Models;
 using LibraryUpgrades.SharedLogic;
 using DorraLin.DragonLands.StarterPack.SharedLogic;
 
-public static class SharedLogicCommands
+public static partial class SharedLogicCommands
 {
     private static ISharedController _controller;
 
@@ -20,8 +20,12 @@ public static class SharedLogicCommands
             container.RegisterType<ILibrarySharedLogicCommands, LibrarySharedLogicCommands>();
         if (!container.IsRegistred<IEventManagerSharedLogicCommands>())
             container.RegisterType<IEventManagerSharedLogicCommands, EventManagerSharedLogicCommands>();
+        RegisterGuild(container);
         SharedLogicQuery.Init(controller);
     }
+
+    /// <summary>The guild's commands, queries and services (SharedLogicCommands.Guild.cs).</summary>
+    static partial void RegisterGuild(IServiceContainer container);
 
     private static bool Run(string name, Dictionary<string, object> args)
     {
