@@ -1,8 +1,6 @@
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Guilds.Enums;
 using Guilds.Models;
-using Guilds.Views;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using Garsatia.Gui;
-using Dragonlands.Model;
 using Guilds.Models;
-using Guilds.ViewModels;
-using Guilds.Views;
 
 /// <summary>
 /// Guild Events View Model

@@ -1,6 +1,7 @@
 // Stand-in for the game's GUI framework: the newer view base - a view bound to a view model of
 // type T, with its button map (Events), property bindings (Bind) and the data center at hand.
 using System;
+using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Reflection;
 
@@ -8,6 +9,8 @@ namespace Garsatia.Gui
 {
     public abstract class View<T> : GuiMediatorBaseViewModel<T>, IView<T> where T : class, IViewModel
     {
+        private readonly List<KeyValuePair<ViewAction, Action>> _actions = new List<KeyValuePair<ViewAction, Action>>();
+
         protected EventMap Events
         {
             get { return mEvents; }
@@ -46,7 +49,21 @@ namespace Garsatia.Gui
 
         protected virtual void ReleaseOldEvents()
         {
+            foreach (var bound in _actions)
+                bound.Key.Remove(bound.Value);
+            _actions.Clear();
             base.ReleasOldEvents();
+        }
+
+        /// <summary>
+        /// Runs the view's handler each time the view model raises the action (a ViewAction's Raise,
+        /// which the view model hands out as an Action).
+        /// </summary>
+        protected void BindAction(Action viewAction, Action viewModelAction)
+        {
+            var action = (ViewAction)viewModelAction.Target;
+            action.Add(viewAction);
+            _actions.Add(new KeyValuePair<ViewAction, Action>(action, viewAction));
         }
 
         private static Action<TQ> Setter<TQ>(Expression<Func<TQ>> viewProperty)
