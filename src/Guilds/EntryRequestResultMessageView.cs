@@ -6,6 +6,7 @@ namespace Guilds
     using Common.Models;
     using Guilds.Models;
     using GuildChat;
+    using GuildChat.uGUI;
 
     [MediatorUguiAttribute(0.5f)]
     [Garsatia.Gui.PlatformSpecificView(Garsatia.Core.Config.RunPlatform.All, typeof(EntryRequestResultMessageView), "EntryRequestResultMessage")]

@@ -5,7 +5,6 @@ namespace Guilds
     using Guilds.Models.Messages.Incoming;
     using Guilds.Models.Requests;
     using Guilds.SharedLogic;
-    using UI;
     using UnityEngine;
     using uGUI.Carousel;
 

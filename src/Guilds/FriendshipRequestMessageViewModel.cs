@@ -2,7 +2,6 @@ namespace Guilds
 {
     using Common.Models;
     using Guilds.Models;
-    using Guilds.Models.Events;
     using Guilds.Models.Messages.Incoming;
     using Guilds.Models.Requests;
     using Guilds.Models.Services;

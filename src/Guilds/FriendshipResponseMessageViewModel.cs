@@ -6,8 +6,6 @@ namespace Guilds
     using Guilds.Models;
     using Guilds.Models.Messages.Incoming;
     using Guilds.Models.Requests;
-    using Settings;
-    using UI;
     using UnityEngine;
     using uGUI.Carousel;
 

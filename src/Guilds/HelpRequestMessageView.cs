@@ -12,6 +12,7 @@ namespace Guilds
     using GuildChat;
     using GuildChat.uGUI;
     using Holoville.HOTween;
+    using uGUI;
     using uGUI.Carousel;
 
     [MediatorUguiAttribute(0.5f)]

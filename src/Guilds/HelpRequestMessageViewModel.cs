@@ -8,7 +8,6 @@ namespace Guilds
     using Guilds.Models.Requests;
     using Guilds.Models.Services;
     using Guilds.SharedLogic;
-    using UI;
     using uGUI.Carousel;
 
     /// <summary>

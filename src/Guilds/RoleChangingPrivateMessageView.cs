@@ -1,6 +1,7 @@
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using GuildChat;
+using GuildChat.uGUI;
 using Guilds.Models;
 using Guilds.Models.Messages.Incoming;
 using UnityEngine;

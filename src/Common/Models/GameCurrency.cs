@@ -45,7 +45,7 @@ namespace Common.Models
                 Add(Resources, pair.Key, pair.Value, skipZeroes);
         }
 
-        public GameCurrency(Dictionary<string, long> values, bool skipZeroes) : this()
+        public GameCurrency(Dictionary<string, long> values, bool skipZeroes = false) : this()
         {
             foreach (var pair in values)
                 Add(mValues, pair.Key, pair.Value, skipZeroes);

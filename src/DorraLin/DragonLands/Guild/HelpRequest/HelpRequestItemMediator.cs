@@ -1,20 +1,9 @@
-using Common.Controllers;
 using Common.Models;
-using Dragonlands;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Guilds.Config.Info;
-using Guilds.Controllers;
 using Guilds.Models;
-using Guilds.Services;
-using Guilds.Services.Events;
-using SharedLogic.Gui.Views;
-using SharedLogic.Gui;
-using SharedLogic.Introductions;
-using SharedLogic.Models;
 using System;
 using System.Collections.Generic;
-using TownLogic.Models;
 using UnityEngine;
 
 namespace DorraLin.DragonLands.Guild.HelpRequest

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 using Assets.Scripts.GameData.Definitions.GuildHelp;
 
 using Garsatia.Core.Config;

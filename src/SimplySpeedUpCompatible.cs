@@ -1,0 +1,9 @@
+// Stand-in for the game's plain speed-up subject: a price and the wait it skips, as SpeedUpHelper takes them.
+using System;
+
+public class SimplySpeedUpCompatible : ISpeedUpCompatible
+{
+    public TimeSpan WaitTime { get; set; }
+
+    public int Cost { get; set; }
+}
