@@ -2,7 +2,6 @@ using System.Collections;
 
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Garsatia.Gui.Binding;
 using Parsing.Converters;
 using Guilds.Models;
 using UnityEngine;

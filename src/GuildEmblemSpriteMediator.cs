@@ -1,6 +1,5 @@
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Garsatia.Gui.Binding;
 
 [PlatformSpecificView(RunPlatform.All, typeof(GuildEmblemSpriteMediator), "GuildEmblemSprite")]
 public class GuildEmblemSpriteMediator : View<GuildEmblemSpriteViewModel>

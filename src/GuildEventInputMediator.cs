@@ -1,6 +1,5 @@
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Garsatia.Gui.Binding;
 using Guilds.Models;
 
 [PlatformSpecificView(RunPlatform.All, typeof(GuildEventInputMediator), "EventInput")]

@@ -1,14 +1,11 @@
 using UnityEngine;
 
-using DI.Interfaces;
 
 using Guilds.Models;
 using Common.Models;
-using Common.Helpers;
 using System.Linq;
 using Guilds.SharedLogic;
 using Guilds.Models.Services;
-using Services;
 
 public class GuildMemberViewModel : ViewModelBase
 {

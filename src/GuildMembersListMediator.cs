@@ -1,11 +1,9 @@
 using System.Linq;
-using Common.Helpers;
 using Common.Models;
 using UnityEngine;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using Guilds.Models;
-using Services;
 
 [PlatformSpecificView(RunPlatform.Develop | RunPlatform.Android | RunPlatform.iOS | RunPlatform.Amazon | RunPlatform.Wp, typeof(GuildMembersListMediator), "DialogGuilds")]
 public class GuildMembersListMediator : View<GuildMembersListViewModel>, ICarouselItemFactory<MemberData>

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Common.Helpers;
 
-using DI.Interfaces;
 
 using Guilds.Models;
 
-using Services;
 
 public class GuildMembersListViewModel : ViewModelBase
 {

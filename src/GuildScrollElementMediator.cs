@@ -1,16 +1,10 @@
 using System;
 using System.Linq;
 using Garsatia.Core.Config;
-using Assets.Scripts.Gui.Views.Guilds.DropDown;
 using Common;
-using Common.Context.Definitions;
-using DragonLands.Gui.DropDown;
 using Garsatia.Gui;
-using Garsatia.Gui.GuildEmblem;
 using GameData.Models.Map;
-using Gui;
 using Guilds.Models;
-using Location;
 using P31.Localization;
 using Parsing.Converters;
 using UnityEngine;

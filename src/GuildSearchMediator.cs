@@ -1,11 +1,7 @@
 using System;
 using Assets.Scripts.Gui.CrossPromo;
 using Garsatia.Core.Config;
-using Common.Context.Definitions;
-using DragonLands.Gui.DropDown;
 using Garsatia.Gui;
-using Gui;
-using Gui.Scenarios;
 using P31.Localization;
 using UnityEngine;
 
