@@ -151,7 +151,7 @@ public class GuildScrollElementMediator : View<GuildInfoVM>, ICarouselItem<IGuil
         Bind(() => Tokens, vm => vm.Tokens);
         Bind(() => PlaceInTop, vm => vm.PlaceInTop);
         Bind(() => TopCupAvailable, vm => vm.TopCupAvailable);
-        Bind(() => TopPositionAvailable, vm => TopPositionAvailable);
+        Bind(() => TopPositionAvailable, vm => vm.TopPositionAvailable);
         Bind(() => CupSpriteName, vm => vm.CupSpriteName);
         Bind(() => ShowLevelLow, vm => vm.IsLevelLow);
         Bind(() => TypeColor, vm => vm.TypeColor);

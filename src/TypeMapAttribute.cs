@@ -29,4 +29,11 @@ public class TypeMapAttribute : Attribute
         var currentMember = enumType.GetMembers(BindingFlags.Public | BindingFlags.Static).Single(a => Enum.Parse(enumType, a.Name).Equals(member));
         return ((TypeMapAttribute)currentMember.GetCustomAttributes(typeof(TypeMapAttribute), true).Single()).Type;
     }
+
+    /// <summary>The type a class names with the attribute (a message class its view), or null.</summary>
+    public static Type GetTypeByClass(Type type)
+    {
+        var map = (TypeMapAttribute)type.GetCustomAttributes(typeof(TypeMapAttribute), true).FirstOrDefault();
+        return map == null ? null : map.Type;
+    }
 };
