@@ -1,20 +1,9 @@
-using Common.Controllers;
 using Common.Models;
-using Dragonlands;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Guilds.Config.Info;
-using Guilds.Controllers;
 using Guilds.Models;
-using Guilds.Services;
-using Guilds.Services.Events;
-using SharedLogic.Gui.Views;
-using SharedLogic.Gui;
-using SharedLogic.Introductions;
-using SharedLogic.Models;
 using System;
 using System.Collections.Generic;
-using TownLogic.Models;
 using UnityEngine;
 
 namespace DorraLin.DragonLands.Guild.HelpRequest
@@ -262,7 +251,7 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
                 // market.
                 Use<IMarketController>().ShowNotEnoughCurrencyDialog(price, CloseToShop);
             }
-            else if (canRequestHelpQueryData.Error.ErrorCode == ErrorCode.None)
+            else if (canRequestHelpQueryData.Error.ErrorCode == ErrorCode.Ok)
             {
                 if (ViewModel.AskForRealSpendConfirmation)
                 {
