@@ -1,9 +1,8 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using P3.GameData;
-using DorraLin.DragonLands.Guilds.Models;
-using DorraLin.DragonLands.Parsing;
+using Guilds.Models;
+using Parsing;
 
 namespace DorraLin.DragonLands.EventManager.Models
 {

@@ -4,15 +4,12 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using P31.WindFrame;
 
 using DorraLin.DragonLands;
-using DorraLin.DragonLands.Parsing;
+using Parsing;
 
-using P3;
 
 using GameData.Definitions.EventManager;
-using DorraLin.DragonLands.EventManager.Parsing;
 using DorraLin.DragonLands.StarterPack.Models;
 
 namespace DorraLin.DragonLands.EventManager.Models
