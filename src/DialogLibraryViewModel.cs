@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Gui.Dialog.Library;
-using Common.Helpers;
 using Common.Models;
-using GameData.Data;
 using GameData.Definitions;
 using GameData.Definitions.EventManager;
-using GameData.Model;
-using Library;
 using LibraryUpgrades.Models;
 using LibraryUpgrades.SharedLogic;
-using MessageBroker;
 using Parsing;
 using Tools;
 using UnityEngine;

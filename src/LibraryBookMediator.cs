@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Scripts.Gui.CrossPromo;
 using Common.Models;
 using DebugLogs;
-using Dragonlands;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using GameData.Definitions;

@@ -1,12 +1,8 @@
 using System.Linq;
-using Assets.Scripts.UI._Dialogs_.UIControllers;
 using Common.Models;
-using Common.ViewModel;
-using EV2;
 using GameData.Definitions;
 using LibraryUpgrades.Models;
 using LibraryUpgrades.SharedLogic;
-using Networking.Dto;
 using Parsing;
 using UnityEngine;
 using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Garsatia.Gui;
-using MapObjectModelNs;
 
 
 [PlatformSpecificView (Garsatia.Core.Config.RunPlatform.All, typeof (ScreenSmelteryMediator), "ScreenSmeltery")]

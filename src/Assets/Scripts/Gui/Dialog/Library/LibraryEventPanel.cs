@@ -2,6 +2,7 @@ using Assets.Scripts.Gui.CrossPromo;
 using GameData.Definitions;
 using UnityEngine;
 using UnityEngine.UI;
+using Garsatia.Gui;
 using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
 
 namespace Assets.Scripts.Gui.Dialog.Library

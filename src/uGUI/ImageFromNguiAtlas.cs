@@ -1,0 +1,16 @@
+// Stand-in for the game's uGUI image that shows a sprite of an NGUI atlas by name (the atlas art is not shipped: the sprite is a placeholder of that name).
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace uGUI
+{
+    public class ImageFromNguiAtlas : Image
+    {
+        public string spriteName;
+
+        public void SetSprite()
+        {
+            sprite = new Sprite { name = spriteName };
+        }
+    }
+}
