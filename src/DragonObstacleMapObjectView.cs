@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
-using GameData.Models.Common;
 using GameData.Models.Map;
 using UnityEngine;
 using UnityEngine.Assertions;

@@ -1,4 +1,3 @@
-using GameData.Models.Common;
 using GameData.Models.Map;
 using UnityEngine;
 

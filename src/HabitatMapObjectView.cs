@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using GameData.Definitions.EventManager;
 using UnityEngine;
 using DorraLin.DragonLands.EventManager.Models;
-using DorraLin.DragonLands.EventManagerCommon;
-using DorraLin.DragonLands.MusicSystem.Interfaces;
 using DorraLin.DragonLands.StarterPack.SharedLogic;
-using DorraLin.DragonLands.GameMap.MapViews.Map.MapObjects;
 
 /// <summary>
 /// Map view of a habitat. It keeps the habitat's dragons in place when its game object is replaced.

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// View for IMapObject
 /// </summary>
-public class MapObjectView : ObjectView, IGameCameraMover
+public partial class MapObjectView : ObjectView, IGameCameraMover
 {
     const float ROTATION_SPEED = 360.0f;
     protected MapObjectModel mModel; 
@@ -50,7 +50,7 @@ public class MapObjectView : ObjectView, IGameCameraMover
     /// <summary>
     /// Event for rotation stop
     /// </summary>
-    public event Action<MapObjectView> RotationCompleted;
+    public event Action<IMapObjectView> RotationCompleted;
 
     public override void Destroy()
     {
@@ -533,7 +533,7 @@ public class MapObjectView : ObjectView, IGameCameraMover
             
             // SetGameView keeps the current object in the temp slot, so UnloadUpgradeView can
             // restore it.
-            SetGameView(CreateGameViewFromPrefab(_prefab));
+            SetGameInstance(CreateGameViewFromPrefab(_prefab));
             _viewInitialized = true;
             DestroyPreview();
 
@@ -594,7 +594,7 @@ public class MapObjectView : ObjectView, IGameCameraMover
         if (_viewInitialized)
         {
             _tempGameObject = null;
-            SetGameView(prepearedObject);
+            SetGameInstance(prepearedObject);
         }
         else
         {

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public class ObjectView
+public partial class ObjectView
 {
-   public event Action<ObjectView> OnSetGameView;
-   public event Action<ObjectView> OnInitDone;
+   public event Action<IObjectView> OnSetGameView;
+   public event Action<IObjectView> OnInitDone;
    
    public event Action<MouseProxyEvent> OnRelease;
    /// <summary>
@@ -60,7 +60,7 @@ public class ObjectView
       get { return _gameObject; }
    }
 
-   protected virtual void SetGameView(GameObject _object)
+   protected virtual void SetGameInstance(GameObject _object)
    {
       GetScripts(_gameObject);
       // The replaced object is kept rather than destroyed, so callers can either restore it or
@@ -123,8 +123,9 @@ public class ObjectView
       DestroyPreview();
    }
 
-   public virtual void Init(Action<ObjectView> done)
+   public virtual void Init(Action<IObjectView> done = null)
    {
+      OnInitDone += delegate { InitDone(); };
       OnInitDone += done;
       // Load-done is sent after the caller's callback, and both are cleared after a single call.
       OnInitDone += SendLoadDoneEvent;
@@ -149,6 +150,10 @@ public class ObjectView
       if (OnSetGameView != null)
       {
          OnSetGameView(this);
+      }
+      if (OnPrefabInstantiated != null)
+      {
+         OnPrefabInstantiated();
       }
    }
 
@@ -176,7 +181,7 @@ public class ObjectView
       ModelLoadingDone += done;
    }
 
-   protected void SendLoadDoneEvent(ObjectView view)
+   protected void SendLoadDoneEvent(IObjectView view)
    {
       if (ModelLoadingDone != null)
       {
@@ -324,7 +329,7 @@ public class ObjectView
             return;
          }
 
-         SetGameView(CreateGameViewFromPrefab(_o));
+         SetGameInstance(CreateGameViewFromPrefab(_o));
          this._prefabId = _prefabId;
 
          _viewInitialized = true;
