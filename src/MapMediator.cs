@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Builds and removes map views in step with MapModel events and schedules completion reminders for
 /// new objects.
 /// </summary>
-public class MapMediator : ServiceBase
+public partial class MapMediator : ServiceBase
 {
     private readonly IMapModel _mapModel;
     private readonly MapView _mapView;
@@ -64,9 +64,9 @@ public class MapMediator : ServiceBase
             }
         }
 
-        MapObjectView mov = _factory.CreateView(model);
+        MapObjectView mov = (MapObjectView)_factory.CreateView(model);
         _mapView.AddObjectView(mov);
-        mov.Init(delegate(ObjectView v)
+        mov.Init(delegate(IObjectView v)
         {
             if (mov is DragonObstacleMapObjectView)
             {
@@ -164,7 +164,7 @@ public class MapMediator : ServiceBase
 
     private void OnObjectRemoved(GameModelEvent _event)
     {
-        ObjectView oldMov = _mapView.GetView(_event.Id);
+        ObjectView oldMov = _mapView.GetView(_event.Id) as ObjectView;
 
         // The view is removed from the map even when it is null; only a non-null view is
         // destroyed.

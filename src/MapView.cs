@@ -19,7 +19,7 @@ public class MapView : ServiceBase, IMapView
     public void RemoveObjectView(IObjectView view)
     {
         IObjectView current;
-        if (mViews.TryGetValue(view.ViewId, out current) && current == view)
+        if (view != null && mViews.TryGetValue(view.ViewId, out current) && current == view)
             mViews.Remove(view.ViewId);
     }
 
