@@ -1,16 +1,10 @@
 using System;
 using System.Linq;
 using Garsatia.Core.Config;
-using Assets.Scripts.Gui.Views.Guilds.DropDown;
 using Common;
-using Common.Context.Definitions;
-using DragonLands.Gui.DropDown;
 using Garsatia.Gui;
-using Garsatia.Gui.GuildEmblem;
 using GameData.Models.Map;
-using Gui;
 using Guilds.Models;
-using Location;
 using P31.Localization;
 using Parsing.Converters;
 using UnityEngine;
@@ -157,7 +151,7 @@ public class GuildScrollElementMediator : View<GuildInfoVM>, ICarouselItem<IGuil
         Bind(() => Tokens, vm => vm.Tokens);
         Bind(() => PlaceInTop, vm => vm.PlaceInTop);
         Bind(() => TopCupAvailable, vm => vm.TopCupAvailable);
-        Bind(() => TopPositionAvailable, vm => TopPositionAvailable);
+        Bind(() => TopPositionAvailable, vm => vm.TopPositionAvailable);
         Bind(() => CupSpriteName, vm => vm.CupSpriteName);
         Bind(() => ShowLevelLow, vm => vm.IsLevelLow);
         Bind(() => TypeColor, vm => vm.TypeColor);

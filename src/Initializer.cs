@@ -87,7 +87,7 @@ public class Initializer
 	{
 		// Reuses the ServiceExecutor already registered in Locator, so a restart keeps the same
 		// executor instead of building a second one.
-		mExecutor = Locator.Services != null ? Locator.Services : new ServiceExecutor();
+		mExecutor = Locator.Services != null ? (ServiceExecutor)Locator.Services : new ServiceExecutor();
 		mCore = _core;
 	}
 
@@ -188,7 +188,7 @@ public class Initializer
         }
 
         CheckGifts();
-        AdRewardHelper.CheckRewards();
+        Locator.Container.Use<IAdReward>().CheckRewards();
 
         // Gift warnings are shown and cleared only outside the tutorial. Inside it they stay set
         // until a later call.
@@ -363,7 +363,7 @@ public class Initializer
 		}
 		else
 		{
-			mNetController = Locator.Transport;
+			mNetController = (GameDataLoader)Locator.Transport;
 			mNetController.SaveGameDataImmidiately(false);
 		}
 		UserEventLog.LogEvent(UserEventType.loading_evt, default(float?), EvtLoadingSender.LoadingEvent._062_transport_creating.ToString(), "100", TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._062_transport_creating.ToString()).ToString());
@@ -408,6 +408,7 @@ public class Initializer
 				// CheckDailyReward.
 				SharedLogicCommands.Init(mSharedController);
 				SharedLogicQuery.Init(mSharedController);
+				ActiveEventsHolder.Register(Locator.Container);
 				CheatCommands.Init(mSharedController);
 
 				mSharedController.InitCompleted += SharedControllerOnInitCompleted;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Assets.Scripts.Common;
 using Assets.Scripts.Common.Services;
 using Assets.Scripts.Core;
 
@@ -212,7 +213,7 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
             var reward = Use<IAdReward>();
             if (reward != null)
             {
-                reward.GetReward();
+                reward.CheckRewards();
             }
         }
     }
