@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.GameData.CommandSender.Commands;
-using Assets.Scripts.GameData.ViewModels.Factories;
-using Assets.Scripts.Logic.Reward;
-using Assets.Scripts.UI.PackWidget;
 using System.Linq;
 
 namespace Assets.Scripts.GameData.ViewModels
