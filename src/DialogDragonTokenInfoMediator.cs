@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.GameData.ViewModels;
-using Assets.Scripts.Utilities;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,8 @@
+// Stand-in for the game's dragon book: the dragon ids listed on the left and right page of one spread.
+using System.Collections.Generic;
+
+public class SpreadViewModel
+{
+    public List<string> leftPageData = new List<string>();
+    public List<string> rightPageData = new List<string>();
+}
