@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GameData.Definitions.LibraryUpgradesDefinition;
+using LibraryUpgrades.Models;
+using Parsing;
 
 /// <summary>
 /// A dragon (or its egg), mirroring the server's map.dragons.N record: {item_id, type_id, name,
 /// location_id, feed_counter, evolve_stage, perks{perk: count}, activity{type, location_id}, armor_id,
-/// victory_count, state}. Level follows the shared logic's rule from feed_counter.
+/// victory_count, state, LibraryUpgrades{parameter: {Level, WisdomPoints}}}. Level follows the shared logic's rule from feed_counter.
 /// </summary>
-public class DragonObjectModel : AObjectModel, IMovableObject
+public class DragonObjectModel : AObjectModel, IMovableObject, INotifyingEntity
 {
     public enum Activity
     {
@@ -45,6 +48,8 @@ public class DragonObjectModel : AObjectModel, IMovableObject
     public int? ArmorId { get; private set; }
     public int VictoryCount { get; private set; }
     public Dictionary<string, int> PerkCounts { get; private set; }
+    /// <summary>Every parameter has an entry: one the server has not stored yet is level 0 with no points.</summary>
+    public Dictionary<LibraryUpgradeParameter, LibraryUpgrade> LibraryUpgrades { get; set; }
 
     public int Level { get { return CalculateLevel(FeedCounter); } }
     public int ElementCount { get { return mDefinition.ElementCount; } }
@@ -107,6 +112,18 @@ public class DragonObjectModel : AObjectModel, IMovableObject
         VictoryCount = Has(hash, "victory_count") ? hash["victory_count"].AsInt : 0;
         ParsePerks(Has(hash, "perks") ? hash["perks"] : null);
         ParseActivity(Has(hash, "activity") ? hash["activity"] : null);
+        ParseLibraryUpgrades(Has(hash, "LibraryUpgrades") ? hash["LibraryUpgrades"] : null, new List<string>());
+    }
+
+    private void ParseLibraryUpgrades(AJSValue upgrades, List<string> path)
+    {
+        if (LibraryUpgrades == null)
+            LibraryUpgrades = new Dictionary<LibraryUpgradeParameter, LibraryUpgrade>();
+        if (upgrades != null && Container != null && Container.IsRegistred<IModelParser>())
+            Container.Use<IModelParser>().ParseProperty(this, p => p.LibraryUpgrades, upgrades, path);
+        foreach (LibraryUpgradeParameter parameter in Enum.GetValues(typeof(LibraryUpgradeParameter)))
+            if (!LibraryUpgrades.ContainsKey(parameter))
+                LibraryUpgrades[parameter] = new LibraryUpgrade { Parameter = parameter };
     }
 
     private void ParsePerks(AJSValue perks)
@@ -172,6 +189,9 @@ public class DragonObjectModel : AObjectModel, IMovableObject
                 break;
             case "victory_count":
                 VictoryCount = propertyValue.IsNull ? 0 : propertyValue.AsInt;
+                break;
+            case "LibraryUpgrades":
+                ParseLibraryUpgrades(propertyValue, splitPropertyName.Skip(4).ToList());
                 break;
         }
     }
