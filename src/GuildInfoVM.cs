@@ -4,7 +4,6 @@ using Common;
 using Common.Models;
 using GameData.Models.Map;
 using Guilds.Models;
-using P31.Localization;
 
 public class GuildInfoVM : ViewModelBase, IEmblemHolder
 {

@@ -5,7 +5,6 @@ using Common;
 using Garsatia.Gui;
 using GameData.Models.Map;
 using Guilds.Models;
-using P31.Localization;
 using Parsing.Converters;
 using UnityEngine;
 

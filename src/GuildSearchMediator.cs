@@ -2,7 +2,6 @@ using System;
 using Assets.Scripts.Gui.CrossPromo;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using P31.Localization;
 using UnityEngine;
 
 [PlatformSpecificView(RunPlatform.All, typeof(GuildSearchMediator), "GuildSearch")]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.Common.Managers;
 using DorraLin.DragonLands.StarterPack.SharedLogic;
 using UnityEngine;
 using DorraLin.DragonLands.EventManager.Models;

@@ -3,9 +3,10 @@ using Assets.Scripts.GameData.Definitions.GuildHelp;
 using Guilds.Models;
 using Guilds.Models.Requests;
 using Guilds.Models.Services;
-using Guilds.Parsing;
+using Parsing;
 using Guilds.SharedLogic;
 using JetBrains.Annotations;
+using Messages = Guilds.Models.Messages;
 
 namespace Assets.Scripts.Guilds.Models
 {

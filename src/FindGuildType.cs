@@ -1,0 +1,8 @@
+// Stand-in for the game's FindGuildType: the guild type filter of the guild search (GuildSearchViewModel.FindType).
+public enum FindGuildType
+{
+    None,
+    Any,
+    Open,
+    ByRequest
+}
