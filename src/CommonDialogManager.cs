@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Scripts.Common.Managers;
 
 /// <summary>
 /// handles Common Platform Dialog Management

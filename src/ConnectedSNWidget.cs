@@ -1,4 +1,4 @@
-using Social.Modules;
+using Garsatia.Gui;
 using UnityEngine;
 
 /// <summary>

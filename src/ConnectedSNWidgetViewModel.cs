@@ -1,5 +1,4 @@
 using System;
-using Social.Modules;
 using UnityEngine;
 
 public class ConnectedSNWidgetViewModel : ViewModelBase

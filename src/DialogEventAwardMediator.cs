@@ -1,5 +1,4 @@
 using Assets.Scripts.GameData.ViewModels;
-using Assets.Scripts.Model;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Social.Modules;
 using UnityEngine;
 
 [PlatformSpecificView(

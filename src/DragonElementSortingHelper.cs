@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ModelView;
 using Scripts.Gui.Dialog.Wrappers;
 
 public class DragonElementSortingHelper

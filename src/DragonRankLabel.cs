@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using DLFUtils;
 
 [UnityEngine.RequireComponent(typeof(UISprite))]
 public class DragonRankLabel : UnityEngine.MonoBehaviour, System.IDisposable

@@ -1,3 +1,4 @@
+using Garsatia.Gui;
 using UnityEngine;
 
 /// <summary>

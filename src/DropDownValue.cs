@@ -1,4 +1,3 @@
-using Dragonlands;
 using System;
 
 /// <summary>

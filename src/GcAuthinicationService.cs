@@ -1,6 +1,5 @@
 using Garsatia.Core.Config;
 using Garsatia.SocialManagement;
-using Social.Modules;
 
 /// <summary>
 /// Signs in to or out of the platform game service, choosing the action from the current sign-in

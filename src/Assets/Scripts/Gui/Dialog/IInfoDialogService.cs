@@ -1,5 +1,3 @@
-using Assets.Scripts.Gui.Components;
-using Common.Definitions;
 using UnityEngine;
 
 namespace Assets.Scripts.Gui.Dialog

@@ -1,0 +1,11 @@
+// Stand-in for the game's breeding cave state, as ChooseBreedingViewModel gives it: no island, cave not cleared, busy, ready.
+namespace Assets.Scripts.GameData.Models
+{
+    public enum BreedingState
+    {
+        NoIsland,
+        NotCleaned,
+        Busy,
+        ReadyToGo
+    }
+}
