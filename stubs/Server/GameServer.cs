@@ -180,7 +180,7 @@ namespace Server
                 if (file == null)
                     Write(context.Response, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
                 else
-                    Write(context.Response, 200, "application/octet-stream", file);
+                    Write(context.Response, 200, ContentType(route), file);
                 return;
             }
             JToken reply;
@@ -504,6 +504,13 @@ namespace Server
                     path = Path.Combine(ContentFolder, Path.GetFileName(stem.Substring(0, dot)) + ".unity3d");
             }
             return File.Exists(path) ? File.ReadAllBytes(path) : null;
+        }
+
+        /// <summary>Images (friends' avatars) by their type, anything else as plain bytes.</summary>
+        private static string ContentType(string name)
+        {
+            string ext = Path.GetExtension(name).ToLowerInvariant();
+            return ext == ".png" ? "image/png" : ext == ".jpg" || ext == ".jpeg" ? "image/jpeg" : "application/octet-stream";
         }
 
         public static string Md5(byte[] bytes)

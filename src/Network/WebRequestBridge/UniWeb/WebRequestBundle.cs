@@ -76,6 +76,12 @@ namespace Network.WebRequestBridge.UniWeb
                 {
                     AssetBundle.Unload(false);
                 }
+                else if (AssetBundle == null)
+                {
+                    // The reply was not a bundle (e.g. the CDN's "not found" page).
+                    _errorCode = LoaderErrorCode.NULL_BUNDLE;
+                    _errorMessage = "no asset bundle in the reply";
+                }
                 return true;
             }
             return false;

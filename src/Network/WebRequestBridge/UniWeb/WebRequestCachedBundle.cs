@@ -113,8 +113,8 @@ namespace Network.WebRequestBridge.UniWeb
         }
 
         /// <summary>
-        /// Clears the cache entry when the hash fails. Before the bundle has started building, it
-        /// stores the freshly downloaded bytes under _name and _version.
+        /// Clears the cache entry when the hash fails. Once a download has built its bundle, it
+        /// stores the bytes under _name and _version.
         /// </summary>
         protected override bool AdditionalLoadingActionsDone()
         {
@@ -124,13 +124,13 @@ namespace Network.WebRequestBridge.UniWeb
                 cache.ClearCache(_name);
                 return true;
             }
-            if (_bundleRequest == null)
+            bool done = base.AdditionalLoadingActionsDone();
+            // Only a download that built a bundle is stored; on the cache path nothing is written back.
+            if (done && !_loadFromCache && _errorCode == LoaderErrorCode.NONE)
             {
-                // Runs only while _bundleRequest is null. On the cache path the bundle request is
-                // set up front, so cached bytes are never written back.
                 cache.SetBytes(_name, _version, _request.response.Bytes);
             }
-            return base.AdditionalLoadingActionsDone();
+            return done;
         }
 
         #endregion
