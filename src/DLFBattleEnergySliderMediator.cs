@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using Garsatia.Gui;
 using Holoville.HOTween;
 
 public class DLFBattleEnergySliderMediator : View<DLFBattleEnergySliderViewModel>

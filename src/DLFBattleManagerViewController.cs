@@ -5,8 +5,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Text;
-using Common.Definition;
-using Guilds.Network;
 using Guilds.Models;
 using DLFUtils;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.GameData.Locator;
 
 /// <summary>
 /// Plays the current battle's log one entry at a time. Each entry becomes a command object, and the

@@ -1,5 +1,4 @@
 using System;
-using Dragonlands.Tools.HintManager;
 using UnityEngine;
 
 public class DLFCompositeColorSlider : MonoBehaviour, IDisposable

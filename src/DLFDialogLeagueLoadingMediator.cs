@@ -17,6 +17,8 @@ public class DLFDialogLeagueLoadingMediator : GuiMediatorBase
     private HintsTable mHintsTable = new HintsTable();
     private Vector2 mFakeProgressPercentRange = new Vector2(0.5f, 0.8f);
 
+    public override ViewType ViewType { get { return ViewType.Dialog; } }
+
     public float Progress
     {
         get

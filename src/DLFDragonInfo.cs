@@ -1,8 +1,5 @@
 using System;
-using Dragonlands.Config.SecondaryResources;
-using Dragonlands.Config.Settings;
 using Garsatia.Gui;
-using Garsatia.Gui.ViewModels;
 using UnityEngine;
 
 /// <summary>

@@ -1,12 +1,7 @@
 using System;
 using System.Linq;
-using Dragonlands;
-using Dragonlands.Config;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
-using Dragonlands.Managers;
-using Dragonlands.SharedModel;
-using Dragonlands.Tools;
 using UnityEngine;
 
 [Garsatia.Gui.PlatformSpecificView(RunPlatform.All, typeof(DLFDragonInfoListSkillsElementMediator), "DLFDragonInfoListSkillsElement")]

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Dragonlands.Config;
+using Garsatia.Gui;
 
 /// <summary>
 /// Two-tab switcher. Each button shows either its active or its passive look, and only the panel of

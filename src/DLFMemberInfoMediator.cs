@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Guilds.Models;
-using SocialPlatforms.MediatorsAndViews;
 
 
 [PlatformSpecificView(RunPlatform.All, typeof(DLFMemberInfoMediator), "DLFMemberInfo")]

@@ -1,25 +1,8 @@
 using System.Linq;
 using System.Collections;
-using Dragonlands.Config.Service;
-using Dragonlands.Config.SharedModel.Battle;
 using Garsatia.Gui;
-using Garsatia.Gui.BackBtnHandlers;
-using Garsatia.Gui.ViewModels;
-using Garsatia.Gui.ViewModels.Attack;
-using Garsatia.Gui.ViewModels.Data;
-using Dragonlands.LoaderServices.Requests;
-using Dragonlands.LoaderServices.Service;
-using Dragonlands.Manager;
-using Dragonlands.SharedModel;
-using Dragonlands.System;
-using Dragonlands.Utils;
 using UnityEngine;
-using Dragonlands.Managers;
-using Dragonlands.Debug;
-using Garsatia.Gui.UiHelpers;
-using Dragonlands.Config;
 using Garsatia.Core.Config;
-using Dragonlands.Config.SharedModel.Battle.NewBattle;
 
 /// <summary>
 /// Battle countdown screen. The bonus label is shown only for forced battles.

@@ -1,10 +1,4 @@
-using Garsatia.Gui.ViewModels;
-using Dragonlands.LoaderServices.Service;
-using Dragonlands.Manager;
-using Dragonlands.SharedModel;
 using System.Globalization;
-using Dragonlands.Managers;
-using Dragonlands.Config;
 
 public class DLFScreenBattleCountDownViewModel : ViewModelBase
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.GameData.Locator;
-using Assets.Scripts.Managers.Social;
 using Guilds.Models;
 
 /// <summary>

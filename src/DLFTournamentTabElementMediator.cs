@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dragonlands.Utility;
 using UnityEngine;
 using Garsatia.Gui;
 using Garsatia.Core.Config;

@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DLF.Service;
-using DLFCommonServerData;
-using DLF.Gameplay.Battle;
-using DLF.UIConstants;
-using DLFBattleCommonData;
-using DLFBattleCommonData.ClientToServer;
-using DLFBattleCommonData.ServerToClient;
-using DLFBattleCommonData.Skills;
 using DLFSkillActionsDefinition;
 using DLFUtils;
 

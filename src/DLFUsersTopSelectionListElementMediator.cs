@@ -1,12 +1,9 @@
 using Assets.DLF.Scripts;
 using Assets.DLF.Scripts.GUI.DLFDialogTournament;
-using Assets.DLF.Scripts.GUI.General.DropDownGuildOrUser.Scenarios;
-using Assets.Scripts.Services.Utility;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using System;
 using UnityEngine;
-using Dragonlands.Utility;
 
 /// <summary>
 /// Leaderboard row. As an ICarouselItem, one instance is reused for different players through

@@ -1,5 +1,4 @@
 using GameData.Definitions;
-using GameData.Model;
 
 public class DragonInfoViewModel : ViewModelBase
 {

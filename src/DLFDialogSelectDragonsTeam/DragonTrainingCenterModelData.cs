@@ -1,6 +1,3 @@
-using DLF.Config;
-using DLF.Gameplay.Battle;
-using DLFCommonServerData;
 using DLFUtils;
 using UnityEngine;
 

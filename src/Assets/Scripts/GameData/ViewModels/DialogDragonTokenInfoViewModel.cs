@@ -1,4 +1,3 @@
-using Assets.Scripts.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;

@@ -1,7 +1,5 @@
-using Assets.Scripts.Services.Utility;
 using System.Linq.Expressions;
 using UnityEngine;
-using Dragonlands.Utility;
 
 namespace Assets.DLF.Scripts.GUI.DLFDialogTournament
 {
