@@ -136,7 +136,7 @@ public class DLFTrainingCenterDragonController : MonoBehaviour
 		}
 	}
 
-	private Transform GetFXPoint(SpawnPointNames fXSpawnPointName)
+	private Transform GetFXPoint(DLFSkillDefiition.SpawnPointNames fXSpawnPointName)
 	{
 		// If several entries share a spawn point type, the first one is used.
 		return mFXSpawnPoints.Find((c) => { return c.mSpawnPointType == fXSpawnPointName; }).mPoint;

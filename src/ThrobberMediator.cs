@@ -1,0 +1,7 @@
+// Stand-in for the game's throbber: the spinner shown while something loads; callers only show or
+// hide its object.
+using UnityEngine;
+
+public class ThrobberMediator : MonoBehaviour
+{
+}
