@@ -6,7 +6,7 @@ public interface IHeadTrackingService : IServiceBase
     /// <summary>
     /// Cameras the mover head tracking.
     /// </summary>
-    void CameraMoverHeadTracking (ICameraMover cam);
+    void CameraMoverHeadTracking (CameraMover cam);
     /// <summary>
     /// Gets a value indicating whether this instance is device with headtracking.
     /// </summary>

@@ -5,7 +5,7 @@ namespace GameInput
     /// </summary>
     public interface ICameraInputManager : IInputListener, IViewService, IServiceBase
     {
-        ICameraMover CurrentMover { get; }
+        CameraMover CurrentMover { get; }
 
         void SwitchMover(string type);
     }

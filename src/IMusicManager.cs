@@ -1,0 +1,5 @@
+// Stand-in for the game's music player as IFxSoundManager hands it out: stop all (ShowLoadingDialogTask).
+public interface IMusicManager
+{
+    void StopAll();
+}
