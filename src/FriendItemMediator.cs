@@ -3,9 +3,7 @@ using UnityEngine;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using Dragonlands.CrossPlatform.Social;
 using Garsatia.Gui;
-using Dragonlands.Utility;
 using Garsatia.Core.Config;
 
 
