@@ -1,4 +1,3 @@
-using Town.ScreenMapping;
 using UnityEngine;
 
 public interface IScreenMapServices : IViewService, IResettable, IServiceBase {

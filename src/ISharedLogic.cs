@@ -1,3 +1,5 @@
+using CoreShared;
+
 public interface ISharedLogic
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityCommon.TileMap;
 
 /// <summary>
 /// Base class for map editing tools
@@ -11,9 +10,9 @@ public class MapToolBase : ToolBase
 	protected MapObjectDefinition mTargetDefinition;
 	protected GameObject mHighlightObject;
 
-	protected MapObjectDragger mDragger;
+	protected IMapObjectDragger mDragger;
 	
-	public MapToolBase(MapView _view, IActionEventListener _actionEventDispatcher, MapObjectDragger _dragger) :
+	public MapToolBase(MapView _view, IActionEventListener _actionEventDispatcher, IMapObjectDragger _dragger) :
 		base(_view, _actionEventDispatcher)
 	{
 		mDragger = _dragger;

@@ -1,5 +1,5 @@
 using System;
-using com;
+using Assets.Scripts.Common.Services;
 
 /// <summary>
 /// Rate Us show serivce responses to RateUs feature. 

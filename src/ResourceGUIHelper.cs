@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.SimpleGui;
-using Assets.Utils;
-using Common.Definition;
 using Common.Models;
-using Common.Models.MiniGame;
-using Common.Utilities;
-using SimpleGui.Dialog;
-using SimpleGui.Services;
 using UnityEngine;
 
 

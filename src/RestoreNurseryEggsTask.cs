@@ -2,7 +2,6 @@ using UnityEngine;
 
 #region
 
-using Assets.Scripts.Utils;
 
 #endregion
 

@@ -8,7 +8,6 @@ using Garsatia.Core;
 using Garsatia.Core.Config;
 using Common.Models;
 using Garsatia.Gui;
-using Dragonlands.Models;
 
 
 [PlatformSpecificView(RunPlatform.All, typeof(ScreenNurseryMediator), "ScreenNursery")]

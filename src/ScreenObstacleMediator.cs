@@ -1,6 +1,5 @@
 using Common.Models;
 using Garsatia.Gui;
-using MapObjectModelNs;
 using Tools;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using DLFMusicInGame;
 
 public class ShowLoadingDialogTask : ContainerTask
 {

@@ -1,7 +1,5 @@
 using System;
-using Assets.SimpleGui;
 using Common.Models;
-using SimpleGui.Dialog;
 
 
 public class SpeedUpHelper

@@ -1,10 +1,4 @@
-using Dragonlands;
 using Garsatia.Gui;
-using Dragonlands.LoaderServices.Requests;
-using Dragonlands.LoaderServices.Service;
-using Dragonlands.Managers;
-using Dragonlands.SharedModel;
-using Dragonlands.Tools;
 using UnityEngine;
 
 /// <summary>

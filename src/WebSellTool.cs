@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Common.Models;
-using Common.Models.Quests;
 
 /// <summary>
 /// Sells after a yes/no dialog. The optional onComplete runs once, on confirm or cancel, and is

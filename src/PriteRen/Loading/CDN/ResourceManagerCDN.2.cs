@@ -7,11 +7,9 @@ namespace PriteRen.Loading.CDN
 	using System.Xml;
 
 	using JsonFx.Json;
-	using Local;
 
 	using UnityEngine;
 
-	using Utility;
 	using Object = UnityEngine.Object;
 
 	/// <summary>
