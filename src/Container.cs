@@ -37,6 +37,8 @@ public class Container : IServiceContainer
     {
         _types[typeof(TInterface)] = typeof(TImplementation);
         _registeredTypes.Add(typeof(TInterface));
+        if (Attribute.IsDefined(typeof(TImplementation), typeof(InstantiateAtRegisterAttribute)))
+            Resolve(typeof(TInterface));
     }
 
     public bool TypeIsRegistered<TInterface>()
