@@ -1,24 +1,22 @@
-// Stand-in for the game's MuteWithDialogScenarioViewModel: the chat user that the mute confirmation names and mutes.
+// Stand-in for the game's MuteWithDialogScenarioViewModel: the user that the mute confirmation asks about, muted on confirm.
 using Guilds.Models;
-using Guilds.SharedLogic;
 using Guilds.Models.Services;
+using Guilds.SharedLogic;
 
 public class MuteWithDialogScenarioViewModel : ViewModelBase
 {
-    public MuteWithDialogScenarioViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory) {}
+	public MuteWithDialogScenarioViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory) {}
 
-    public UserId UserId { get; set; }
+	public UserId UserId { get; set; }
 
-    public string UserName { get; set; }
+	public string UserName { get; set; }
 
-    /// <summary>Toggles the user in the guild black list, as the context menu does.</summary>
-    public void Mute()
-    {
-        BlackList list = Use<IDataCenter>().Guild.Local.BlackList;
-        Use<IGuildSharedLogicCommands>().UpdateMute(new MutingArguments
-        {
-            UserId = UserId,
-            IsMuted = !list.Muted.ContainsKey(UserId)
-        });
-    }
+	public void Mute()
+	{
+		this.Use<IGuildSharedLogicCommands>().UpdateMute(new MutingArguments
+		{
+			IsMuted = true,
+			UserId = UserId
+		});
+	}
 }
