@@ -1,15 +1,5 @@
 using System.Linq;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.AdRewards;
-using Assets.Scripts.HUD;
-using Assets.Scripts.Utils;
-using Assets.Scripts.Utils.FxSound;
-using EventMap;
-using GameResourcesHelper;
-using Platforms;
-using Platforms.Authorization;
-using Platforms.Bridge;
-using Platforms.Social;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
