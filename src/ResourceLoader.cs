@@ -9,15 +9,16 @@ public class ResourceLoader : MonoBehaviour, IServiceBase
 {
     private const int QueueSize = 4;
 
-    /// <summary>A bundle entry of the old loading queue (root ResourceQueue, LocalResourceLoader).</summary>
-    public class OneRes
+    /// <summary>The bundle entry under the names the old loading queue (root ResourceQueue, LocalResourceLoader) uses;
+    /// only its WWW request is its own.</summary>
+    public class OneRes : PriteRen.Loading.OneRes
     {
-        public string mName;
-        public int mVersion;
-        public bool mLoadOnStart;
+        public string mName { get { return Name; } set { Name = value; } }
+        public int mVersion { get { return Version; } set { Version = value; } }
+        public bool mLoadOnStart { get { return LoadOnStart; } set { LoadOnStart = value; } }
+        public List<Action> mOnDone { get { return OnDone; } }
+        public List<string> mResToLoad { get { return ResToLoad; } }
         public WWW mResBundle;
-        public List<Action> mOnDone = new List<Action>();
-        public List<string> mResToLoad = new List<string>();
     }
 
     public event Action<ResourceLoader> OnDone;
