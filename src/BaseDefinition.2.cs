@@ -23,6 +23,15 @@ public class BaseDefinition : IDefinition
         Filter = hash.HasProperty("filter") ? hash["filter"].AsString : null;
         TryingKeepingSelectedTab = hash.HasProperty("trying_keeping_selected_tab") && hash["trying_keeping_selected_tab"].AsBool;
         LookingDescendingSelectedTab = hash.HasProperty("looking_descending_selected_tab") && hash["looking_descending_selected_tab"].AsBool;
+        Weight = hash.HasProperty("weight") ? hash["weight"].AsInt : 0;
+    }
+
+    /// <summary>A definition made in code (a shop entry): type id, shop filter and sort weight.</summary>
+    public BaseDefinition(string typeId, string filter, int weight)
+    {
+        TypeId = typeId;
+        Filter = filter;
+        Weight = weight;
     }
 
     public string TypeId { get; protected set; }
@@ -32,6 +41,9 @@ public class BaseDefinition : IDefinition
 
     /// <summary>The packs filter the shop's present button opens (filter).</summary>
     public string Filter { get; protected set; }
+
+    /// <summary>The sort weight in shop lists (weight).</summary>
+    public int Weight { get; protected set; }
 
     /// <summary>The shop stays on the open tab when it lists the item.</summary>
     public bool TryingKeepingSelectedTab { get; protected set; }

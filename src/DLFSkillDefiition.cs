@@ -15,4 +15,26 @@ public class DLFSkillDefiition
     public string IconId { get; private set; }
     public int ElementType { get; private set; }
     public int SkillLevel { get; private set; }
+
+    /// <summary>Where on the dragon a skill effect appears.</summary>
+    public enum SpawnPointNames
+    {
+        Center
+    }
+
+    /// <summary>The dragon parameters a skill changes.</summary>
+    public enum ChangedState
+    {
+        power
+    }
+
+    /// <summary>One parameter change a skill made: old and new value, whether it was critical, the element coefficient.</summary>
+    public class DLFChangedState
+    {
+        public ChangedState param_name;
+        public int old_value;
+        public int new_value;
+        public bool critical;
+        public float element_coef;
+    }
 }

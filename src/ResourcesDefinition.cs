@@ -1,5 +1,6 @@
 // Stand-in for the game's ResourcesDefinition: the resources section (resources): each resource (essences and items) as an object definition.
 using System.Collections.Generic;
+using System.Linq;
 
 public class ResourcesDefinition : BaseDefinition
 {
@@ -11,4 +12,9 @@ public class ResourcesDefinition : BaseDefinition
     }
 
     public Dictionary<string, ResourceDefinition> Resources { get; private set; }
+
+    public IEnumerable<EssenceDefinition> EnumerateEssences()
+    {
+        return Resources.Values.OfType<EssenceDefinition>();
+    }
 }

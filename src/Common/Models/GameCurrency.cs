@@ -100,6 +100,18 @@ namespace Common.Models
                 mValues[name] = value;
         }
 
+        /// <summary>The amounts of both, name by name.</summary>
+        public static GameCurrency operator +(GameCurrency a, GameCurrency b)
+        {
+            var sum = new GameCurrency(a, false);
+            long value;
+            foreach (var pair in b.mValues)
+                sum.mValues[pair.Key] = (sum.mValues.TryGetValue(pair.Key, out value) ? value : 0) + pair.Value;
+            foreach (var pair in b.Resources)
+                sum.Resources[pair.Key] = (sum.Resources.TryGetValue(pair.Key, out value) ? value : 0) + pair.Value;
+            return sum;
+        }
+
         public Dictionary<string, long> GetCombinedResources()
         {
             return new Dictionary<string, long>(Resources);
