@@ -11,5 +11,7 @@ public enum InfoType
     [TypeMap(typeof(DialogArmorCraftProcessMediator))]
     Armor,
     [TypeMap(typeof(DialogHelpMediator))]
-    Info
+    Info,
+    [TypeMap(typeof(DialogMapObjectInfoMediator))]
+    MapObject
 }

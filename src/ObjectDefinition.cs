@@ -38,7 +38,7 @@ public class ObjectDefinition : BaseDefinition, IObjectDefinition, IRewardSource
 
     public virtual InfoType InfoType
 	{
-		get { return InfoType.None; }
+		get { return InfoType.Non; }
 	}
 
 	public IDefinition InfoDefinition

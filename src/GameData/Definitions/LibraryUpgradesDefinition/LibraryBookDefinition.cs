@@ -26,7 +26,7 @@ namespace GameData.Definitions.LibraryUpgradesDefinition
         public string IconId { get; set; }
         public string Name { get { return TypeId; } }
         public string Description { get { return string.Empty; } }
-        public InfoType InfoType { get { return InfoType.None; } }
+        public InfoType InfoType { get { return InfoType.Non; } }
         public IDefinition InfoDefinition { get { return this; } }
     }
 }
