@@ -3,6 +3,7 @@ using Common.Models;
 using CoreShared;
 using Garsatia.Core.Config;
 using Guilds.Models;
+using Guilds.Models.Services;
 using Newtonsoft.Json;
 using Scripts.Common.Helpers;
 using System;
@@ -632,7 +633,7 @@ public partial class SharedController : ServiceBase, ISharedController
         // The partly applied state is rolled back before the error dialog is shown, and the
         // exception then aborts the init.
         this._environment.Rollback();
-        Locator.Updater.ShowErrorDialog(Locale.Instance.GetString("error_corrupted_state", (object) this.Container.Use<IConfig>().UserHybridId), serverError: ServerError.HANDLE_SERVER_RESPONSE_COMMAND_ERROR, okCallback: (Action) (() => Locator.Updater.ReloadApp(ReloadResaon.Error1005)));
+        Locator.Updater.ShowErrorDialog(Locale.Instance.GetString("error_corrupted_state", (object) this.Container.Use<IConfig>().UserHybridId), null, ServerError.HANDLE_SERVER_RESPONSE_COMMAND_ERROR, (Action) (() => Locator.Updater.ReloadApp(ReloadResaon.Error1005)));
         haxe.root.Error asHaxeError = ajsValue.GetProperty("error").As<haxe.root.Error>();
         string errorMessage = string.Format("Crash on ServerResponseHandlerCommand : {0}. ErrorCode:{3} at {1}:{2}", (object) asHaxeError.message, (object) asHaxeError.line, (object) asHaxeError.column, (object) asHaxeError.error_code);
         this.LogErrorMessage(errorMessage);
@@ -678,7 +679,7 @@ public partial class SharedController : ServiceBase, ISharedController
     this._initTask = (ServerLoaderTask) null;
     this.Use<IGameStateService>().OpenBattleSceneWindowType = EventOnBattleSceneStart.NONE;
     Locator.VisitUserHybridId = UserId.Empty;
-    Locator.Updater.ShowErrorDialog("internetConnectionLostMessage", serverError: ServerError.BUNDLE_DOWNLOAD_FAILED, okCallback: (Action) (() => Locator.Updater.ErrorDialogOkPressedHandler()));
+    Locator.Updater.ShowErrorDialog("internetConnectionLostMessage", null, ServerError.BUNDLE_DOWNLOAD_FAILED, (Action) (() => Locator.Updater.ErrorDialogOkPressedHandler()));
   }
 
   private void OnError(ATask task)
