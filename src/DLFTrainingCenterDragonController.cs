@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DLF.Service;
-using DLFCommonServerData;
-using DLF.Gameplay.Battle;
-using DLF.UIConstants;
-using DLFBattleCommonData;
-using DLFBattleCommonData.ClientToServer;
-using DLFBattleCommonData.ServerToClient;
-using DLFBattleCommonData.Skills;
 using DLFSkillActionsDefinition;
 using DLFUtils;
 
@@ -144,7 +136,7 @@ public class DLFTrainingCenterDragonController : MonoBehaviour
 		}
 	}
 
-	private Transform GetFXPoint(SpawnPointNames fXSpawnPointName)
+	private Transform GetFXPoint(DLFSkillDefiition.SpawnPointNames fXSpawnPointName)
 	{
 		// If several entries share a spawn point type, the first one is used.
 		return mFXSpawnPoints.Find((c) => { return c.mSpawnPointType == fXSpawnPointName; }).mPoint;
