@@ -18,6 +18,11 @@ public abstract class AMapToolBase : AToolBase
         _dragger = dragger;
     }
 
+    public IMapObjectView TargetView
+    {
+        get { return _targetView; }
+    }
+
     public override void AdditionalAction(AdditionalAction action)
     {
         if (action == global::AdditionalAction.ROTATE && _targetView != null)

@@ -6,11 +6,7 @@ using System.Linq;
 
 using UnityEngine;
 
-using Dragonlands;
 using Garsatia.Core;
-using Dragonlands.Models;
-using FortressForever.Utils.Exchange;
-using FortressForever.Utils;
 
 
 /// <summary>

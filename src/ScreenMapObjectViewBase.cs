@@ -4,10 +4,9 @@ using System;
 using UnityEngine;
 
 using Common.Models;
-using Dragonlands.Models;
 using Garsatia.Core;
+using Garsatia.Gui;
 using Garsatia.Core.Config;
-using Dragonlands.Models.Definitions;
 
 /// <summary>
 /// Base screen for a selected map object. It holds the clicked view, its model, and the model whose

@@ -1,0 +1,14 @@
+// Stand-in for the game's cursor kinds: one for each sprite CursorManager shows.
+public enum Cursors
+{
+	Default,
+	Coin,
+	Dig,
+	Eat,
+	Egg,
+	Move,
+	Selection,
+	Shovel,
+	Turn,
+	Watch
+}
