@@ -21,6 +21,9 @@ public interface IDataCenter : IResettable, IModelService, IServiceBase
     GuildModel Guild { get; }
     GlobalGuildModel GlobalGuild { get; }
     Events Events { get; }
+    MapModel MapProxy { get; }
+    GameObjectsModel GameObjectsProxy { get; }
+    WorldBoundsModel WorldBoundsProxy { get; }
 
     /// <summary>
     /// The switchRoom flag tells Clear whether the reset is for a room change.

@@ -23,6 +23,12 @@ namespace Utils
             return JsonConvert.DeserializeObject<T>(json);
         }
 
+        /// <summary>A script value read into T, through its JSON text.</summary>
+        public static T Deserialize<T>(AJSValue value)
+        {
+            return Deserialize<T>(new JSCoreFactory.JSON().ToString(value));
+        }
+
         public static object Deserialize(string json)
         {
             return ToPlain(JToken.Parse(json));
