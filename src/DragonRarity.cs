@@ -1,7 +1,7 @@
-// Stand-in for the game's missing DragonRarity: the rarity band a dragon list shows (from the definition's rarity).
+// Stand-in for the game's dragon rarity in selection lists: Normal, Rare, Unique in rising order (DragonElementSortingHelper sorts by it).
 public enum DragonRarity
 {
-	Normal,
-	Rare,
-	Unique
+    Normal,
+    Rare,
+    Unique
 }
