@@ -1,6 +1,8 @@
 // Stand-in for the game's definition base class (BaseDefinition.cs holds only the IObjectDefinition interfaces):
 // the type id, the generator for sub-definitions, and the value helpers the definitions share.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 public class BaseDefinition : IDefinition
 {
@@ -24,6 +26,11 @@ public class BaseDefinition : IDefinition
         TryingKeepingSelectedTab = hash.HasProperty("trying_keeping_selected_tab") && hash["trying_keeping_selected_tab"].AsBool;
         LookingDescendingSelectedTab = hash.HasProperty("looking_descending_selected_tab") && hash["looking_descending_selected_tab"].AsBool;
         Weight = hash.HasProperty("weight") ? hash["weight"].AsInt : 0;
+    }
+
+    public BaseDefinition(string typeId)
+    {
+        TypeId = typeId;
     }
 
     /// <summary>A definition made in code (a shop entry): type id, shop filter and sort weight.</summary>
@@ -64,6 +71,11 @@ public class BaseDefinition : IDefinition
         if (value == null || value.IsNull)
             return null;
         return value.As<T>();
+    }
+
+    public List<int> ConvertToIntList(List<AJSValue> values)
+    {
+        return values.Select(v => v.AsInt).ToList();
     }
 
     public override string ToString()

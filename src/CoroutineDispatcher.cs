@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class CoroutineDispatcher : ServiceBaseMonoBehaviour
+public class CoroutineDispatcher : ServiceBaseMonoBehaviour, IModelService
 {
     private class Pending
     {

@@ -141,11 +141,11 @@ public class DragonModelData1 : IDragonElementData
         {
             // Comparisons assume eRarity is ordered; anything at or above Unique maps to Unique,
             // then Rare, else Normal.
-            if (_def.Rarity >= DragonDefinition.eRarity.Unique)
+            if (_def.Rarity >= Rarity.Unique)
             {
                 return DragonRarity.Unique;
             }
-            else if (_def.Rarity >= DragonDefinition.eRarity.Rare)
+            else if (_def.Rarity >= Rarity.Rare)
             {
                 return DragonRarity.Rare;
             }
