@@ -141,11 +141,11 @@ public class DragonModelData1 : IDragonElementData
         {
             // Comparisons assume eRarity is ordered; anything at or above Unique maps to Unique,
             // then Rare, else Normal.
-            if (_def.Rarity >= Rarity.Unique)
+            if (_def.Rarity >= global::Rarity.Unique)
             {
                 return DragonRarity.Unique;
             }
-            else if (_def.Rarity >= Rarity.Rare)
+            else if (_def.Rarity >= global::Rarity.Rare)
             {
                 return DragonRarity.Rare;
             }

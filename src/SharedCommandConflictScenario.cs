@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Common.Models;
 using CoreShared;
+using Guilds.Models.Services;
 
 public class SharedCommandConflictScenario : ScenarioBase<ConflictVm>
 {
