@@ -12,4 +12,10 @@ public class ArchipelagoDefinition : BaseDefinition, IArchipelagoDefinition
     }
 
     public List<string> Islands { get; private set; }
+
+    /// <summary>True when the island definition is one of this archipelago's islands.</summary>
+    public bool Contains(IDefinition island)
+    {
+        return island != null && Islands.Contains(island.TypeId);
+    }
 }

@@ -1,0 +1,37 @@
+// Stand-in for the game's DLFScreenLeagueMediator: the league map screen, with its league panel and tournament window; closing it leaves the map (IScreenMapServices.CloseMap).
+using UnityEngine;
+
+public class DLFScreenLeagueMediator : GuiMediatorBaseViewModel<DialogViewModel>
+{
+    [SerializeField] private GameObject mLeaguePanel;
+    [SerializeField] private GameObject mTournamentWindow;
+    [SerializeField] private UIButton mCloseButton;
+
+    public override ViewType ViewType
+    {
+        get { return ViewType.Screen; }
+    }
+
+    public override void OnCreate()
+    {
+        base.OnCreate();
+        Use<IScreenMapServices>().SetScreenMap(this);
+        mEvents.Map(mCloseButton.onClick, OnClosePress);
+    }
+
+    public void OpenLeague()
+    {
+        NGUITools.SetActive(mTournamentWindow, false);
+        NGUITools.SetActive(mLeaguePanel, true);
+    }
+
+    public void OpenTournamentWindow()
+    {
+        NGUITools.SetActive(mTournamentWindow, true);
+    }
+
+    public void OnClosePress()
+    {
+        Use<IScreenMapServices>().CloseMap();
+    }
+}
