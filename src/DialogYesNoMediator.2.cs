@@ -1,8 +1,23 @@
 // Stand-in for the game's shared dialog: the yes/no forms that take a price in game currency.
 using Common.Models;
+using UnityEngine;
 
 public partial class DialogYesNoMediator
 {
+    [SerializeField] private UISprite mTokenSprite;
+    [SerializeField] private UILabel mWarningLabel;
+
+    public void ShowTokenSign(bool _show)
+    {
+        mTokenSprite.gameObject.SetActive(_show);
+    }
+
+    public void ShowWarningText(string _text)
+    {
+        mWarningLabel.text = _text;
+        mWarningLabel.gameObject.SetActive(true);
+    }
+
     public void InitYesNo(string _title, string _simpleText, string _complexText, GameCurrency _cost, string _hint,
         bool _showToggle, string _yesLabel = "yes", string _noLabel = "no", bool _useGreenYes = false)
     {

@@ -160,7 +160,7 @@ public class DragonObjectView : ObjectView<DragonObjectModel>
 		if (model != null && model.IsEgg)
 		{
 			GameObject prefab = ResourceStorage.Instance.Get<GameObject>("Loading_Egg");
-			PreviewInstance = CreateInstanceFromPrefab(prefab);
+			PreviewInstance = CreateGameViewFromPrefab(prefab);
 			if (model.StateId == 0) //it means loading
 			{
 				var progressBarInstance = CreateEffect("ProgressBarEffect");

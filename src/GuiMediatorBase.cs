@@ -35,6 +35,11 @@ public abstract class GuiMediatorBase : MonoBehaviour, IDisposable
         }
     }
 
+    protected ToolManager ToolManager
+    {
+        get { return mToolManager; }
+    }
+
     protected GameCamera mGameCamera
     {
         get

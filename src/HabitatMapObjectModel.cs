@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// A habitat: its dragons earn gold at Rate a minute up to the definition's MaxCash; the server
@@ -34,6 +36,12 @@ public class HabitatMapObjectModel : DragonLocationModel
         }
         else if (splitPropertyName.Length == 4 && splitPropertyName[3] == "rate")
             Rate = propertyValue.IsNull ? 0 : propertyValue.AsNumber;
+    }
+
+    // Dragons busy with an activity at this habitat.
+    public List<DragonObjectModel> ActiveDragons
+    {
+        get { return Container.Use<IDataCenter>().ModelsPool.Dragons.Where(d => d.ActivityLocationId == ItemId).ToList(); }
     }
 
     public int GetCurrentMoney()

@@ -44,7 +44,7 @@ public class HabitatMapObjectView : DragonLocationView<HabitatMapObjectModel>
     /// </summary>
     public override void ShowScreen()
     {
-        if (SocialManager.Instance.MapState == MapSocialState.MY_MAP)
+        if (SocialManager.Instance.MapState == MapSocialState.LOCAL_MAP)
         {
             if (!Initialized || Model.StateId == 1 || Model.StateId == 4)
             {
@@ -278,7 +278,7 @@ public class HabitatMapObjectView : DragonLocationView<HabitatMapObjectModel>
     protected override void ClickHandler(GameInput.InputEvent _event)
     {
         var habitatMapObjectModel = Model;
-        bool isMyMap = SocialManager.Instance.MapState == MapSocialState.MY_MAP;
+        bool isMyMap = SocialManager.Instance.MapState == MapSocialState.LOCAL_MAP;
         // Clicks only count on the player's own map in state 3. Both event checks run on every
         // such click.
         if (habitatMapObjectModel.StateId == 3 && isMyMap)

@@ -46,6 +46,12 @@ public class HintManager : ServiceBase, IHintManager
 		mBindings.Add(_element, binding);
 	}
 
+	// A map object's hint is its name, shown while its clickable part is pressed.
+	public void BindHint(MapObjectView _view)
+	{
+		BindHint(_view.GameView.GetComponentInChildren<Clickable>(), _view.Model.Name);
+	}
+
 	public void UnbindHint(Component _element)
 	{
 		Binding binding;

@@ -131,7 +131,7 @@ public partial class MapObjectView : ObjectView, IGameCameraMover
     {
         base.CreateGameViewEffects();
 
-        if (SocialManager.Instance.MapState == SocialMapState.Normal)
+        if (SocialManager.Instance.MapState == MapSocialState.LOCAL_MAP)
         {
             // draw progress bar
             MapObjectModel model = mModel;
@@ -201,12 +201,12 @@ public partial class MapObjectView : ObjectView, IGameCameraMover
 
     protected void OnCoordsChangedHandler(MapObjectModelEvent _event)
     {
-        SetPosition(((MapObjectModel)_event.mModel).Position);
+        SetPosition(((MapObjectModel)_event.Model).Position);
     }
 
     protected void OnRotationChangedHandler(MapObjectModelEvent _event)
     {
-        int rotation = ((MapObjectModel)_event.mModel).Rotation;
+        int rotation = ((MapObjectModel)_event.Model).Rotation;
         mRotation = rotation;
         // Only the rotation fields change here; the transform and pivot are left as they are until
         // SetRotation or RotateTo is called.

@@ -348,7 +348,7 @@ public partial class ObjectView
    
    protected virtual void CreateGameViewEffects()
    {
-      if (SocialManager.Instance.MapState != SocialMapState.Normal)
+      if (SocialManager.Instance.MapState != MapSocialState.LOCAL_MAP)
       {
          return;
       }
