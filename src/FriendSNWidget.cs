@@ -1,4 +1,4 @@
-// Stand-in for the game's FriendSNWidget: a friend's name and social-network photo in a friend row.
+// Stand-in for the game's FriendSNWidget: a friend's name and social-network photo in a friend row, with the row's frame.
 using System;
 using UnityEngine;
 
@@ -6,6 +6,8 @@ public class FriendSNWidget : MonoBehaviour, IDisposable
 {
     [SerializeField] private UILabel mNameLabel;
     [SerializeField] private TextureLoaderMediator mPhoto;
+    [SerializeField] public UITexture UserAvatar;
+    [SerializeField] public UIWidget Frame;
 
     private FriendVO mFriend;
 
@@ -18,9 +20,21 @@ public class FriendSNWidget : MonoBehaviour, IDisposable
             mPhoto.LoadTextureFromUrl(user.PhotoUrl);
     }
 
+    /// <summary>Shows a texture the friends list has already loaded.</summary>
+    public void SetAvatar(Texture texture)
+    {
+        UserAvatar.mainTexture = texture;
+    }
+
+    public void UninitAvatar()
+    {
+        UserAvatar.mainTexture = null;
+    }
+
     public void Dispose()
     {
         mFriend = null;
         mNameLabel.text = string.Empty;
+        UninitAvatar();
     }
 }
