@@ -387,7 +387,7 @@ public class ReceivedRewardsData
     }
 }
 
-public class RecievedReward
+public partial class RecievedReward
 {
     public RecievedReward(RewardType rewardType, int ammount, BaseDefinition definition, bool isRandomEgg = false)
     {
