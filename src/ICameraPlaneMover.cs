@@ -1,7 +1,7 @@
-// Stand-in for the game's ICameraPlaneMover: the service that knows where on the map plane the camera looks.
+// Stand-in for the game's ICameraPlaneMover: the map camera service; LookToPoint is the point on the map plane the camera looks at.
 using UnityEngine;
 
-public interface ICameraPlaneMover : IServiceBase
+public interface ICameraPlaneMover : IViewService, IServiceBase
 {
     Vector3 LookToPoint { get; }
 }
