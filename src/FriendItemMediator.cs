@@ -5,6 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using Garsatia.Gui;
 using Garsatia.Core.Config;
+using Common.Models;
 
 
 [PlatformSpecificView(RunPlatform.All, typeof(FriendItemMediator), "FriendItem")]

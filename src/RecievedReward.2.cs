@@ -1,8 +1,8 @@
-// Stand-in piece of the game's RecievedReward: the text an info dialog shows for the reward.
+// Stand-in piece of the game's RecievedReward: what an info dialog describes for the reward (its definition, when the reward is an object; null for a plain balance).
 public partial class RecievedReward
 {
-    public string Description
+    public IObjectDefinitionDescription Description
     {
-        get { return Helper.GetName(this); }
+        get { return Definition as IObjectDefinitionDescription; }
     }
 }

@@ -59,6 +59,17 @@ public class UIWidget : UIRect
         get { return transform.TransformPoint(Vector3.zero); }
     }
 
+    /// <summary>The widget's rectangle as bounds in relativeTo's local space (world space when null).</summary>
+    public Bounds CalculateBounds(Transform relativeTo)
+    {
+        Vector3[] corners = worldCorners;
+        Matrix4x4 toLocal = relativeTo == null ? Matrix4x4.identity : relativeTo.worldToLocalMatrix;
+        Bounds bounds = new Bounds(toLocal.MultiplyPoint3x4(corners[0]), Vector3.zero);
+        for (int i = 1; i < corners.Length; i++)
+            bounds.Encapsulate(toLocal.MultiplyPoint3x4(corners[i]));
+        return bounds;
+    }
+
     /// <summary>Snaps the position and the size to whole units.</summary>
     public virtual void MakePixelPerfect()
     {
