@@ -1,19 +1,32 @@
-// Stand-in for the game's NGUI helpers: enabling buttons and pointing the tutorial arrow at a widget.
+// Stand-in for the game's NGUIHelper: small button and tween helpers for NGUI widgets.
+using System;
 using UnityEngine;
 
 public static class NGUIHelper
 {
-    public static void ButtonEnable(UIButton _button, bool _enabled)
+    public static void ButtonEnable(UIButton button, bool enable)
     {
-        _button.isEnabled = _enabled;
+        button.isEnabled = enable;
     }
 
-    // The arrow is made a child of the widget, so it goes away with it.
-    public static void Highlight(GameObject _target)
+    /// <summary>Disables the button; the returned action enables it again.</summary>
+    public static Action LockButton(UIButton button)
     {
-        GameObject prefab = ResourceStorage.Instance.Get<Object>("TutorialArrow") as GameObject;
-        GameObject arrow = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject("TutorialArrow");
-        arrow.transform.parent = _target.transform;
-        arrow.transform.localPosition = Vector3.zero;
+        button.isEnabled = false;
+        return () => button.isEnabled = true;
+    }
+
+    /// <summary>Shows the object's buttons in their hover look, to point the player at them.</summary>
+    public static void Highlight(GameObject go)
+    {
+        foreach (UIButtonColor button in go.GetComponentsInChildren<UIButtonColor>(true))
+            button.SetState(UIButtonColor.State.Hover, true);
+    }
+
+    /// <summary>Stops and removes every tween on the object and its children.</summary>
+    public static void RemoveAllTweens(GameObject go)
+    {
+        foreach (UITweener tween in go.GetComponentsInChildren<UITweener>(true))
+            UnityEngine.Object.Destroy(tween);
     }
 }
