@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class HintManager : ServiceBase, IHintManager
+public partial class HintManager : ServiceBase, IHintManager
 {
 	private class Binding
 	{
@@ -44,12 +44,6 @@ public class HintManager : ServiceBase, IHintManager
 		binding.OnPress = (go, pressed) => Press(_element, pressed);
 		UIEventListener.Get(_element.gameObject).onPress += binding.OnPress;
 		mBindings.Add(_element, binding);
-	}
-
-	// A map object's hint is its name, shown while its clickable part is pressed.
-	public void BindHint(MapObjectView _view)
-	{
-		BindHint(_view.GameView.GetComponentInChildren<Clickable>(), _view.Model.Name);
 	}
 
 	public void UnbindHint(Component _element)
