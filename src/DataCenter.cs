@@ -19,6 +19,8 @@ public class DataCenter : ServiceBase, IDataCenter
     public IGameObjectsPool ModelsPool { get; private set; }
     public Definitions Definitions { get { return _definitions; } }
     public IPlayerModel PlayerModel { get; private set; }
+
+    public IBuyWealth BuyWealthHandler { get; set; }
     /// <summary>Nothing reads the ads model.</summary>
     public IAdsModel UnityAds { get; private set; }
     public TutorialModel TutorialModel { get; private set; }

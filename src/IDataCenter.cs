@@ -7,6 +7,7 @@ public interface IDataCenter : IResettable, IModelService, IServiceBase
     IGameObjectsPool ModelsPool { get; }
     Definitions Definitions { get; }
     IPlayerModel PlayerModel { get; }
+    IBuyWealth BuyWealthHandler { get; set; }
     IAdsModel UnityAds { get; }
     TutorialModel TutorialModel { get; }
     MapObstaclesModel MapObstaclesProxy { get; }

@@ -27,7 +27,7 @@ public class MarketController : ServiceBase, IMarketController
 		_instance._toolManager = toolManager;
 		_instance._mapView = mapView;
 		_instance._data = new MarketDataWrapper();
-		_instance._data.Init(dataCenter.Definitions, dataCenter.PlayerModel);
+		_instance._data.Init(dataCenter.Definitions, (PlayerModel)dataCenter.PlayerModel);
 #pragma warning disable 618
 		Locator.Container.RegisterInstance<IMarketController>(_instance);
 #pragma warning restore 618
