@@ -239,7 +239,7 @@ public partial class CameraMover : MonoBehaviour, IInputListener
     }
     public void MoveTo(IMapObjectView _view)
     {
-        if (_view.GameView == null)
+        if (_view.GameInstance == null)
         {
             // With no game view the center is found from the model's definition size, a missing
             // size counting as 0.

@@ -11,6 +11,10 @@ namespace UnityEngine
 
         public Transform transform { get { return mGameObject.mTransform; } }
 
+        public Camera camera { get { return GetComponent<Camera>(); } }
+
+        public Collider collider { get { return GetComponent<Collider>(); } }
+
         public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 
         public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }

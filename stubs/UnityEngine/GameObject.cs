@@ -37,6 +37,8 @@ namespace UnityEngine
 
         public Transform transform { get { return mTransform; } }
 
+        public Collider collider { get { return GetComponent<Collider>(); } }
+
         public GameObject gameObject { get { return this; } }
 
         public string tag { get { return mTag; } set { mTag = value; } }
