@@ -9,4 +9,10 @@ public class QuestDefinition : BaseDefinition
 
     public AJSValue View { get; private set; }
     public RewardDefinition Reward { get; private set; }
+
+    /// <summary>The map items the quest rewards, which the quest reward tool places on the map.</summary>
+    public System.Collections.Generic.List<string> BuildingsReward
+    {
+        get { return Reward != null ? Reward.Items : new System.Collections.Generic.List<string>(); }
+    }
 }
