@@ -52,11 +52,11 @@ public partial class DialogYesNoMediator : GuiMediatorBaseViewModel<DialogViewMo
         mEvents.Map(mCloseButton.onClick, Close);
     }
 
-    public void InitOK(string _title, string _simpleText, string _okLabel = "close", bool _useGreenOk = false)
+    public void InitOK(string _title, string _simpleText, string _okLabel = "close", bool accentMessage = false)
     {
         SetTexts(_title, _simpleText, null);
         mOkLabel.text = Text(_okLabel);
-        UseGreenButton = _useGreenOk;
+        UseGreenButton = accentMessage;
         ShowButtons(false);
         ShowCost(null, null, false);
     }

@@ -8,6 +8,7 @@ namespace Guilds
     using Garsatia.Gui;
     using Guilds.Models;
     using Guilds.Models.Messages.Chat;
+    using Guilds.Models.Services;
     using Guilds.SharedLogic;
     using GuildChat;
     using GuildChat.uGUI;
