@@ -8,9 +8,14 @@ namespace uGUI
     {
         public string spriteName;
 
+        void Awake()
+        {
+            SetSprite();
+        }
+
         public void SetSprite()
         {
-            sprite = new Sprite { name = spriteName };
+            sprite = string.IsNullOrEmpty(spriteName) ? null : new Sprite { name = spriteName };
         }
     }
 }
