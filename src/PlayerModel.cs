@@ -75,6 +75,12 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
         get { return Use<IDataCenter>().ModelsPool.Dragons.Length; }
     }
 
+    /// <summary>Where the player's own actions (achievements, shares) are sent as commands.</summary>
+    public ISharedController ActionEventDispatcher
+    {
+        get { return Use<ISharedController>(); }
+    }
+
     public OptionsModel OptionsModel
     {
         get { return Use<IDataCenter>().OptionsModel; }

@@ -325,7 +325,7 @@ public abstract class SocialReportManager
 			
 			string _targetEmail = Locale.Instance.GetString(Config.Instance.IsIntVersion ? "support_android_mail" : "support_android_mail_ru");
 
-			string _attachmentPath = LoggerEx.GetCompressedLogs();
+			string _attachmentPath = Locator.Container.Use<ILoggerEx>().GetCompressedLogs();
 
 			AndroidJavaObject _current = new AndroidJavaObject("MailSendManager");
 			AndroidJavaClass _player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -525,7 +525,7 @@ public abstract class SocialReportManager
 			string _targetEmail = Locale.Instance.GetString(Config.Instance.IsIntVersion ? "support_ios_mail" : "support_ios_mail_ru");
 			string _subject = Locale.Instance.GetString("support_message_title");
 
-			string _attachmentPath = LoggerEx.GetCompressedLogs();
+			string _attachmentPath = Locator.Container.Use<ILoggerEx>().GetCompressedLogs();
 
 			IosInternal._sendSupportLetterWithAttachment(_message, _subject, _targetEmail, _attachmentPath);
 		}
