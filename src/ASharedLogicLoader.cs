@@ -2,13 +2,15 @@
 // over the definitions and keeps the C# faces of both.
 using System;
 using CoreShared;
+using HaxeFactory;
 using SharedLogic;
 
-public abstract class ASharedLogicLoader : ServiceBase, ISharedLogicLoader
+public abstract class ASharedLogicLoader : ServiceBase, ISharedLogicLoader, ISharedDefinitions
 {
     private LogicContext _logic;
     private ISharedContext _context;
     private ISharedEnvironment _environment;
+    private Definitions _definitions;
 
     public event Action<ASharedLogicLoader> LogicLoaded;
 
@@ -35,6 +37,7 @@ public abstract class ASharedLogicLoader : ServiceBase, ISharedLogicLoader
         _logic.init(definitions, null);
         _context = new SharedContext(_logic);
         _environment = new SharedEnvironment(Environment);
+        _definitions = null;
         if (LogicLoaded != null)
             LogicLoaded(this);
     }
@@ -53,10 +56,26 @@ public abstract class ASharedLogicLoader : ServiceBase, ISharedLogicLoader
         return _environment;
     }
 
+    /// <summary>The client's definitions, read from the shared logic's (made once per load).</summary>
+    public Definitions GetDefinitions()
+    {
+        if (!IsLoaded)
+            Load();
+        if (_definitions == null)
+        {
+            IServiceContainer container = Locator.Container;
+            if (!container.IsRegistred<IDefGenerator>())
+                container.RegisterType<IDefGenerator, DefGenerator>();
+            _definitions = new Definitions(new HaxeValue(_logic.getDefinitions()), container);
+        }
+        return _definitions;
+    }
+
     /// <summary>The definitions are built again and patched for the player's groups.</summary>
     public void NotifyChandeGroup()
     {
         _logic.updateGroup(_logic.Group);
+        _definitions = null;
     }
 
     /// <summary>The player's state is dropped; the definitions stay.</summary>

@@ -38,7 +38,7 @@ public class BackButtonListener : MonoBehaviour
 			}
 			else if (GUIManager.I.Dialog.Current is DialogMarketMediator)
 			{
-				((DialogMarketMediator)GUIManager.I.Dialog.Current).onSurrenderPressed();
+				((DialogMarketMediator)GUIManager.I.Dialog.Current).OnSurrenderPressed();
 			}
 			else if (GUIManager.I.Dialog.Current is DLFDialogLeagueFinishedMediator)
 			{

@@ -460,7 +460,7 @@ public class Core : MonoBehaviour
 
         mInitializer.OnLoadingComplete();
 
-        if (mInitializer.mDataCenter.PlayerModel.ShouldShowRateUsDialog() && PlayerPreferences.ShouldShowLateRateUsDialog())
+        if (mInitializer.mDataCenter.PlayerModel.GiftForReview.CanShowRateUsDialog && PlayerPreferences.ShouldShowLateRateUsDialog())
         {
             mRateDialogTimer = Timer.Create<DummyTimer>();
             mRateDialogTimer.SetTime(2.0f, 0);
@@ -660,7 +660,7 @@ public class Core : MonoBehaviour
         mInitializer.NetworkInitialized += OnNetworkInitialized;
         mInitializer.Done += InitializerOnDone;
 
-        mInitializer.Init(mTask, Locator.DialogManager, mAuthorizer);
+        mInitializer.Init(mTask, (NativeDialogManager)Locator.DialogManager, mAuthorizer);
     }
 
     private void InitializerOnDone()

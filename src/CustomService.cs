@@ -8,4 +8,6 @@ public enum CustomService
     AdReward,
     [Message("player_info")]
     PlayerInfo,
+    [Message("leaderboard")]
+    Leaderboard,
 }

@@ -77,6 +77,30 @@ public class DataCenter : ServiceBase, IDataCenter
         Library = new Library(container);
     }
 
+    /// <summary>The shop's "new" labels (registered by MarketInitializer).</summary>
+    public IMarketNewLabelHandler MarketNewLabelsModel
+    {
+        get { return Use<IMarketNewLabelHandler>(); }
+    }
+
+    /// <summary>The boot's executor becomes the one the models' service calls go through.</summary>
+    public void SetServiceExecutor(IServiceExecutor executor)
+    {
+        Locator.Services = executor;
+    }
+
+    /// <summary>The boot's teardown: the models stop listening to the storage and are cleared.</summary>
+    public void Uninit()
+    {
+        IContextEventDispatcher dispatcher = Use<IContextEventDispatcher>();
+        dispatcher.RemoveHandler("map", MapProxy);
+        dispatcher.RemoveHandler("map", GameObjectsProxy);
+        dispatcher.RemoveHandler("guild", Guild);
+        dispatcher.RemoveHandler("guild_local", Guild);
+        dispatcher.RemoveHandler("events", Events);
+        Clear(false);
+    }
+
     public void Clear(bool switchRoom)
     {
         PlayerModel.Clear();

@@ -60,7 +60,7 @@ public class EventObserver : MonoBehaviour
 		List<HiddenEventDefinition> list = (from x in Locator.Def.HiddenEventTable.GetActiveEvents()
 			where x.Condition == "claw"
 			select x).ToList();
-		List<HiddenEventModel> list2 = (from x in Locator.Player.HiddenEvents.Values
+		List<HiddenEventModel> list2 = (from x in ((PlayerModel)Locator.Player).HiddenEvents.Values
 			where x.Definition.Condition == "claw"
 			select x).ToList();
 		// More than one active claw definition only logs a warning and nothing is rejected.

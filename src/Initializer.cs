@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using GameInput;
+using Common.Models;
 
 public class Initializer
 {
@@ -124,7 +125,7 @@ public class Initializer
 		}
 		else
 		{
-			OnAuthorizedDone(Locator.SharedLogicLoader);
+			OnAuthorizedDone((ASharedLogicLoader)Locator.SharedLogicLoader);
 		}
 	}
 
@@ -133,7 +134,7 @@ public class Initializer
     {
         // ContextEvents is null until the SharedController exists. GUI events stay blocked until
         // this is called.
-        ContextEventDispatcher contextEvents = mSharedController.ContextEvents;
+        ContextEventDispatcher contextEvents = (ContextEventDispatcher)mSharedController.ContextEvents;
         if (contextEvents != null)
         {
             contextEvents.AllowGuiEventProcessing();
@@ -158,7 +159,7 @@ public class Initializer
     {
         // Rewards, gifts and offers are handled only on the player's own map, never while visiting
         // another map.
-        if (SocialManager.Instance.MapState != SocialManager.SocialMapState.HomeMap)
+        if (SocialManager.Instance.MapState != MapSocialState.LOCAL_MAP)
             return;
 
         if (AdRewardManager.AdReward != null)
@@ -167,7 +168,7 @@ public class Initializer
         SharedLogicCommands.CheckDailyReward();
 
         // An index of -1 means no daily reward is pending.
-        if (mDataCenter.PlayerModel.CurrentDailyRewardIndex != -1)
+        if (((PlayerModel)mDataCenter.PlayerModel).CurrentDailyRewardIndex != -1)
         {
             GUIManager.I.Dialog.ShowDialog<DialogDailyRewardMediator>(null, ShowMethod.Queued,
                 _dialog =>
@@ -422,9 +423,9 @@ public class Initializer
 		}
 		else
 		{
-			mSharedController = Locator.SharedController;
+			mSharedController = (SharedController)Locator.SharedController;
 			mSharedController.OnRoutineRequest += mCore.OnRoutineRequest;
-			mDataCenter = Locator.GlobalModel;
+			mDataCenter = (DataCenter)Locator.GlobalModel;
 			ContinueInit(_sharedScriptingFactory, true);
 		}
 	}
@@ -453,7 +454,7 @@ public class Initializer
 
 		mDataCenter.TutorialModel.SetData(new TutorialHelper(mDataCenter.GameObjectsProxy, mMapView, mViewInput, mGameCamera, mToolManager, OnTutorComplete, mDataCenter.TutorialModel.SkipTutorial), mSharedController, mToolManager);
 
-		mTickController = Locator.TickController != null ? Locator.TickController : new TickController(mSharedController, mDataCenter.MapProxy, mDataCenter.GameObjectsProxy, mSharedController, mDataCenter.PlayerModel);
+		mTickController = Locator.TickController != null ? (TickController)Locator.TickController : new TickController(mSharedController, mDataCenter.MapProxy, mDataCenter.GameObjectsProxy, mSharedController, mDataCenter.PlayerModel);
 
 
 		mMapMediator = new MapMediator(mDataCenter.MapProxy, mMapView, _mapObjectViewFactory, mDataCenter.PlayerModel); //MUST be created before sharedController.Init()
@@ -579,7 +580,7 @@ public class Initializer
 
 	private void LogNewDragon(DragonLocationModel _source, int _dragonId)
 	{
-		DragonDefinition _dragonDefinition = mDataCenter.GameObjectsProxy.GetObjectModel(_dragonId).Definition as DragonDefinition;
+		DragonDefinition _dragonDefinition = mDataCenter.GameObjectsProxy.GetObjectModel(_dragonId).DefinitionBase as DragonDefinition;
 
 		if (_dragonDefinition == null)
 		{
@@ -587,7 +588,7 @@ public class Initializer
 		}
 
 		// This relies on the enum order: Legendary and every value above it count as a rare egg.
-		if (_dragonDefinition.Rarity >= RarityType.Legendary)
+		if (_dragonDefinition.Rarity >= Rarity.Legendary)
 		{
 			UserEventLog.LogEvent(UserEventType.get_rare_egg, default(float?), _dragonDefinition.TypeId);
 		}
@@ -622,7 +623,7 @@ public class Initializer
 			// store is initialized.
 			foreach (string _productId in PlayerPreferences.GetIapInfos())
 			{
-				Locator.Updater.IapPurchaseSucceededHandler(_productId, string.Empty);
+				Locator.Updater.IapPurchaseSucceededHandler(_productId, string.Empty, string.Empty, string.Empty);
 			}
 			_inAppPurchase.Init(mDataCenter.Definitions.ProductsTable, mDataCenter.Definitions.PacksDefinition);
 		}
@@ -661,7 +662,9 @@ public class Initializer
 		InputManager.Instance.AddListener(mViewInput.Listener);
 		mObjectPreviewSettings = GetComponenetFromResources<DragonPreview>("ObjectPreviewSettings");
 
-		mQuestHintAction = new QuestHintAction(new QuestHintPool(mMapView, mGameCamera));
+		QuestHintPool _questHintPool = new QuestHintPool();
+		_questHintPool.SetContainer(Locator.Container);
+		mQuestHintAction = new QuestHintAction(_questHintPool);
 		mTickController.RegisterTimeRanged(mDataCenter.Definitions.PacksDefinition.Packs.ToArray());
 		mTickController.RegisterTimeRanged(mDataCenter.Definitions.Events.Values.ToArray());
 		mTickController.RegisterTimeRanged(mDataCenter.Definitions.HiddenEventTable.HiddenEvents.Values.ToArray());
@@ -672,7 +675,7 @@ public class Initializer
 		MarketInitializer.Instance.Init(mDataCenter);
 
 		MarketDataWrapper _marketDataWrapper = new MarketDataWrapper();
-		_marketDataWrapper.Init(mDataCenter.Definitions, mDataCenter.PlayerModel);
+		_marketDataWrapper.Init(mDataCenter.Definitions, (PlayerModel)mDataCenter.PlayerModel);
 
 		UserEventLog.Player = mDataCenter.PlayerModel;
 

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.Models;
+using DorraLin.DragonLands.EventManager.Models;
+using GameData.Definitions.EventManager;
 using Guilds.Models;
 
 public class PlayerModel : AContextEventHandler, IPlayerModel
@@ -68,6 +70,34 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
     public long LastSeenBannerTimestamp { get { return (long)Number("last_seen_banner_timestamp"); } }
     public long LastTimeNewsSeen { get { return (long)Number("last_time_news_seen"); } }
     public bool HasTeam { get { return BattleTeam.Count > 0; } }
+
+    /// <summary>The index of the month reward taken on the current server day; -1 when none was taken today.</summary>
+    public int CurrentDailyRewardIndex
+    {
+        get
+        {
+            if (MonthDailyRewardModel.Day == 0 || Math.Floor(MonthDailyRewardModel.Time / 86400) != Math.Floor(TimeProvider.Instance.GetTime() / 86400))
+                return -1;
+            return MonthDailyRewardModel.Day - 1;
+        }
+    }
+
+    /// <summary>The hidden events the player has started, by type: the claw, while the player holds one.</summary>
+    public Dictionary<EventTypes, HiddenEventModel> HiddenEvents
+    {
+        get
+        {
+            Dictionary<EventTypes, HiddenEventModel> events = new Dictionary<EventTypes, HiddenEventModel>();
+            Definitions defs = Use<IDataCenter>().Definitions;
+            Claw claw = Use<IDataCenter>().Events.Claw;
+            if (claw == null || defs.Claw == null)
+                return events;
+            foreach (KeyValuePair<EventTypes, HiddenEventDefinition> pair in defs.HiddenEventTable.HiddenEvents)
+                if (pair.Value.Condition == "claw")
+                    events[pair.Key] = new ClawEventModel(pair.Value, defs.Claw, claw.LifeTime.CreationTime, claw.ClawUsed);
+            return events;
+        }
+    }
 
     /// <summary>The grown dragons on the player's map.</summary>
     public long DragonCount

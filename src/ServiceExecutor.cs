@@ -48,6 +48,8 @@ public class ServiceExecutor : ServiceBase, IServiceExecutor
         AServiceCall call = Use<IServiceCenter>().GetServiceCall(serviceId);
         if (serviceId == CustomService.PlayerInfo)
             call.OnComplete += PlayerInfoCallComplete;
+        else if (serviceId == CustomService.Leaderboard)
+            call.OnComplete += LeaderboardCallComplete;
         call.Call(_params);
         return call;
     }
@@ -57,6 +59,13 @@ public class ServiceExecutor : ServiceBase, IServiceExecutor
         task.OnComplete -= PlayerInfoCallComplete;
         if (OnPlayerInfoReceived != null)
             OnPlayerInfoReceived(((AServiceCall)task).Data);
+    }
+
+    private void LeaderboardCallComplete(ATask task)
+    {
+        task.OnComplete -= LeaderboardCallComplete;
+        if (OnLeaderboardsReceived != null)
+            OnLeaderboardsReceived(((AServiceCall)task).Data);
     }
 
     public void ProcessUnusedServices(IEnumerable<UnusedServiceData> unusedServices)

@@ -1,9 +1,10 @@
 // The game's IServiceFactory: the service call class for each CustomService (Payment, AdReward,
-// PlayerInfo as a generic call on the player_info route).
+// PlayerInfo and Leaderboard as generic calls on their routes).
 public class ServiceFactory : ServiceBase, IServiceFactory
 {
     public AServiceCall GetServiceCall(CustomService serviceId)
     {
+        IConfig config = Use<IConfig>();
         switch (serviceId)
         {
             case CustomService.Payment:
@@ -11,8 +12,9 @@ public class ServiceFactory : ServiceBase, IServiceFactory
             case CustomService.AdReward:
                 return new AdRewardServiceCall(Container);
             case CustomService.PlayerInfo:
-                IConfig config = Use<IConfig>();
                 return new CommonServiceCall(serviceId, config.GetRouteURL(config.PlayerInfoRoute), Container);
+            case CustomService.Leaderboard:
+                return new CommonServiceCall(serviceId, config.GetRouteURL(config.LeaderboardRoute), Container);
         }
         return null;
     }

@@ -6,6 +6,8 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
 
     private bool _completed;
     private bool _done;
+    private TutorialHelper _helper;
+    private bool _started;
 
     public TutorialModel(IServiceContainer container) : base(container)
     {
@@ -38,7 +40,39 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
             else
                 _done = finished;
         }
+        bool wasInTutorial = InTutorial;
         InTutorial = !_completed && !_done;
+        if (wasInTutorial && !InTutorial && _started)
+            _helper.Complete();
+    }
+
+    /// <summary>The boot's environment of the tutorial.</summary>
+    public void SetData(TutorialHelper helper, ISharedController sharedController, ToolManager toolManager)
+    {
+        _helper = helper;
+    }
+
+    /// <summary>Once the map is up: a finished tutorial completes now, a running one when its last quest is finished.</summary>
+    public void StartOrContinue()
+    {
+        _started = true;
+        if (!InTutorial)
+            _helper.Complete();
+    }
+
+    /// <summary>The player skips the tutorial: it ends here and completes.</summary>
+    public void SkipTutorial()
+    {
+        InTutorial = false;
+        if (_started)
+            _helper.Complete();
+    }
+
+    public void Uninit()
+    {
+        Container.Use<IContextEventDispatcher>().RemoveHandler("quests", this);
+        _started = false;
+        _helper = null;
     }
 
     private static bool Has(AJSValue quests, string state)

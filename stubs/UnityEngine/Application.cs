@@ -16,6 +16,9 @@ namespace UnityEngine
 
         public static void RegisterLogCallback(LogCallback handler) { sLegacyHandler = handler; }
 
+        /// <summary>The player quits: its scripts are told (OnApplicationQuit).</summary>
+        public static void Quit() { EngineLoop.Quit(); }
+
         internal static bool HasLogListeners { get { return !sInLog && (sLegacyHandler != null || logMessageReceived != null); } }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

@@ -73,6 +73,12 @@ namespace Common.Models
             set { mValues[REAL_BALANCE_ID] = value; }
         }
 
+        /// <summary>The sum of the resources' amounts.</summary>
+        public long TotalCount
+        {
+            get { return Resources.Values.Sum(); }
+        }
+
         /// <summary>The amounts under "resources" (essences and other items).</summary>
         public ResourceSet Resources { get; set; }
 

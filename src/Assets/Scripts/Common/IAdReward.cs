@@ -5,7 +5,7 @@ namespace Assets.Scripts.Common
     /// <summary>
     /// Defines base reward workflow
     /// </summary>
-    public interface IAdReward : IContainerOwner
+    public interface IAdReward : IContainerOwner, IServiceBase
     {
         /// <summary>
         /// Implementations must check player all rewads

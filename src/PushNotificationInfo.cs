@@ -1,0 +1,10 @@
+// Stand-in for the game's push notification info: the type of the notification the app was launched from.
+public class PushNotificationInfo
+{
+    public PushNotificationInfo(string type)
+    {
+        Type = type;
+    }
+
+    public string Type { get; private set; }
+}
