@@ -9,6 +9,6 @@ public class BattleCloseLoadingDialogTask : ContainerTask
         // The mediator is read from the container before unregistering, since it cannot be fetched
         // afterwards.
         UnityEngine.Object.Destroy(viewMediator.gameObject);
-        Container.UnRegister<DLFScreenBattleLoadingMediator>(false);
+        Container.UnRegister<DLFScreenBattleLoadingMediator>();
     }
 }

@@ -10,6 +10,12 @@ public class ContainerQueue : TaskQueue
         _container = container;
     }
 
+    /// <summary>Stops at once: the running tasks are stopped and the waiting ones dropped.</summary>
+    public void ForceStop()
+    {
+        Clear();
+    }
+
     public override void AddTask(ATask task, bool _start = false)
     {
         ContainerTask containerTask = task as ContainerTask;

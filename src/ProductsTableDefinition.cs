@@ -24,6 +24,13 @@ public class ProductsTableDefinition : BaseDefinition
         return Products.ContainsKey(productId) ? Products[productId].Price : null;
     }
 
+    /// <summary>The product sold on Facebook under this product id, or null for an unknown product.</summary>
+    public ProductDefinition GetFbProduct(string productId)
+    {
+        ProductDefinition product;
+        return Products.TryGetValue(productId, out product) ? product : null;
+    }
+
     /// <summary>The analytics event name for a product: "&lt;kind&gt;_&lt;product id&gt;".</summary>
     public string GetEventStrProductIAP(string productId, string kind)
     {

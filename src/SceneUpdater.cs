@@ -419,7 +419,7 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
             }
             if (Application.isWebPlayer)
             {
-                FBProduct fbProduct = (Locator.Def.ProductsTable).GetFbProduct(productId);
+                ProductDefinition fbProduct = (Locator.Def.ProductsTable).GetFbProduct(productId);
                 string fEvent = Locator.Def.ProductsTable.GetEventStrProductIAP(fbProduct.TypeId, "payment");
                 UserEventLog.LogEvent(UserEventType.Funnel, 1.0f, "Shop", fEvent);
             }

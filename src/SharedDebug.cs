@@ -71,7 +71,7 @@ public class SharedDebug
 				List<string> field = _params[propertyName].GetPropertyNames();
 				if (field.Count > 0)
 				{
-					string obj = Helper.JSON.ToString(_params[propertyName]);
+					string obj = Helper.JSON.ToString((AJSValue)_params[propertyName]);
 					js += "\"" + propertyName + "\": " + obj + ", ";
 				}
 			}

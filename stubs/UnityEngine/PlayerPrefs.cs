@@ -36,6 +36,8 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";
         }
 
+        public static int GetInt(string key) { return GetInt(key, 0); }
+
         public static int GetInt(string key, int defaultValue)
         {
             JsonElement v;
