@@ -1,4 +1,4 @@
-// Stand-in for the game's ActivityStory: one social activity story (sharing_settings.activity_story.<reason>). Its fields are read by the views, which are not in the build yet; it keeps the section.
+// Stand-in for the game's ActivityStory: one social activity story (sharing_settings.activity_story.<reason>): its id is the reason key, its action and object types come from the section.
 public class ActivityStory : BaseDefinition
 {
     public ActivityStory(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
@@ -7,4 +7,7 @@ public class ActivityStory : BaseDefinition
     }
 
     public AJSValue Story { get; private set; }
+    public string Id { get { return TypeId; } }
+    public string ActionType { get { return Story.GetProperty("action_type").AsString; } }
+    public string ObjectType { get { return Story.GetProperty("object_type").AsString; } }
 }

@@ -81,7 +81,7 @@ public class CommonSessionReceiver : Garsatia.SocialManagement.AHybridSessionRec
                 var authKey = task.Loader.Data.GetProperty("key").AsString;
 
                 // Stored before LastId is updated, because LastId is read back from this entry.
-                _keyStorage[type] = new DLSession(id, authKey, worldId);
+                _keyStorage[type] = new DLSession(id, authKey, worldId, type);
                 _keyStorage.LastId = _keyStorage[type].Id;
 
                 if (linkFacebook != null)
@@ -248,7 +248,7 @@ public class CommonSessionReceiver : Garsatia.SocialManagement.AHybridSessionRec
                     var worldId = loader.Data.GetProperty("uid").AsString;
                     var authKey = loader.Data.GetProperty("key").AsString;
 
-                    _keyStorage[type] = new DLSession(id, authKey, worldId);
+                    _keyStorage[type] = new DLSession(id, authKey, worldId, type);
                     _keyStorage.LastId = _keyStorage[type].Id;
 					
 					// The fetched world is stored as last, but a leftover device world still
@@ -323,7 +323,7 @@ public class CommonSessionReceiver : Garsatia.SocialManagement.AHybridSessionRec
             _currentConnectionErrorCnt = 0;
             // Read before the next line clears the source, since the new session reuses the
             // source's key and world id.
-            _keyStorage[typeTo] = new DLSession(id, _keyStorage[typeFrom].AuthKey, _keyStorage[typeFrom].SessionId);
+            _keyStorage[typeTo] = new DLSession(id, _keyStorage[typeFrom].AuthKey, _keyStorage[typeFrom].SessionId, typeTo);
             _keyStorage[typeFrom] = default(DLSession);
             _keyStorage.LastId = _keyStorage[typeTo].Id;
             CallReceived(_keyStorage[typeTo]);

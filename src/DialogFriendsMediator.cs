@@ -269,7 +269,7 @@ public class DialogFriendsMediator : View<DialogFriendsViewModel>
 		{
 			if (_result)
 			{
-				Social.Modules.ISocialUser module = _container.Use<Social.Modules.ISocialUser>();
+				ISocialUser module = _container.Use<ISocialUser>();
 				module.InviteFriends(null, false);
 			}
 		};

@@ -36,7 +36,7 @@ internal class FacebookHelper : ServiceBase, IFaceBookHelper
 		}
 		SocialManager.Instance.FBLoginInProgress = true;
 
-		Use<Social.Modules.ISocialUser>().AuthenticateInFacebook(delegate(bool _result, bool mixedFlow)
+		Use<ISocialUser>().AuthenticateInFacebook(delegate(bool _result, bool mixedFlow)
 		{
 			// The flag is cleared before the callback runs, so the callback may start a new
 			// request.
@@ -53,7 +53,7 @@ internal class FacebookHelper : ServiceBase, IFaceBookHelper
 
 	public bool RequereNewPermissions()
 	{
-		return Use<Social.Modules.ISocialUser>().AuthenticatedInFacebook && !Use<Social.Modules.ISocialUser>().IsAllPermissionGranted();
+		return Use<ISocialUser>().AuthenticatedInFacebook && !Use<ISocialUser>().IsAllPermissionGranted();
 	}
 
     public void CheckPermissions(Action<ReloadResaon, bool> callback)
@@ -66,7 +66,7 @@ internal class FacebookHelper : ServiceBase, IFaceBookHelper
 		}
 		SocialManager.Instance.FBLoginInProgress = true;
 
-       Use<Social.Modules.ISocialUser>().RequestNewPermissionInFacebook(delegate(bool result, bool permissionChanged)
+       Use<ISocialUser>().RequestNewPermissionInFacebook(delegate(bool result, bool permissionChanged)
 		{
 			SocialManager.Instance.FBLoginInProgress = false;
 			DebugLogs.D.Log("Social", "FacebookHelper.Facebook new permission callback invoked, result = " + result + ", permissionChanged=" + permissionChanged);

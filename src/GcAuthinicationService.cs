@@ -40,7 +40,7 @@ public class GcAuthinicationService : ServiceBase, IGcAuthinicateionService
     {
         if (Container.Use<IConfig>().PlatformId != RunPlatform.iOS)
         {
-            Use<Social.Modules.ISocialUser>().AuthenticateInGameCenter((bool _b) => {
+            Use<ISocialUser>().AuthenticateInGameCenter((bool _b) => {
                 if (_b)
                 {
                     Locator.Updater.ReloadApp(ReloadResaon.GCConnectedFromFriendsGUI);

@@ -16,6 +16,12 @@ public class HelpInfo
         get { return HabitatIds.Count == 0; }
     }
 
+    /// <summary>The suns (chosen habitats) still waiting on the friend's map; none means the next visit gives new ones.</summary>
+    public int GetSunAvailable()
+    {
+        return HabitatIds.Count;
+    }
+
     /// <summary>A habitat list from the storage ([ids]); null clears it.</summary>
     public void Update(AJSValue value)
     {

@@ -13,7 +13,7 @@ public class SocialReportManagerWeb : SocialReportManager
 
 		// Only the first 16 characters of the MD5 of id followed by parameter go into the event
 		// log. The hash string must be at least 16 characters long, or Substring throws.
-		string resultHash = UserEventRequest.GetStringMd5(_def.Id + _param).Substring(0, 16);
+		string resultHash = ToolHelper.Md5Hash(_def.Id + _param).Substring(0, 16);
 		UserEventLog.LogEvent(UserEventType.pst, null, new string[] { resultHash });
 	}
 

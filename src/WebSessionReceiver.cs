@@ -47,7 +47,7 @@ public class WebSessionReceiver : CommonSessionReceiver
 			{
 				JSONLoader loader = new JSONLoader(Use<IConfig>().Factory);
 				AuthLoaderTask authLoaderTask = new AuthLoaderTask(loader, Use<ISessionType>().LocalUser.FacebookId, base.Container);
-				authLoaderTask.GetHybridFacebookRequest();
+				authLoaderTask.GetHybridRequest(true);
 				authLoaderTask.OnComplete += delegate(ATask t)
 				{
 					bool flag = false;
@@ -70,7 +70,7 @@ public class WebSessionReceiver : CommonSessionReceiver
 					{
 						string asString = loader.Data.GetProperty("uid").AsString;
 						string asString2 = loader.Data.GetProperty("key").AsString;
-						DLSession sessionData = new DLSession(Use<ISessionType>().LocalUser.FacebookId, asString2, asString);
+						DLSession sessionData = new DLSession(Use<ISessionType>().LocalUser.FacebookId, asString2, asString, IdType.FACEBOOK);
 						base.CallReceived(sessionData);
 					}
 				};

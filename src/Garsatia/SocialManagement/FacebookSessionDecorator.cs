@@ -68,7 +68,7 @@ public class FacebookSessionDecorator : ASessionReceiverDecorator
 
                 var loader = new JSONLoader(Use<IConfig>().Factory);
                 var task = new AuthLoaderTask(loader, Use<ISessionType>().LocalUser.FacebookId, Container);
-                task.GetHybridFacebookRequest();
+                task.GetHybridRequest(true);
                 task.OnComplete += t =>
                 {
                     // The text "null" means no world is tied to this Facebook id yet, so it is
@@ -157,7 +157,7 @@ public class FacebookSessionDecorator : ASessionReceiverDecorator
             _keyStorage[IdType.FACEBOOK] = new DLSession(
                 Use<ISessionType>().LocalUser.FacebookId,
                 key ?? Container.Use<IConfig>().AuthKey,
-                uid ?? Container.Use<IConfig>().UserHybridId
+                uid ?? Container.Use<IConfig>().UserHybridId, IdType.FACEBOOK
                 );
             CallReceived(_session);
         };

@@ -228,7 +228,7 @@ namespace Garsatia.SocialManagement
                         var worldId = loader.Data.GetProperty("uid").AsString;
                         var authKey = loader.Data.GetProperty("key").AsString;
 
-                        _keyStorage[type] = new DLSession(id, authKey, worldId);
+                        _keyStorage[type] = new DLSession(id, authKey, worldId, type);
                         _keyStorage.LastId = _keyStorage[type].Id;
                         
                         // Unlike the base class, the error_code response is not checked before
@@ -251,7 +251,7 @@ namespace Garsatia.SocialManagement
             task.SetHybridRequest(_keyStorage[typeFrom].SessionId, _keyStorage[typeFrom].AuthKey, false);
             task.OnComplete += t =>
             {
-                _keyStorage[typeTo] = new DLSession(id, _keyStorage[typeFrom].AuthKey, _keyStorage[typeFrom].SessionId);
+                _keyStorage[typeTo] = new DLSession(id, _keyStorage[typeFrom].AuthKey, _keyStorage[typeFrom].SessionId, typeTo);
                 _keyStorage[typeFrom] = default(DLSession);
 
                 _keyStorage.LastId = _keyStorage[typeTo].Id;

@@ -33,7 +33,7 @@ namespace Garsatia.SocialManagement
         /// </summary>
         protected override void CreateReportManager()
         {
-            _reportManager = new SocialReportManagerAndroid(_container);
+            _reportManager = SocialReportManager.CreateInstance((PlayerModel)_container.Use<IDataCenter>().PlayerModel);
         }
     }
 }

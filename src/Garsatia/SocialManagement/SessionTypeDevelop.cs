@@ -32,7 +32,7 @@ namespace Garsatia.SocialManagement
         /// </summary>
         protected override void CreateReportManager()
         {
-            _reportManager = new SocialReportManagerUnity(_container);
+            _reportManager = new SocialReportManagerUnity((PlayerModel)_container.Use<IDataCenter>().PlayerModel);
         }
     }
 }
