@@ -46,10 +46,11 @@ public class MarketController : ServiceBase, IMarketController
 	}
 
 	public event Action CloseDialog;
-	public event Action<string, string, string> ChangeShopTab;
+	// No call of this version's controller opens the shop at a tab: these never fire.
+	public event Action<string, string, string> ChangeShopTab { add { } remove { } }
 	public event Action BuyBegin;
 	public event Action<BaseDefinition> BuyEnd;
-	public event Action MarketOpened;
+	public event Action MarketOpened { add { } remove { } }
 
 	public List<string> MarketElementsTypeIds
 	{

@@ -14,15 +14,16 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
     public event Action<PlayerModelEvent> OnValueChanged;
     public event Action<IPlayerModel> OnStorageChanged;
     public event Action OnNewsTimestampChanged;
-    public event Action OnReceivedGiftChanged;
-    public event Action OnFreeGiftsChanged;
-    public event Action<UserId> OnLastFreeGiftTimeChanged;
-    public event Action OnLastWishTimeChanged;
-    public event Action OnGiftReceived;
+    // Friends' gift and wish times come from no source in this version: these never fire.
+    public event Action OnReceivedGiftChanged { add { } remove { } }
+    public event Action OnFreeGiftsChanged { add { } remove { } }
+    public event Action<UserId> OnLastFreeGiftTimeChanged { add { } remove { } }
+    public event Action OnLastWishTimeChanged { add { } remove { } }
+    public event Action OnGiftReceived { add { } remove { } }
     public event Action OnTeamChanged;
     public event Action OnLevelUp;
     public event Action OnSentGiftsUpdated;
-    public event Action<UserId> OnIncomingWishTimeChanged;
+    public event Action<UserId> OnIncomingWishTimeChanged { add { } remove { } }
 
     public PlayerModel(IServiceContainer container) : base(container)
     {

@@ -12,11 +12,12 @@ public class ServiceExecutor : ServiceBase, IServiceExecutor
     private readonly CacheStorage1<GuildInfo> _guildInfosCache = new CacheStorage1<GuildInfo>(GuildInfosCacheSize);
 
     public event Action<AJSValue> OnPlayerInfoReceived;
-    public event Action<GuildInfoResponse> OnGuildInfoReceived;
-    public event Action<AJSValue> OnLeaderboardsReceived;
-    public event Action<AJSValue> OnTournamentTopReceived;
-    public event Action<GetHybridUsersResponse> OnHybridIdReceived;
-    public event Action OnLeagueReceived;
+    // No CustomService of this version answers these: they never fire.
+    public event Action<GuildInfoResponse> OnGuildInfoReceived { add { } remove { } }
+    public event Action<AJSValue> OnLeaderboardsReceived { add { } remove { } }
+    public event Action<AJSValue> OnTournamentTopReceived { add { } remove { } }
+    public event Action<GetHybridUsersResponse> OnHybridIdReceived { add { } remove { } }
+    public event Action OnLeagueReceived { add { } remove { } }
 
     public CacheStorage1<GuildInfo> GuildInfosCache
     {
