@@ -60,6 +60,7 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
 
     private DialogGuildsViewModel.EContentCases ContentCases
     {
+        get { return ViewModel.ContentCases; }
         set
         {
             bool guild = value == DialogGuildsViewModel.EContentCases.Info || value == DialogGuildsViewModel.EContentCases.Full

@@ -69,7 +69,7 @@ public class DropDownGuildScenarioViewModel : DropDownButtonScenarioViewModel
                 Use<ISceneUpdater>().SkipAuthentication = true;
                 Use<IScreenMapServices>().CloseMap();
                 // Switches room directly only when already in the main scene.
-                if (Use<ISceneUpdater>().CurrentScene == EnumGameScenes.MainScene)
+                if (Use<ISceneUpdater>().CurrentScene == GameScene.Main)
                 {
                     Use<ISwitchRoomController>().SwitchRoom(HybridId);
                 }

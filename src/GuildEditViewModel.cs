@@ -227,7 +227,7 @@ public class GuildEditViewModel : ViewModelBase, IClearable
         itemTypes.Add(new DropDownValue(1, _localeMap[GuildType.ByRequest], type: typeof(GuildType)));
         itemTypes.Add(new DropDownValue(2, _localeMap[GuildType.Closed], type: typeof(GuildType)));
 
-        viewModel.Initialize(itemTypes, dropDownSide: DropDownSide.Right, arrowAlign: ArrowAlign.Middle);
+        viewModel.Initialize(itemTypes, side: DropDownSide.Right, align: ArrowAlign.Middle);
 
         return viewModel;
     }

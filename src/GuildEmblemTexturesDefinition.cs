@@ -1,10 +1,29 @@
-// Stand-in for the game's GuildEmblemTexturesDefinition: the guild emblem textures (guilds.guild_emblem_textures). Its fields are read by the views, which are not in the build yet; it keeps the section.
+// Stand-in for the game's GuildEmblemTexturesDefinition: the guild emblem textures (guilds.guild_emblem_textures): the texture names of each emblem layer and the colours to pick from.
+using System.Collections.Generic;
+
 public class GuildEmblemTexturesDefinition : BaseDefinition
 {
     public GuildEmblemTexturesDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        Textures = hash;
+        Backgrounds = Strings(hash, "backgrounds");
+        Shields = Strings(hash, "shields");
+        Symbols = Strings(hash, "symbols");
+        Colors = Strings(hash, "colors");
     }
 
-    public AJSValue Textures { get; private set; }
+    public List<string> Backgrounds { get; private set; }
+    public List<string> Shields { get; private set; }
+    public List<string> Symbols { get; private set; }
+
+    /// <summary>The colours as hex strings ("69bb73").</summary>
+    public List<string> Colors { get; private set; }
+
+    private static List<string> Strings(AJSValue hash, string key)
+    {
+        var result = new List<string>();
+        if (hash.HasProperty(key))
+            foreach (var value in hash[key].ToList())
+                result.Add(value.AsString);
+        return result;
+    }
 }

@@ -290,7 +290,7 @@ public class GuildScrollElementMediator : View<GuildInfoVM>, ICarouselItem<IGuil
     private void CreateDropDownMenu(GameObject sender)
     {
         var viewModel = ViewModel.CreateDropDownVM();
-        var scenario = Use<IGuiManager>().CreateView<DropDownGuildsScenario>(viewModel);
+        var scenario = Use<IGuiManager>().CreateView<DropDownGuildsScenario>(null, null, viewModel);
         scenario.Initialize(_dropDownAnchorElement, null, GetInstanceID());
         Use<IScenarioService>().StartScenario(scenario);
     }

@@ -130,7 +130,7 @@ public class GuildSearchMediator : View<GuildSearchViewModel>, IDropDownButtonSc
     {
         var viewModel = ViewModel.CreateDropDownScenarioViewModel();
 
-        var scenario = Use<IGuiManager>().CreateView<SimpleDropDownScenario>(viewModel);
+        var scenario = Use<IGuiManager>().CreateView<SimpleDropDownScenario>(null, null, viewModel);
         scenario.Initialize(_guildTypeButton.GetComponentInChildren<UIWidget>(), this, _guildTypeButton.GetInstanceID());
         Use<IScenarioService>().StartScenario(scenario);
     }

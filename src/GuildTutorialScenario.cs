@@ -5,6 +5,7 @@ using DorraLin.DragonLands.StarterPack.SharedLogic;
 using UnityEngine;
 using DorraLin.DragonLands.EventManager.Models;
 using GameData.Definitions.EventManager;
+using GuildChat.uGUI;
 
 /// <summary>
 /// Guild tutorial driven as an iterator. Each yielded step pauses the scenario until that view

@@ -13,7 +13,7 @@ public class TabContentViewModel : ViewModelBase
     /// </summary>
     public void VisitFriendHandler(Guilds.Models.UserId hybridId)
     {
-        Use<IGuiManager>().Dialog.CloseAll(skipOverlay: true);
+        Use<IGuiManager>().Dialog.CloseAll(true);
         IGameStateService gamestateService = Use<IGameStateService>();
         gamestateService.OpenBattleSceneWindowType = EventOnBattleSceneStart.NONE;
         Use<ISwitchRoomController>().SwitchRoom(hybridId);

@@ -82,7 +82,7 @@ public static class ToolHelper
 
     /// <summary>A chat message's time (Unix milliseconds) in local time: "HH:mm" today, else
     /// with the date in front.</summary>
-    public static string TimeStampToChatFormat(double timeStamp)
+    public static string TimeStampToChatFormat(this double timeStamp)
     {
         DateTime time = Epoch.AddMilliseconds(timeStamp).ToLocalTime();
         return time.ToString(time.Date == DateTime.Now.Date ? "HH:mm" : "dd.MM.yyyy HH:mm", CultureInfo.InvariantCulture);

@@ -72,7 +72,7 @@ namespace GuildChat
             if (_binder != null)
                 return;
             _read = new HashSet<int>();
-            foreach (string id in PlayerPrefs.GetString(PrefsKey, "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string id in PlayerPrefs.GetString(PrefsKey).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                 _read.Add(int.Parse(id));
             Chat chat = Use<IDataCenter>().Guild.Chat;
             _binder = new ModelBindingService.Binder(Use<IModelBindingService>());

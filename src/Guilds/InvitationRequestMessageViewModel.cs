@@ -4,6 +4,7 @@ namespace Guilds
 	using Common.Models;
 	using Guilds.Models;
 	using Guilds.Models.Messages.Incoming;
+	using Guilds.Models.Services;
 	using Guilds.SharedLogic;
 	using Guilds.Models.Requests;
 	using uGUI.Carousel;

@@ -3,7 +3,7 @@ using Parsing.Attributes;
 namespace Common.Models
 {
     /// <summary>
-    /// Member names pass through EnumToLowercase; values are implicit 0 to 5.
+    /// Member names pass through EnumToLowercase; values are implicit 0 to 7.
     /// </summary>
     [EnumToLowercase]
     public enum ScreenName
@@ -13,6 +13,8 @@ namespace Common.Models
         Tournament,
         League,
         Friends,
-        Guild
+        Guild,
+        Map,
+        GuildSearch
     }
 }

@@ -4,6 +4,7 @@ using Common.Models;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using Guilds.Models;
+using Guilds.Models.Services;
 
 namespace Garsatia.Gui
 {

@@ -42,6 +42,7 @@ namespace GuildChat.uGUI
 
         private List<Message> Messages
         {
+            get { return ViewModel.Messages; }
             set
             {
                 var factory = _container.Use<ViewCreation.IViewFactory>();
@@ -64,16 +65,19 @@ namespace GuildChat.uGUI
 
         private int NewChatCount
         {
+            get { return ViewModel.NewChatCount; }
             set { newChatLabel.text = value > 0 ? value.ToString() : string.Empty; }
         }
 
         private int NewIncomingCount
         {
+            get { return ViewModel.NewIncomingCount; }
             set { newIncomingLabel.text = value > 0 ? value.ToString() : string.Empty; }
         }
 
         private bool InGuild
         {
+            get { return ViewModel.InGuild; }
             set
             {
                 btnSend.interactable = value;

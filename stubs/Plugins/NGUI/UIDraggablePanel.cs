@@ -15,12 +15,16 @@ public class UIDraggablePanel : UIScrollView
     public float scrollWheelFactor = 50f;
 
     private bool mPressed;
+    private bool mDragged;
     private Vector2 mLastTouch;
 
     public void Press(bool pressed)
     {
+        bool finished = mPressed && !pressed && mDragged;
         mPressed = pressed;
+        mDragged = false;
         mLastTouch = UICamera.lastTouchPosition;
+        if (finished && onDragFinished != null) onDragFinished();
     }
 
     /// <summary>Follows the touch by the distance it moved since the last press or drag.</summary>
@@ -29,6 +33,7 @@ public class UIDraggablePanel : UIScrollView
         if (!mPressed) return;
         Vector2 delta = UICamera.lastTouchPosition - mLastTouch;
         mLastTouch = UICamera.lastTouchPosition;
+        mDragged = true;
         MoveRelative(Constrain(new Vector3(delta.x, delta.y, 0f)));
     }
 

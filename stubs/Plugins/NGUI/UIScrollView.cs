@@ -3,6 +3,11 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
+    public delegate void OnDragNotification();
+
+    /// <summary>Runs when a drag of the content ends (the touch that moved it lifts).</summary>
+    public OnDragNotification onDragFinished;
+
     private UIPanel mPanel;
     private Vector3 mStartPosition;
 

@@ -72,6 +72,7 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
         #region Bindings
         private double WaitTime
         {
+            get { return ViewModel.WaitTime; }
             set
             {
                 _waitingProgressBar.fillAmount = ViewModel.WaitedTimePercent;
@@ -84,21 +85,25 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
 
         private string RequestButtonText
         {
+            get { return ViewModel.RequestButtonText; }
             set { _requestButtonLabel.text = value; }
         }
 
         private string ResourcePaidByTextureName
         {
+            get { return ViewModel.ResourcePaidByTextureName; }
             set { _requestByResourceImageTexture.LoadTexture(value); }
         }
 
         private bool ShowPayedByResourceIcon
         {
+            get { return ViewModel.ShowPayedByResourceIcon; }
             set { _requestByResourceImageTexture.gameObject.SetActive(value); }
         }
 
         private bool IsAvailable
         {
+            get { return ViewModel.IsAvailable; }
             set
             {
                 _requestButton.gameObject.SetActive(value);
@@ -110,6 +115,7 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
 
         private bool IsSpeedUpAvailable
         {
+            get { return ViewModel.IsSpeedUpAvailable; }
             set
             {
                 _waitingProgressObject.SetActive(value);
@@ -119,6 +125,7 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
 
         private bool IsAvailableDueLevel
         {
+            get { return ViewModel.IsAvailableDueLevel; }
             // The level, storage and amount labels show when availability is false, each reporting
             // its own reason independently.
             set { _levelRequiredLabel.gameObject.SetActive(!value); }
@@ -126,16 +133,19 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
 
         private bool IsAvailableDueMaximumStorage
         {
+            get { return ViewModel.IsAvailableDueMaximumStorage; }
             set { _maximumStorageLabel.gameObject.SetActive(!value); }
         }
 
         private bool IsAvailableDueMaximumAmount
         {
+            get { return ViewModel.IsAvailableDueMaximumAmount; }
             set { _reachedMaximimLabel.gameObject.SetActive(!value); }
         }
 
         private int LevelRequired
         {
+            get { return ViewModel.LevelRequired; }
             // The localized pattern is fetched once and cached; it must hold a {0} slot for the
             // level, e.g. a pattern with {0} and value 12 shows 12.
             set { _levelRequiredLabel.text = String.Format(_levelRequiredPattern ?? GenerateLevelRequiredPattern(), value); }
@@ -143,16 +153,19 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
 
         private string ItemName
         {
+            get { return ViewModel.ItemName; }
             set { _itemName.text = value; }
         }
 
         private string SpriteName
         {
+            get { return ViewModel.SpriteName; }
             set { _itemTextureLoader.LoadTexture(value); }
         }
 
         private int Count
         {
+            get { return ViewModel.Count; }
             // "D" formats the count as a plain integer with a minus sign for negatives and no
             // group separators.
             set { _countLabel.text = value.ToString("D"); }
@@ -160,16 +173,19 @@ class HelpRequestItemMediator : View<HelpRequestItemViewModel>
 
         private bool CountVisibility
         {
+            get { return ViewModel.CountVisibility; }
             set { _countLabel.gameObject.SetActive(value); }
         }
 
         private string SpeedUpLabelText
         {
+            get { return ViewModel.SpeedUpLabelText; }
             set { _speedUpLabel.text = value; }
         }
 
         private bool ItemRequested
         {
+            get { return ViewModel.ItemRequested; }
             set
             {
                 // Only a true value acts: the whole parent dialog closes after a successful
