@@ -1,3 +1,4 @@
+using Common.Models;
 using System;
 using System.Linq;
 

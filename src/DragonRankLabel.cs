@@ -1,3 +1,4 @@
+using DLFUtils;
 using System.Collections.Generic;
 using System;
 

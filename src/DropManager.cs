@@ -187,7 +187,7 @@ public class DropManager : MonoBehaviour
 
 	private void GetEffectPoint(int _itemId, Action<Vector3?> _done)
 	{
-		ObjectView objView = mMapView.GetView(_itemId);
+		ObjectView objView = mMapView.GetView(_itemId) as ObjectView;
 		if (objView == null) {
 			if (mEffectPoints.ContainsKey(_itemId)) {
 				_done(mEffectPoints[_itemId]);

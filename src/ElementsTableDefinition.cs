@@ -1,10 +1,15 @@
-// Stand-in for the game's ElementsTableDefinition: the elements table (elements_table). Its fields are read by the views, which are not in the build yet; it keeps the section.
+// Stand-in for the game's ElementsTableDefinition: the elements table (elements_table), each element's locale name key with its bit in an element mask, in mask order.
+using System.Collections.Generic;
+
 public class ElementsTableDefinition : BaseDefinition
 {
     public ElementsTableDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        Elements = hash;
+        Elements = new List<ElementsDefinition>();
+        foreach (string name in hash.GetPropertyNames())
+            Elements.Add(new ElementsDefinition(name, hash[name].AsInt));
+        Elements.Sort((a, b) => a.BitMask.CompareTo(b.BitMask));
     }
 
-    public AJSValue Elements { get; private set; }
+    public List<ElementsDefinition> Elements { get; private set; }
 }

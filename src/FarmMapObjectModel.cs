@@ -7,6 +7,18 @@ public class FarmMapObjectModel : MapObjectModel
 
     public int CropId { get; private set; }
 
+    /// <summary>A crop grows on the farm and its growing state has run out (it can be collected).</summary>
+    public bool CropIsGrown
+    {
+        get
+        {
+            if (CropId == 0)
+                return false;
+            IObjectModel crop = Container.Use<IDataCenter>().ModelsPool.GetObjectModel(CropId);
+            return crop != null && crop.TimeToNextState <= System.TimeSpan.Zero;
+        }
+    }
+
     public override void Parse(AJSValue hash)
     {
         base.Parse(hash);

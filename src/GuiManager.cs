@@ -40,6 +40,8 @@ public class GuiManager : MonoBehaviour, IGuiManager
         get { return Camera; }
     }
 
+    public GameObject Camera3d { get; private set; }
+
     public TutorialObjectRegister TutorialObjectRegister { get; private set; }
 
     public TutorGUI TutorGUI { get; private set; }
@@ -80,6 +82,8 @@ public class GuiManager : MonoBehaviour, IGuiManager
         if (Camera == null)
             Camera = new GameObject("GuiCamera", typeof(Camera)).GetComponent<Camera>();
         Camera.transform.SetParent(transform, false);
+        Camera3d = new GameObject("Camera3d", typeof(Camera));
+        Camera3d.transform.SetParent(transform, false);
         RegisterServices(Locator.Container);
     }
 

@@ -11,6 +11,9 @@ public interface IGuiManager : IViewService
 
     Camera Camera { get; }
 
+    /// <summary>The object of the GUI's 3D camera: widgets that follow the world (the cursor) go under it.</summary>
+    GameObject Camera3d { get; }
+
     TutorialObjectRegister TutorialObjectRegister { get; }
 
     TutorGUI TutorGUI { get; }

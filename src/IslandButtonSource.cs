@@ -53,7 +53,7 @@ public class IslandButtonSource : BaseButtonSource
         _islandModel = GetIslandModel();
 
         // Hidden on a non-local map even when an island is building or summoning.
-        IsVisible = _islandModel != null && SocialManager.Instance.MapState == SocialManager.MapSocialState.LOCAL_MAP;
+        IsVisible = _islandModel != null && SocialManager.Instance.MapState == MapSocialState.LOCAL_MAP;
 
         if (IsVisible)
         {

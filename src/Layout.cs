@@ -42,6 +42,27 @@ public class Layout : MonoBehaviour
         mElements.Add(element);
     }
 
+    /// <summary>The element's place in the order (the children's order until one is given); -1 when absent.</summary>
+    public int IndexOf(Transform element)
+    {
+        if (mElements.Count == 0)
+        {
+            ResetElements();
+        }
+        return mElements.IndexOf(element);
+    }
+
+    public void Insert(int index, Transform element)
+    {
+        mElements.Remove(element);
+        mElements.Insert(index, element);
+    }
+
+    public void Remove(Transform element)
+    {
+        mElements.Remove(element);
+    }
+
     /// <summary>
     /// Places the elements from (0, 0) rightwards (downwards when vertical), starting a new line
     /// after maxPerLine elements when it is above 0; inactive ones are left out unless asked for.

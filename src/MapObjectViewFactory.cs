@@ -30,6 +30,8 @@ public class MapObjectViewFactory : ServiceBase, IMapFactory, IMapObjectViewFact
         else if (model is FarmMapObjectModel) view = new FarmMapObjectView((FarmMapObjectModel)model, container);
         else if (model is ForgeMapObjectModel) view = new ForgeMapObjectView((ForgeMapObjectModel)model, container);
         else if (model is GameData.Models.Map.GuildHouseMapObjectModel) view = new GuildHouseMapObjectView((GameData.Models.Map.GuildHouseMapObjectModel)model, container);
+        else if (model is BreedingPlaceMapObjectModel) view = new BreedingPlaceMapObjectView((BreedingPlaceMapObjectModel)model, container);
+        else if (model is ObstacleMapObjectModel) view = new ObstacleMapObjectView((ObstacleMapObjectModel)model, container);
         else if (model is MapObjectModel) view = new MapObjectView((MapObjectModel)model, container);
         else throw new ArgumentException("No view for the model " + model.GetType().Name);
 

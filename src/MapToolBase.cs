@@ -70,7 +70,7 @@ public class MapToolBase : ToolBase
 	
 		mDragger.Highlight = mHighlightObject;
 		// Parented to the object view so it follows the object while dragging.
-		mHighlightObject.transform.parent = mTargetView.CurrentView.transform;
+		mHighlightObject.transform.parent = mTargetView.CurrentInstance.transform;
 	}
 
 	/// <summary>
@@ -116,7 +116,7 @@ public class MapToolBase : ToolBase
 			return;
 		}
 		
-		Clickable clickable = mTargetView.CurrentView.GetComponentInChildren<Clickable>();
+		Clickable clickable = mTargetView.CurrentInstance.GetComponentInChildren<Clickable>();
 		if (clickable == null)
 		{
 			return;
@@ -134,12 +134,12 @@ public class MapToolBase : ToolBase
 	/// </summary>
 	protected void SetDefaultObjectShader()
 	{
-		if (mTargetView == null || mTargetView.GameView == null)
+		if (mTargetView == null || mTargetView.GameInstance == null)
 		{
 			return;
 		}
 
-		Clickable clickable = mTargetView.CurrentView.GetComponentInChildren<Clickable>();
+		Clickable clickable = mTargetView.CurrentInstance.GetComponentInChildren<Clickable>();
 		if (clickable == null)
 		{
 			return;

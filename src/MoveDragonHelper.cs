@@ -1,3 +1,4 @@
+using Common.Models;
 /// <summary>
 /// Warns when a creature has no free home. It then offers the shop, or a limit message if the
 /// player already has the maximum number of habitats.

@@ -51,6 +51,16 @@ public class ResourceStorage
         onLoaded(Get<T>(name));
     }
 
+    /// <summary>As above; with skipMissing a name that has no asset calls nothing instead of throwing.</summary>
+    public void Get<T>(string name, object owner, Action<T> onLoaded, bool keep, bool skipMissing) where T : Object
+    {
+        T asset = Find<T>(name);
+        if (asset != null)
+            onLoaded(asset);
+        else if (!skipMissing)
+            throw new KeyNotFoundException("Resource not found: " + name);
+    }
+
     /// <summary>Hands the asset to the callback, or null when there is none.</summary>
     public void GetUnsafe<T>(string name, Action<T> onLoaded) where T : Object
     {

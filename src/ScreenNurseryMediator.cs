@@ -159,7 +159,7 @@ public class ScreenNurseryMediator : ScreenMapObjectMediator
 
         TutorialLogger.Instance.LogEvent(TutorialLogger.GetEventId("click_egg_button_{0}", dragon));
 
-        IObjectView modelObject = MapView.GetView(dragon.ItemId);
+        IObjectView modelObject = Use<IMapView>().GetView(dragon.ItemId);
         if (modelObject == null)
         {
             return;

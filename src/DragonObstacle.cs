@@ -1,0 +1,7 @@
+// Stand-in for the game's dragon obstacle prefab script: it knows whether the obstacle's destroy effect is running.
+using UnityEngine;
+
+public class DragonObstacle : MonoBehaviour
+{
+    public bool IsDestroyEffectRunnning;
+}
