@@ -33,7 +33,7 @@ public class DialogHatchActionMediator : View<ViewModelBase>
     private void OnHatchClick()
     {
         DragonObjectModel egg = mEgg;
-        var toolManager = Use<IToolManager>();
+        var toolManager = ToolManager;
         Close();
         Use<IMoveDragonService>().Move(egg, () =>
         {

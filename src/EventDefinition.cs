@@ -16,6 +16,11 @@ public class EventDefinition : BaseDefinition, ITimeRanged
                     mPeriods.Add(new KeyValuePair<double?, double?>(ConvertToNullable<double>(condition["start"]), ConvertToNullable<double>(condition["end"])));
         if (Extra.HasProperty("lifetime"))
             ActiveLifetime = new Lifetime(Extra["lifetime"]);
+        MapItemOverrides = new Dictionary<string, MarketSaleDefinition.MapItemOverrideDefinition>();
+        AJSValue overrides = hash.HasProperty("map_items") ? hash["map_items"] : Extra.HasProperty("map_items") ? Extra["map_items"] : null;
+        if (overrides != null)
+            foreach (var id in overrides.GetPropertyNames())
+                MapItemOverrides[id] = new MarketSaleDefinition.MapItemOverrideDefinition(overrides[id]);
     }
 
     private readonly List<KeyValuePair<double?, double?>> mPeriods;
@@ -24,6 +29,8 @@ public class EventDefinition : BaseDefinition, ITimeRanged
     public AJSValue Extra { get; private set; }
     public string IconId { get; private set; }
     public Lifetime ActiveLifetime { get; private set; }
+    /// <summary>The map items (by type id) whose price, buyability or level the event changes (map_items).</summary>
+    public Dictionary<string, MarketSaleDefinition.MapItemOverrideDefinition> MapItemOverrides { get; private set; }
 
     /// <summary>The end of the last period, in the conditions' seconds; null when the event never ends.</summary>
     public double? ExpiresDate

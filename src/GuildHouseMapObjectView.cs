@@ -8,7 +8,7 @@ public class GuildHouseMapObjectView : MapObjectView<GameData.Models.Map.GuildHo
 	/// </summary>
 	public GuildHouseMapObjectView(GuildHouseMapObjectModel model, IServiceContainer container) : base(model, container)
 	{
-		DebugConsole.LogError("Called GuildHouseMapObjectView()");
+		Debug.LogError("Called GuildHouseMapObjectView()");
 		model.OnStateIdChanged += TryExecuteGuildTutorial;
 	}
 

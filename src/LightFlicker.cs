@@ -8,6 +8,6 @@ public class LightFlicker : MonoBehaviour {	void Update ()
 				  Mathf.Sin(transform.position.y + 6.4624f * Time.time);
 		f *= 0.25f;
 		f += 0.5f;
-		light.intensity = 1.5f + 0.35f * f;
+		GetComponent<Light>().intensity = 1.5f + 0.35f * f;
 	}
 }

@@ -37,6 +37,12 @@ public class MapView : ServiceBase, IMapView
         return mViews.TryGetValue(viewId, out view) ? view : null;
     }
 
+    /// <summary>The first view of a map object of that map item type (MapObjectTypes).</summary>
+    public IObjectView GetView(string mapItemType)
+    {
+        return mViews.Values.FirstOrDefault(v => v.Model is IMapObjectModel && ((IMapObjectModel)v.Model).Definition.MapItemType == mapItemType);
+    }
+
     public IObjectView FindByTypeId(string name)
     {
         return mViews.Values.FirstOrDefault(v => v.Model != null && v.Model.TypeId == name);

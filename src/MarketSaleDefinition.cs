@@ -1,18 +1,11 @@
-// Stand-in for the game's MarketSaleDefinition: the market sale (events.market, and the MarketSale event): per-item overrides of price, buyability and level.
-using System.Collections.Generic;
+// Stand-in for the game's MarketSaleDefinition: the market sale (events.market, and the MarketSale event): an event whose map item overrides change price, buyability and level.
 using Common.Models;
 
 public class MarketSaleDefinition : EventDefinition
 {
     public MarketSaleDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        MapItemOverrides = new Dictionary<string, MapItemOverrideDefinition>();
-        AJSValue overrides = hash.HasProperty("map_items") ? hash["map_items"] : Extra["map_items"];
-        foreach (var id in overrides.GetPropertyNames())
-            MapItemOverrides[id] = new MapItemOverrideDefinition(overrides[id]);
     }
-
-    public Dictionary<string, MapItemOverrideDefinition> MapItemOverrides { get; private set; }
 
     public class MapItemOverrideDefinition
     {

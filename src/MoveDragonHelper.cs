@@ -102,7 +102,7 @@ public class MoveDragonHelper
         int _filter = 1 << _index;
         GUIManager.I.Screen.ShowMainScreen();
         DialogMarketMediator _message = GUIManager.I.Dialog.ShowDialog<DialogMarketMediator>(null, ShowMethod.CloseOthers, null);
-        _message.Init(MarketCategories.Habitats, MarketCategoriesFilters.ToFilter(_filter), null, true, true, false);
+        _message.Init(MarketCategories.Habitats, MarketCategoriesFilters.ToFilter(_filter), null, true, true);
     }
 
     private void OpenMessage()

@@ -51,14 +51,13 @@ public class ResourceStorage
         onLoaded(Get<T>(name));
     }
 
-    /// <summary>As above; with skipMissing a name that has no asset calls nothing instead of throwing.</summary>
-    public void Get<T>(string name, object owner, Action<T> onLoaded, bool keep, bool skipMissing) where T : Object
+    /// <summary>As above; with orNull a name that has no asset hands the callback null instead of throwing.</summary>
+    public void Get<T>(string name, object owner, Action<T> onLoaded, bool keep, bool orNull) where T : Object
     {
         T asset = Find<T>(name);
-        if (asset != null)
-            onLoaded(asset);
-        else if (!skipMissing)
+        if (asset == null && !orNull)
             throw new KeyNotFoundException("Resource not found: " + name);
+        onLoaded(asset);
     }
 
     /// <summary>Hands the asset to the callback, or null when there is none.</summary>

@@ -120,7 +120,7 @@ public class ScreenMapServices : ServiceBase, IScreenMapServices
         // SkipAuthentication before switching to Main, so the switch sees the flag.
         if (updaterService.CurrentScene == GameScene.Battle)
         {
-            UserEventLog.LogEvent(UserEventType.return_from_battle, "home");
+            UserEventLog.LogEvent(UserEventType.return_from_battle, "home", null);
 
             Use<IGameStateService>().OpenBattleSceneWindowType = EventOnBattleSceneStart.NONE;
             Use<IFxSoundManager>().SoundManager.StopAll();

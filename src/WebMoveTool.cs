@@ -65,7 +65,7 @@ public class WebMoveTool : MoveTool
 
         if (_targetView == null)
         {
-            var def = evt.TargetView.Model.Definition;
+            var def = ((IMapObjectView)evt.TargetView).Model.Definition;
             if (!IsMovable(def))
             {
                 return;

@@ -22,7 +22,7 @@ public class WebRotateTool : WebMoveTool
     {
         if (evt.TargetView == null)
             return;
-        _currentTarget = evt.TargetView;
+        _currentTarget = (IMapObjectView)evt.TargetView;
     }
 
     public override void OnRelease(MouseProxyEvent evt)

@@ -17,7 +17,7 @@ public class WebSellTool : SellTool
 
     public override void OnClick(MouseProxyEvent e)
     {
-        var model = e.TargetView.Model;
+        var model = ((IMapObjectView)e.TargetView).Model;
 
         // Unsellable items get no dialog. A stored onComplete then waits for the next confirm or
         // cancel.
