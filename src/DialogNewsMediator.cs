@@ -1,10 +1,20 @@
-// Stand-in for the game's news dialog: the latest news of the definitions, or the news of one event.
+// Stand-in for the game's DialogNewsMediator: the news - the active news banners one after another, or one event's page; the button shows the next banner and closes the dialog after the last.
+using System.Collections.Generic;
+using System.Linq;
+using Garsatia.Core.Config;
+using Garsatia.Gui;
 using UnityEngine;
 
-public class DialogNewsMediator : GuiMediatorBaseViewModel<DialogViewModel>
+[PlatformSpecificView(RunPlatform.All, typeof(DialogNewsMediator), "DialogNews")]
+public class DialogNewsMediator : View<ViewModelBase>
 {
     [SerializeField] private UILabel mTitle;
-    [SerializeField] private UIButton mCloseButton;
+    [SerializeField] private UILabel mText;
+    [SerializeField] private UISprite mIcon;
+    [SerializeField] private UIButton mOkButton;
+
+    private List<ObjectDefinition> mBanners = new List<ObjectDefinition>();
+    private int mIndex;
 
     public override ViewType ViewType
     {
@@ -14,17 +24,42 @@ public class DialogNewsMediator : GuiMediatorBaseViewModel<DialogViewModel>
     public override void OnCreate()
     {
         base.OnCreate();
-        mEvents.Map(mCloseButton.onClick, Close);
+        Events.Map(mOkButton.onClick, OnOkClick);
     }
 
+    /// <summary>The active news banners.</summary>
     public void Init()
     {
-        mTitle.text = Locale.Get("news");
+        mBanners = Locator.Container.Use<INewsHelper>().GetActiveNews().Cast<ObjectDefinition>().ToList();
+        mIndex = 0;
+        ShowBanner();
     }
 
-    /// <summary>The news of the event with this type id.</summary>
+    /// <summary>The page of one event (its type id): its name and icon.</summary>
     public void Init(string eventTypeId)
     {
-        mTitle.text = Locale.Get(eventTypeId);
+        EventDefinition eventDefinition = Locator.Def.GetEvents().Values.First(e => e.TypeId == eventTypeId);
+        mBanners.Clear();
+        mTitle.text = Locale.Get(eventDefinition.EventId);
+        mText.text = string.Empty;
+        mIcon.spriteName = eventDefinition.IconId;
+    }
+
+    private void OnOkClick()
+    {
+        mIndex++;
+        if (mIndex < mBanners.Count)
+            ShowBanner();
+        else
+            Close();
+    }
+
+    private void ShowBanner()
+    {
+        if (mIndex >= mBanners.Count)
+            return;
+        mTitle.text = mBanners[mIndex].Name;
+        mText.text = mBanners[mIndex].Description;
+        mIcon.spriteName = mBanners[mIndex].IconId;
     }
 }
