@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using Guilds.Models;
 using DLFUtils;
+using Assets.Scripts.Common.Services;
 
 #region warning CS0168
 #pragma warning disable 168

@@ -146,7 +146,7 @@ public class DLFBattleSceneManager : MonoBehaviour
         }
 
         if (mLoadingScreen == null)
-            mLoadingScreen = Locator.Updater.CreateLoadingDialog();
+            mLoadingScreen = GuiManager.I.CreateLoadingDialog<DialogLoadingMediator>();
 
         mResourceLoader.Init(mLoadingScreen);
 
@@ -157,7 +157,7 @@ public class DLFBattleSceneManager : MonoBehaviour
 
     private void UpdateLeague(Action _onUpdateCompleted = null)
     {
-        if (Locator.Updater.CurrentGameMode != GameMode.BATTLE_MODE) return;
+        if (Locator.Updater.CurrentScene != GameScene.Battle) return;
 
         // Outside battle mode the method returns before subscribing, so the callback is not
         // registered and no update is requested.
@@ -173,7 +173,7 @@ public class DLFBattleSceneManager : MonoBehaviour
 
     private void OnFakeFightSelected()
     {
-        BattleManagerView.InitFakeBattle(mResourceLoader);
+        BattleManagerView.StartInitBattle(null, default(Guilds.Models.UserId), null, null, mResourceLoader);
     }
 
     public void InitLoading()
@@ -344,8 +344,8 @@ public class DLFBattleSceneManager : MonoBehaviour
 		OpenBattleSceneWindowType = EventOnBattleSceneStart.NONE;
 	    
 		UserEventLog.LogEvent(UserEventType.dlf, 1f, "battle_scene_unloading_start");
-		Locator.GlobalModel.RemoveAllListeners();
-		Locator.TickController.RestoreModelListeners();
+		Locator.GlobalModel.ActionDispatcher.RemoveListeners();
+		((TickController)Locator.TickController).RestoreModelListeners();
         Locator.SoundManager.StopAll();
         Locator.MusicManager.StopAll();
 		Holoville.HOTween.HOTween.Kill();

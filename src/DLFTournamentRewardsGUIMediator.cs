@@ -100,7 +100,7 @@ public class DLFTournamentRewardsGUIMediator : MonoBehaviour
                     rewardItem = mRewardItems[mRewardItems.Count == 5 ? 4 : 0];
                     // If any reward is buffed, the item's definition is read as
                     // DLFDragonBuffDefinition and its creature's name is shown.
-                    mItemName.text = (hasBuff) ? ((DLFDragonBuffDefinition)reward.Definition).GetDragonDefinition.Name : reward.Definition.Name;               
+                    mItemName.text = (hasBuff) ? ((DLFDragonBuffDefinition)reward.Definition).GetDragonDefinition.Name : reward.Description.Name;               
                 }
                 else
                 {

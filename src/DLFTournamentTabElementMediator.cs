@@ -100,7 +100,7 @@ public class DLFTournamentTabElementMediator : DLFTournamentTabBase<DLFTournamen
         {
             // Only the first converted reward is displayed; an empty list hides the reward
             // element.
-            List<RecievedReward> rewards = this.Use<IRewardsHelper>().ConvertRewards( nextReward ).Rewards;
+            List<RecievedReward> rewards = new List<RecievedReward>( this.Use<IRewardsHelper>().ConvertRewards( nextReward ).GetAllRewards() );
 
             if ( rewards.Count > 0 )
             {

@@ -26,6 +26,17 @@ public class DialogLoadingMediator : GuiMediatorBaseViewModel<DialogViewModel>
         ShowProgress();
     }
 
+    /// <summary>The bar's value; one set by hand replaces the task queue's.</summary>
+    public float Progress
+    {
+        get { return mProgressBar.value; }
+        set
+        {
+            mProgressProvider = null;
+            SetBar(value);
+        }
+    }
+
     public void UninitHints()
     {
         mHintsOn = false;
@@ -55,7 +66,12 @@ public class DialogLoadingMediator : GuiMediatorBaseViewModel<DialogViewModel>
     {
         if (mProgressProvider == null)
             return;
-        float progress = Mathf.Clamp01(mProgressProvider.Progress);
+        SetBar(mProgressProvider.Progress);
+    }
+
+    private void SetBar(float value)
+    {
+        float progress = Mathf.Clamp01(value);
         mProgressBar.value = progress;
         mProgressLabel.text = Mathf.RoundToInt(progress * 100) + "%";
     }

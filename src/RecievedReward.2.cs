@@ -5,4 +5,10 @@ public partial class RecievedReward
     {
         get { return Definition as IObjectDefinitionDescription; }
     }
+
+    /// <summary>A dragon buff: the reward's definition is a DLFDragonBuffDefinition.</summary>
+    public bool IsBuffed
+    {
+        get { return Definition is DLFDragonBuffDefinition; }
+    }
 }

@@ -3,6 +3,7 @@ namespace Assets.Scripts.Rewards
 {
     public class DLFTournamentReward
     {
+        public EDLFTournamentRewardType Type { get; set; }
         public long RequiredCount { get; set; }
     }
 }

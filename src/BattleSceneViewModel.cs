@@ -1,0 +1,28 @@
+// Stand-in for the game's battle scene view model: loads the battle level and, after each battle, asks for the league's update.
+using UnityEngine;
+
+public class BattleSceneViewModel : ISceneViewModel
+{
+    public bool IsWorkFinished { get; private set; }
+
+    public void Load()
+    {
+        Application.LoadLevel(Constants.BATTLE_SCENE_NAME);
+        IsWorkFinished = true;
+    }
+
+    public void ForceStopLoading()
+    {
+        IsWorkFinished = true;
+    }
+
+    /// <summary>A finished battle may have beaten a league member: the league is brought up to date.</summary>
+    public void UpdateLeague()
+    {
+        DLFSharedLogicCommands.UpdateLeague();
+    }
+
+    public void Dispose()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the game's tournament reward kinds: what count a reward step is reached by.
+public enum EDLFTournamentRewardType
+{
+    BATTLE_POINTS,
+    WIN_STREAK
+}
