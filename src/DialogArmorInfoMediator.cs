@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Common.Models;
 using Assets.Scripts.GameData.ViewModels;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
@@ -63,21 +64,25 @@ public class DialogArmorInfoMediator : View<DialogArmorInfoViewModel>
 
     public bool EnchantEnabled
     {
+        get { return default(bool); }
         set { mEnchantButton.enabled = !value; }
     }
 
     public Rarity Rarity
     {
+        get { return default(Rarity); }
         set { mRating.ViewModel.SetRarity(value); }
     }
 
     public string ArmorIcon
     {
+        get { return default(string); }
         set { mArmorTextureLoader.LoadTexture(value); }
     }
 
     public string ArmorName
     {
+        get { return default(string); }
         set { mArmorTitle.text = value; }
     }
 
@@ -87,6 +92,7 @@ public class DialogArmorInfoMediator : View<DialogArmorInfoViewModel>
     /// </summary>
     protected bool AmuletListVisible
     {
+        get { return default(bool); }
         set
         {
             mAmuletList.gameObject.SetActive(value);

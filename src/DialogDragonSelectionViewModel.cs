@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.Models;
 using Scripts.Gui.Dialog.Wrappers;
 using Scripts.Common.Helpers;
 

@@ -73,7 +73,7 @@ public static class ToolHelper
     }
 
     /// <summary>A count with its thousands grouped: 54321 gives "54,321".</summary>
-    public static string StringifyValue(long value, string groupSeparator = null)
+    public static string StringifyValue(this long value, string groupSeparator = null)
     {
         NumberFormatInfo format = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
         format.NumberGroupSeparator = groupSeparator ?? ",";

@@ -57,6 +57,8 @@ public class DragonObjectModel : AObjectModel, IMovableObject, INotifyingEntity
     public bool IsEgg { get { return StateId < (int)BaseObjectStates.DRAGON_HATCHED; } }
     /// <summary>Dragons shown as rewards are models made on the client, with negative ids.</summary>
     public bool IsRewardDragon { get { return ItemId < 0; } }
+    /// <summary>The dragon's item id, as the library's shared logic names it.</summary>
+    public int DragonId { get { return ItemId; } }
     public int? ItemToSelectId { get { return LocationId; } }
 
     /// <summary>The perk definitions of the perks the dragon holds (once each).</summary>

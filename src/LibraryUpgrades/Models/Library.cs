@@ -1,5 +1,6 @@
 // Stand-in for the game's Library model: mirror of the storage's "library" (Books by book type, TutorialProgress) for the library views.
 using System.Collections.Generic;
+using GameData.Definitions.LibraryUpgradesDefinition;
 using Parsing;
 
 namespace LibraryUpgrades.Models
@@ -8,11 +9,11 @@ namespace LibraryUpgrades.Models
     {
         public Library(IServiceContainer container) : base(container)
         {
-            Books = new Dictionary<string, BookInfo>();
+            Books = new Dictionary<LibraryBookType, BookInfo>();
             container.Use<IContextEventDispatcher>().AddHandler("library", this);
         }
 
-        public Dictionary<string, BookInfo> Books { get; set; }
+        public Dictionary<LibraryBookType, BookInfo> Books { get; set; }
         public TutorialState TutorialProgress { get; set; }
 
         public override void HandleContextEvent(string[] splitPropertyName, AJSValue propertyValue)
