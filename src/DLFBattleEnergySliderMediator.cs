@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine;
 using Garsatia.Gui;
 using Holoville.HOTween;
+using Common.Models;
 
 public class DLFBattleEnergySliderMediator : View<DLFBattleEnergySliderViewModel>
 {

@@ -8,6 +8,7 @@ using System.Text;
 using Guilds.Models;
 using DLFUtils;
 using Assets.Scripts.Common.Services;
+using Common.Models;
 
 #region warning CS0168
 #pragma warning disable 168

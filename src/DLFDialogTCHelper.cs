@@ -117,7 +117,7 @@ public class DLFDialogTCHelper
     {
         // The times are divided by 1000 before being read as seconds, so they are taken to be
         // milliseconds.
-        long lRemainTimeTicks = (_trainingCenterModel.StateExpiresDate - TimeProvider.Instance.GetTime()) / 1000;
+        long lRemainTimeTicks = (long)(_trainingCenterModel.StateExpiresDate - TimeProvider.Instance.GetTime()) / 1000;
         TimeSpan lRemainTimeSpan = TimeSpan.FromSeconds(lRemainTimeTicks);
         int lDurationinHours = (int) Mathf.Ceil((float) lRemainTimeSpan.TotalHours);
         return Mathf.Max(1, lDurationinHours);

@@ -61,6 +61,30 @@ public class DragonObjectModel : AObjectModel, IMovableObject, INotifyingEntity
     public int DragonId { get { return ItemId; } }
     public int? ItemToSelectId { get { return LocationId; } }
 
+    /// <summary>The attack of the armor worn (forge.items.&lt;ArmorId&gt;), from its definition; 0 without one.</summary>
+    public double ArmorAttack
+    {
+        get
+        {
+            if (!HasArmor)
+                return 0;
+            object item = global::haxe.root.globals.context.storage.getProperty("forge.items." + ArmorId.Value, false);
+            object typeId = item == null ? null : global::haxe.root.Reflect.field(item, "type_id");
+            return typeId == null ? 0 : Locator.Def.Armors.GetArmor(global::haxe.lang.Runtime.toString(typeId)).Attack;
+        }
+    }
+
+    /// <summary>The damage this dragon does with the skill, by the battle rule for its type and level (before the target's element).</summary>
+    public float ResultSkillDamage(int skillId)
+    {
+        return (float)global::mimevel.modules.DLFBattles.SkillDamage(skillId.ToString(), TypeId, Level);
+    }
+
+    public float ResultSkillDamage(DLFSkillDefiition skill)
+    {
+        return ResultSkillDamage(skill.SkillId);
+    }
+
     /// <summary>The perk definitions of the perks the dragon holds (once each).</summary>
     public List<PerkDefinition> Perks
     {

@@ -158,16 +158,29 @@ namespace mimevel.modules
 		/// <summary>skill damage x (1 + (level - 1) x damage_per_level) x the rarity's modifier_damage x the element coefficient against the target.</summary>
 		public static double Damage(object skill, object attacker, object target)
 		{
-			double damage = N(skill, "damage", 10) * (1 + (N(attacker, "level", 1) - 1) * Common("damage_per_level", 0.1));
-			object rarity = F(attacker, "rarity");
-			if (rarity != null)
-				damage *= N(F(Def("dlf.rare_power_defs"), Runtime.toString(rarity)), "modifier_damage", 1);
+			double damage = BaseDamage(skill, attacker);
 			int targetElements = (int)N(target, "element_types", 0);
 			int element = 1;
 			while (element <= targetElements && (targetElements & element) == 0)
 				element <<= 1;
 			damage *= N(F(F(Def("dlf.elements_interaction"), Runtime.toString(N(skill, "element_type", 0))), "elements"), element.ToString(), 1);
 			return System.Math.Round(damage);
+		}
+
+		private static double BaseDamage(object skill, object attacker)
+		{
+			double damage = N(skill, "damage", 10) * (1 + (N(attacker, "level", 1) - 1) * Common("damage_per_level", 0.1));
+			object rarity = F(attacker, "rarity");
+			if (rarity != null)
+				damage *= N(F(Def("dlf.rare_power_defs"), Runtime.toString(rarity)), "modifier_damage", 1);
+			return damage;
+		}
+
+		/// <summary>The damage a dragon of the type and level does with the skill before any target's element (what its views show).</summary>
+		public static double SkillDamage(string skillId, string dragonTypeId, int level)
+		{
+			object attacker = core.DataStorage.record(new object[] { "level", (double)level, "rarity", F(Def("map_items." + dragonTypeId), "rarity") });
+			return System.Math.Round(BaseDamage(Def("dlf.skills." + skillId), attacker));
 		}
 
 		// ---------- The battle
