@@ -12,9 +12,9 @@ public class ServiceExecutor : ServiceBase, IServiceExecutor
     private readonly CacheStorage1<GuildInfo> _guildInfosCache = new CacheStorage1<GuildInfo>(GuildInfosCacheSize);
 
     public event Action<AJSValue> OnPlayerInfoReceived;
+    public event Action<AJSValue> OnLeaderboardsReceived;
     // No CustomService of this version answers these: they never fire.
     public event Action<GuildInfoResponse> OnGuildInfoReceived { add { } remove { } }
-    public event Action<AJSValue> OnLeaderboardsReceived { add { } remove { } }
     public event Action<AJSValue> OnTournamentTopReceived { add { } remove { } }
     public event Action<GetHybridUsersResponse> OnHybridIdReceived { add { } remove { } }
     public event Action OnLeagueReceived { add { } remove { } }
