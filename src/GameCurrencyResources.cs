@@ -5,14 +5,14 @@ public static class GameCurrencyResources
 {
     public static class GameCurrencyTools
     {
-        public static long GetGameBalane(GameCurrency currency)
+        public static int GetGameBalane(GameCurrency currency)
         {
-            return currency.GameBalance;
+            return (int)currency.GameBalance;
         }
 
-        public static long GetRealBalane(GameCurrency currency)
+        public static int GetRealBalane(GameCurrency currency)
         {
-            return currency.RealBalance;
+            return (int)currency.RealBalance;
         }
     }
 }
