@@ -1,4 +1,4 @@
-// Stand-in for the game's shared-logic loader: the definitions come from Resources/Content/definitions
+// Stand-in for the game's shared-logic loader: the definitions come from Resources/Content/defs.json
 // (none there: empty definitions).
 using UnityEngine;
 
@@ -6,7 +6,7 @@ public class SharedLogicLoader : ASharedLogicLoader
 {
     protected override string ReadDefinitions()
     {
-        TextAsset definitions = Resources.Load<TextAsset>("Content/definitions");
+        TextAsset definitions = Resources.Load<TextAsset>("Content/defs");
         return definitions != null ? definitions.text : "{}";
     }
 }
