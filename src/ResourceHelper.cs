@@ -49,7 +49,7 @@ public static class ResourceHelper
         finally
         {
             // Restores the scene's normal log handler even when reading threw.
-            SceneUpdater.RegisterLogHandler();
+            Locator.Updater.RegisterLogHandler();
         }
         _errorMessage = error;
         return text;

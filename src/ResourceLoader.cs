@@ -13,10 +13,6 @@ public class ResourceLoader : MonoBehaviour, IServiceBase
     /// only its WWW request is its own.</summary>
     public class OneRes : PriteRen.Loading.OneRes
     {
-        public string mName { get { return Name; } set { Name = value; } }
-        public int mVersion { get { return Version; } set { Version = value; } }
-        public bool mLoadOnStart { get { return LoadOnStart; } set { LoadOnStart = value; } }
-        public List<Action> mOnDone { get { return OnDone; } }
         public List<string> mResToLoad { get { return ResToLoad; } }
         public WWW mResBundle;
     }

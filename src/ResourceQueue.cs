@@ -143,12 +143,12 @@ public class ResourceQueue
                 // schedules a cache wipe for the retry.
                 Application.RegisterLogCallback((_msg, _trace, _type) =>
                 {
-                    SceneUpdater.LogHandler(_msg, _trace, _type);
+                    Locator.Container.Use<ILoggerEx>().LogHandler(_msg, _trace, _type);
                     if(_type == LogType.Error || _type == LogType.Exception)
                     {
                         if (_msg.Contains("is not a valid asset bundle"))
                         {
-                            SceneUpdater.LogHandler("catched invalid asset bundle error", string.Empty, LogType.Log);
+                            Locator.Container.Use<ILoggerEx>().LogHandler("catched invalid asset bundle error", string.Empty, LogType.Log);
                             current.mForceReload = true;
                             assetException = true;
                         }
@@ -170,7 +170,7 @@ public class ResourceQueue
             }
             finally
             {
-                SceneUpdater.RegisterLogHandler();
+                Locator.Updater.RegisterLogHandler();
             }
             
             if(assetException)

@@ -39,7 +39,7 @@ namespace PriteRen
             }
             finally
             {
-                SceneUpdater.RegisterLogHandler();
+                Locator.Updater.RegisterLogHandler();
             }
             _errorMessage = error;
             return result;
@@ -76,7 +76,7 @@ namespace PriteRen
             }
             finally
             {
-                SceneUpdater.RegisterLogHandler();
+                Locator.Updater.RegisterLogHandler();
             }
             _errorMessage = error;
             return result;

@@ -31,6 +31,17 @@ namespace PriteRen.Loading
 
         public BundleLoader ResBundle { get; set; }
 
+        // The same entry under the names the older managers and queues use.
+        public string mName { get { return Name; } set { Name = value; } }
+
+        public int mVersion { get { return Version; } set { Version = value; } }
+
+        public bool mLoadOnStart { get { return LoadOnStart; } set { LoadOnStart = value; } }
+
+        public bool mUnloadBundle { get { return UnloadBundle; } set { UnloadBundle = value; } }
+
+        public List<Action> mOnDone { get { return OnDone; } }
+
         /// <summary>Runs the waiting callbacks once, in the order they were added.</summary>
         public void NotifySubscribers()
         {

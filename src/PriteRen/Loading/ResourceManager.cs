@@ -29,6 +29,10 @@ namespace PriteRen.Loading
 		/// </summary>
 		protected Dictionary<string, Pair<int, string>> _assetVersions = new Dictionary<string, Pair<int, string>>();
 
+		protected ResourceManager()
+		{
+		}
+
 		protected ResourceManager(IServiceContainer container)
 		{
 			_container = container;	

@@ -196,7 +196,7 @@ namespace PriteRen.Loading.CDN
         {
             string contentName = GetCurrentContentName();
             // Throws if the manifest has no entry for the content bundle.
-            AWebRequest webRequest = WebRequestFactory.Instance.CreateBundleRequest(ResourceQueue.GetBundleUrl(contentName + ".unity3d", mAssetVersions[contentName + ".unity3d"].Key));
+            AWebRequest webRequest = WebRequestFactory.Instance.CreateBundleRequest(ResourceQueue.GetBundleUrl(contentName + ".unity3d", mAssetVersions[contentName + ".unity3d"].Key, Config.Instance.CdnURL));
             mContentLoader = new BundleLoader();
             mContentLoader.OnComplete += ProcessContentLoading;
             mContentLoader.OnError += LoaderOnOnError;
@@ -365,7 +365,7 @@ namespace PriteRen.Loading.CDN
                     var resNames = new List<AssetInfo>();
                     foreach (XmlNode resourceNode in node)
                     {
-                        var info = LocalResourceLoader.ParseAssetInfoFromXml(resourceNode);
+                        var info = Local.LocalResourceLoader.ParseAssetInfoFromXml(resourceNode);
                         if (info != null)
                             resNames.Add(info);
                     }

@@ -17,7 +17,7 @@ namespace PriteRen.Loading.CDN
 	/// into the list of bundles to load at start. Each download is retried up to three more times
 	/// before the error event fires.
 	/// </summary>
-	public class ResourceManagerCDN : ResourceManager
+	public class ResourceManagerCDN : Loading.ResourceManager
 	{
 		private int mCurrentAttempt;
 
@@ -242,7 +242,7 @@ namespace PriteRen.Loading.CDN
 
 			// This assumes the manifest lists the content bundle. If it does not, the indexer
 			// throws KeyNotFoundException.
-			var webRequest = Network.WebRequestBridge.WebRequestFactory.Instance.CreateBundleRequest(ResourceQueue.GetBundleUrl(nameContent + ".unity3d", this.mAssetVersions[nameContent + ".unity3d"].Key));
+			var webRequest = Network.WebRequestBridge.WebRequestFactory.Instance.CreateBundleRequest(ResourceQueue.GetBundleUrl(nameContent + ".unity3d", this.mAssetVersions[nameContent + ".unity3d"].Key, Config.Instance.CdnURL));
 
 			this.mContentLoader = new BundleLoader();
 			this.mContentLoader.OnComplete += this.ProcessContentLoading;
@@ -356,7 +356,7 @@ namespace PriteRen.Loading.CDN
 			var stream = new MemoryStream(bytes);
 			doc.Load(stream);
 
-			assetPath = new Dictionary<string, List<AssetInfo>>();
+			_resInBundles = new Dictionary<string, List<AssetInfo>>();
 
 			// Only the first Resources element is used. If none exists, the indexer returns null
 			// and the foreach throws.
@@ -448,19 +448,19 @@ namespace PriteRen.Loading.CDN
 
 				// The first node with a given bundle name defines its asset list. Later nodes with
 				// the same name still add to the start list but not to assetPath.
-				if (!assetPath.ContainsKey(bundle.mName))
+				if (!_resInBundles.ContainsKey(bundle.mName))
 				{
 					var assets = new List<AssetInfo>();
 					foreach (XmlNode asset in bundleNode)
 					{
-						var info = LocalResourceLoader.ParseAssetInfoFromXml(asset);
+						var info = Local.LocalResourceLoader.ParseAssetInfoFromXml(asset);
 						if (info != null)
 						{
 							assets.Add(info);
 						}
 					}
 
-					assetPath.Add(bundle.mName, assets);
+					_resInBundles.Add(bundle.mName, assets);
 				}
 
 				if (bundle.mLoadOnStart)
@@ -545,7 +545,7 @@ namespace PriteRen.Loading.CDN
 		/// <param name="_assetName">Asset name.</param>
 		public override bool AssetExists(string _assetName)
 		{
-			return this.assetPath.Any(_pair => _pair.Value.Any(_info => _info.Name == _assetName));
+			return this._resInBundles.Any(_pair => _pair.Value.Any(_info => _info.Name == _assetName));
 		}
 
 		/// <summary>
@@ -555,9 +555,9 @@ namespace PriteRen.Loading.CDN
 		/// <param name="_name">Name of bundle.</param>
 		public override IEnumerable<AssetInfo> GetResourcesNamesFromBundle(string _name)
 		{
-			if (this.assetPath.ContainsKey(_name))
+			if (this._resInBundles.ContainsKey(_name))
 			{
-				return this.assetPath[_name].AsReadOnly();
+				return this._resInBundles[_name].AsReadOnly();
 			}
 
 			return new List<AssetInfo>();

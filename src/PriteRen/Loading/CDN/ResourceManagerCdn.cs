@@ -11,7 +11,7 @@ namespace PriteRen.Loading.CDN
     /// platform content bundle, retrying each with growing pauses, and builds the resource list
     /// from the content config.
     /// </summary>
-    public class ResourceManagerCdn : ResourceManager
+    public class ResourceManagerCdn : Loading.ResourceManager
     {
         #region Fields
 

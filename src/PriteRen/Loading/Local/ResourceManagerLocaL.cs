@@ -11,7 +11,7 @@ namespace PriteRen.Loading.Local
 	/// Resource manager for local runs: the manifest still comes from ManifestURL, but the content
 	/// list is read from project assets.
 	/// </summary>
-	public class ResourceManagerLocal : ResourceManager
+	public class ResourceManagerLocal : Loading.ResourceManager
 	{		
 		/// <summary>
 		/// Ссылка на объект, содержащий информацию о последней полученной версии файла

@@ -138,7 +138,7 @@ namespace PriteRen.Loading.Remote
 		private void InitContentLoader()
 		{
 			string name = GetCurrentContentName();
-			var www = WebRequestFactory.Instance.CreateBundleRequest(ResourceQueue.GetBundleUrl(name + ".unity3d"));
+			var www = WebRequestFactory.Instance.CreateBundleRequest(Config.Instance.BaseURL + name + ".unity3d");
 			var loader = new BundleLoader();
 			loader.OnComplete += ProcessContentLoading;
 			loader.OnError += LoaderOnError;
@@ -324,7 +324,7 @@ namespace PriteRen.Loading.Remote
 					List<AssetInfo> nodeRes = new List<AssetInfo>();
 					foreach (XmlNode res in nodeBundle)
 					{
-						AssetInfo item = LocalResourceLoader.ParseAssetInfoFromXml(res);
+						AssetInfo item = Local.LocalResourceLoader.ParseAssetInfoFromXml(res);
 						if (item != null)
 						{
 							nodeRes.Add(item);

@@ -11,7 +11,7 @@ namespace PriteRen.Loading.Remote
 	/// Resource manager for server runs: manifest first, then the platform content bundle from
 	/// BaseURL, then the parsed content list.
 	/// </summary>
-	public class ResourceManagerRemote : ResourceManager
+	public class ResourceManagerRemote : Loading.ResourceManager
 	{
 		/// <summary>
 		/// Список бандлов, которые не должны кэшироваться. 
