@@ -28,7 +28,7 @@ public abstract class AJSValue : IJSValue
     public abstract List<string> GetPropertyNames();
     /// <summary>The elements of an array, or the property values of an object.</summary>
     public abstract List<AJSValue> ToList();
-    public abstract AJSValue Invoke(string method, AJSValue[] args);
+    public abstract AJSValue Invoke(string method, params AJSValue[] args);
     public abstract Type GetInnerType();
 
     /// <summary>The value as type (a simple type, AJSValue, or the class of the script object); throws when it is not one.</summary>

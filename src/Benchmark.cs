@@ -56,7 +56,7 @@ public class Benchmark
     public string RunBenchmark(int _count)
     {
         var tFile = Resources.Load("Content/JSTest") as TextAsset;
-        mTester = new InternalBenchmark(Config.Instance.Factory.CreateValue(tFile.text, "createTest"));
+        mTester = new InternalBenchmark(Config.Instance.Factory.CreateValue(tFile.text, "createTest", new AJSValue[0]));
 
         StringBuilder builder = new StringBuilder();
 

@@ -15,7 +15,7 @@ public class DLFDragonSlotsDefinition
 /// </summary>
 public class DLFDragonSlotsTableDefinitions : BaseDefinition
 {
-    public DLFDragonSlotsTableDefinitions(string _typeId, IJSValue _hash, DefGenerator _defGenerator) : base(_typeId, _hash, _defGenerator)
+    public DLFDragonSlotsTableDefinitions(string _typeId, AJSValue _hash, DefGenerator _defGenerator) : base(_typeId, _hash, _defGenerator)
     {
         Parse(_hash);
     }

@@ -4,6 +4,17 @@ public abstract class GameScript
     protected readonly AJSValue _scriptObject;
     protected readonly IServiceContainer _container;
 
+    /// <summary>The script value under the name the older scripts read it by.</summary>
+    protected AJSValue mScriptObject
+    {
+        get { return _scriptObject; }
+    }
+
+    protected GameScript(AJSValue script)
+        : this(script, null)
+    {
+    }
+
     protected GameScript(AJSValue script, IServiceContainer container)
     {
         _scriptObject = script;

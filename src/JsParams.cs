@@ -5,7 +5,7 @@ public class JsParams : IDisposable
 {
 	private readonly Dictionary<string, object> mJson;
 
-	private IJSValue mValue;
+	private AJSValue mValue;
 	
 	public JsParams(Dictionary<string, object> _obj)
 	{
@@ -33,7 +33,7 @@ public class JsParams : IDisposable
 		{
 			if (mValue != null) {
 				Config.Instance.Factory.ReleaseObject(mValue); }
-			mValue = Config.Instance.Factory.ParseJson(JsonFx.Json.JsonWriter.Serialize(mJson)).ToValue();
+			mValue = Helper.JSON.ToValue(JsonFx.Json.JsonWriter.Serialize(mJson));
 		}
 		return mValue;
 	}
