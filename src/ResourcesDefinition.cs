@@ -13,6 +13,11 @@ public class ResourcesDefinition : BaseDefinition
 
     public Dictionary<string, ResourceDefinition> Resources { get; private set; }
 
+    public ResourceDefinition this[string id]
+    {
+        get { return Resources[id]; }
+    }
+
     public IEnumerable<EssenceDefinition> EnumerateEssences()
     {
         return Resources.Values.OfType<EssenceDefinition>();
