@@ -22,6 +22,15 @@ public class DragonObstacleMapObjectModel : DragonLocationModel
         }
     }
 
+    /// <summary>The slot is filled with a bought dragon: the shared logic takes none of the player's there.</summary>
+    public bool IsSlotBought(int index)
+    {
+        foreach (AJSValue bought in mBought)
+            if (bought != null && !bought.IsNull && bought["index"].AsInt == index)
+                return true;
+        return false;
+    }
+
     public override void Parse(AJSValue hash)
     {
         base.Parse(hash);
