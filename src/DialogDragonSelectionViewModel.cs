@@ -130,7 +130,7 @@ public sealed class DialogDragonSelectionViewModel : ViewModelBase
 
         // Only the Filter implementation supplies DragonSelectionFilter. For any other filter it
         // stays null.
-        var _filter = filter as Filter;
+        var _filter = filter as LibraryOpenDialogScenarioViewModel.LibraryDragonFilter;
         if (_filter != null) DragonSelectionFilter = _filter.DragonSelectionFilter;
 
         // Must run after _allDragons, CurrentFilter and _perkType are set, because it reads all

@@ -5,11 +5,11 @@ public class DragonGroupDefinition
 {
     public DragonGroupDefinition(AJSValue hash)
     {
-        Dragons = new List<string>();
+        dragonsID = new List<string>();
         foreach (var v in (hash.HasProperty("dragons") ? hash["dragons"] : hash).ToList())
             if (v.IsString)
-                Dragons.Add(v.AsString);
+                dragonsID.Add(v.AsString);
     }
 
-    public List<string> Dragons { get; private set; }
+    public List<string> dragonsID { get; private set; }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the game's EventDefinition: an event (events.events.<type>): its conditions, extra data and lifetime.
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.GameData.Definitions;
 
@@ -15,7 +16,7 @@ public class EventDefinition : BaseDefinition, ITimeRanged
                 if (condition["type"].AsString == "period")
                     mPeriods.Add(new KeyValuePair<double?, double?>(ConvertToNullable<double>(condition["start"]), ConvertToNullable<double>(condition["end"])));
         if (Extra.HasProperty("lifetime"))
-            ActiveLifetime = new Lifetime(Extra["lifetime"]);
+            ActiveLifetime = new Lifetime(Extra["lifetime"], this);
     }
 
     private readonly List<KeyValuePair<double?, double?>> mPeriods;
@@ -54,11 +55,23 @@ public class EventDefinition : BaseDefinition, ITimeRanged
 
     public class Lifetime
     {
-        public Lifetime(AJSValue hash)
+        private readonly EventDefinition mOwner;
+
+        public Lifetime(AJSValue hash, EventDefinition owner)
         {
             Duration = hash["duration"].IsNull ? 0 : hash["duration"].AsNumber;
+            mOwner = owner;
         }
 
         public double Duration { get; private set; }
+
+        /// <summary>Until the end of the event's periods (none left after it); the whole Duration when they never end.</summary>
+        public TimeSpan GetTimeLeft()
+        {
+            double? end = mOwner.ExpiresDate;
+            if (end == null)
+                return TimeSpan.FromMilliseconds(Duration);
+            return TimeSpan.FromMilliseconds(Math.Max(end.Value - TimeProvider.Instance.GetTime(), 0));
+        }
     }
 }

@@ -31,7 +31,7 @@ public class TokenMarketDecorVm : ViewModelBase
     }
 
     public DragonDefinition DragonType { get; set; }
-    public List<string> DragonIds { get { return Use<DragonFiltrationHelper>().GetDragonsFilteredList(Use<IDataCenter>(), 0, false); } }
+    public List<string> DragonIds { get { return Use<IDragonFiltrationHelper>().GetDragonsFilteredList(Use<IDataCenter>(), 0, false); } }
 
     public bool RightDecorSecleted(BaseDefinition selectedItem)
     {

@@ -213,8 +213,8 @@ namespace Assets.Scripts.GameData.ViewModels
             get
             {
                 string result = string.Empty;
-                CostDefinition cost_def = mDragonDefinition.BuyCost;
-                if(cost_def.Resources.IsEmpty)
+                var cost_def = mDragonDefinition.BuyCost;
+                if(cost_def.Resources.IsEmpty())
                 {
                     if(cost_def.RealBalance>0)
                     {

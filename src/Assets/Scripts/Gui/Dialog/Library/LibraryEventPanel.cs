@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Garsatia.Gui;
 using LibraryUpgradesDefinition = GameData.Definitions.LibraryUpgradesDefinition;
+using EventManager = GameData.Definitions.EventManager;
 
 namespace Assets.Scripts.Gui.Dialog.Library
 {
