@@ -1,12 +1,14 @@
-// Stand-in for the game's ElementsTableDefinition: the elements table (elements_table), {element name key: its bit in an element mask}.
+// Stand-in for the game's ElementsTableDefinition: the elements table (elements_table), each element's locale name key with its bit in an element mask, in mask order.
 using System.Collections.Generic;
-using System.Linq;
 
 public class ElementsTableDefinition : BaseDefinition
 {
     public ElementsTableDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        Elements = hash.GetPropertyNames().Select(name => new ElementsDefinition(name, hash[name].AsInt)).ToList();
+        Elements = new List<ElementsDefinition>();
+        foreach (string name in hash.GetPropertyNames())
+            Elements.Add(new ElementsDefinition(name, hash[name].AsInt));
+        Elements.Sort((a, b) => a.BitMask.CompareTo(b.BitMask));
     }
 
     public List<ElementsDefinition> Elements { get; private set; }
