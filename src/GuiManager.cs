@@ -128,6 +128,8 @@ public class GuiManager : MonoBehaviour, IGuiManager
             container.RegisterType<IScenarioService, ScenarioService>();
         if (!container.IsRegistred<IGuiDropDownManager>())
             container.RegisterType<IGuiDropDownManager, GuiDropDownManager>();
+        if (!container.IsRegistred<ICameraMoverSwitcher>())
+            container.RegisterType<ICameraMoverSwitcher, CameraMoverSwitcher>();
     }
 
     /// <summary>
