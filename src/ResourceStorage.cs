@@ -51,6 +51,15 @@ public class ResourceStorage
         onLoaded(Get<T>(name));
     }
 
+    /// <summary>As above; with orNull a name that has no asset hands the callback null instead of throwing.</summary>
+    public void Get<T>(string name, object owner, Action<T> onLoaded, bool keep, bool orNull) where T : Object
+    {
+        T asset = Find<T>(name);
+        if (asset == null && !orNull)
+            throw new KeyNotFoundException("Resource not found: " + name);
+        onLoaded(asset);
+    }
+
     /// <summary>Hands the asset to the callback, or null when there is none.</summary>
     public void GetUnsafe<T>(string name, Action<T> onLoaded) where T : Object
     {
