@@ -7,6 +7,8 @@ using System.Linq;
 using System.Text;
 using Guilds.Models;
 using DLFUtils;
+using Assets.Scripts.Common.Services;
+using Common.Models;
 
 #region warning CS0168
 #pragma warning disable 168
