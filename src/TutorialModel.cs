@@ -6,7 +6,6 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
 
     private bool _completed;
     private bool _done;
-    private TutorialHelper _helper;
     private bool _started;
 
     public TutorialModel(IServiceContainer container) : base(container)
@@ -43,13 +42,18 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
         bool wasInTutorial = InTutorial;
         InTutorial = !_completed && !_done;
         if (wasInTutorial && !InTutorial && _started)
-            _helper.Complete();
+            TutorialHelper.Complete();
     }
 
-    /// <summary>The boot's environment of the tutorial.</summary>
+    /// <summary>The boot's environment of the tutorial; the views reach it as a service too.</summary>
+    public TutorialHelper TutorialHelper { get; private set; }
+
     public void SetData(TutorialHelper helper, ISharedController sharedController, ToolManager toolManager)
     {
-        _helper = helper;
+        TutorialHelper = helper;
+#pragma warning disable 618
+        Container.RegisterInstance<TutorialHelper>(helper);
+#pragma warning restore 618
     }
 
     /// <summary>Once the map is up: a finished tutorial completes now, a running one when its last quest is finished.</summary>
@@ -57,7 +61,7 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
     {
         _started = true;
         if (!InTutorial)
-            _helper.Complete();
+            TutorialHelper.Complete();
     }
 
     /// <summary>The player skips the tutorial: it ends here and completes.</summary>
@@ -65,14 +69,14 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
     {
         InTutorial = false;
         if (_started)
-            _helper.Complete();
+            TutorialHelper.Complete();
     }
 
     public void Uninit()
     {
         Container.Use<IContextEventDispatcher>().RemoveHandler("quests", this);
         _started = false;
-        _helper = null;
+        TutorialHelper = null;
     }
 
     private static bool Has(AJSValue quests, string state)
