@@ -1,4 +1,5 @@
 // Stand-in for the game's EventDefinition: an event (events.events.<type>): its conditions, extra data and lifetime.
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.GameData.Definitions;
 
@@ -15,7 +16,12 @@ public class EventDefinition : BaseDefinition, ITimeRanged
                 if (condition["type"].AsString == "period")
                     mPeriods.Add(new KeyValuePair<double?, double?>(ConvertToNullable<double>(condition["start"]), ConvertToNullable<double>(condition["end"])));
         if (Extra.HasProperty("lifetime"))
-            ActiveLifetime = new Lifetime(Extra["lifetime"]);
+            ActiveLifetime = new Lifetime(Extra["lifetime"], this);
+        MapItemOverrides = new Dictionary<string, MarketSaleDefinition.MapItemOverrideDefinition>();
+        AJSValue overrides = hash.HasProperty("map_items") ? hash["map_items"] : Extra.HasProperty("map_items") ? Extra["map_items"] : null;
+        if (overrides != null)
+            foreach (var id in overrides.GetPropertyNames())
+                MapItemOverrides[id] = new MarketSaleDefinition.MapItemOverrideDefinition(overrides[id]);
     }
 
     private readonly List<KeyValuePair<double?, double?>> mPeriods;
@@ -24,8 +30,10 @@ public class EventDefinition : BaseDefinition, ITimeRanged
     public AJSValue Extra { get; private set; }
     public string IconId { get; private set; }
     public Lifetime ActiveLifetime { get; private set; }
+    /// <summary>The map items (by type id) whose price, buyability or level the event changes (map_items).</summary>
+    public Dictionary<string, MarketSaleDefinition.MapItemOverrideDefinition> MapItemOverrides { get; private set; }
 
-    /// <summary>The end of the last period, in the conditions' seconds; null when the event never ends.</summary>
+    /// <summary>The end of the last period in milliseconds, as TimeProvider counts (the conditions are in seconds); null when the event never ends.</summary>
     public double? ExpiresDate
     {
         get
@@ -36,7 +44,7 @@ public class EventDefinition : BaseDefinition, ITimeRanged
                 if (period.Value == null) return null;
                 if (end == null || period.Value > end) end = period.Value;
             }
-            return end;
+            return end * 1000;
         }
     }
 
@@ -54,11 +62,23 @@ public class EventDefinition : BaseDefinition, ITimeRanged
 
     public class Lifetime
     {
-        public Lifetime(AJSValue hash)
+        private readonly EventDefinition mOwner;
+
+        public Lifetime(AJSValue hash, EventDefinition owner)
         {
             Duration = hash["duration"].IsNull ? 0 : hash["duration"].AsNumber;
+            mOwner = owner;
         }
 
         public double Duration { get; private set; }
+
+        /// <summary>Until the end of the event's periods (none left after it); the whole Duration when they never end.</summary>
+        public TimeSpan GetTimeLeft()
+        {
+            double? end = mOwner.ExpiresDate;
+            if (end == null)
+                return TimeSpan.FromMilliseconds(Duration);
+            return TimeSpan.FromMilliseconds(Math.Max(end.Value - TimeProvider.Instance.GetTime(), 0));
+        }
     }
 }
