@@ -11,7 +11,7 @@ public static partial class Locator
     /// <summary>The container the boot registers its services in (one is made on first use).</summary>
     public static IServiceContainer Container
     {
-        get { return _container ?? (_container = new Container()); }
+        get { return _container ?? (_container = CoreServices.Create()); }
         set { _container = value; }
     }
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public class ResourceStorage
+public class ResourceStorage : ServiceBase, IResourceStorage
 {
     private static readonly ResourceStorage _instance = new ResourceStorage();
     private readonly Dictionary<string, Object> _added = new Dictionary<string, Object>();
@@ -51,12 +51,12 @@ public class ResourceStorage
         onLoaded(Get<T>(name));
     }
 
-    /// <summary>As above; with orNull a name that has no asset hands the callback null instead of throwing.</summary>
-    public void Get<T>(string name, object owner, Action<T> onLoaded, bool keep, bool orNull) where T : Object
+    /// <summary>With no asset of that name the callback gets null (logged when asked).</summary>
+    public void Get<T>(string name, Object owner, Action<T> onLoaded, bool log, bool hasOwner) where T : Object
     {
         T asset = Find<T>(name);
-        if (asset == null && !orNull)
-            throw new KeyNotFoundException("Resource not found: " + name);
+        if (asset == null && log)
+            Debug.LogWarning("Resource not found: " + name);
         onLoaded(asset);
     }
 
@@ -66,7 +66,76 @@ public class ResourceStorage
         onLoaded(Find<T>(name));
     }
 
-    public void ReleaseResourceByKey(string name)
+    /// <summary>Assets here come from the build's resources, which carry no bundle version.</summary>
+    public string GetResourceVersion(string name)
+    {
+        return "-1";
+    }
+
+    public string[] LoadedResourcesKeys
+    {
+        get { return new List<string>(_loaded.Keys).ToArray(); }
+    }
+
+    public int ClearResources(IEnumerable<PriteRen.AssetInfo> resources)
+    {
+        int count = 0;
+        foreach (PriteRen.AssetInfo info in resources)
+        {
+            if (_loaded.Remove(info.Name))
+                count++;
+        }
+        return count;
+    }
+
+    public bool IsUsedAssets(IEnumerable<PriteRen.AssetInfo> resources)
+    {
+        foreach (PriteRen.AssetInfo info in resources)
+        {
+            if (_uses.ContainsKey(info.Name))
+                return true;
+        }
+        return false;
+    }
+
+    public T FixLocalShaders<T>(T source) where T : class
+    {
+        return source;
+    }
+
+    public string GetScriptAsset(string scriptName)
+    {
+        TextAsset script = Find<TextAsset>(scriptName);
+        return script != null ? script.text : null;
+    }
+
+    public T Instantiate<T>(string name) where T : Component
+    {
+        GameObject prefab = Get<GameObject>(name);
+        return ((GameObject)Object.Instantiate(prefab)).GetComponent<T>();
+    }
+
+    // Callbacks run at once here, so none is ever pending.
+    public void ClearAllLoadedResourcesActions()
+    {
+    }
+
+    public void RemoveCallBacks(string name, Object owner)
+    {
+    }
+
+    public void Uninit()
+    {
+        _loaded.Clear();
+        _uses.Clear();
+    }
+
+    public string GetDebugInfo()
+    {
+        return "resources loaded: " + _loaded.Count + ", added: " + _added.Count;
+    }
+
+    public void ReleaseResourceByKey(string name, bool forceRelease = false)
     {
         _uses.Remove(name);
     }

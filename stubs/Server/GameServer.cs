@@ -485,8 +485,8 @@ namespace Server
             var manifest = new JObject();
             if (ContentFolder == null || !Directory.Exists(ContentFolder))
                 return manifest;
-            foreach (string file in Directory.GetFiles(ContentFolder, "*.unity3d"))
-                manifest[Path.GetFileName(file)] = new JObject { ["ver"] = 1, ["crc"] = Md5(File.ReadAllBytes(file)) };
+            foreach (string file in Directory.GetFileSystemEntries(ContentFolder, "*.unity3d"))
+                manifest[Path.GetFileName(file)] = new JObject { ["ver"] = 1, ["crc"] = Md5(Bundle(file)) };
             return manifest;
         }
 
@@ -503,7 +503,26 @@ namespace Server
                 if (dot > 0)
                     path = Path.Combine(ContentFolder, Path.GetFileName(stem.Substring(0, dot)) + ".unity3d");
             }
-            return File.Exists(path) ? File.ReadAllBytes(path) : null;
+            return File.Exists(path) || Directory.Exists(path) ? Bundle(path) : null;
+        }
+
+        /// <summary>A bundle file as it is, or a bundle folder packed as the engine stand-in reads bundles (a zip of its files).</summary>
+        private static byte[] Bundle(string path)
+        {
+            if (!Directory.Exists(path))
+                return File.ReadAllBytes(path);
+            using (var bytes = new MemoryStream())
+            {
+                using (var zip = new System.IO.Compression.ZipArchive(bytes, System.IO.Compression.ZipArchiveMode.Create))
+                    foreach (string file in Directory.GetFiles(path).OrderBy(f => f, StringComparer.Ordinal))
+                    {
+                        var entry = zip.CreateEntry(Path.GetFileName(file));
+                        entry.LastWriteTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
+                        using (Stream to = entry.Open())
+                            to.Write(File.ReadAllBytes(file), 0, (int)new FileInfo(file).Length);
+                    }
+                return bytes.ToArray();
+            }
         }
 
         /// <summary>Images (friends' avatars) by their type, anything else as plain bytes.</summary>

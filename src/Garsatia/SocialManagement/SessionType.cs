@@ -34,6 +34,7 @@ namespace Garsatia.SocialManagement
                 if(_session == null)
                 {
                     _session = CreateSession();
+                    Container.RegisterInstance<ISocialUser>(_session.LocalUser);
                 }
                 return _session;
             }
