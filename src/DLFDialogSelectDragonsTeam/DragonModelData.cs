@@ -127,9 +127,9 @@ namespace DLFDialogSelectDragonsTeam
             {
                 // Relies on the Rarities ordering: anything at or above UNIQUE counts as Unique,
                 // at or above RARE as Rare, everything else as Normal.
-                if (mDef.Rarity >= DragonDefinition.Rarities.UNIQUE)
+                if (mDef.Rarity >= global::Rarity.Unique)
                     return DragonSelectionListElementMediator.DragonRarity.Unique;
-                if (mDef.Rarity >= DragonDefinition.Rarities.RARE)
+                if (mDef.Rarity >= global::Rarity.Rare)
                     return DragonSelectionListElementMediator.DragonRarity.Rare;
                 return DragonSelectionListElementMediator.DragonRarity.Normal;
             }

@@ -61,16 +61,26 @@ public class DragonObjectModel : AObjectModel, IMovableObject, INotifyingEntity
     public int DragonId { get { return ItemId; } }
     public int? ItemToSelectId { get { return LocationId; } }
 
-    /// <summary>The attack of the armor worn (forge.items.&lt;ArmorId&gt;), from its definition; 0 without one.</summary>
-    public double ArmorAttack
+    /// <summary>The definition of the armor worn (forge.items.&lt;ArmorId&gt;); null without one.</summary>
+    public ArmorDefinition ArmorDefinition
     {
         get
         {
             if (!HasArmor)
-                return 0;
+                return null;
             object item = global::haxe.root.globals.context.storage.getProperty("forge.items." + ArmorId.Value, false);
             object typeId = item == null ? null : global::haxe.root.Reflect.field(item, "type_id");
-            return typeId == null ? 0 : Locator.Def.Armors.GetArmor(global::haxe.lang.Runtime.toString(typeId)).Attack;
+            return typeId == null ? null : Locator.Def.Armors.GetArmor(global::haxe.lang.Runtime.toString(typeId));
+        }
+    }
+
+    /// <summary>The attack of the armor worn, from its definition; 0 without one.</summary>
+    public double ArmorAttack
+    {
+        get
+        {
+            ArmorDefinition armor = ArmorDefinition;
+            return armor == null ? 0 : armor.Attack;
         }
     }
 

@@ -63,6 +63,7 @@ namespace mimevel.core
 			this.register("DLFEndBattle", typeof(global::mimevel.commands.dlf.DLFEndBattleCommand));
 			this.register("DLFUpdateLeague", typeof(global::mimevel.commands.dlf.DLFUpdateLeagueCommand));
 			this.register("DLFUpdateEnergy", typeof(global::mimevel.commands.dlf.DLFUpdateEnergyCommand));
+			this.register("DLFSetBattleTeam", typeof(global::mimevel.commands.dlf.DLFSetBattleTeamCommand));
 		}
 		
 		
