@@ -300,7 +300,7 @@ public class DLFMemberInfoMediator : View<DLFMemberInfoViewModel>, IDropDownButt
             return;
         if (result.Type == typeof(DropDownGuildScenarioViewModel.StandartButton))
         {
-            if (result.Id == (int)DropDownGuildScenarioViewModel.StandartButton.VisitGuild)
+            if (result.Id == (int)DropDownGuildScenarioViewModel.StandartButton.Visit)
                 ViewModel.Visit();
         }
         else if (result.Type != typeof(DLFMemberInfoViewModel.Buttons))
