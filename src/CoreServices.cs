@@ -12,11 +12,21 @@ public static class CoreServices
         container.RegisterType<IHardwareInfo, DeviceHardwareInfo>();
         container.RegisterType<IRemoteNotificationService, DeviceRemoteNotifications>();
         container.RegisterType<ISessionType, Garsatia.SocialManagement.SessionType>();
+        container.RegisterInstance<IResourceStorage>(ResourceStorage.Instance);
+        container.RegisterType<Parsing.IModelParser, Parsing.ModelParser>();
+        container.RegisterType<Parsing.IModelBindingService, Parsing.ModelBindingService>();
         container.RegisterType<IRequestFactory, Network.WebRequestBridge.UniWeb.WebRequestFactory>();
         container.RegisterType<CacheProvider, CacheProvider>();
+        container.RegisterType<DevelopmentLogger, DevelopmentLogger>();
+        container.RegisterInstance<ITimeProvider>(TimeProvider.Instance);
+        container.RegisterType<IServiceCenter, ServiceCenter>();
+        container.RegisterType<IServiceFactory, ServiceFactory>();
+        container.RegisterType<IServiceExecutor, ServiceExecutor>();
+        container.RegisterType<IServerMessageResolver, ServerMessageResolver>();
+        container.RegisterType<Assets.Scripts.Common.IAdReward, Assets.Scripts.Common.AdRewardHelper>();
+        container.RegisterType<Assets.Scripts.Gui.CrossPromo.ITimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
+        container.RegisterType<Assets.Scripts.GameData.Models.IModelTimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
         container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
-        // Until the boot makes the game's controller (Initializer), an uninitialized one answers.
-        container.RegisterType<ISharedController, SharedController>();
         return container;
     }
 }

@@ -310,7 +310,7 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
 	public void Update()
 	{
 		// The game data loader is only updated once the shared controller is initialized.
-		if (Use<ISharedController>().IsInitialized)
+		if (Locator.SharedController != null && Locator.SharedController.IsInitialized)
 		{
 			Container.Use<IGameDataLoader>().Update();
 		}

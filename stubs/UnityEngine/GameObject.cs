@@ -90,13 +90,13 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             foreach (Component c in mComponents) if (c is T) return (T)(object)c;
-            return default(T);
+            return (T)(object)Placeholders.Script(this, typeof(T));
         }
 
         public Component GetComponent(Type type)
         {
             foreach (Component c in mComponents) if (type.IsInstanceOfType(c)) return c;
-            return null;
+            return Placeholders.Script(this, type);
         }
 
         public T[] GetComponents<T>()

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: wires a script added to a placeholder prefab as the missing prefab would have (blank widgets).
+// Stand-in for the Unity engine: wires a script added to a placeholder prefab as the missing prefab would have (blank widgets),
+// and gives a placeholder the game scripts and named children the code asks of it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,6 +35,21 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // A placeholder holds the game script asked of it, as the missing prefab would have.
+        internal static Component Script(GameObject go, Type type)
+        {
+            if (go.mPlaceholderDepth < 0 || type.Assembly == typeof(Object).Assembly || !typeof(Component).IsAssignableFrom(type)
+                || type.IsAbstract || type.ContainsGenericParameters)
+                return null;
+            return go.AddComponent(type);
+        }
+
+        // ... and the named child asked of it (a blank one).
+        internal static Transform NamedChild(GameObject go, string name)
+        {
+            return go.mPlaceholderDepth >= 0 && go.mPlaceholderDepth < MaxDepth ? Child(go, name, go.mPlaceholderDepth).transform : null;
         }
 
         private static GameObject Child(GameObject parent, string name, int depth)

@@ -64,6 +64,7 @@ namespace UnityEngine
             {
                 Transform next = null;
                 foreach (Transform c in t.mChildren) if (c.name == part) { next = c; break; }
+                if (next == null) next = Placeholders.NamedChild(t.gameObject, part);
                 if (next == null) return null;
                 t = next;
             }

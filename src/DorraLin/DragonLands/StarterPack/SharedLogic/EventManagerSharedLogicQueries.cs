@@ -41,9 +41,9 @@ namespace DorraLin.DragonLands.StarterPack.SharedLogic
             Dictionary<string, bool> result = new Dictionary<string, bool>();
             if (value.IsNull || !value.HasProperty(name))
                 return result;
-            AJSValue flags = value[name];
-            foreach (string key in flags.GetPropertyNames())
-                result[key] = Flag(flags[key]);
+            // The shared logic lists the event types that are so.
+            foreach (AJSValue type in value[name].ToList())
+                result[type.AsString] = true;
             return result;
         }
     }
