@@ -6,19 +6,30 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The game started as the Player starts it: the server stand-in where the config points, Core on its object, frames until the main screen.</summary>
+    /// <summary>The game started as the Player starts it: the server stand-in, Core on its object, frames until the main screen.</summary>
     internal sealed class Boot : IDisposable
     {
         public readonly Server.GameServer Server;
-        public readonly Core Core;
+        public Core Core;
 
         public Boot()
         {
             Assert.NotNull(Game.Config);
+            Server = new Server.GameServer(CdnFolder());
+            // A device with no stored session (IdStorage).
+            PlayerPrefs.DeleteKey("LastId");
+            PlayerPrefs.DeleteKey("authKeys");
+            Server.Start();
+            // The config's connection, pointed at this run's port (tests may run beside the start).
+            typeof(Config).GetField("mCurrentStatusURL", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Game.Config, Server.StatusUrl);
+            Start();
+        }
+
+        /// <summary>A start of the app on this device (its stored prefs and session stay).</summary>
+        public void Start()
+        {
             EngineLoop.Reset();
             Locator.Container = null;
-            Server = new Server.GameServer(CdnFolder());
-            Server.Start(new Uri(Game.Config.SERVER_STATUS_API_URL).Port);
             Core = new GameObject("Core").AddComponent<Core>();
             typeof(Core).GetField("mGuiManager", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(Core, new GameObject("GUIManager").AddComponent<GUIManager>());

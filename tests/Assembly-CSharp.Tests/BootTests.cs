@@ -19,5 +19,17 @@ namespace AssemblyCSharp.Tests
                 Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
             }
         }
+
+        [Fact]
+        public void ASecondStartSignsInToTheSameWorld()
+        {
+            using (Boot game = new Boot())
+            {
+                string uid = Config.Instance.UserHybridId;
+                game.Start();
+                Assert.Equal(uid, game.Server.Players.Single().Uid);
+                Assert.Equal(2, game.Server.Requests.Count(r => r.Route == "app/init"));
+            }
+        }
     }
 }
