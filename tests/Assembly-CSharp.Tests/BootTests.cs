@@ -1,4 +1,6 @@
 using System.Linq;
+using Network.WebRequestBridge;
+using UnityEngine;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
@@ -29,6 +31,23 @@ namespace AssemblyCSharp.Tests
                 game.Start();
                 Assert.Equal(uid, game.Server.Players.Single().Uid);
                 Assert.Equal(2, game.Server.Requests.Count(r => r.Route == "app/init"));
+            }
+        }
+
+        [Fact]
+        public void ANewBuildNumberWipesTheBundleCacheOnce()
+        {
+            Assert.NotNull(Game.Config); // the tests' device folder first
+            CacheProvider cache = new CacheProvider();
+            PlayerPrefs.SetString("prevVersion", "0.9");
+            cache.SetBytes("Shop", 3, new byte[] { 1 });
+            using (Boot game = new Boot())
+            {
+                Assert.Null(cache.GetBytes("Shop", 3));
+                Assert.Equal(Config.Instance.BuildNumber, PlayerPrefs.GetString("prevVersion"));
+                cache.SetBytes("Shop", 3, new byte[] { 1 });
+                game.Start();
+                Assert.NotNull(cache.GetBytes("Shop", 3));
             }
         }
     }
