@@ -20,9 +20,13 @@ public class InAppPurchase : MonoBehaviour, IInAppPurchase
 
 	public bool IsDisposed { get; private set; }
 
+	/// <summary>The purchase service of the game's container (BuyWealth buys through it).</summary>
 	public virtual void Awake()
 	{
 		Instance = this;
+#pragma warning disable 618
+		Locator.Container.RegisterInstance<IInAppPurchase>(this);
+#pragma warning restore 618
 	}
 
 	public virtual void OnDestroy()

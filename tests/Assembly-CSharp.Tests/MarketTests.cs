@@ -1,0 +1,107 @@
+using System.Linq;
+using System.Reflection;
+using Common.Models;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    [Collection("SharedLogic")]
+    public class MarketTests
+    {
+        private const BindingFlags Field = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        private static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Field).GetValue(o);
+        }
+
+        // The shop's prefab holds a cell for each category (the placeholder cannot know how many); the player
+        // closes the start's dialogs and taps the main screen's shop button.
+        private static DialogMarketMediator OpenShop()
+        {
+            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
+            DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>() ?? prefab.AddComponent<DialogMarketMediator>();
+            Transform grid = prefab.transform.Find("CategoryGrid");
+            typeof(DialogMarketMediator).GetField("mCategoryCells", Field).SetValue(shop, Enumerable.Range(0, 6).Select(i =>
+            {
+                GameObject cell = new GameObject("Cell" + i);
+                cell.transform.SetParent(grid, false);
+                return cell;
+            }).ToArray());
+            GUIManager.I.Dialog.CloseAll();
+            Get<UIButton>(GUIManager.I.Screen.Current, "mMarketButton").OnClick();
+            EngineLoop.RunFrame();
+            return (DialogMarketMediator)GUIManager.I.Dialog.Current;
+        }
+
+        private static MarketElementMediator[] OpenCategory(DialogMarketMediator shop, string categoryId)
+        {
+            shop.GetComponentsInChildren<MarketCategoryMediator>(true).Single(c => c.CategoryId == categoryId).Button.OnClick();
+            return shop.GetComponentsInChildren<MarketElementMediator>(true).Where(e => e.Item != null).ToArray();
+        }
+
+        [Fact]
+        public void TheShopButtonOpensTheCategoriesAndACategoryListsItsItems()
+        {
+            using (new Boot())
+            {
+                DialogMarketMediator shop = OpenShop();
+                Assert.Equal(DialogMarketMediator.MarketState.ChooseCategory, Get<DialogMarketMediator.MarketState>(shop, "_state"));
+                Assert.Equal(6, shop.GetComponentsInChildren<MarketCategoryMediator>(true).Length);
+
+                MarketElementMediator item = OpenCategory(shop, MarketCategories.Habitats).Single();
+                Assert.Equal("habitat_fire_1", item.Item.TypeId);
+                Assert.Equal(DialogMarketMediator.MarketState.ChooseProduct, Get<DialogMarketMediator.MarketState>(shop, "_state"));
+            }
+        }
+
+        [Fact]
+        public void TheGoldBalanceOpensTreasuresAtTheGoldTab()
+        {
+            using (new Boot())
+            {
+                DialogMarketMediator shop = OpenShop();
+                Get<MarketBalanceMediator>(shop, "mGameBalance").mButton.OnClick();
+                Assert.Equal(MarketCategories.Treasures, Get<MarketCategoryData>(shop, "_currentCategory").CategoryId);
+                Assert.Equal(MarketCategoriesFilters.Gold, Get<MarketTabData>(shop, "_currentTab").FilterId);
+            }
+        }
+
+        [Fact]
+        public void BuyingWithoutEnoughGoldOffersTheMissingGoldInTheShop()
+        {
+            using (new Boot())
+            {
+                DialogMarketMediator shop = OpenShop();
+                Get<UIButton>(OpenCategory(shop, MarketCategories.Dragons).Single(), "mBuyButton").OnClick();
+                DialogYesNoMediator offer = GUIManager.I.Dialog.Find<DialogYesNoMediator>();
+                Assert.Equal("100", Get<UILabel>(offer, "mCostLabel").text);
+                Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
+
+                GUIManager.I.HandleBackButton();
+                GUIManager.I.HandleBackButton();
+                Assert.Same(offer, GUIManager.I.Dialog.Current);
+                offer.Confirm();
+                DialogMarketMediator treasures = (DialogMarketMediator)GUIManager.I.Dialog.Current;
+                Assert.Equal(MarketCategoriesFilters.Gold, Get<MarketTabData>(treasures, "_currentTab").FilterId);
+            }
+        }
+
+        [Fact]
+        public void AnUnpaidInAppPurchaseEndsWithoutGems()
+        {
+            using (Boot game = new Boot())
+            {
+                bool finished = false;
+                IBuyWealth wealth = Locator.GlobalModel.BuyWealthHandler;
+                wealth.OnFinished += w => finished = true;
+                wealth.Buy("gold_1");
+                Assert.True(finished);
+                Assert.False(Game.Config.PaymentInProgress);
+                Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.DoesNotContain(game.Server.Requests, r => r.Route.Contains("pay"));
+            }
+        }
+    }
+}
