@@ -27,6 +27,8 @@ public static class CoreServices
         container.RegisterType<Assets.Scripts.Gui.CrossPromo.ITimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
         container.RegisterType<Assets.Scripts.GameData.Models.IModelTimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
         container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
+        container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
+        container.RegisterType<IFaceBookHelper, FacebookHelper>();
         return container;
     }
 }

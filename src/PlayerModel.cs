@@ -77,7 +77,7 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
     {
         get
         {
-            if (MonthDailyRewardModel.Day == 0 || Math.Floor(MonthDailyRewardModel.Time / 86400) != Math.Floor(TimeProvider.Instance.GetTime() / 86400))
+            if (MonthDailyRewardModel.Day == 0 || Math.Floor(MonthDailyRewardModel.Time / FriendInfo.DayMs) != Math.Floor(TimeProvider.Instance.GetTime() / FriendInfo.DayMs))
                 return -1;
             return MonthDailyRewardModel.Day - 1;
         }

@@ -56,6 +56,7 @@ namespace mimevel.core
 			this.registerFunction("event_manager_start_event", (object args) => global::haxe.root.globals.context.event_manager.startEvent(args));
 			this.registerFunction("event_manager_end_event", (object args) => global::haxe.root.globals.context.event_manager.endEvent(args));
 			this.registerFunction("event_manager_delete_expired_quests", (object args) => global::haxe.root.globals.context.quest.delete_all_expired(global::haxe.lang.Runtime.getField_f(args, "Time", 936769581, true)));
+			this.registerFunction("clean_claws", (object args) => global::haxe.root.globals.context.event_manager.cleanClaws(global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
 			
 			// The DLF commands keep the names the client sends.
 			this.register("DLFStartBattle", typeof(global::mimevel.commands.dlf.DLFStartBattleCommand));

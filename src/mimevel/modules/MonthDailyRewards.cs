@@ -15,13 +15,13 @@ namespace mimevel.modules
 		
 		
 		/// <summary>
-		/// True unless a reward was already taken on the same day (days counted from time 0 in
-		/// whole 86400-second steps).
+		/// True unless a reward was already taken on the same day (times in milliseconds, as the
+		/// client sends them; days counted from time 0 in whole 86400000 ms steps).
 		/// </summary>
 		public virtual bool checkCanGetReward(double time)
 		{
 			object last = global::haxe.root.globals.context.storage.getProperty("player.month_daily_rewards.time", false);
-			return ( ( last == null ) || ( global::System.Math.Floor(( time / 86400 )) > global::System.Math.Floor(( global::haxe.lang.Runtime.toDouble(last) / 86400 )) ) );
+			return ( ( last == null ) || ( global::System.Math.Floor(( time / 86400000 )) > global::System.Math.Floor(( global::haxe.lang.Runtime.toDouble(last) / 86400000 )) ) );
 		}
 		
 		
