@@ -1,0 +1,6 @@
+// Stand-in for the game's ForgeItemTypes: the two kinds of forge item, each a tab of the armory.
+public enum ForgeItemTypes
+{
+    Armor,
+    Amulet
+}
