@@ -9,6 +9,8 @@ namespace AssemblyCSharp.Tests
     /// <summary>The game started as the Player starts it: the server stand-in, Core on its object, frames until the main screen.</summary>
     internal sealed class Boot : IDisposable
     {
+        private static readonly FieldInfo StatusUrl = typeof(Config).GetField("mCurrentStatusURL", BindingFlags.Instance | BindingFlags.NonPublic);
+        private readonly object mConfigStatusUrl;
         public readonly Server.GameServer Server;
         public Core Core;
 
@@ -21,7 +23,8 @@ namespace AssemblyCSharp.Tests
             PlayerPrefs.DeleteKey("authKeys");
             Server.Start();
             // The config's connection, pointed at this run's port (tests may run beside the start).
-            typeof(Config).GetField("mCurrentStatusURL", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Game.Config, Server.StatusUrl);
+            mConfigStatusUrl = StatusUrl.GetValue(Game.Config);
+            StatusUrl.SetValue(Game.Config, Server.StatusUrl);
             Start();
         }
 
@@ -45,6 +48,7 @@ namespace AssemblyCSharp.Tests
         {
             Server.Stop();
             EngineLoop.Reset();
+            StatusUrl.SetValue(Game.Config, mConfigStatusUrl);
         }
 
         private static string CdnFolder()

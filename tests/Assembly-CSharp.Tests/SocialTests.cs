@@ -6,16 +6,8 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     [Collection("SharedLogic")]
-    public class SocialTests : System.IDisposable
+    public class SocialTests
     {
-        // A boot points the config at its server's port; the config is left as these tests found it.
-        private readonly string _statusUrl = Game.Config.SERVER_STATUS_API_URL;
-
-        public void Dispose()
-        {
-            typeof(Config).GetField("mCurrentStatusURL", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Game.Config, _statusUrl);
-        }
-
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
