@@ -13,6 +13,7 @@ public static class CoreServices
         container.RegisterType<IRemoteNotificationService, DeviceRemoteNotifications>();
         container.RegisterType<ISessionType, Garsatia.SocialManagement.SessionType>();
         container.RegisterInstance<IResourceStorage>(ResourceStorage.Instance);
+        container.RegisterInstance<Instantiator>(Instantiator.Instance);
         container.RegisterType<Parsing.IModelParser, Parsing.ModelParser>();
         container.RegisterType<Parsing.IModelBindingService, Parsing.ModelBindingService>();
         container.RegisterType<IRequestFactory, Network.WebRequestBridge.UniWeb.WebRequestFactory>();

@@ -52,13 +52,14 @@ namespace mimevel.modules
 			storage.set_property("map.last_item_id", id);
 			global::haxe.lang.Runtime.setField_f(item, "item_id", 1602280135, ((double) (id) ));
 			string typeId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(item, "type_id", 2027188096, true));
-			storage.set_property(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(id)), item);
-			storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.item_type_index.", typeId), "."), global::haxe.lang.Runtime.toString(id)), true);
+			// The archipelago entry goes first: the client shows a new item only if it is on the archipelago shown.
 			if (( archipelagoId != null ))
 			{
 				storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.archipelagos.", archipelagoId), "."), global::haxe.lang.Runtime.toString(id)), true);
 			}
 			
+			storage.set_property(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(id)), item);
+			storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.item_type_index.", typeId), "."), global::haxe.lang.Runtime.toString(id)), true);
 			if (global::haxe.root.Reflect.hasField(item, "coords"))
 			{
 				global::haxe.root.globals.context.map.obstacles.get_squareIndex().add_object(id, global::haxe.root.globals.context.map.obstacles.getMapItemBoundsById(id, default(global::haxe.lang.Null<bool>)));
