@@ -16,8 +16,6 @@ namespace AssemblyCSharp.Tests
         // The server keeps a world with a battle team; the game loads it as its init does.
         private static Boot GameWithTeam()
         {
-            // A fresh start: no session of an earlier game in this process.
-            Game.Config.SetAuthorizationInfo(null, null);
             Boot game = new Boot();
             game.Server.Players.Single().State = JObject.Parse(World);
             ((SharedController)Locator.SharedController).Init();
@@ -25,9 +23,7 @@ namespace AssemblyCSharp.Tests
             return game;
         }
 
-        // Passes alone (--filter BattleTests); after another test's Boot in the same run the second start fails with
-        // auth_failed, which Boot.cs must clear (see the t-battle report).
-        [Fact(Skip = "a second Boot in one test run fails to sign in")]
+        [Fact]
         public void LeagueBattleIsPlayedTurnByTurnOnlyAtHomeAndSavedOnTheServer()
         {
             using (Boot game = GameWithTeam())
