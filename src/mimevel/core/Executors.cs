@@ -31,6 +31,7 @@ namespace mimevel.core
 			this.register("hatch_dragon", typeof(global::mimevel.commands.first_line.HatchDragonCommand));
 			this.register("tick_map_item", typeof(global::mimevel.commands.first_line.TickMapItemCommand));
 			this.register("sell", typeof(global::mimevel.commands.first_line.SellCommand));
+			this.register("move", typeof(global::mimevel.commands.first_line.MoveCommand));
 			this.register("clear_new_tokens_counter", typeof(global::mimevel.commands.first_line.ClearNewTokensCounterCommand));
 			// The guild commands run the player's guild module (context.player.guild); those marked
 			// in-guild are refused outside a guild. They run and commit on the device like the others.

@@ -226,6 +226,40 @@ namespace mimevel.modules
 		}
 		
 		
+		/// <summary>
+		/// True when the rect {x, y, w, h} lies within the archipelago's islands and free lanes and
+		/// meets no other item placed on that archipelago (itemId, the item being moved, is skipped).
+		/// </summary>
+		public virtual bool placementAllowed(string archipelagoTypeId, object rect, int itemId)
+		{
+			global::mimevel.LinearSearcher searcher = new global::mimevel.LinearSearcher(archipelagoTypeId);
+			if (( ! (this.coordsWithinAvailableSquares(rect, searcher._availableSquares)) ||  ! (this.coordsWithinArchGlobalObstacles(rect, searcher._globalObstacles)) ))
+			{
+				return false;
+			}
+			
+			global::haxe.root.Array<int> ids = this.obstacles.get_squareIndex().get_possible_intersects(rect);
+			int i = 0;
+			while (( i < ids.length ))
+			{
+				int id = ids[i];
+				i++;
+				if (( ( id == itemId ) ||  ! (global::haxe.root.globals.context.storage.has_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.archipelagos.", archipelagoTypeId), "."), global::haxe.lang.Runtime.toString(id)))) ))
+				{
+					continue;
+				}
+				
+				object bounds = this.obstacles.getMapItemBoundsById(id, default(global::haxe.lang.Null<bool>));
+				if (( ( bounds != null ) && this.obstacles.rects_intersect(rect, bounds) ))
+				{
+					return false;
+				}
+			}
+			
+			return true;
+		}
+		
+		
 		public override object __hx_getField(string field, int hash, bool throwErrors, bool isCheck, bool handleProperties)
 		{
 			switch (hash)
@@ -233,6 +267,11 @@ namespace mimevel.modules
 				case 1555366348:
 				{
 					return new global::haxe.lang.Closure(this, "findFreeSpaceForRect", 1555366348);
+				}
+				
+				case 772187587:
+				{
+					return new global::haxe.lang.Closure(this, "placementAllowed", 772187587);
 				}
 				
 				default:
@@ -250,6 +289,11 @@ namespace mimevel.modules
 				case 1555366348:
 				{
 					return this.findFreeSpaceForRect(global::haxe.lang.Runtime.toString(dynargs[0]), global::haxe.lang.Runtime.toInt(dynargs[1]), global::haxe.lang.Runtime.toInt(dynargs[2]));
+				}
+				
+				case 772187587:
+				{
+					return this.placementAllowed(global::haxe.lang.Runtime.toString(dynargs[0]), dynargs[1], global::haxe.lang.Runtime.toInt(dynargs[2]));
 				}
 				
 				default:
