@@ -30,6 +30,7 @@ public static class CoreServices
         container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
+        container.RegisterType<IObjectTransferService, ObjectTransferService>();
         return container;
     }
 }

@@ -14,6 +14,9 @@ public class GameCamera : IGameCamera
         {
             var go = new GameObject("Main Camera");
             go.tag = "MainCamera";
+            // Placed as the scene places it: above the map, looking down at its first island's middle.
+            go.transform.position = new Vector3(32, 40, -8);
+            go.transform.rotation = Quaternion.Euler(45, 0, 0);
             Camera = go.AddComponent<Camera>();
         }
         GameObject owner = Camera.gameObject;

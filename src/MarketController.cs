@@ -107,16 +107,17 @@ public class MarketController : ServiceBase, IMarketController
 	{
 		if (CloseDialog != null)
 			CloseDialog();
-		_toolManager.SwitchTool("buy");
+		AToolBase tool = _toolManager.SwitchTool("buy");
 		_toolManager.SetTarget(definition);
 		Action<bool> done = null;
+		// The tool manager has gone back to its default tool by the time the tool reports.
 		done = placed =>
 		{
-			_toolManager.CurrentTool.OnToolDone -= done;
+			tool.OnToolDone -= done;
 			if (placed)
 				OnBought(definition);
 		};
-		_toolManager.CurrentTool.OnToolDone += done;
+		tool.OnToolDone += done;
 	}
 
 	private void OnBought(BaseDefinition definition)

@@ -10,7 +10,7 @@ namespace Server
         {
             Uid = uid;
             Key = key;
-            State = new JObject();
+            State = NewWorld();
             Links = new Dictionary<string, string>();
             Batches = new List<JObject>();
         }
@@ -18,7 +18,7 @@ namespace Server
         public string Uid { get; private set; }
         public string Key { get; private set; }
 
-        /// <summary>The world's state as the client last uploaded it (empty for a new world).</summary>
+        /// <summary>The world's state as the client last uploaded it (a new world holds only its first, built island).</summary>
         public JObject State { get; set; }
 
         /// <summary>Linked accounts: link code (DEV, FB, GC, GGS, AMAZON) to the account id.</summary>
@@ -26,6 +26,11 @@ namespace Server
 
         /// <summary>Every batch upload, in order: its fields, JSON values parsed.</summary>
         public List<JObject> Batches { get; private set; }
+
+        private static JObject NewWorld()
+        {
+            return JObject.Parse("{ map: { last_item_id: 1, islands: { '1': { item_id: 1, type_id: 'island_1', state: { state_id: 2 } } }, item_type_index: { island_1: { '1': true } } } }");
+        }
 
         public string Token { get; set; }
         public int Group { get; set; }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +87,58 @@ namespace AssemblyCSharp.Tests
                 tools.ConfirmTool();
                 Assert.NotNull(Locator.GlobalModel.MapProxy.GetObjectModel(id));
                 Assert.Equal(50, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        /// <summary>Takes the view under the pointer and drags it until its corner is on the cell, as a finger does.</summary>
+        private static void Drag(IMapObjectView view, Vector3 to)
+        {
+            Camera camera = Locator.Container.Use<IGameCamera>().Camera;
+            UICamera.lastTouchPosition = camera.WorldToScreenPoint(view.TargetModelPosition);
+            Tools.OnClick(new MouseProxyEvent("click", view, null));
+            UICamera.lastTouchPosition = camera.WorldToScreenPoint(to);
+            EngineLoop.RunFrame();
+            Tools.OnRelease(new MouseProxyEvent("release", view, null));
+        }
+
+        private static IToolManager Tools { get { return Locator.Container.Use<IToolManager>(); } }
+
+        [Fact]
+        public void TheShopPlacesABoughtBuildingThroughTheBuyToolAtAFreeSpot()
+        {
+            using (new Boot())
+            {
+                Assert.True(Buy("farm_1", 0, 0));
+                MarketController.I.BuyItem("farm_1");
+                BuyTool tool = Assert.IsType<BuyTool>(Tools.CurrentTool);
+                Assert.True(EngineLoop.RunUntil(() => tool.TargetView != null, 600));
+                Assert.True(Tools.ConfirmTool());
+                Assert.Equal(new Vector3(0, 0, 2), Locator.GlobalModel.MapProxy.GetObjectModel(Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("farm").Max()).Position);
+                Assert.Equal(0, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        [Fact]
+        public void TheMoveButtonLetsABuildingBeDraggedToAFreeSpotOnlyAndTheLogicMovesIt()
+        {
+            using (Boot game = new Boot())
+            {
+                Assert.True(Buy("farm_1", 10, 12));
+                Assert.True(Buy("farm_1", 20, 12));
+                int id = Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("farm").Max();
+                IMapObjectView view = (IMapObjectView)MapView.GetView(id);
+                view.ShowScreen();
+                EngineLoop.RunFrame();
+                object screen = GUIManager.I.Screen.Current;
+                ((LabeledButton)screen.GetType().GetField("mMoveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
+                Drag(view, new Vector3(11, 0, 13));
+                Assert.False(Tools.ConfirmTool());
+                Drag(view, new Vector3(20, 0, 5));
+                Assert.True(Tools.ConfirmTool());
+                Assert.Equal(new Vector3(20, 0, 5), Locator.GlobalModel.MapProxy.GetObjectModel(id).Position);
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"move\"")), 600));
+                var coords = new Dictionary<string, object> { { "x", 11 }, { "y", 13 } };
+                Assert.False(Locator.SharedController.OnAction(Constants.MOVE_TOOL, new Dictionary<string, object> { { "item_id", id }, { "coords", coords } }));
             }
         }
     }
