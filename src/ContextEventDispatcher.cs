@@ -15,9 +15,7 @@ public class ContextEventDispatcher : ServiceBase, IContextEventDispatcher
 
         public bool Matches(string path)
         {
-            if (Prefix == path)
-                return !OnlyInnerChanges;
-            return string.IsNullOrEmpty(Prefix) || path.StartsWith(Prefix + ".", StringComparison.Ordinal);
+            return string.IsNullOrEmpty(Prefix) || Prefix == path || path.StartsWith(Prefix + ".", StringComparison.Ordinal);
         }
     }
 
@@ -49,10 +47,12 @@ public class ContextEventDispatcher : ServiceBase, IContextEventDispatcher
             {
                 if (!subscription.Matches(path))
                     continue;
-                if (subscription.Handler != null)
-                    subscription.Handler.HandleContextEvent(splitPath, value);
-                else
+                if (subscription.Handler == null)
                     listeners.Add(subscription.Listener);
+                else if (subscription.OnlyInnerChanges && subscription.Prefix == path)
+                    HandleInner(subscription.Handler, splitPath, value);
+                else
+                    subscription.Handler.HandleContextEvent(splitPath, value);
             }
         }
         if (_guiEventsAllowed)
@@ -61,6 +61,20 @@ public class ContextEventDispatcher : ServiceBase, IContextEventDispatcher
             _pendingListeners.UnionWith(listeners);
         if (Changed != null)
             Changed();
+    }
+
+    /// <summary>
+    /// A whole-object change reaches a handler that takes only inner changes as one change per inner
+    /// value, outer before inner: "map" as map.items, map.items.1, map.items.1.state, ...
+    /// </summary>
+    private static void HandleInner(AContextEventHandler handler, string[] path, AJSValue value)
+    {
+        foreach (string key in value.GetPropertyNames())
+        {
+            string[] innerPath = path.Concat(new[] { key }).ToArray();
+            handler.HandleContextEvent(innerPath, value[key]);
+            HandleInner(handler, innerPath, value[key]);
+        }
     }
 
     public void AllowGuiEventProcessing()
