@@ -4,26 +4,40 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>A saved world (the server stand-in's state) loaded by the game's start.</summary>
+    /// <summary>A saved world (the server stand-in's state) loaded by the game's start: the shared logic hands the map whole.</summary>
     [Collection("SharedLogic")]
     public class WorldTests
     {
-        private const string World = "{map:{last_item_id:5, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
-            + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:1}, rotation:0, coords:{x:10, y:12}}}, "
-            + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}}}}}";
+        private static Boot GameWith(string archipelago)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:5, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{"
+                + archipelago + ":{'1':true}}, items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:1}, rotation:0, coords:{x:10, y:12}}}, "
+                + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}}}}}");
+            game.Start();
+            return game;
+        }
 
         [Fact]
         public void ASavedBuildingAndDragonGetTheirModelsAndTheBuildingItsViewAtTheStart()
         {
-            using (Boot game = new Boot())
+            using (GameWith("archipelago_1"))
             {
-                game.Server.Players.Single().State = JObject.Parse(World);
-                game.Start();
                 IDataCenter data = Locator.GlobalModel;
                 Assert.IsType<HabitatMapObjectModel>(data.MapProxy.GetObjectModel(1));
                 Assert.Equal(1, data.MapProxy.GetMapObjectsOfMapItemType("habitat").Single());
                 Assert.IsType<HabitatMapObjectView>(Locator.Container.Use<IMapView>().GetView(1));
                 Assert.Equal(5, data.ModelsPool.Dragons.Single().ItemId);
+            }
+        }
+
+        [Fact]
+        public void ABuildingOnAnotherArchipelagoGetsItsModelButNoView()
+        {
+            using (GameWith("archipelago_2"))
+            {
+                Assert.IsType<HabitatMapObjectModel>(Locator.GlobalModel.MapProxy.GetObjectModel(1));
+                Assert.Null(Locator.Container.Use<IMapView>().GetView(1));
             }
         }
     }
