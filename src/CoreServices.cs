@@ -31,6 +31,8 @@ public static class CoreServices
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
         container.RegisterType<IObjectTransferService, ObjectTransferService>();
+        container.RegisterType<IEventDispatcher, EventDispatcher>();
+        container.RegisterType<LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries, LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries>();
         return container;
     }
 }

@@ -52,10 +52,12 @@ namespace UnityEngine
             return go.mPlaceholderDepth >= 0 && go.mPlaceholderDepth < MaxDepth ? Child(go, name, go.mPlaceholderDepth).transform : null;
         }
 
+        // A widget of a prefab is a UI object: it has a RectTransform.
         private static GameObject Child(GameObject parent, string name, int depth)
         {
             GameObject child = new GameObject(name, parent.mIsAsset);
             child.mPlaceholderDepth = depth + 1;
+            child.AddComponent<RectTransform>();
             child.transform.SetParent(parent.transform, false);
             return child;
         }

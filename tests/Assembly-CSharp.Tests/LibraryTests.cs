@@ -1,0 +1,117 @@
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Gui.Dialog.Library;
+using GameData.Definitions.LibraryUpgradesDefinition;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>The library dialog opened for a saved dragon beside a saved library, its books and its level-up buttons.</summary>
+    [Collection("SharedLogic")]
+    public class LibraryTests
+    {
+        private static Boot GameWith(string dragon, string book)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:5, item_type_index:{library_1:{'1':true}, dragon_fire:{'5':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                + "items:{'1':{item_id:1, type_id:'library_1', state:{state_id:1}, rotation:0, coords:{x:10, y:12}}}, "
+                + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}" + dragon + "}}}, player:{game_balance:1000, real_balance:10}, "
+                + "library:{TutorialProgress:'Finished', Books:{library_book_simple:{Stored:0, BoughtToday:0, BuyingCooldown:{TimeStart:0, Duration:0}" + book + "}}}}");
+            game.Start();
+            return game;
+        }
+
+        // The prefab holds what the placeholder cannot know: the progress bar's sprite per tab, a book's sprite per rarity,
+        // and the dialog's Simple and Splendid boost panels.
+        private static GameObject Prefab<T>(string sprites, int count)
+        {
+            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(T)]);
+            Component view = prefab.GetComponent(typeof(T)) ?? prefab.AddComponent(typeof(T));
+            typeof(T).GetField(sprites, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, Enumerable.Range(0, count).Select(i => new Sprite()).ToList());
+            return prefab;
+        }
+
+        // The dialog opens for the dragon.
+        private static DialogLibraryView Open()
+        {
+            Prefab<LibraryBookMediator>("_bookSprites", 3);
+            GameObject prefab = Prefab<DialogLibraryView>("_progressSprites", 2);
+            for (int i = prefab.GetComponentsInChildren<LibraryEventPanel>(true).Length; i < 2; i++)
+                prefab.transform.Find("EventPanel" + i).gameObject.AddComponent<LibraryEventPanel>();
+            DialogLibraryViewModel vm = Locator.Container.Use<IViewModelFactory>().CreateViewModel<DialogLibraryViewModel>();
+            vm.DragonModel = Locator.GlobalModel.ModelsPool.Dragons.Single();
+            return GUIManager.I.CreateView<DialogLibraryView>(viewModel: vm);
+        }
+
+        [Fact]
+        public void TheLibraryOpensForADragonWithItsBooksAndTheAttackTab()
+        {
+            using (GameWith("", ""))
+            {
+                DialogLibraryView library = Open();
+                Assert.Equal(LibraryUpgradeParameter.LibraryUpgradeAttack, library.UpgradeParameter);
+                Assert.Single(library.GetComponentsInChildren<LibraryBookMediator>(true));
+                library.HpTabToggle.isOn = true;
+                Assert.Equal(LibraryUpgradeParameter.LibraryUpgradeHealth, library.ViewModel.GradeParameter);
+            }
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static LibraryUpgrades.Models.LibraryUpgrade Attack()
+        {
+            return Locator.GlobalModel.ModelsPool.Dragons.Single().LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeAttack];
+        }
+
+        [Fact]
+        public void ABookBoughtForGoldAfterTheConfirmationGivesTheDragonItsWisdomPoints()
+        {
+            using (GameWith("", ""))
+            {
+                LibraryBookMediator book = Open().GetComponentsInChildren<LibraryBookMediator>(true).Single();
+                long gold = Locator.GlobalModel.PlayerModel.GameBalance;
+                Field<Button>(book, "_buyButton").onClick.Invoke();
+                Assert.Equal(0, Attack().WisdomPoints);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.Equal(10, Attack().WisdomPoints);
+                Assert.Equal(gold - 100, Locator.GlobalModel.PlayerModel.GameBalance);
+                Assert.Equal(1, Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple].BoughtToday);
+            }
+        }
+
+        [Fact]
+        public void AStoredBookIsUsedOnTheDragon()
+        {
+            using (GameWith("", ", Stored:1"))
+            {
+                LibraryBookMediator book = Open().GetComponentsInChildren<LibraryBookMediator>(true).Single();
+                Assert.True(book.UseButton.gameObject.activeSelf);
+                book.UseButton.onClick.Invoke();
+                Assert.Equal(10, Attack().WisdomPoints);
+                Assert.Equal(0, Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple].Stored);
+            }
+        }
+
+        [Fact]
+        public void FullWisdomPointsLevelTheParameterUpForGems()
+        {
+            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}", ""))
+            {
+                DialogLibraryView library = Open();
+                Assert.True(library.LevelUpForRealButtonEnable);
+                long gems = Locator.GlobalModel.PlayerModel.RealBalance;
+                library.UpgradeBtn.onClick.Invoke();
+                EngineLoop.RunFrame();
+                Assert.Equal(1, Attack().Level);
+                Assert.Equal(0, Attack().WisdomPoints);
+                Assert.Equal(gems - 2, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+        }
+    }
+}
