@@ -62,12 +62,19 @@ namespace ViewCreation
             else if (!view.ViewModelType.IsInstanceOfType(viewModel))
                 throw new ArgumentException(string.Format("ViewModel for {0} wrong. Expected: {1}, Received: {2}",
                     type, view.ViewModelType, viewModel.GetType()));
+            // The child views of the prefab get their view models with this one, and are created after it.
+            var children = go.GetComponentsInChildren<MonoBehaviour>(true).OfType<IView>().Where(v => v != view && !v.ContainsViewModel).ToList();
             view.SetViewModel(viewModel, factory);
             view.PrefabName = prefabName;
             if (go != parent)
                 go.SetActive(active);
             view.OnCreate();
             view.EnableOnceLateUpdateCall();
+            foreach (IView child in children.Where(c => c.ContainsViewModel))
+            {
+                child.OnCreate();
+                child.EnableOnceLateUpdateCall();
+            }
             Use<IScenarioService>().OnViewCreated(view);
             return view;
         }

@@ -118,6 +118,11 @@ namespace UnityEngine
         {
             List<T> found = new List<T>();
             CollectInChildren(found, includeInactive);
+            if (found.Count == 0)
+            {
+                Component c = Placeholders.ChildScript(this, typeof(T));
+                if (c != null) found.Add((T)(object)c);
+            }
             return found.ToArray();
         }
 

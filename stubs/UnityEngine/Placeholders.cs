@@ -28,6 +28,7 @@ namespace UnityEngine
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
                     else if (depth < MaxDepth && ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name, depth));
+                    else if (typeof(Component).IsAssignableFrom(ft) && Enclosing(c.gameObject, ft) != null) f.SetValue(c, Enclosing(c.gameObject, ft));
                     else if (depth < MaxDepth && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
                     {
                         GameObject child = Child(c.gameObject, f.Name, depth);
@@ -37,6 +38,15 @@ namespace UnityEngine
             }
         }
 
+        // A reference to the kind of script an enclosing object holds (a page's dialog) is that script.
+        private static Component Enclosing(GameObject go, Type type)
+        {
+            for (Transform t = go.transform.mParent; t != null; t = t.mParent)
+                foreach (Component c in t.gameObject.mComponents)
+                    if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
         // A placeholder holds the game script asked of it, as the missing prefab would have.
         internal static Component Script(GameObject go, Type type)
         {
@@ -44,6 +54,15 @@ namespace UnityEngine
                 || type.IsAbstract || type.ContainsGenericParameters)
                 return null;
             return go.AddComponent(type);
+        }
+
+        // ... the game script asked of its children, on a blank child ...
+        internal static Component ChildScript(GameObject go, Type type)
+        {
+            if (go.mPlaceholderDepth < 0 || go.mPlaceholderDepth >= MaxDepth || type.Assembly == typeof(Object).Assembly
+                || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.ContainsGenericParameters)
+                return null;
+            return Child(go, type.Name, go.mPlaceholderDepth).AddComponent(type);
         }
 
         // ... and the named child asked of it (a blank one).

@@ -29,14 +29,15 @@ namespace Garsatia.Gui
         /// <summary>
         /// Binds a view property to a view model property: each PropertyChanged of the view model
         /// property sets the view property; the current value is set at once when the view model
-        /// allows it (CanRefreshBindings).
+        /// allows it (CanRefreshBindings) and the view is live - a view being built gets it on its first
+        /// Update, after its OnCreate (EnableOnceLateUpdateCall).
         /// </summary>
         protected void Bind<TQ>(Expression<Func<TQ>> viewProperty, Expression<Func<T, TQ>> viewModelProperty)
         {
             Action<TQ> setter = Setter(viewProperty);
             Func<T, TQ> getter = viewModelProperty.Compile();
             BindValueFromViewModelToView(setter, viewModelProperty, getter);
-            if (IsHaveViewModel && ViewModel.CanRefreshBindings)
+            if (IsHaveViewModel && ViewModel.CanRefreshBindings && gameObject.activeInHierarchy)
             {
                 setter(getter(ViewModel));
             }
