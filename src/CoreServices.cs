@@ -13,6 +13,7 @@ public static class CoreServices
         container.RegisterType<IRemoteNotificationService, DeviceRemoteNotifications>();
         container.RegisterType<ISessionType, Garsatia.SocialManagement.SessionType>();
         container.RegisterInstance<IResourceStorage>(ResourceStorage.Instance);
+        container.RegisterInstance<Instantiator>(Instantiator.Instance);
         container.RegisterType<Parsing.IModelParser, Parsing.ModelParser>();
         container.RegisterType<Parsing.IModelBindingService, Parsing.ModelBindingService>();
         container.RegisterType<IRequestFactory, Network.WebRequestBridge.UniWeb.WebRequestFactory>();
@@ -27,6 +28,8 @@ public static class CoreServices
         container.RegisterType<Assets.Scripts.Gui.CrossPromo.ITimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
         container.RegisterType<Assets.Scripts.GameData.Models.IModelTimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
         container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
+        container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
+        container.RegisterType<IFaceBookHelper, FacebookHelper>();
         return container;
     }
 }
