@@ -8,6 +8,7 @@ public static class CoreServices
     {
         IServiceContainer container = new Container();
         container.RegisterInstance<IConfig>(Config.Instance);
+        container.RegisterInstance<ILocale>(Locale.Instance);
         container.RegisterType<ILoggerEx, LoggerExWeb>();
         container.RegisterType<IHardwareInfo, DeviceHardwareInfo>();
         container.RegisterType<IRemoteNotificationService, DeviceRemoteNotifications>();

@@ -56,10 +56,10 @@ namespace UnityEngine
             return go.AddComponent(type);
         }
 
-        // ... the game script asked of its children, on a blank child ...
+        // ... a blank widget (not a prefab's root) the script asked of its children (a button's label), on a blank child ...
         internal static Component ChildScript(GameObject go, Type type)
         {
-            if (go.mPlaceholderDepth < 0 || go.mPlaceholderDepth >= MaxDepth || type.Assembly == typeof(Object).Assembly
+            if (go.mPlaceholderDepth < 1 || go.mPlaceholderDepth >= MaxDepth || type.Assembly == typeof(Object).Assembly
                 || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.ContainsGenericParameters)
                 return null;
             return Child(go, type.Name, go.mPlaceholderDepth).AddComponent(type);

@@ -176,7 +176,8 @@ namespace mimevel.modules
 		{
 			check( ! (this.isInGuild()), "user_has_guild");
 			string name = arg(args, "Name");
-			check(( ( name != null ) && ( name.Length >= 3 ) && ( name.Length <= 30 ) && ! (name.StartsWith(" ")) ), "bad_service_params");
+			// The dialog asks before a name is typed (GuildCreateViewModel.CanCreateGuild): a name is checked when given.
+			check(( ( name == null ) || ( name.Length >= 3 ) && ( name.Length <= 30 ) && ! (name.StartsWith(" ")) ), "bad_service_params");
 			check(globals.context.player.have_resources(option("guild_creation_cost")), "not_enough_resources");
 		}
 		
@@ -381,6 +382,9 @@ namespace mimevel.modules
 		public virtual void enter(object guild)
 		{
 			object copy = global::CopyObject.copyObject<object>(guild);
+			// The directory's counts are worked out from the members, not kept in the guild.
+			Reflect.deleteField(copy, "members_count");
+			Reflect.deleteField(copy, "members");
 			if (Reflect.field(copy, "guild_members") == null) Reflect.setField(copy, "guild_members", global::mimevel.core.DataStorage.record(new object[0]));
 			Reflect.setField(Reflect.field(copy, "guild_members"), this.me(), member("GuildMember"));
 			S.set_property("guild", copy);
