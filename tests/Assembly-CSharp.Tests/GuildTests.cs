@@ -65,7 +65,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void TheTopListComesOrderedByLevel()
+        public void TheTopListHoldsTheGuildsTheServerHolds()
         {
             using (Boot game = new Boot())
             {
