@@ -25,7 +25,15 @@ namespace AssemblyCSharp.Tests
             // The config's connection, pointed at this run's port (tests may run beside the start).
             mConfigStatusUrl = StatusUrl.GetValue(Game.Config);
             StatusUrl.SetValue(Game.Config, Server.StatusUrl);
-            Start();
+            try
+            {
+                Start();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         /// <summary>A start of the app on this device (its stored prefs and session stay).</summary>
