@@ -1,5 +1,4 @@
-// Stand-in for the game's battle scene view model: loads the battle level and, after each battle, asks for the league's update.
-using UnityEngine;
+// Stand-in for the game's battle scene view model: loads the arena (its root, DLFBattleSceneManager) and, after each battle, asks for the league's update.
 
 public class BattleSceneViewModel : ISceneViewModel
 {
@@ -7,7 +6,7 @@ public class BattleSceneViewModel : ISceneViewModel
 
     public void Load()
     {
-        Application.LoadLevel(Constants.BATTLE_SCENE_NAME);
+        ScenesController.LoadArena();
         IsWorkFinished = true;
     }
 

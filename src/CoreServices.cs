@@ -30,6 +30,11 @@ public static class CoreServices
         container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
+        container.RegisterType<IScenesController, ScenesController>();
+        container.RegisterType<IGameStateService, GameStateService>();
+        container.RegisterType<IStartBattleProxy, StartBattleProxy>();
+        container.RegisterType<DLFBattleResourcesLoader, DLFBattleResourcesLoader>();
+        container.RegisterInstance<ISocialManager>(SocialManager.Instance);
         return container;
     }
 }

@@ -455,6 +455,7 @@ public class Initializer
 		mDataCenter.TutorialModel.SetData(new TutorialHelper(mDataCenter.GameObjectsProxy, mMapView, mViewInput, mGameCamera, mToolManager, OnTutorComplete, mDataCenter.TutorialModel.SkipTutorial), mSharedController, mToolManager);
 
 		mTickController = Locator.TickController != null ? (TickController)Locator.TickController : new TickController(mSharedController, mDataCenter.MapProxy, mDataCenter.GameObjectsProxy, mSharedController, mDataCenter.PlayerModel);
+		Locator.TickController = mTickController;
 
 
 		mMapMediator = new MapMediator(mDataCenter.MapProxy, mMapView, _mapObjectViewFactory, mDataCenter.PlayerModel); //MUST be created before sharedController.Init()

@@ -5,7 +5,14 @@ using UnityEngine;
 
 public abstract class ServiceBaseMonoBehaviour : MonoBehaviour, IServiceBase, IDisposable
 {
-    public IServiceContainer Container { get; private set; }
+    private IServiceContainer mContainer;
+
+    /// <summary>The container that made it; a component the engine made (a scene's or a prefab's) uses the app's.</summary>
+    public IServiceContainer Container
+    {
+        get { return mContainer ?? Locator.Container; }
+        private set { mContainer = value; }
+    }
 
     public bool IsDisposed { get; private set; }
 

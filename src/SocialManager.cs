@@ -1,6 +1,10 @@
-// The game's old-API social manager (SocialManager.Instance): the local user of the session type
-// that signed the player in, the map being shown (own or a friend's), the Facebook login flag and the leaderboards.
-public class SocialManager
+// The game's social manager, old API (SocialManager.Instance) and service (ISocialManager) in one: the
+// local user of the session type that signed the player in, the map being shown (own or another's), the
+// Facebook login flag, the leaderboards, and the store's currency and price points.
+using System.Collections.Generic;
+using Guilds.Models;
+
+public class SocialManager : ISocialManager
 {
 	private static SocialManager sInstance;
 
@@ -65,5 +69,80 @@ public class SocialManager
 	public bool IsAtHome
 	{
 		get { return MapState == MapSocialState.LOCAL_MAP; }
+	}
+
+	public bool IsAtFriend
+	{
+		get { return MapState == MapSocialState.FRIEND_MAP; }
+	}
+
+	public event System.Action OnMapStateChanged;
+
+	// No social network is signed in, so the friend list never changes.
+	public event System.Action OnFriendsUpdate { add { } remove { } }
+
+	private UserId mMapOwnerId;
+	private UserId mNewMapOwnerId;
+
+	/// <summary>Whose map is shown: the player's own until another's is applied.</summary>
+	public UserId MapOwnerId
+	{
+		get { return mMapOwnerId.IsEmpty ? Config.Instance.UserId : mMapOwnerId; }
+	}
+
+	/// <summary>The owner of the map a room switch is loading; ApplyMapOwner makes it current once loaded.</summary>
+	public void SetNewMapOwner(UserId newId)
+	{
+		mNewMapOwnerId = newId;
+	}
+
+	public void ApplyMapOwner(string mapOwnerId = null)
+	{
+		mMapOwnerId = mapOwnerId != null ? new UserId(mapOwnerId) : mNewMapOwnerId;
+		MapSocialState state = MapOwnerId == Config.Instance.UserId ? MapSocialState.LOCAL_MAP : MapSocialState.FRIEND_MAP;
+		if (state == MapState)
+			return;
+		MapState = state;
+		if (OnMapStateChanged != null)
+			OnMapStateChanged();
+	}
+
+	public CurrencyVO Currency { get; private set; }
+
+	public List<PricepointVO> Pricepoints { get; private set; }
+
+	public void LoadCurrency(System.Action onCurrencyLoaded)
+	{
+		LocalUser.GetCurrency(currency => { Currency = currency; onCurrencyLoaded(); });
+	}
+
+	public void GetPricepoints(System.Action onPricepointsLoaded)
+	{
+		LocalUser.GetPricepoints(pricepoints => { Pricepoints = pricepoints; onPricepointsLoaded(); });
+	}
+
+	public bool FriendsAreLoading
+	{
+		get { return LocalUser.FriendsAreLoading; }
+	}
+
+	/// <summary>Back to the player's own map.</summary>
+	public void Reset()
+	{
+		mMapOwnerId = mNewMapOwnerId = UserId.Empty;
+		MapState = MapSocialState.LOCAL_MAP;
+	}
+
+	public bool IsDisposed
+	{
+		get { return false; }
+	}
+
+	public void SetContainer(IServiceContainer container)
+	{
+	}
+
+	public void OnContainerSet()
+	{
 	}
 }

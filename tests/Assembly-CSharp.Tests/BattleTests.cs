@@ -45,5 +45,21 @@ namespace AssemblyCSharp.Tests
                 Assert.True(EngineLoop.RunUntil(() => player.Batches.Any(b => b.ToString().Contains("DLFTurnAction")), 600));
             }
         }
+
+        [Fact]
+        public void EnteringTheArenaStartsTheBattleSceneAndGoingBackReloadsTheMainScreen()
+        {
+            using (Boot game = new Boot())
+            {
+                Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+                Assert.Equal(GameScene.Battle, Locator.Updater.CurrentScene);
+                DLFBattleSceneManager arena = Assert.IsType<DLFBattleSceneManager>(Locator.BattleSceneManager);
+                Assert.True(EngineLoop.RunUntil(() => arena.LeagueViewManager != null, 600), "the arena's league view did not open");
+
+                arena.ReturnToMainScene();
+                Assert.Equal(GameScene.Main, Locator.Updater.CurrentScene);
+                Assert.True(EngineLoop.RunUntil(() => Locator.Core != game.Core && GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "the main screen did not come back");
+            }
+        }
     }
 }
