@@ -30,6 +30,7 @@ public static class CoreServices
         container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
+        container.RegisterType<IObjectTransferService, ObjectTransferService>();
         container.RegisterType<IScenesController, ScenesController>();
         container.RegisterType<IGameStateService, GameStateService>();
         container.RegisterType<IStartBattleProxy, StartBattleProxy>();
