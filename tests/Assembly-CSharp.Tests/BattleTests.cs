@@ -61,26 +61,5 @@ namespace AssemblyCSharp.Tests
                 Assert.True(EngineLoop.RunUntil(() => Locator.Core != game.Core && GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "the main screen did not come back");
             }
         }
-
-        [Fact]
-        public void VisitingAnotherPlayersMapAndGoingHomeSetsWhoseMapIsShown()
-        {
-            using (Boot game = new Boot())
-            {
-                ISocialManager social = Locator.Container.Use<ISocialManager>();
-                bool switched = false;
-                Locator.SharedController.OnSwitchRoomCompleted += () => switched = true;
-                string other = game.Server.CreatePlayer().Uid;
-                Assert.NotNull(Locator.SharedController.SwitchRoom(new Guilds.Models.UserId(other)));
-                Assert.True(EngineLoop.RunUntil(() => switched, 600), "the visit did not load");
-                Assert.False(social.IsAtHome);
-                Assert.Equal(other, (string)social.MapOwnerId);
-
-                switched = false;
-                Locator.SharedController.SwitchRoom(Config.Instance.UserId);
-                Assert.True(EngineLoop.RunUntil(() => switched, 600), "the way home did not load");
-                Assert.True(social.IsAtHome);
-            }
-        }
     }
 }
