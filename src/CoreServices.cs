@@ -32,6 +32,11 @@ public static class CoreServices
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
         container.RegisterType<IObjectTransferService, ObjectTransferService>();
+        container.RegisterType<IScenesController, ScenesController>();
+        container.RegisterType<IGameStateService, GameStateService>();
+        container.RegisterType<IStartBattleProxy, StartBattleProxy>();
+        container.RegisterType<DLFBattleResourcesLoader, DLFBattleResourcesLoader>();
+        container.RegisterInstance<ISocialManager>(SocialManager.Instance);
         return container;
     }
 }
