@@ -13,6 +13,10 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        // The server stand-in keeps its worlds in memory only, so each run is a new device unless
+        // PERSISTENT_DATA_PATH names one.
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH")))
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"))).FullName);
         // The status URL comes from the client config, as the game reads it.
         TextAsset config = Resources.Load<TextAsset>("Content/config");
         JObject doc = JObject.Parse(config.text);
