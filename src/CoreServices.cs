@@ -8,6 +8,7 @@ public static class CoreServices
     {
         IServiceContainer container = new Container();
         container.RegisterInstance<IConfig>(Config.Instance);
+        container.RegisterInstance<ILocale>(Locale.Instance);
         container.RegisterType<ILoggerEx, LoggerExWeb>();
         container.RegisterType<IHardwareInfo, DeviceHardwareInfo>();
         container.RegisterType<IRemoteNotificationService, DeviceRemoteNotifications>();
@@ -31,6 +32,11 @@ public static class CoreServices
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
         container.RegisterType<IObjectTransferService, ObjectTransferService>();
+        container.RegisterType<IScenesController, ScenesController>();
+        container.RegisterType<IGameStateService, GameStateService>();
+        container.RegisterType<IStartBattleProxy, StartBattleProxy>();
+        container.RegisterType<DLFBattleResourcesLoader, DLFBattleResourcesLoader>();
+        container.RegisterInstance<ISocialManager>(SocialManager.Instance);
         container.RegisterType<IEventDispatcher, EventDispatcher>();
         container.RegisterType<LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries, LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries>();
         return container;
