@@ -28,7 +28,7 @@ namespace UnityEngine
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
                     else if (depth < MaxDepth && ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name, depth));
-                    else if (typeof(Component).IsAssignableFrom(ft) && Enclosing(c.gameObject, ft) != null) f.SetValue(c, Enclosing(c.gameObject, ft));
+                    else if (ft.Assembly != typeof(Object).Assembly && typeof(Component).IsAssignableFrom(ft) && Enclosing(c.gameObject, ft) != null) f.SetValue(c, Enclosing(c.gameObject, ft));
                     else if (depth < MaxDepth && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
                     {
                         GameObject child = Child(c.gameObject, f.Name, depth);
