@@ -1,6 +1,7 @@
 // Stand-in for the game's DialogLibraryLevelUpScenario: an upgrade from the library dialog at the quality chosen there; the shared logic checks it, then rolls it; a refusal is told in a message.
 using System.Collections.Generic;
 using Common.Models;
+using Utils;
 
 public class DialogLibraryLevelUpScenario : ScenarioBase<DialogLibraryLevelUpScenarioViewModel>
 {
@@ -16,7 +17,7 @@ public class DialogLibraryLevelUpScenario : ScenarioBase<DialogLibraryLevelUpSce
             yield break;
         }
         Use<IGuiManager>().ShowDialog<DialogYesNoMediator>().InitOK(Locale.Instance.GetString("library_upgrade_title"),
-            Locale.Instance.GetString("error_" + state.ToString().ToLowerInvariant()));
+            Locale.Instance.GetString("error_" + state.ToString().ToSnakeCase()));
         yield return new SimpleScenarioStep<DialogYesNoMediator>(StepCondition.ViewClosed);
     }
 }

@@ -13,12 +13,13 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class LibraryTests
     {
-        private static Boot GameWith(string dragon, string book)
+        private static Boot GameWith(string dragon, string book, string player = "game_balance:1000, real_balance:10")
         {
             Boot game = new Boot();
-            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:5, item_type_index:{library_1:{'1':true}, dragon_fire:{'5':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:5, item_type_index:{library_1:{'1':true}, dragon_fire:{'5':true, '6':true}}, archipelagos:{archipelago_1:{'1':true}}, "
                 + "items:{'1':{item_id:1, type_id:'library_1', state:{state_id:1}, rotation:0, coords:{x:10, y:12}}}, "
-                + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}" + dragon + "}}}, player:{game_balance:1000, real_balance:10}, "
+                + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}" + dragon + "}, "
+                + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:1, feed_counter:8, state:{state_id:3}}}}, player:{" + player + "}, "
                 + "library:{TutorialProgress:'Finished', Books:{library_book_simple:{Stored:0, BoughtToday:0, BuyingCooldown:{TimeStart:0, Duration:0}" + book + "}}}}");
             game.Start();
             return game;
@@ -42,7 +43,7 @@ namespace AssemblyCSharp.Tests
             for (int i = prefab.GetComponentsInChildren<LibraryEventPanel>(true).Length; i < 2; i++)
                 prefab.transform.Find("EventPanel" + i).gameObject.AddComponent<LibraryEventPanel>();
             DialogLibraryViewModel vm = Locator.Container.Use<IViewModelFactory>().CreateViewModel<DialogLibraryViewModel>();
-            vm.DragonModel = Locator.GlobalModel.ModelsPool.Dragons.Single();
+            vm.DragonModel = Dragon(5);
             return GUIManager.I.CreateView<DialogLibraryView>(viewModel: vm);
         }
 
@@ -64,9 +65,19 @@ namespace AssemblyCSharp.Tests
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
+        private static DragonObjectModel Dragon(int id)
+        {
+            return Locator.GlobalModel.ModelsPool.Dragons.Single(d => d.ItemId == id);
+        }
+
         private static LibraryUpgrades.Models.LibraryUpgrade Attack()
         {
-            return Locator.GlobalModel.ModelsPool.Dragons.Single().LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeAttack];
+            return Dragon(5).LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeAttack];
+        }
+
+        private static string Message()
+        {
+            return Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text;
         }
 
         [Fact]
@@ -111,6 +122,42 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(1, Attack().Level);
                 Assert.Equal(0, Attack().WisdomPoints);
                 Assert.Equal(gems - 2, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+        }
+
+        [Fact]
+        public void ABookForADragonWithFullPointsIsRefusedWithTheLimitMessage()
+        {
+            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}", ""))
+            {
+                Field<Button>(Open().GetComponentsInChildren<LibraryBookMediator>(true).Single(), "_buyButton").onClick.Invoke();
+                Assert.Equal(Locale.Get("library_points_maximum"), Message());
+                Assert.Equal(0, Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple].BoughtToday);
+            }
+        }
+
+        [Fact]
+        public void ALevelUpWithoutEnoughGemsIsRefusedWithAMessage()
+        {
+            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}", "", "real_balance:1"))
+            {
+                Open().UpgradeBtn.onClick.Invoke();
+                EngineLoop.RunFrame();
+                Assert.Equal(Locale.Instance.GetString("error_not_enough_resources"), Message());
+                Assert.Equal(0, Attack().Level);
+                Assert.Equal(20, Attack().WisdomPoints);
+            }
+        }
+
+        [Fact]
+        public void TheChangeDragonButtonMovesTheLibraryToTheNextDragon()
+        {
+            using (GameWith("", ""))
+            {
+                DialogLibraryView library = Open();
+                Field<Button>(library.GetComponentsInChildren<LibraryDragonGradePanelView>(true).Single(), "_changeDragonButton").onClick.Invoke();
+                EngineLoop.RunFrame();
+                Assert.Same(Dragon(6), library.ViewModel.DragonModel);
             }
         }
     }
