@@ -9,15 +9,17 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The library dialog opened for a saved dragon beside a saved library, its books and its level-up buttons.</summary>
+    /// <summary>The library dialog opened for a saved dragon beside a saved library: its tabs, books, level-up and boost panels.</summary>
     [Collection("SharedLogic")]
     public class LibraryTests
     {
-        private static Boot GameWith(string dragon, string book, string player = "game_balance:1000, real_balance:10")
+        private const string FullPoints = ", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}";
+
+        private static Boot GameWith(string dragon, string book = "", string player = "game_balance:1000, real_balance:10")
         {
             Boot game = new Boot();
-            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:5, item_type_index:{library_1:{'1':true}, dragon_fire:{'5':true, '6':true}}, archipelagos:{archipelago_1:{'1':true}}, "
-                + "items:{'1':{item_id:1, type_id:'library_1', state:{state_id:1}, rotation:0, coords:{x:10, y:12}}}, "
+            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:6, item_type_index:{library_1:{'1':true}, dragon_fire:{'5':true, '6':true}}, "
+                + "archipelagos:{archipelago_1:{'1':true}}, items:{'1':{item_id:1, type_id:'library_1', state:{state_id:1}, rotation:0, coords:{x:10, y:12}}}, "
                 + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}" + dragon + "}, "
                 + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:1, feed_counter:8, state:{state_id:3}}}}, player:{" + player + "}, "
                 + "library:{TutorialProgress:'Finished', Books:{library_book_simple:{Stored:0, BoughtToday:0, BuyingCooldown:{TimeStart:0, Duration:0}" + book + "}}}}");
@@ -25,21 +27,12 @@ namespace AssemblyCSharp.Tests
             return game;
         }
 
-        // The prefab holds what the placeholder cannot know: the progress bar's sprite per tab, a book's sprite per rarity,
-        // and the dialog's Simple and Splendid boost panels.
-        private static GameObject Prefab<T>(string sprites, int count)
-        {
-            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(T)]);
-            Component view = prefab.GetComponent(typeof(T)) ?? prefab.AddComponent(typeof(T));
-            typeof(T).GetField(sprites, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, Enumerable.Range(0, count).Select(i => new Sprite()).ToList());
-            return prefab;
-        }
-
-        // The dialog opens for the dragon.
+        // The prefabs hold what a placeholder cannot know: the progress bar's sprite per tab, a book's per rarity,
+        // and the dialog's Simple and Splendid boost panels. The dialog opens for dragon 5.
         private static DialogLibraryView Open()
         {
-            Prefab<LibraryBookMediator>("_bookSprites", 3);
-            GameObject prefab = Prefab<DialogLibraryView>("_progressSprites", 2);
+            Sprites<LibraryBookMediator>("_bookSprites", 3);
+            GameObject prefab = Sprites<DialogLibraryView>("_progressSprites", 2);
             for (int i = prefab.GetComponentsInChildren<LibraryEventPanel>(true).Length; i < 2; i++)
                 prefab.transform.Find("EventPanel" + i).gameObject.AddComponent<LibraryEventPanel>();
             DialogLibraryViewModel vm = Locator.Container.Use<IViewModelFactory>().CreateViewModel<DialogLibraryViewModel>();
@@ -47,52 +40,49 @@ namespace AssemblyCSharp.Tests
             return GUIManager.I.CreateView<DialogLibraryView>(viewModel: vm);
         }
 
-        [Fact]
-        public void TheLibraryOpensForADragonWithItsBooksAndTheAttackTab()
+        private static GameObject Sprites<T>(string field, int count)
         {
-            using (GameWith("", ""))
+            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(T)]);
+            typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(prefab.GetComponent(typeof(T)) ?? prefab.AddComponent(typeof(T)), Enumerable.Range(0, count).Select(i => new Sprite()).ToList());
+            return prefab;
+        }
+
+        private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        private static LibraryBookMediator Book(DialogLibraryView library) => library.GetComponentsInChildren<LibraryBookMediator>(true).Single();
+        private static DragonObjectModel Dragon(int id) => Locator.GlobalModel.ModelsPool.Dragons.Single(d => d.ItemId == id);
+        private static LibraryUpgrades.Models.LibraryUpgrade Attack() => Dragon(5).LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeAttack];
+        private static LibraryUpgrades.Models.BookInfo Books() => Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple];
+        private static string Message() => Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text;
+
+        [Fact]
+        public void TheLibraryOpensForADragonAtTheAttackTabWithTheBoostPanelAndTheHpTabSwitchesIt()
+        {
+            using (GameWith(""))
             {
                 DialogLibraryView library = Open();
                 Assert.Equal(LibraryUpgradeParameter.LibraryUpgradeAttack, library.UpgradeParameter);
-                Assert.Single(library.GetComponentsInChildren<LibraryBookMediator>(true));
+                LibraryEventPanel[] boosts = library.GetComponentsInChildren<LibraryEventPanel>(true);
+                Assert.Equal(25f, boosts[0].EventPercent);
+                Assert.False(boosts[1].EventVisible);
                 library.HpTabToggle.isOn = true;
-                Assert.Equal(LibraryUpgradeParameter.LibraryUpgradeHealth, library.ViewModel.GradeParameter);
+                Assert.Equal(LibraryUpgradeParameter.LibraryUpgradeHealth, library.UpgradeParameter);
             }
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        private static DragonObjectModel Dragon(int id)
-        {
-            return Locator.GlobalModel.ModelsPool.Dragons.Single(d => d.ItemId == id);
-        }
-
-        private static LibraryUpgrades.Models.LibraryUpgrade Attack()
-        {
-            return Dragon(5).LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeAttack];
-        }
-
-        private static string Message()
-        {
-            return Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text;
         }
 
         [Fact]
         public void ABookBoughtForGoldAfterTheConfirmationGivesTheDragonItsWisdomPoints()
         {
-            using (GameWith("", ""))
+            using (GameWith(""))
             {
-                LibraryBookMediator book = Open().GetComponentsInChildren<LibraryBookMediator>(true).Single();
+                LibraryBookMediator book = Book(Open());
                 long gold = Locator.GlobalModel.PlayerModel.GameBalance;
                 Field<Button>(book, "_buyButton").onClick.Invoke();
                 Assert.Equal(0, Attack().WisdomPoints);
                 GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
                 Assert.Equal(10, Attack().WisdomPoints);
                 Assert.Equal(gold - 100, Locator.GlobalModel.PlayerModel.GameBalance);
-                Assert.Equal(1, Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple].BoughtToday);
+                Assert.Equal(1, Books().BoughtToday);
             }
         }
 
@@ -101,18 +91,29 @@ namespace AssemblyCSharp.Tests
         {
             using (GameWith("", ", Stored:1"))
             {
-                LibraryBookMediator book = Open().GetComponentsInChildren<LibraryBookMediator>(true).Single();
+                LibraryBookMediator book = Book(Open());
                 Assert.True(book.UseButton.gameObject.activeSelf);
                 book.UseButton.onClick.Invoke();
                 Assert.Equal(10, Attack().WisdomPoints);
-                Assert.Equal(0, Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple].Stored);
+                Assert.Equal(0, Books().Stored);
             }
         }
 
         [Fact]
-        public void FullWisdomPointsLevelTheParameterUpForGems()
+        public void ABookForADragonWithFullPointsIsRefusedWithTheLimitMessage()
         {
-            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}", ""))
+            using (GameWith(FullPoints))
+            {
+                Field<Button>(Book(Open()), "_buyButton").onClick.Invoke();
+                Assert.Equal(Locale.Get("library_points_maximum"), Message());
+                Assert.Equal(0, Books().BoughtToday);
+            }
+        }
+
+        [Fact]
+        public void FullPointsLevelTheParameterUpForGems()
+        {
+            using (GameWith(FullPoints))
             {
                 DialogLibraryView library = Open();
                 Assert.True(library.LevelUpForRealButtonEnable);
@@ -126,20 +127,9 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void ABookForADragonWithFullPointsIsRefusedWithTheLimitMessage()
-        {
-            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}", ""))
-            {
-                Field<Button>(Open().GetComponentsInChildren<LibraryBookMediator>(true).Single(), "_buyButton").onClick.Invoke();
-                Assert.Equal(Locale.Get("library_points_maximum"), Message());
-                Assert.Equal(0, Locator.GlobalModel.Library.Books[LibraryBookType.LibraryBookSimple].BoughtToday);
-            }
-        }
-
-        [Fact]
         public void ALevelUpWithoutEnoughGemsIsRefusedWithAMessage()
         {
-            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:20}}", "", "real_balance:1"))
+            using (GameWith(FullPoints, "", "real_balance:1"))
             {
                 Open().UpgradeBtn.onClick.Invoke();
                 EngineLoop.RunFrame();
@@ -152,7 +142,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void TheChangeDragonButtonMovesTheLibraryToTheNextDragon()
         {
-            using (GameWith("", ""))
+            using (GameWith(""))
             {
                 DialogLibraryView library = Open();
                 Field<Button>(library.GetComponentsInChildren<LibraryDragonGradePanelView>(true).Single(), "_changeDragonButton").onClick.Invoke();
