@@ -62,6 +62,7 @@ namespace AssemblyCSharp.Tests
             {
                 DialogLibraryView library = Open();
                 Assert.Equal(LibraryUpgradeParameter.LibraryUpgradeAttack, library.UpgradeParameter);
+                Assert.False(library.LevelUpForRealButtonEnable);
                 LibraryEventPanel[] boosts = library.GetComponentsInChildren<LibraryEventPanel>(true);
                 Assert.Equal(25f, boosts[0].EventPercent);
                 Assert.False(boosts[1].EventVisible);
