@@ -1,6 +1,7 @@
 // Stand-in for the game's guilds dialog: the pages (guild info, members, announcements, search,
 // create, settings, emblem) under their tabs, shown by the view model's ContentCases. The pages are
-// child views, so their view models have this dialog's model as parent.
+// child views, so their view models have this dialog's model as parent; the create and settings pages
+// sit in the shared editor (description, type, level) beside its emblem icon, whose models they use.
 using System.Collections.Generic;
 using Garsatia.Core.Config;
 using Garsatia.Gui;
@@ -24,6 +25,8 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
     [SerializeField] private GuildCreateMediator _create;
     [SerializeField] private GuildChangeMediator _edit;
     [SerializeField] private GuildEmblemMediator _emblem;
+    [SerializeField] private GuildEditMediator _editor;
+    [SerializeField] private GuildEmblemIconMediator _emblemIcon;
 
     private DialogGuildsTab _selected;
 
@@ -87,6 +90,9 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
     protected override void PrepareBindings()
     {
         base.PrepareBindings();
+        // Laid out before the pages' view models are made, so that theirs find the editor's as parent.
+        foreach (Component page in new Component[] { _create, _edit, _emblemIcon })
+            page.transform.SetParent(_editor.transform, false);
         Bind(() => ContentCases, vm => vm.ContentCases);
     }
 
@@ -109,5 +115,6 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
         _events.gameObject.SetActive(tab == _eventsTab);
         _search.gameObject.SetActive(tab == _searchTab);
         _create.gameObject.SetActive(tab == _createTab);
+        _editor.gameObject.SetActive(_create.gameObject.activeSelf || _edit.gameObject.activeSelf);
     }
 }

@@ -90,7 +90,9 @@ public class GuildEditViewModel : ViewModelBase, IClearable
     {
         get
         {
-            return  Use<IDataCenter>().PlayerModel.Level;
+            // Never below the lower bound: a player under level 7 would make the clamp below flip
+            // between the two bounds, each change coming back through the bound input.
+            return System.Math.Max(Use<IDataCenter>().PlayerModel.Level, MinimumEntryLevel_MinValue);
         }
     }
 

@@ -71,6 +71,9 @@ public static class HaxeHelper
                 array.push(ToHaxe(item));
             return array;
         }
+        // A colour is written as the definitions and the stored state write it (#RRGGBBAA).
+        if (value is UnityEngine.Color)
+            return Parsing.Converters.ColorConverter.ColorToHex((UnityEngine.Color)value);
         Type type = value.GetType();
         if (type.IsValueType)
             return value.ToString();

@@ -118,6 +118,8 @@ namespace UnityEngine
         {
             List<T> found = new List<T>();
             CollectInChildren(found, includeInactive);
+            // A hidden placeholder hands back the blank widgets it already has, not one more each time it is asked.
+            if (found.Count == 0 && !activeInHierarchy && mPlaceholderDepth >= 1) CollectInChildren(found, true);
             if (found.Count == 0)
             {
                 Component c = Placeholders.ChildScript(this, typeof(T));

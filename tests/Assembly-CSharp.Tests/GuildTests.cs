@@ -98,6 +98,25 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void WithTheCreationCostTheGuildIsCreatedAndShown()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State["player"] = JObject.Parse("{\"game_balance\":1500}");
+                game.Start();
+                DialogGuildsMediator dialog = Open();
+                long gold = Locator.GlobalModel.PlayerModel.GameBalance;
+                Click(Field<UIButton>(CreatePage(dialog, "Dragons"), "_createButton"));
+                EngineLoop.RunFrames(2);
+                Guild guild = Locator.GlobalModel.Guild.CurrentGuild;
+                Assert.Equal("Dragons", guild.Name);
+                Assert.Equal(GuildRole.Head, guild.GuildMembers.Values.Single().GuildRole);
+                Assert.Equal(gold - 1000, Locator.GlobalModel.PlayerModel.GameBalance);
+                Assert.Equal(DialogGuildsViewModel.EContentCases.Info, dialog.ViewModel.ContentCases);
+            }
+        }
+
+        [Fact]
         public void JoiningAnOpenGuildFoundInSearchEntersIt()
         {
             using (Boot game = new Boot())
