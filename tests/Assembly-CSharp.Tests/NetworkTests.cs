@@ -61,8 +61,12 @@ namespace AssemblyCSharp.Tests
         {
             var bytes = new MemoryStream();
             using (var zip = new ZipArchive(bytes, ZipArchiveMode.Create))
-            using (var entry = new StreamWriter(zip.CreateEntry("Shop.xml").Open()))
-                entry.Write("<Resources/>");
+            {
+                ZipArchiveEntry file = zip.CreateEntry("Shop.xml");
+                file.LastWriteTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero); // the same bytes on every call
+                using (var entry = new StreamWriter(file.Open()))
+                    entry.Write("<Resources/>");
+            }
             return bytes.ToArray();
         }
 
