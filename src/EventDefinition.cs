@@ -33,7 +33,7 @@ public class EventDefinition : BaseDefinition, ITimeRanged
     /// <summary>The map items (by type id) whose price, buyability or level the event changes (map_items).</summary>
     public Dictionary<string, MarketSaleDefinition.MapItemOverrideDefinition> MapItemOverrides { get; private set; }
 
-    /// <summary>The end of the last period in milliseconds, as TimeProvider counts (the conditions are in seconds); null when the event never ends.</summary>
+    /// <summary>The end of the last period in milliseconds, as TimeProvider and the shared logic's conditions count; null when the event never ends.</summary>
     public double? ExpiresDate
     {
         get
@@ -44,7 +44,7 @@ public class EventDefinition : BaseDefinition, ITimeRanged
                 if (period.Value == null) return null;
                 if (end == null || period.Value > end) end = period.Value;
             }
-            return end * 1000;
+            return end;
         }
     }
 
