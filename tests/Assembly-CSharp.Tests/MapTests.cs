@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -139,6 +140,44 @@ namespace AssemblyCSharp.Tests
                 Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"move\"")), 600));
                 var coords = new Dictionary<string, object> { { "x", 11 }, { "y", 13 } };
                 Assert.False(Locator.SharedController.OnAction(Constants.MOVE_TOOL, new Dictionary<string, object> { { "item_id", id }, { "coords", coords } }));
+            }
+        }
+
+        /// <summary>A saved world with a tree (item 1) on the map, the player holding the gold given (the day's reward is food).</summary>
+        private static Boot GameWithATree(int gold)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:" + gold + ", month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{tree_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                + "items:{'1':{item_id:1, type_id:'tree_1', state:{state_id:0}, rotation:0, coords:{x:4, y:4}}}}}");
+            game.Start();
+            ((IMapObjectView)MapView.GetView(1)).ShowScreen();
+            EngineLoop.RunFrame();
+            object screen = GUIManager.I.Screen.Current;
+            ((LabeledButton)screen.GetType().GetField("mRemoveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
+            return game;
+        }
+
+        [Fact]
+        public void ATreeClearedThroughItsScreenLeavesTheMapForItsCleanCost()
+        {
+            using (GameWithATree(50))
+            {
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.Null(Locator.GlobalModel.MapProxy.GetObjectModel(1));
+                Assert.Null(MapView.GetView(1));
+                Assert.Equal(30, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        [Fact]
+        public void WithoutTheCleanCostTheTreeStaysAndTheLogicRefusesToClearIt()
+        {
+            using (GameWithATree(10))
+            {
+                Assert.NotNull(GUIManager.I.Dialog.Find<DialogYesNoMediator>());
+                Assert.False(Locator.SharedController.OnAction("clean_obstacle", new Dictionary<string, object> { { "item_id", 1 }, { "clean_for_real", false } }));
+                Assert.NotNull(Locator.GlobalModel.MapProxy.GetObjectModel(1));
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
     }

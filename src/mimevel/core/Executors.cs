@@ -15,6 +15,7 @@ namespace mimevel.core
 		public Executors()
 		{
 			this.classBindings = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{});
+			this.register("clean_obstacle", typeof(global::mimevel.commands.first_line.CleanObstacleCommand));
 			this.register("clean_obstacle_dragon", typeof(global::mimevel.commands.first_line.CleanObstacleDragonCommand));
 			this.register("feed_dragon", typeof(global::mimevel.commands.first_line.FeedDragonCommand));
 			this.register("first_time_facebook_reward", typeof(global::mimevel.commands.first_line.FirstTimeFacebookRewardCommand));
