@@ -19,6 +19,7 @@ public class ContextEventDispatcher : ServiceBase, IContextEventDispatcher
         }
     }
 
+    private static readonly AJSValue Removed = new HaxeFactory.HaxeValue(null);
     private readonly List<Subscription> _subscriptions = new List<Subscription>();
     private readonly HashSet<IContextEventListener> _pendingListeners = new HashSet<IContextEventListener>();
     private bool _guiEventsAllowed;
@@ -50,7 +51,11 @@ public class ContextEventDispatcher : ServiceBase, IContextEventDispatcher
                 if (subscription.Handler == null)
                     listeners.Add(subscription.Listener);
                 else if (subscription.OnlyInnerChanges && subscription.Prefix == path)
+                {
+                    if (change.Size > 2)
+                        HandleRemoved(subscription.Handler, splitPath, change[2]);
                     HandleInner(subscription.Handler, splitPath, value);
+                }
                 else
                     subscription.Handler.HandleContextEvent(splitPath, value);
             }
@@ -74,6 +79,20 @@ public class ContextEventDispatcher : ServiceBase, IContextEventDispatcher
             string[] innerPath = path.Concat(new[] { key }).ToArray();
             handler.HandleContextEvent(innerPath, value[key]);
             HandleInner(handler, innerPath, value[key]);
+        }
+    }
+
+    /// <summary>
+    /// The value a whole-object change replaces (a room switch's map) leaves such a handler first, as
+    /// nulls inner before outer: map.items.1.state, map.items.1, map.items, ...
+    /// </summary>
+    private static void HandleRemoved(AContextEventHandler handler, string[] path, AJSValue old)
+    {
+        foreach (string key in old.GetPropertyNames())
+        {
+            string[] innerPath = path.Concat(new[] { key }).ToArray();
+            HandleRemoved(handler, innerPath, old[key]);
+            handler.HandleContextEvent(innerPath, Removed);
         }
     }
 

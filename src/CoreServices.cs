@@ -35,6 +35,7 @@ public static class CoreServices
         container.RegisterType<IScenesController, ScenesController>();
         container.RegisterType<IGameStateService, GameStateService>();
         container.RegisterType<IStartBattleProxy, StartBattleProxy>();
+        container.RegisterType<IScreenMapServices, ScreenMapServices>();
         container.RegisterType<DLFBattleResourcesLoader, DLFBattleResourcesLoader>();
         container.RegisterInstance<ISocialManager>(SocialManager.Instance);
         container.RegisterType<IEventDispatcher, EventDispatcher>();

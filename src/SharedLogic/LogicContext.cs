@@ -136,7 +136,7 @@ namespace SharedLogic
 
         /// <summary>
         /// The server's reply to init or a room switch: its state (with its options) becomes the
-        /// storage; returns {changes} with one [key, value] per top-level key, or {error}.
+        /// storage; returns {changes} with one [key, value, the value it replaces] per top-level key, or {error}.
         /// </summary>
         public object handle_server_response(object response)
         {
@@ -152,12 +152,14 @@ namespace SharedLogic
                         haxe.root.Reflect.setField(stored, (string)names[i], HaxeHelper.CopyObject(haxe.root.Reflect.field(options, (string)names[i])));
                     haxe.root.Reflect.setField(data, "options", stored);
                 }
+                object old = Context.storage.data;
                 Context.storage.data = data;
                 Context.storage.changes = new haxe.root.Array<object>();
                 haxe.root.Array<object> changes = new haxe.root.Array<object>();
                 haxe.root.Array<object> keys = haxe.root.Reflect.fields(data);
                 for (int i = 0; i < keys.length; i++)
-                    changes.push(new haxe.root.Array<object>(new object[] { keys[i], HaxeHelper.CopyObject(haxe.root.Reflect.field(data, (string)keys[i])) }));
+                    changes.push(new haxe.root.Array<object>(new object[] { keys[i], HaxeHelper.CopyObject(haxe.root.Reflect.field(data, (string)keys[i])),
+                        old == null ? null : HaxeHelper.CopyObject(haxe.root.Reflect.field(old, (string)keys[i])) }));
                 return DataStorage.record(new object[] { "changes", changes });
             }
             catch (Exception e)

@@ -1,5 +1,7 @@
 using System.Linq;
+using Guilds.Models;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
@@ -38,6 +40,38 @@ namespace AssemblyCSharp.Tests
             {
                 Assert.IsType<HabitatMapObjectModel>(Locator.GlobalModel.MapProxy.GetObjectModel(1));
                 Assert.Null(Locator.Container.Use<IMapView>().GetView(1));
+            }
+        }
+    
+
+        private static JObject WorldWithHabitat(int id)
+        {
+            return JObject.Parse("{map:{last_item_id:" + id + ", item_type_index:{island_1:{'1':true}, habitat_fire_1:{'" + id + "':true}}, archipelagos:{archipelago_1:{'1':true, '" + id + "':true}}, "
+                + "islands:{'1':{item_id:1, type_id:'island_1', state:{state_id:2}}}, items:{'" + id + "':{item_id:" + id + ", type_id:'habitat_fire_1', state:{state_id:1}, rotation:0, coords:{x:4, y:4}}}}}");
+        }
+
+        [Fact]
+        public void VisitingAnotherWorldShowsItsBuildingAndGoingHomeShowsTheOwnAgain()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = WorldWithHabitat(2);
+                game.Start();
+                game.Server.CreatePlayer().State = WorldWithHabitat(3);
+                IMapModel map = Locator.GlobalModel.MapProxy;
+                IMapView view = Locator.Container.Use<IMapView>();
+                Locator.Container.Use<ISwitchRoomController>().SwitchRoom(new UserId(game.Server.Players.Last().Uid));
+                Assert.True(EngineLoop.RunUntil(() => map.HasItem(3), 600), "the visit did not load");
+                Assert.IsType<HabitatMapObjectView>(view.GetView(3));
+                Assert.False(map.HasItem(2));
+                Assert.Null(view.GetView(2));
+                Assert.Equal(MapSocialState.FRIEND_MAP, Locator.Container.Use<ISocialManager>().MapState);
+
+                Locator.Container.Use<IScreenMapServices>().GoHome();
+                Assert.True(EngineLoop.RunUntil(() => map.HasItem(2), 600), "going home did not load");
+                Assert.IsType<HabitatMapObjectView>(view.GetView(2));
+                Assert.Null(view.GetView(3));
+                Assert.Equal(MapSocialState.LOCAL_MAP, Locator.Container.Use<ISocialManager>().MapState);
             }
         }
     }
