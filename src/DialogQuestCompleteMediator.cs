@@ -6,7 +6,7 @@ using Garsatia.Gui;
 using UnityEngine;
 
 [PlatformSpecificView(RunPlatform.All, typeof(DialogQuestCompleteMediator), "DialogQuestComplete")]
-public class DialogQuestCompleteMediator : View<ViewModelBase>
+public class DialogQuestCompleteMediator : View<DialogViewModel>
 {
     [SerializeField] private UILabel mTitle;
     [SerializeField] private UILabel mText;

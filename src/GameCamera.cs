@@ -1,7 +1,7 @@
 // Stand-in for the game's map camera service: the scene's main camera with its mover, sphere mover and arc mover, kept inside the world bounds.
 using UnityEngine;
 
-public class GameCamera : IGameCamera
+public class GameCamera : IGameCamera, ICameraPlaneMover
 {
     private IWorldBoundsModel mWorldBounds;
 
@@ -49,6 +49,11 @@ public class GameCamera : IGameCamera
 
     /// <summary>The plane mover that pans, zooms, turns and tilts the map.</summary>
     public CameraMover Mover { get; private set; }
+
+    public Vector3 LookToPoint
+    {
+        get { return Mover.LookPosition; }
+    }
 
     public SphereMover SphereMover { get; private set; }
 

@@ -664,7 +664,7 @@ public class Initializer
 		mObjectPreviewSettings = GetComponenetFromResources<DragonPreview>("ObjectPreviewSettings");
 
 		QuestHintPool _questHintPool = new QuestHintPool();
-		_questHintPool.SetContainer(Locator.Container);
+		Locator.Container.RegisterInstance<IQuestHintPool>(_questHintPool);
 		mQuestHintAction = new QuestHintAction(_questHintPool);
 		mTickController.RegisterTimeRanged(mDataCenter.Definitions.PacksDefinition.Packs.ToArray());
 		mTickController.RegisterTimeRanged(mDataCenter.Definitions.Events.Values.ToArray());

@@ -7,6 +7,8 @@ public class ToolBox : IToolBox
         IServiceContainer container = Locator.Container;
         if (!container.IsRegistred<IGameCamera>())
             container.RegisterInstance<IGameCamera>(gameCamera);
+        if (!container.IsRegistred<ICameraPlaneMover>())
+            container.RegisterInstance<ICameraPlaneMover>((ICameraPlaneMover)gameCamera);
         if (!container.IsRegistred<IMapObjectDragger>())
             container.RegisterInstance<IMapObjectDragger>(new MapObjectDragger(gameCamera));
         IMapObjectDragger dragger = container.Use<IMapObjectDragger>();

@@ -63,5 +63,62 @@ namespace AssemblyCSharp.Tests
                 Assert.Null(GUIManager.I.Dialog.Find<DialogFriendsMediator>());
             }
         }
+
+        /// <summary>A saved world with one map item (id 1) of the type given in the state given.</summary>
+        private static Boot GameWith(string typeId, int stateId)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = Newtonsoft.Json.Linq.JObject.Parse("{map:{last_item_id:1, item_type_index:{" + typeId + ":{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                + "items:{'1':{item_id:1, type_id:'" + typeId + "', state:{state_id:" + stateId + "}, rotation:0, coords:{x:10, y:12}}}}}");
+            game.Start();
+            GUIManager.I.Dialog.CloseAll();
+            return game;
+        }
+
+        [Fact]
+        public void AHintPointsTheCameraAtTheMapObjectAndOpensItsScreen()
+        {
+            using (GameWith("habitat_fire_1", 0))
+            {
+                IObjectView view = Locator.Container.Use<IMapView>().GetView(1);
+                Assert.True(Locator.Container.Use<INavigationService>().SelectObject(1));
+                Assert.IsType<ScreenHabitatMediator>(GUIManager.I.Screen.Current);
+                Vector3 look = Locator.Container.Use<ICameraPlaneMover>().LookToPoint;
+                Assert.True((look - view.GameInstance.transform.position).magnitude < 3, look.ToString());
+                Assert.False(Locator.Container.Use<INavigationService>().SelectInProgress);
+                System.Exception error = Assert.Throws<System.Exception>(() => Locator.Container.Use<IQuestHintPool>().Execute("x", null));
+                Assert.Equal("No hint action with name 'x'", error.Message);
+            }
+        }
+
+        [Fact]
+        public void AFinishedDragonQuestShowsTheQuestCompleteDialog()
+        {
+            using (GameWith("dragon_quest_1", 2))
+            {
+                ((IMapObjectView)Locator.Container.Use<IMapView>().GetView(1)).ShowScreen();
+                DialogQuestCompleteMediator dialog = GUIManager.I.Dialog.Find<DialogQuestCompleteMediator>();
+                Assert.Equal(Locale.Get("dragon_quest_1_name"), Field<UILabel>(dialog, "mTitle").text);
+                Assert.Equal(Locale.Get("dragon_quest_1_complete"), Field<UILabel>(dialog, "mText").text);
+                Field<UIButton>(dialog, "mOkButton").OnClick();
+                Assert.Null(GUIManager.I.Dialog.Find<DialogQuestCompleteMediator>());
+            }
+        }
+
+        [Fact]
+        public void TheDropEffectShowsTheRewardCountOverTheBuilding()
+        {
+            using (GameWith("habitat_fire_1", 1))
+            {
+                GameObject drop = new GameObject("drop");
+                drop.AddComponent<TextMesh>();
+                new GameObject("Icon").AddComponent<MeshRenderer>().transform.parent = drop.transform;
+                ResourceStorage.Instance.AddResources("drop", drop);
+                DropManager.Instance.ShowEffect(1, "drop", 1500, "game_balance");
+                EngineLoop.RunUntil(() => false, 30);
+                TextMesh text = GameObject.Find("drop(Clone)").GetComponent<TextMesh>();
+                Assert.Equal("+ 1,500", text.text);
+            }
+        }
     }
 }
