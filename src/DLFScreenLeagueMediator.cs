@@ -15,7 +15,11 @@ public class DLFScreenLeagueMediator : GuiMediatorBaseViewModel<DialogViewModel>
     public override void OnCreate()
     {
         base.OnCreate();
-        Use<IScreenMapServices>().SetScreenMap(this);
+        IScreenMapServices map = Use<IScreenMapServices>();
+        map.SetScreenMap(this);
+        // The map's dialogs (the battle team's preview) render through the map services' preview camera.
+        if (map.DragonPreviewCamera == null)
+            map.InitInMapScene();
         mEvents.Map(mCloseButton.onClick, OnClosePress);
     }
 

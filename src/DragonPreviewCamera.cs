@@ -1,6 +1,7 @@
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace
+[RequireComponent(typeof(Camera))]
 public class DragonPreviewCamera : MonoBehaviour
 {
     public Transform[] TeamPivots;

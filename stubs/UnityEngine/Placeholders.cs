@@ -9,8 +9,8 @@ namespace UnityEngine
 {
     internal static class Placeholders
     {
-        // How deep blank widgets may nest under a placeholder (a view, its sub-views, their widgets).
-        private const int MaxDepth = 3;
+        // How deep blank widgets may nest under a placeholder (a view, its sub-views, their rows, their widgets).
+        private const int MaxDepth = 4;
 
         // Each stored field of a game script that is still empty gets what a prefab would hold:
         // a blank child object (with the component), an empty string, array or list.

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using haxe.lang;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -10,8 +11,8 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class BattleTests
     {
-        private const string World = "{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:8}, "
-            + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8}}}, player:{battle_team:[5, 6], real_balance:3}}";
+        private const string World = "{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:8, state:{state_id:3}}, "
+            + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8, state:{state_id:3}}}}, player:{battle_team:[5, 6], real_balance:3}}";
 
         // The server keeps a world with a battle team; the game loads it as its init does.
         private static Boot GameWithTeam()
@@ -60,6 +61,30 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(GameScene.Main, Locator.Updater.CurrentScene);
                 Assert.True(EngineLoop.RunUntil(() => Locator.Core != game.Core && GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "the main screen did not come back");
             }
+        }
+
+        [Fact]
+        public void TheTeamChosenOnTheLeagueMapIsSavedAsTheBattleTeam()
+        {
+            using (GameWithTeam())
+            {
+                Locator.Container.Use<IScreenMapServices>().ShowLeague();
+                Assert.IsType<DLFScreenLeagueMediator>(GUIManager.I.Screen.Current);
+                DLFDialogSelectDragonsTeamMediator dialog = GUIManager.I.ShowDialog<DLFDialogSelectDragonsTeamMediator>();
+                dialog.Initialize();
+
+                // Dragon 5 is taken off the team by clicking its row; apply saves the rest.
+                DragonSelectionListElementMediator row = dialog.GetComponentsInChildren<DragonSelectionListElementMediator>(true).Single(r => r.Data != null && r.Data.Id == 5);
+                EventDelegate.Execute(Field<UIButton>(row, "mButton").onClick);
+                EventDelegate.Execute(Field<UIButton>(dialog, "mApplySelectedDragonsButton").onClick);
+                Assert.Equal(new[] { 6 }, Locator.GlobalModel.PlayerModel.BattleTeam);
+                Assert.Null(GUIManager.I.Dialog.Find<DLFDialogSelectDragonsTeamMediator>());
+            }
+        }
+
+        private static T Field<T>(object view, string name)
+        {
+            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
         }
     }
 }
