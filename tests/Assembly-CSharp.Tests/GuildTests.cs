@@ -4,27 +4,32 @@ using Guilds.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using ChatScreen = GuildChat.uGUI.ScreenGuildChatUguiView;
+using InfoPage = Garsatia.Gui.GuildInfoMediator;
+using TextMessage = Guilds.Models.Messages.Chat.TextMessage;
 
 namespace AssemblyCSharp.Tests
 {
     [Collection("SharedLogic")]
     public class GuildTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        private static void Click(UIButton button)
-        {
-            EventDelegate.Execute(button.onClick);
-        }
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        private static void Click(UIButton button) => EventDelegate.Execute(button.onClick);
+        private static Guild Mine => Locator.GlobalModel.Guild.CurrentGuild;
 
         /// <summary>Another world on the server holding an open guild "Knights" (g1) of two members.</summary>
-        private static void Knights(Boot game, int type = 0)
+        private static void Knights(Boot game) => game.Server.CreatePlayer().State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_type:0,"
+            + " minimum_entry_level:0, guild_members:{u1:{guild_role:'Head'}, u2:{guild_role:'GuildMember'}}}");
+
+        /// <summary>A game whose player is in "Knights" (g1) with the given role, beside the other members given.</summary>
+        private static Boot InKnights(string role, params string[] others)
         {
-            game.Server.CreatePlayer().State["guild"] = JObject.Parse("{\"guild_id\":\"g1\",\"name\":\"Knights\",\"level\":3,\"guild_type\":" + type
-                + ",\"minimum_entry_level\":0,\"guild_members\":{\"u1\":{\"guild_role\":\"Head\"},\"u2\":{\"guild_role\":\"GuildMember\"}}}");
+            Boot game = new Boot();
+            Server.ServerPlayer player = game.Server.Players.Single();
+            player.State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + player.Uid + "':{guild_role:'" + role + "'}"
+                + string.Concat(others.Select(o => ", " + o + ":{guild_role:'GuildMember'}")) + "}}");
+            game.Start();
+            return game;
         }
 
         /// <summary>The guilds dialog, as the guild house's button opens it, once the dialogs of the start are closed.</summary>
@@ -37,13 +42,37 @@ namespace AssemblyCSharp.Tests
             return dialog;
         }
 
+        private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
+        {
+            Click(dialog.CreateTab.Button);
+            GuildCreateMediator create = Field<GuildCreateMediator>(dialog, "_create");
+            Field<UIInput>(create, "_nameInput").value = name;
+            return create;
+        }
+
+        /// <summary>In "Knights" with the role given, the leave button of the guild page and the confirmation of the dialog it brings,
+        /// whose text is the one given; the player's guild after it.</summary>
+        private static Guild Leave(string text, string role, params string[] others)
+        {
+            using (InKnights(role, others))
+            {
+                InfoPage info = Field<InfoPage>(Open(), "_info");
+                Assert.True(EngineLoop.RunUntil(() => info.ViewModel.IsReady, 300));
+                Click(Field<UIButton>(info, "_leaveGuildButton"));
+                DialogYesNoMediator dialog = GUIManager.I.Dialog.Find<DialogYesNoMediator>();
+                Assert.Equal(Locale.Get(text), Field<UILabel>(dialog, "mTextLabel").text);
+                dialog.Confirm();
+                EngineLoop.RunFrames(2);
+                return Mine;
+            }
+        }
+
         [Fact]
         public void TheGuildsDialogOpensOnSearchAndAsksTheDirectory()
         {
             using (Boot game = new Boot())
             {
-                DialogGuildsMediator dialog = Open();
-                Assert.Equal(DialogGuildsViewModel.EContentCases.Join, dialog.ViewModel.ContentCases);
+                Assert.Equal(DialogGuildsViewModel.EContentCases.Join, Open().ViewModel.ContentCases);
                 Assert.True(EngineLoop.RunUntil(() => Locator.GlobalModel.Guild.GuildHouse.GuildSearchFinished, 300));
                 Assert.Contains(game.Server.Requests, r => r.Route == "app/guild_search");
             }
@@ -77,22 +106,14 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
-        {
-            Click(dialog.CreateTab.Button);
-            GuildCreateMediator create = Field<GuildCreateMediator>(dialog, "_create");
-            Field<UIInput>(create, "_nameInput").value = name;
-            return create;
-        }
-
         [Fact]
         public void WithoutTheCreationCostTheGuildIsRefused()
         {
-            using (Boot game = new Boot())
+            using (new Boot())
             {
                 Click(Field<UIButton>(CreatePage(Open(), "Dragons"), "_createButton"));
                 EngineLoop.RunFrames(2);
-                Assert.Null(Locator.GlobalModel.Guild.CurrentGuild);
+                Assert.Null(Mine);
                 Assert.IsType<DialogYesNoMediator>(GUIManager.I.Dialog.Current);
             }
         }
@@ -102,15 +123,14 @@ namespace AssemblyCSharp.Tests
         {
             using (Boot game = new Boot())
             {
-                game.Server.Players.Single().State["player"] = JObject.Parse("{\"game_balance\":1500}");
+                game.Server.Players.Single().State["player"] = JObject.Parse("{game_balance:1500}");
                 game.Start();
                 DialogGuildsMediator dialog = Open();
                 long gold = Locator.GlobalModel.PlayerModel.GameBalance;
                 Click(Field<UIButton>(CreatePage(dialog, "Dragons"), "_createButton"));
                 EngineLoop.RunFrames(2);
-                Guild guild = Locator.GlobalModel.Guild.CurrentGuild;
-                Assert.Equal("Dragons", guild.Name);
-                Assert.Equal(GuildRole.Head, guild.GuildMembers.Values.Single().GuildRole);
+                Assert.Equal("Dragons", Mine.Name);
+                Assert.Equal(GuildRole.Head, Mine.GuildMembers.Values.Single().GuildRole);
                 Assert.Equal(gold - 1000, Locator.GlobalModel.PlayerModel.GameBalance);
                 Assert.Equal(DialogGuildsViewModel.EContentCases.Info, dialog.ViewModel.ContentCases);
             }
@@ -128,11 +148,31 @@ namespace AssemblyCSharp.Tests
                 dialog.ViewModel.GuildInfo = house.GuildSearchResults.Values.Single();
                 dialog.ViewModel.ContentCases = DialogGuildsViewModel.EContentCases.SearchResult;
                 EngineLoop.RunFrames(2);
-                Click(Field<UIButton>(Field<Garsatia.Gui.GuildInfoMediator>(dialog, "_info"), "_editGuildButton"));
+                Click(Field<UIButton>(Field<InfoPage>(dialog, "_info"), "_editGuildButton"));
                 EngineLoop.RunFrames(5);
-                Guild guild = Locator.GlobalModel.Guild.CurrentGuild;
-                Assert.Equal("g1", guild.GuildId.ToString());
-                Assert.Equal(3, guild.GuildMembers.Count);
+                Assert.Equal("g1", Mine.GuildId.ToString());
+                Assert.Equal(3, Mine.GuildMembers.Count);
+            }
+        }
+
+        [Fact] public void AMemberLeavesTheGuildAfterTheConfirmation() => Assert.Null(Leave("sure_want_quit_guild", "GuildMember", "u1"));
+        [Fact] public void TheHeadAloneDisbandsTheGuild() => Assert.Null(Leave("sure_want_destroy_guild", "Head"));
+        [Fact] public void TheHeadOfAGuildWithMembersMayNotLeaveIt() => Assert.Equal(2, Leave("error_guild_is_not_empty_text", "Head", "u1").GuildMembers.Count);
+
+        [Fact]
+        public void AChatLineIsSentAsAGuildCommandAndShownInTheChat()
+        {
+            using (InKnights("GuildMember", "u1"))
+            {
+                Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
+                EngineLoop.RunFrames(2);
+                ChatScreen chat = (ChatScreen)GUIManager.I.Screen.Current;
+                Field<UIInput>(chat, "input").value = "Hello";
+                Field<UnityEngine.UI.Button>(chat, "btnSend").onClick.Invoke();
+                EngineLoop.RunFrames(2);
+                TextMessage line = (TextMessage)chat.ViewModel.Messages.Single();
+                Assert.Equal("Hello", line.Text);
+                Assert.Same(line, Locator.GlobalModel.Guild.Chat.ChatMessages.Values.Single());
             }
         }
     }
