@@ -173,6 +173,7 @@ namespace AssemblyCSharp.Tests
                 TextMessage line = (TextMessage)chat.ViewModel.Messages.Single();
                 Assert.Equal("Hello", line.Text);
                 Assert.Same(line, Locator.GlobalModel.Guild.Chat.ChatMessages.Values.Single());
+                Assert.Equal(1, Field<Transform>(chat, "content").childCount);
             }
         }
     }
