@@ -180,5 +180,27 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(10, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
+
+        [Fact]
+        public void ACropPlantedFromTheFarmScreenIsPaidForAndGrowsOnTheFarm()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:15, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{farm_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                    + "items:{'1':{item_id:1, type_id:'farm_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}}}}}");
+                game.Start();
+                ((IMapObjectView)MapView.GetView(1)).ShowScreen();
+                EngineLoop.RunFrame();
+                object screen = GUIManager.I.Screen.Current;
+                ((LabeledButton)screen.GetType().GetField("mPlantButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
+                var dialog = GUIManager.I.Dialog.Find<DialogCropSelectionMediator>();
+                EventDelegate.Execute(dialog.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "plant_crop_wheat").onClick);
+                var farm = (FarmMapObjectModel)Locator.GlobalModel.MapProxy.GetObjectModel(1);
+                Assert.NotEqual(0, farm.CropId);
+                Assert.False(farm.CropIsGrown);
+                Assert.Equal(5, Locator.GlobalModel.PlayerModel.GameBalance);
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("plant_crop")), 600));
+            }
+        }
     }
 }

@@ -58,6 +58,8 @@ namespace mimevel.core
 			this.registerFunction("event_manager_start_event", (object args) => global::haxe.root.globals.context.event_manager.startEvent(args));
 			this.registerFunction("event_manager_end_event", (object args) => global::haxe.root.globals.context.event_manager.endEvent(args));
 			this.registerFunction("event_manager_delete_expired_quests", (object args) => global::haxe.root.globals.context.quest.delete_all_expired(global::haxe.lang.Runtime.getField_f(args, "Time", 936769581, true)));
+			// plant_crop plants the crop type on the farm (args farm_id, type_id, time; DialogCropSelectionViewModel).
+			this.registerFunction("plant_crop", (object args) => global::haxe.root.globals.context.map.crops.plantCrop(((int) (global::haxe.lang.Runtime.getField_f(args, "farm_id", 1177429508, true)) ), global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "type_id", 2027188096, true)), global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
 			this.registerFunction("clean_claws", (object args) => global::haxe.root.globals.context.event_manager.cleanClaws(global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
 			
 			// The DLF commands keep the names the client sends.

@@ -14,7 +14,7 @@ namespace mimevel.modules
 		
 		
 		/// <summary>
-		/// Pays the crop's buy_cost and puts a new crop item, growing in its state 0, on the farm
+		/// Pays the crop's buy_cost and puts a new crop (map.crops.&lt;id&gt;), growing in its state 0, on the farm
 		/// (the farm's crop_id). A farm that already grows a crop throws farm_is_busy.
 		/// </summary>
 		public virtual int plantCrop(int farmId, string cropType, double time)
@@ -30,7 +30,7 @@ namespace mimevel.modules
 			global::haxe.root.globals.context.market.buy(cropType, cost, global::mimevel.modules._Reason.Reason_Impl_.CreateBuy(cropType), new global::haxe.lang.Null<bool>(true, true));
 			object state = global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(cropType, 0)) ), "state_id", ((double) (0) )});
 			object crop = global::mimevel.core.DataStorage.record(new object[]{"state", state, "type_id", cropType, "location_id", ((double) (farmId) )});
-			int cropId = global::haxe.root.globals.context.map.items.addItem(crop, null);
+			int cropId = global::haxe.root.globals.context.map.items.addItemAt("map.crops.", crop, null);
 			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(farm, ".crop_id"), cropId);
 			return cropId;
 		}

@@ -52,13 +52,24 @@ namespace mimevel.modules
 		/// </summary>
 		public virtual object getItem(int itemId)
 		{
-			object item = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), false);
+			object item = global::haxe.root.globals.context.storage.getProperty(this.itemPath(itemId), false);
 			if (( item == null ))
 			{
 				item = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat("map.dragons.", global::haxe.lang.Runtime.toString(itemId)), false);
 			}
 			
 			return item;
+		}
+		
+		
+		/// <summary>
+		/// Where the item's record is kept: map.crops.&lt;id&gt; for a crop (the client reads crops
+		/// there), map.items.&lt;id&gt; otherwise.
+		/// </summary>
+		public virtual string itemPath(int itemId)
+		{
+			string crop = global::haxe.lang.Runtime.concat("map.crops.", global::haxe.lang.Runtime.toString(itemId));
+			return ( global::haxe.root.globals.context.storage.has_property(crop) ? crop : global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)) );
 		}
 		
 		
@@ -77,7 +88,7 @@ namespace mimevel.modules
 		{
 			double length = ( duration.hasValue ? duration.@value : this.stateDuration(this.getItemType(itemId), stateId) );
 			object state = global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (length) ), "state_id", ((double) (stateId) )});
-			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state"), state);
+			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(this.itemPath(itemId), ".state"), state);
 		}
 		
 		
@@ -113,14 +124,14 @@ namespace mimevel.modules
 		/// </summary>
 		public virtual bool isStateFinished(int itemId, double time)
 		{
-			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state"), false);
+			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(this.itemPath(itemId), ".state"), false);
 			return ( ( state == null ) || ( time >= ( global::haxe.lang.Runtime.getField_f(state, "start_time", 150425674, true) + global::haxe.lang.Runtime.getField_f(state, "duration", 344854356, true) ) ) );
 		}
 		
 		
 		public virtual int stateId(int itemId)
 		{
-			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state.state_id"), false);
+			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(this.itemPath(itemId), ".state.state_id"), false);
 			return ( (state == null) ? 0 : global::haxe.lang.Runtime.toInt(state) );
 		}
 		

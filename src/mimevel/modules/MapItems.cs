@@ -45,10 +45,20 @@ namespace mimevel.modules
 		/// </summary>
 		public virtual int addItem(object item, string archipelagoId)
 		{
+			return this.addItemAt("map.items.", item, archipelagoId);
+		}
+		
+		
+		/// <summary>
+		/// addItem under another collection (map.crops. for a crop) sharing the ids and type index.
+		/// </summary>
+		public virtual int addItemAt(string collection, object item, string archipelagoId)
+		{
 			int id = ( ((int) (global::mimevel.modules.Player.amountAt("map.last_item_id")) ) + 1 );
 			global::mimevel.core.DataStorage storage = global::haxe.root.globals.context.storage;
 			id = global::System.Math.Max(id, ( global::mimevel.modules.MapItems.highestKey(storage.getProperty("map.items", false)) + 1 ));
 			id = global::System.Math.Max(id, ( global::mimevel.modules.MapItems.highestKey(storage.getProperty("map.dragons", false)) + 1 ));
+			id = global::System.Math.Max(id, ( global::mimevel.modules.MapItems.highestKey(storage.getProperty("map.crops", false)) + 1 ));
 			storage.set_property("map.last_item_id", id);
 			global::haxe.lang.Runtime.setField_f(item, "item_id", 1602280135, ((double) (id) ));
 			string typeId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(item, "type_id", 2027188096, true));
@@ -58,7 +68,7 @@ namespace mimevel.modules
 				storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.archipelagos.", archipelagoId), "."), global::haxe.lang.Runtime.toString(id)), true);
 			}
 			
-			storage.set_property(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(id)), item);
+			storage.set_property(global::haxe.lang.Runtime.concat(collection, global::haxe.lang.Runtime.toString(id)), item);
 			storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.item_type_index.", typeId), "."), global::haxe.lang.Runtime.toString(id)), true);
 			if (global::haxe.root.Reflect.hasField(item, "coords"))
 			{
@@ -70,14 +80,14 @@ namespace mimevel.modules
 		
 		
 		/// <summary>
-		/// Takes the item off the map: map.items, the type index and every archipelago list.
+		/// Takes the item off the map: map.items (map.crops for a crop), the type index and every archipelago list.
 		/// </summary>
 		public virtual void removeItem(int itemId)
 		{
 			global::mimevel.core.DataStorage storage = global::haxe.root.globals.context.storage;
 			string key = global::haxe.lang.Runtime.toString(itemId);
 			this.removeFromTypeIndex(itemId, global::haxe.root.globals.context.map.getItemType(itemId));
-			storage.set_property(global::haxe.lang.Runtime.concat("map.items.", key), null);
+			storage.set_property(global::haxe.root.globals.context.map.itemPath(itemId), null);
 			global::haxe.root.Array<object> archipelagos = global::haxe.root._DynamicMapBase.DynamicMapBase_Impl_.orderedKeys<object, object>(storage.getProperty("map.archipelagos", false));
 			int i = 0;
 			while (( i < archipelagos.length ))
