@@ -181,14 +181,21 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        /// <summary>A saved world with a built farm (item 1) and the crop record given (item 2), the player holding 15 gold.</summary>
+        private static Boot GameWithAFarm(string cropId, string crops)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:15, month_daily_rewards:{day:1}}, map:{last_item_id:2, item_type_index:{farm_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                + "items:{'1':{item_id:1, type_id:'farm_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}" + cropId + "}}, crops:{" + crops + "}}}");
+            game.Start();
+            return game;
+        }
+
         [Fact]
         public void ACropPlantedFromTheFarmScreenIsPaidForAndGrowsOnTheFarm()
         {
-            using (Boot game = new Boot())
+            using (Boot game = GameWithAFarm("", ""))
             {
-                game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:15, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{farm_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
-                    + "items:{'1':{item_id:1, type_id:'farm_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}}}}}");
-                game.Start();
                 ((IMapObjectView)MapView.GetView(1)).ShowScreen();
                 EngineLoop.RunFrame();
                 object screen = GUIManager.I.Screen.Current;
@@ -200,6 +207,23 @@ namespace AssemblyCSharp.Tests
                 Assert.False(farm.CropIsGrown);
                 Assert.Equal(5, Locator.GlobalModel.PlayerModel.GameBalance);
                 Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("plant_crop")), 600));
+            }
+        }
+
+        [Fact]
+        public void AGrownCropIsCollectedForItsFoodAndLeavesTheFarmFree()
+        {
+            using (GameWithAFarm(", crop_id:2", "'2':{item_id:2, type_id:'wheat', location_id:1, state:{state_id:0, start_time:0, duration:3600000}}"))
+            {
+                var farm = (FarmMapObjectModel)Locator.GlobalModel.MapProxy.GetObjectModel(1);
+                Assert.True(farm.CropIsGrown);
+                long food = Locator.GlobalModel.PlayerModel.Food;
+                Assert.False(Locator.SharedController.OnAction("plant_crop", new Dictionary<string, object> { { "farm_id", 1 }, { "type_id", "wheat" } }));
+                Assert.True(Locator.SharedController.OnAction("click", new Dictionary<string, object> { { "item_id", 1 } }));
+                Assert.Equal(0, farm.CropId);
+                Assert.Null(Locator.GlobalModel.ModelsPool.GetObjectModel(2));
+                Assert.Equal(food + 5, Locator.GlobalModel.PlayerModel.Food);
+                Assert.Equal(15, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
     }
