@@ -82,6 +82,25 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // No view asks for the tournament window (nothing sets a tournament OpenBattleSceneWindowType), so going
+        // home from the league map at home closes the map instead of reopening the tournament.
+        [Fact]
+        public void TheLeagueMapKeepsTheTournamentWindowShutAndGoingHomeClosesIt()
+        {
+            using (GameWithTeam())
+            {
+                IScreenMapServices map = Locator.Container.Use<IScreenMapServices>();
+                map.ShowLeague();
+                Assert.IsType<DLFScreenLeagueMediator>(GUIManager.I.Screen.Current);
+                Assert.False(Field<GameObject>(map.ScreenMap, "mTournamentWindow").activeSelf);
+                Assert.True(Field<GameObject>(map.ScreenMap, "mLeaguePanel").activeSelf);
+                Assert.False(map.NeedShowTournamentWindow);
+                map.GoHome();
+                Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                Assert.True(Locator.Container.Use<IGameStateService>().ScreenPlayerVisible);
+            }
+        }
+
         private static T Field<T>(object view, string name)
         {
             return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
