@@ -39,7 +39,7 @@ public abstract class AObjectModel : AContextEventHandler, IObjectModel
     public int ViewStateId { get { return mViewStateId < 0 ? StateId : mViewStateId; } }
     public TimeSpan TimeToNextState
     {
-        get { return StateExpiresDate == 0 ? TimeSpan.Zero : TimeSpan.FromSeconds(Math.Max(0, StateExpiresDate - Now)); }
+        get { return StateExpiresDate == 0 ? TimeSpan.Zero : TimeSpan.FromMilliseconds(Math.Max(0, StateExpiresDate - Now)); }
     }
     public TimeSpan WaitTime { get { return TimeToNextState; } }
     public int Cost { get { return BuyNextStateCost; } }
