@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Reflection;
 using Common.Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -101,6 +102,21 @@ namespace AssemblyCSharp.Tests
                 Assert.False(Game.Config.PaymentInProgress);
                 Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
                 Assert.DoesNotContain(game.Server.Requests, r => r.Route.Contains("pay"));
+            }
+        }
+
+        [Fact]
+        public void TappingABuiltHabitatEnoughTimesStartsTheClaw()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                    + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:3}, rotation:0, coords:{x:4, y:4}}}}}");
+                game.Start();
+                object habitat = Locator.Container.Use<IMapView>().GetView(1);
+                for (int i = 0; i < 3; i++)
+                    typeof(HabitatMapObjectView).GetMethod("ClickHandler", Field).Invoke(habitat, new object[] { null });
+                Assert.False(Locator.GlobalModel.Events.Claw.ClawUsed);
             }
         }
     }
