@@ -10,6 +10,6 @@ public class ClawDefinition : BaseDefinition
 
     public int MinClicks { get; private set; }
     public int MaxClicks { get; private set; }
-    /// <summary>How long a picked claw lasts, in seconds (claw_duration).</summary>
+    /// <summary>How long a picked claw lasts, in the clock's milliseconds like its pick time (claw_duration).</summary>
     public double ClawDuration { get; private set; }
 }

@@ -119,5 +119,20 @@ namespace AssemblyCSharp.Tests
                 Assert.False(Locator.GlobalModel.Events.Claw.ClawUsed);
             }
         }
+
+        [Fact]
+        public void WithAClawHeldTheRealsTabShowsTheClawBonusInPlaceOfTheBalances()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{month_daily_rewards:{day:1}}, events:{Claw:{ClawKind:'gold', ClawUsed:false, EventId:'claw', ClawFactor:2, "
+                    + "LifeTime:{CanExpire:true, CreationTime:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", Duration:3600000}}}}");
+                game.Start();
+                DialogMarketMediator shop = OpenShop();
+                Get<MarketBalanceMediator>(shop, "mRealBalance").mButton.OnClick();
+                Assert.True(Get<UnityEngine.Component>(shop, "mBonusPanel").gameObject.activeSelf);
+                Assert.False(Get<MarketBalanceMediator>(shop, "mGameBalance").gameObject.activeSelf);
+            }
+        }
     }
 }
