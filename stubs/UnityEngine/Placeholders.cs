@@ -22,13 +22,14 @@ namespace UnityEngine
                 {
                     if (!Cloner.Stored(f)) continue;
                     object value = f.GetValue(c);
+                    Component enclosing;
                     Type ft = f.FieldType;
                     if (value != null && !(value is Object && !(Object)value)) continue;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
                     else if (depth < MaxDepth && ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name, depth));
-                    else if (ft.Assembly != typeof(Object).Assembly && typeof(Component).IsAssignableFrom(ft) && Enclosing(c.gameObject, ft) != null) f.SetValue(c, Enclosing(c.gameObject, ft));
+                    else if (ft.Assembly != typeof(Object).Assembly && typeof(Component).IsAssignableFrom(ft) && (enclosing = Enclosing(c.gameObject, ft)) != null) f.SetValue(c, enclosing);
                     else if (depth < MaxDepth && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
                     {
                         GameObject child = Child(c.gameObject, f.Name, depth);
@@ -50,19 +51,22 @@ namespace UnityEngine
         // A placeholder holds the game script asked of it, as the missing prefab would have.
         internal static Component Script(GameObject go, Type type)
         {
-            if (go.mPlaceholderDepth < 0 || type.Assembly == typeof(Object).Assembly || !typeof(Component).IsAssignableFrom(type)
-                || type.IsAbstract || type.ContainsGenericParameters)
-                return null;
-            return go.AddComponent(type);
+            return go.mPlaceholderDepth >= 0 && IsGameScript(type) ? go.AddComponent(type) : null;
         }
 
         // ... a blank widget (not a prefab's root) the script asked of its children (a button's label), on a blank child ...
         internal static Component ChildScript(GameObject go, Type type)
         {
-            if (go.mPlaceholderDepth < 1 || go.mPlaceholderDepth >= MaxDepth || type.Assembly == typeof(Object).Assembly
-                || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.ContainsGenericParameters)
+            if (go.mPlaceholderDepth < 1 || go.mPlaceholderDepth >= MaxDepth || !IsGameScript(type))
                 return null;
             return Child(go, type.Name, go.mPlaceholderDepth).AddComponent(type);
+        }
+
+        // A script of the game's own that can be added (not the engine's, not abstract or open generic).
+        private static bool IsGameScript(Type type)
+        {
+            return type.Assembly != typeof(Object).Assembly && typeof(Component).IsAssignableFrom(type)
+                && !type.IsAbstract && !type.ContainsGenericParameters;
         }
 
         // ... and the named child asked of it (a blank one).
