@@ -40,6 +40,8 @@ namespace GuildChat.uGUI
             btnIncomingTab.onValueChanged.AddListener(on => { if (on) ViewModel.IncomingMode = true; });
         }
 
+        private static readonly System.Reflection.MethodInfo CreateViewMethod = typeof(IGuiManager).GetMethod("CreateView");
+
         private List<Message> Messages
         {
             get { return ViewModel.Messages; }
@@ -54,12 +56,12 @@ namespace GuildChat.uGUI
                     Type viewType = TypeMapAttribute.GetTypeByClass(message.GetType());
                     if (viewType == null)
                         continue;
-                    var view = (IView)typeof(IGuiManager).GetMethod("CreateView").MakeGenericMethod(viewType)
+                    var view = (IView)CreateViewMethod.MakeGenericMethod(viewType)
                         .Invoke(Use<IGuiManager>(), new object[] { content.gameObject, null, null });
                     viewType.GetProperty("Data").SetValue(view, message, null);
                     _messageViews.Add(view);
                 }
-                ViewModel.MarkShownRead();
+                ViewModel.MarkShownRead(value);
             }
         }
 

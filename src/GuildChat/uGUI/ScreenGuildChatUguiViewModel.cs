@@ -62,10 +62,10 @@ namespace GuildChat.uGUI
             Use<IGuildChatService>().SendPublicMessage(text);
         }
 
-        /// <summary>Marks the shown page read.</summary>
-        public void MarkShownRead()
+        /// <summary>Marks the shown page (the messages the view was given) read.</summary>
+        public void MarkShownRead(IEnumerable<Message> shown)
         {
-            Use<IChatCounterService>().SetReadedMessage(Messages.Select(m => m.Id.Value).ToList());
+            Use<IChatCounterService>().SetReadedMessage(shown.Select(m => m.Id.Value).ToList());
         }
 
         private void OnMessageArrived(Message message)
