@@ -118,7 +118,7 @@ public class DataCenter : ServiceBase, IDataCenter
     public IArchipelagoDefinition GetArchipelagForIsland(IIslandDefinition island)
     {
         foreach (ArchipelagoDefinition archipelago in _definitions.Archipelagos.Values)
-            if (archipelago.Islands.Contains(island.TypeId))
+            if (archipelago.Contains(island))
                 return archipelago;
         return null;
     }

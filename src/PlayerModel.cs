@@ -235,7 +235,8 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
 
     public bool CanBuy(GameCurrency cost)
     {
-        return cost.Names.All(name => cost.Get(name) <= PlayerValues.Get(name));
+        GameCurrency have = PlayerValues;
+        return cost.Names.All(name => cost.Get(name) <= have.Get(name));
     }
 
     public GameCurrency GetCostDifference(GameCurrency cost)

@@ -1,7 +1,5 @@
 // Stand-in for the game's user-event requests: the log sender and the authorizer (its session) the
 // statistics go out with, and the MD5 digest the event hashes use.
-using System.Security.Cryptography;
-using System.Text;
 
 public static class UserEventRequest
 {
@@ -17,12 +15,6 @@ public static class UserEventRequest
     /// <summary>The MD5 of the string's UTF-8 bytes, as 32 lower-case hex digits.</summary>
     public static string GetStringMd5(string value)
     {
-        using (MD5 md5 = MD5.Create())
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (byte b in md5.ComputeHash(Encoding.UTF8.GetBytes(value)))
-                sb.Append(b.ToString("x2"));
-            return sb.ToString();
-        }
+        return ToolHelper.Md5Hash(value);
     }
 }

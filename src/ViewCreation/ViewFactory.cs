@@ -2,6 +2,7 @@
 // loaded through ResourceStorage; a scenario has none), the view component on it, the container
 // and the view model - and tears it down again.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -97,7 +98,14 @@ namespace ViewCreation
         // A view opened by its abstract base (DialogMarketMediatorBase) is the one view of that kind, as its prefab holds it.
         private static Type Concrete(Type type)
         {
-            return type.IsAbstract ? type.Assembly.GetTypes().Single(t => !t.IsAbstract && type.IsAssignableFrom(t)) : type;
+            if (!type.IsAbstract)
+                return type;
+            Type concrete;
+            if (!sConcrete.TryGetValue(type, out concrete))
+                sConcrete[type] = concrete = type.Assembly.GetTypes().Single(t => !t.IsAbstract && type.IsAssignableFrom(t));
+            return concrete;
         }
+
+        private static readonly Dictionary<Type, Type> sConcrete = new Dictionary<Type, Type>();
     }
 }
