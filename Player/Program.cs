@@ -22,7 +22,7 @@ public static class Program
         JObject doc = JObject.Parse(config.text);
         Uri statusUrl = new Uri((string)doc["connections"][(string)doc["currentConnection"]]);
 
-        Server.GameServer server = new Server.GameServer(CdnFolder());
+        Server.GameServer server = new Server.GameServer(Server.GameServer.CheckoutCdnFolder());
         server.Start(statusUrl.IsLoopback ? statusUrl.Port : 0);
         Console.WriteLine("Server stand-in at " + server.StatusUrl + ", data in " + Application.persistentDataPath);
 
@@ -45,15 +45,6 @@ public static class Program
                                 : "Game not ready after " + MaxFrames + " frames.");
         server.Stop();
         return ready ? 0 : 2;
-    }
-
-    // The bundles the server stand-in's CDN serves: stubs/Server/cdn of the checkout.
-    private static string CdnFolder()
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-            if (Directory.Exists(Path.Combine(d.FullName, "stubs", "Server", "cdn")))
-                return Path.Combine(d.FullName, "stubs", "Server", "cdn");
-        return null;
     }
 
     // The scene wires each reference to an object of its own, as the serialized scene would.

@@ -573,21 +573,30 @@ namespace Server
         /// <summary>The first defs*.json or definitions*.json under the repo's Resources folder, else {}.</summary>
         private static JToken LoadDefinitions()
         {
+            string resources = InCheckout("Resources");
+            if (resources == null)
+                return new JObject();
+            string file = Directory.GetFiles(resources, "defs*.json", SearchOption.AllDirectories)
+                .Concat(Directory.GetFiles(resources, "definitions*.json", SearchOption.AllDirectories))
+                .FirstOrDefault();
+            return file != null ? JToken.Parse(File.ReadAllText(file)) : new JObject();
+        }
+
+        /// <summary>The bundles the CDN serves for the start and the tests: stubs/Server/cdn of the checkout.</summary>
+        public static string CheckoutCdnFolder()
+        {
+            return InCheckout(Path.Combine("stubs", "Server", "cdn"));
+        }
+
+        /// <summary>A folder of the checkout (the folder holding Game.sln above this program), or null.</summary>
+        private static string InCheckout(string folder)
+        {
             for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             {
-                if (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-                    continue;
-                string resources = Path.Combine(dir.FullName, "Resources");
-                if (!Directory.Exists(resources))
-                    break;
-                string file = Directory.GetFiles(resources, "defs*.json", SearchOption.AllDirectories)
-                    .Concat(Directory.GetFiles(resources, "definitions*.json", SearchOption.AllDirectories))
-                    .FirstOrDefault();
-                if (file != null)
-                    return JToken.Parse(File.ReadAllText(file));
-                break;
+                if (File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+                    return Directory.Exists(Path.Combine(dir.FullName, folder)) ? Path.Combine(dir.FullName, folder) : null;
             }
-            return new JObject();
+            return null;
         }
     }
 }

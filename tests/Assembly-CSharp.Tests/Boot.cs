@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -17,7 +16,7 @@ namespace AssemblyCSharp.Tests
         public Boot()
         {
             Assert.NotNull(Game.Config);
-            Server = new Server.GameServer(CdnFolder());
+            Server = new Server.GameServer(global::Server.GameServer.CheckoutCdnFolder());
             // A device with no stored session (IdStorage).
             PlayerPrefs.DeleteKey("LastId");
             PlayerPrefs.DeleteKey("authKeys");
@@ -57,14 +56,6 @@ namespace AssemblyCSharp.Tests
             Server.Stop();
             EngineLoop.Reset();
             StatusUrl.SetValue(Game.Config, mConfigStatusUrl);
-        }
-
-        private static string CdnFolder()
-        {
-            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-                if (Directory.Exists(Path.Combine(d.FullName, "stubs", "Server", "cdn")))
-                    return Path.Combine(d.FullName, "stubs", "Server", "cdn");
-            return null;
         }
     }
 }
