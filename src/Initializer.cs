@@ -695,10 +695,10 @@ public class Initializer
 			PlayerPreferences.LastSocialId = _currSocialId;
 		}
 
-		// Runs whenever IsAppStartedFirstTime is false or the social id changed.
+		// Runs at the app's first start or when the social id changed.
 		// CheckFirstTimeAppStart itself sets the flag to false. A changed id forces the labels to
 		// be rebuilt.
-		if (!PlayerPreferences.IsAppStartedFirstTime || _prevSocialId != _currSocialId)
+		if (PlayerPreferences.IsAppStartedFirstTime || _prevSocialId != _currSocialId)
 		{
 			CheckFirstTimeAppStart(_marketDataWrapper, _prevSocialId != _currSocialId);
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop item cell: the item's name, icon, price and "new" label, its buy and present buttons (disabled when the shop's filter refuses the item) and a blink that points it out.
+// Stand-in for the game's shop item cell: the item's name (an in-app item's amount), icon, price (an in-app item's store price) and "new" label, its buy and present buttons (disabled when the shop's filter refuses the item) and a blink that points it out.
 using System;
 using Common.Models;
 using UnityEngine;
@@ -61,9 +61,11 @@ public class MarketElementMediator : GuiMediatorBase, ICarouselItem<BaseDefiniti
 		_item = item;
 		_registrator.RegisterObject(item.TypeId, gameObject);
 		ObjectDefinition obj = item as ObjectDefinition;
-		mName.text = obj != null ? Locale.Instance.GetString(obj.Name) : item.TypeId;
+		MarketMobileItemDefinition inApp = item as MarketMobileItemDefinition;
+		mName.text = obj != null ? Locale.Instance.GetString(obj.Name) : inApp != null ? inApp.Amount.ToString() : item.TypeId;
 		GameCurrency price = obj != null ? mDataCenter.Definitions.GetMapItemBuyCost(item.TypeId).CostValue : GameCurrency.ZeroCost;
-		mPrice.text = price.RealBalance > 0 ? price.RealBalance.ToString() : price.GameBalance.ToString();
+		mPrice.text = inApp != null ? InAppPurchase.Instance.GetIAPPrice(mDataCenter.Definitions.ProductsTable[item.TypeId])
+			: price.RealBalance > 0 ? price.RealBalance.ToString() : price.GameBalance.ToString();
 		if (obj != null)
 			mIcon.mainTexture = _iconCache.Get(obj.IconId);
 		NGUITools.SetActive(mNewLabel, Use<IMarketNewLabelHandler>().ShouldAddNewLable(item));

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop contents (IMarketInitializer): the categories (Constants.MarketCategories and Treasures) with an "all" tab and, for eggs, one tab per element mask (for Treasures, one per currency by the item's filter), built from the definitions the shop lists; it also puts the shop's services in the container.
+// Stand-in for the game's shop contents (IMarketInitializer): the categories (Constants.MarketCategories and Treasures) with an "all" tab and, for eggs, one tab per element mask (for Treasures, one per currency by the item's filter), built from the definitions the shop lists and, in Treasures, the market's in-app items; it also puts the shop's services in the container.
 using System.Collections.Generic;
 using System.Linq;
 using Common.Models;
@@ -8,13 +8,18 @@ public class MarketInitializer : ServiceBase, IMarketInitializer
 	private static MarketInitializer _instance;
 
 	private IDataCenter _dataCenter;
+	private MarketCategoryData[] _data;
 
 	public static MarketInitializer Instance
 	{
 		get { return _instance ?? (_instance = new MarketInitializer()); }
 	}
 
-	public MarketCategoryData[] Data { get; private set; }
+	/// <summary>Built at the first read after Init, Clear or an override change (in-app amounts at the player's level then).</summary>
+	public MarketCategoryData[] Data
+	{
+		get { return _data ?? (_data = Build()); }
+	}
 
 	public void Init(IDataCenter dataCenter)
 	{
@@ -25,17 +30,17 @@ public class MarketInitializer : ServiceBase, IMarketInitializer
 #pragma warning restore 618
 		if (!container.IsRegistred<IMarketNewLabelHandler>())
 			container.RegisterType<IMarketNewLabelHandler, MarketNewLabelHandler>();
-		Build();
+		_data = null;
 	}
 
 	public void Clear()
 	{
-		Data = new MarketCategoryData[0];
+		_data = null;
 	}
 
 	public void UpdateMapOverrideItems()
 	{
-		Build();
+		_data = null;
 	}
 
 	/// <summary>Cheapest first (gems count above gold), then by type id; the order is changed in place.</summary>
@@ -67,14 +72,24 @@ public class MarketInitializer : ServiceBase, IMarketInitializer
 		return definition is ObjectDefinition ? _dataCenter.Definitions.GetMapItemBuyCost(definition.TypeId).CostValue : GameCurrency.ZeroCost;
 	}
 
-	private void Build()
+	// The market's in-app items whose product the store table holds, priced for the player's level.
+	private IEnumerable<BaseDefinition> InAppItems()
+	{
+		Definitions definitions = _dataCenter.Definitions;
+		return definitions.Market.Wealth.Values.Where(w => definitions.ProductsTable[w.TypeId] != null)
+			.Select(w => (BaseDefinition)new MarketMobileItemDefinition(null, w, 0, (DataCenter)_dataCenter));
+	}
+
+	private MarketCategoryData[] Build()
 	{
 		List<MarketCategoryData> categories = new List<MarketCategoryData>();
 		ObjectDefinition[] listed = _dataCenter.Definitions.Defs.OfType<ObjectDefinition>()
 			.Where(d => MarketHelper.CheckForShow(_dataCenter.PlayerModel, d)).ToArray();
 		foreach (string categoryId in Constants.MarketCategories.Concat(new[] { MarketCategories.Treasures }))
 		{
-			ObjectDefinition[] items = listed.Where(d => d.Category == categoryId).ToArray();
+			BaseDefinition[] items = listed.Where(d => d.Category == categoryId).ToArray<BaseDefinition>();
+			if (categoryId == MarketCategories.Treasures)
+				items = items.Concat(InAppItems()).ToArray();
 			List<MarketTabData> tabs = new List<MarketTabData> { new MarketTabData(MarketCategoriesFilters.All, items) };
 			if (categoryId == MarketCategories.Dragons)
 				foreach (IGrouping<int, DragonDefinition> element in items.OfType<DragonDefinition>().GroupBy(d => d.ElementTypes).OrderBy(g => g.Key))
@@ -84,6 +99,6 @@ public class MarketInitializer : ServiceBase, IMarketInitializer
 					tabs.Add(new MarketTabData(currency, items.Where(d => d.Filter == currency).ToArray()));
 			categories.Add(new MarketCategoryData(categoryId, tabs.ToArray()));
 		}
-		Data = categories.ToArray();
+		return categories.ToArray();
 	}
 }

@@ -1,12 +1,12 @@
-// Stand-in for the game's MarketItemDefinition: a shop entry bought with real money, whose reward grows with the player's level (reward_multiplier, one value a level).
+// Stand-in for the game's MarketItemDefinition: a shop entry bought with real money (market.wealth.<id>), whose reward per unit of price grows with the player's level (reward.USD, one value a level, the table the shared logic's payments fall back to).
 using System.Linq;
 
 public class MarketItemDefinition : BaseDefinition
 {
     public MarketItemDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        RewardMultiplier = hash.HasProperty("reward_multiplier")
-            ? hash["reward_multiplier"].ToList().Select(v => (float)v.AsNumber).ToArray()
+        RewardMultiplier = hash.HasProperty("reward")
+            ? hash["reward"]["USD"].ToList().Select(v => (float)v.AsNumber).ToArray()
             : new float[0];
     }
 

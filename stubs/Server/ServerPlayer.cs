@@ -18,7 +18,7 @@ namespace Server
         public string Uid { get; private set; }
         public string Key { get; private set; }
 
-        /// <summary>The world's state as the client last uploaded it (a new world holds only its first, built island).</summary>
+        /// <summary>The world's state as the client last uploaded it (a new world holds its player at level 1 and only its first, built island).</summary>
         public JObject State { get; set; }
 
         /// <summary>Linked accounts: link code (DEV, FB, GC, GGS, AMAZON) to the account id.</summary>
@@ -29,7 +29,7 @@ namespace Server
 
         private static JObject NewWorld()
         {
-            return JObject.Parse("{ map: { last_item_id: 1, islands: { '1': { item_id: 1, type_id: 'island_1', state: { state_id: 2 } } }, item_type_index: { island_1: { '1': true } } } }");
+            return JObject.Parse("{ player: { level: 1 }, map: { last_item_id: 1, islands: { '1': { item_id: 1, type_id: 'island_1', state: { state_id: 2 } } }, item_type_index: { island_1: { '1': true } } } }");
         }
 
         public string Token { get; set; }

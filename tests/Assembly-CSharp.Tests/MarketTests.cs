@@ -89,19 +89,61 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // 4.99 (the products table) x 100 (reward.USD at level 1) = 499, rounded up by the {max 1000, baze 50} step.
         [Fact]
-        public void AnUnpaidInAppPurchaseEndsWithoutGems()
+        public void TreasuresListTheInAppGoldAtItsStorePriceAndABuyLeftUnpaidGivesNothing()
         {
             using (Boot game = new Boot())
             {
                 bool finished = false;
-                IBuyWealth wealth = Locator.GlobalModel.BuyWealthHandler;
-                wealth.OnFinished += w => finished = true;
-                wealth.Buy("gold_1");
+                Locator.GlobalModel.BuyWealthHandler.OnFinished += w => finished = true;
+                MarketElementMediator gold = OpenCategory(OpenShop(), MarketCategories.Treasures).Single();
+                Assert.Equal("500", Get<UILabel>(gold, "mName").text);
+                Assert.Equal("4.99", Get<UILabel>(gold, "mPrice").text);
+
+                Get<UIButton>(gold, "mBuyButton").OnClick();
                 Assert.True(finished);
                 Assert.False(Game.Config.PaymentInProgress);
-                Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
                 Assert.DoesNotContain(game.Server.Requests, r => r.Route.Contains("pay"));
+            }
+        }
+
+        private static int NewCount(DialogMarketMediator shop, string categoryId)
+        {
+            return shop.GetComponentsInChildren<MarketCategoryMediator>(true).Single(c => c.CategoryId == categoryId).NewCounter;
+        }
+
+        // The app's first start at level 5 or below forgets the items seen.
+        [Fact]
+        public void TheShopCountsANewEggOnceAndSeeingItsCategoryClearsTheCount()
+        {
+            using (Boot game = new Boot())
+            {
+                PlayerPreferences.IsAppStartedFirstTime = true;
+                game.Start();
+                DialogMarketMediator shop = OpenShop();
+                Assert.Equal(1, NewCount(shop, MarketCategories.Dragons));
+                OpenCategory(shop, MarketCategories.Dragons);
+                Get<UIButton>(shop, "mBackButton").OnClick();
+                Assert.Equal(0, NewCount(shop, MarketCategories.Dragons));
+            }
+        }
+
+        [Fact]
+        public void AboveLevelFiveTheAppsFirstStartMarksTheListedItemsKnown()
+        {
+            using (Boot game = new Boot())
+            {
+                PlayerPreferences.IsAppStartedFirstTime = true;
+                game.Start();
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:6, month_daily_rewards:{day:1}}}");
+                PlayerPreferences.IsAppStartedFirstTime = true;
+                game.Start();
+                DialogMarketMediator shop = OpenShop();
+                Assert.Equal(0, NewCount(shop, MarketCategories.Dragons));
+                Assert.Equal(0, NewCount(shop, MarketCategories.Habitats));
+                Assert.False(PlayerPreferences.IsAppStartedFirstTime);
             }
         }
 
@@ -125,7 +167,7 @@ namespace AssemblyCSharp.Tests
         {
             using (Boot game = new Boot())
             {
-                game.Server.Players.Single().State = JObject.Parse("{player:{month_daily_rewards:{day:1}}, events:{Claw:{ClawKind:'gold', ClawUsed:false, EventId:'claw', ClawFactor:2, "
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:1, month_daily_rewards:{day:1}}, events:{Claw:{ClawKind:'gold', ClawUsed:false, EventId:'claw', ClawFactor:2, "
                     + "LifeTime:{CanExpire:true, CreationTime:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", Duration:3600000}}}}");
                 game.Start();
                 DialogMarketMediator shop = OpenShop();
