@@ -6,7 +6,7 @@ using Garsatia.Gui;
 using UnityEngine;
 
 [PlatformSpecificView(RunPlatform.All, typeof(DialogNewsMediator), "DialogNews")]
-public class DialogNewsMediator : View<ViewModelBase>
+public class DialogNewsMediator : View<DialogViewModel>
 {
     [SerializeField] private UILabel mTitle;
     [SerializeField] private UILabel mText;

@@ -59,9 +59,9 @@ public class EventButtonSource : BaseButtonSource
             }
             else
            {
-                // If the item is neither a creature nor an object, IconKey keeps its previous
-                // value.
-                BaseDefinition definition = Locator.Def.GetDefinition(mapItemId);
+                // If there is no item, or it is neither a creature nor an object, IconKey keeps its
+                // previous value.
+                BaseDefinition definition = mapItemId != null ? Locator.Def.GetDefinition(mapItemId) : null;
 
                 if (definition is DragonDefinition)
                 {

@@ -1,5 +1,7 @@
-// Stand-in for the game's main screen: the map's HUD with the shop and guild chat buttons; the
-// back key asks whether to leave the game.
+// Stand-in for the game's main screen: the map's HUD with the shop and guild chat buttons and the timed offer
+// buttons (claw, event, pack, island; one button a source, shown while its source is visible); the back key asks
+// whether to leave the game.
+using System.Collections.Generic;
 using Assets.Scripts.Common;
 using GuildChat.uGUI;
 using UnityEngine;
@@ -8,6 +10,9 @@ public class ScreenMainMediator : GuiMediatorBaseViewModel<DialogViewModel>
 {
     [SerializeField] private UIButton mMarketButton;
     [SerializeField] private LabeledButton mGuildChatButton;
+    [SerializeField] private UIGrid mTimedButtonsGrid;
+
+    private readonly List<ITimedButtonSource> _timedButtons = new List<ITimedButtonSource>();
 
     public override ViewType ViewType
     {
@@ -34,6 +39,39 @@ public class ScreenMainMediator : GuiMediatorBaseViewModel<DialogViewModel>
         MarketData = _marketData;
         mEvents.Map(mMarketButton.onClick, OnMarketClick);
         mEvents.Map(mGuildChatButton.Button.onClick, OnGuildChatClick);
+        AddTimedButton(new ClawButtonSource(_container.Use<IActiveEnentHolder>()));
+        AddTimedButton(new EventButtonSource());
+        AddTimedButton(new PackButtonSource());
+        AddTimedButton(new IslandButtonSource());
+    }
+
+    // The button is named after its source's class.
+    private void AddTimedButton(ITimedButtonSource source)
+    {
+        UIButton button = NGUITools.AddChild<UIButton>(mTimedButtonsGrid.gameObject);
+        button.name = source.GetType().Name;
+        EventDelegate.Add(button.onClick, source.OnClick);
+        source.PropertyChanged += (s, property) =>
+        {
+            if (property == "IsVisible")
+                NGUITools.SetActive(button.gameObject, s.IsVisible);
+        };
+        source.Update();
+        _timedButtons.Add(source);
+    }
+
+    public override void Update()
+    {
+        base.Update();
+        foreach (ITimedButtonSource source in _timedButtons)
+            source.Update();
+    }
+
+    protected override void OnDispose()
+    {
+        foreach (ITimedButtonSource source in _timedButtons)
+            source.Unsubscribe();
+        base.OnDispose();
     }
 
     private void OnMarketClick()

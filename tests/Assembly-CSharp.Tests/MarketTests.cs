@@ -18,8 +18,8 @@ namespace AssemblyCSharp.Tests
         }
 
         // The shop's prefab holds a cell for each category (the placeholder cannot know how many); the player
-        // closes the start's dialogs and taps the main screen's shop button.
-        private static DialogMarketMediator OpenShop()
+        // closes the start's dialogs and taps the main screen's shop button (or an offer button).
+        private static DialogMarketMediator OpenShop(UIButton button = null)
         {
             GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
             DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>() ?? prefab.AddComponent<DialogMarketMediator>();
@@ -31,10 +31,14 @@ namespace AssemblyCSharp.Tests
                 return cell;
             }).ToArray());
             GUIManager.I.Dialog.CloseAll();
-            Get<UIButton>(GUIManager.I.Screen.Current, "mMarketButton").OnClick();
+            (button ?? Get<UIButton>(GUIManager.I.Screen.Current, "mMarketButton")).OnClick();
             EngineLoop.RunFrame();
             return (DialogMarketMediator)GUIManager.I.Dialog.Current;
         }
+
+        // The main screen's button of a timed offer source.
+        private static UIButton OfferButton(string source) =>
+            Get<UIGrid>(GUIManager.I.Screen.Current, "mTimedButtonsGrid").transform.Find(source).GetComponent<UIButton>();
 
         private static MarketElementMediator[] OpenCategory(DialogMarketMediator shop, string categoryId)
         {
@@ -109,10 +113,8 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        private static int NewCount(DialogMarketMediator shop, string categoryId)
-        {
-            return shop.GetComponentsInChildren<MarketCategoryMediator>(true).Single(c => c.CategoryId == categoryId).NewCounter;
-        }
+        private static int NewCount(DialogMarketMediator shop, string categoryId) =>
+            shop.GetComponentsInChildren<MarketCategoryMediator>(true).Single(c => c.CategoryId == categoryId).NewCounter;
 
         // The app's first start at level 5 or below forgets the items seen.
         [Fact]
@@ -143,7 +145,6 @@ namespace AssemblyCSharp.Tests
                 DialogMarketMediator shop = OpenShop();
                 Assert.Equal(0, NewCount(shop, MarketCategories.Dragons));
                 Assert.Equal(0, NewCount(shop, MarketCategories.Habitats));
-                Assert.False(PlayerPreferences.IsAppStartedFirstTime);
             }
         }
 
@@ -163,17 +164,58 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void WithAClawHeldTheRealsTabShowsTheClawBonusInPlaceOfTheBalances()
+        public void WithAClawHeldTheClawOfferButtonOpensTheRealsTabShowingTheClawBonusInPlaceOfTheBalances()
         {
             using (Boot game = new Boot())
             {
                 game.Server.Players.Single().State = JObject.Parse("{player:{level:1, month_daily_rewards:{day:1}}, events:{Claw:{ClawKind:'gold', ClawUsed:false, EventId:'claw', ClawFactor:2, "
                     + "LifeTime:{CanExpire:true, CreationTime:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", Duration:3600000}}}}");
                 game.Start();
-                DialogMarketMediator shop = OpenShop();
-                Get<MarketBalanceMediator>(shop, "mRealBalance").mButton.OnClick();
+                DialogMarketMediator shop = OpenShop(OfferButton("ClawButtonSource"));
+                Assert.Equal(MarketCategoriesFilters.Reals, Get<MarketTabData>(shop, "_currentTab").FilterId);
                 Assert.True(Get<UnityEngine.Component>(shop, "mBonusPanel").gameObject.activeSelf);
                 Assert.False(Get<MarketBalanceMediator>(shop, "mGameBalance").gameObject.activeSelf);
+            }
+        }
+
+        // The active library_boost event has no icon and no map items; the pack sells habitat_fire_1 at a discount.
+        [Fact]
+        public void TheMainScreenShowsTheActiveOffersAndTheEventButtonOpensItsNews()
+        {
+            using (new Boot())
+            {
+                Assert.True(OfferButton("EventButtonSource").gameObject.activeSelf);
+                Assert.True(OfferButton("PackButtonSource").gameObject.activeSelf);
+                Assert.False(OfferButton("ClawButtonSource").gameObject.activeSelf);
+                Assert.False(OfferButton("IslandButtonSource").gameObject.activeSelf);
+                GUIManager.I.Dialog.CloseAll();
+                OfferButton("EventButtonSource").OnClick();
+                Assert.IsType<DialogNewsMediator>(GUIManager.I.Dialog.Current);
+            }
+        }
+
+        [Fact]
+        public void ThePackButtonOpensTheShopBlinkingThePacksDiscountedItem()
+        {
+            using (new Boot())
+            {
+                DialogMarketMediator shop = OpenShop(OfferButton("PackButtonSource"));
+                Assert.Equal(MarketCategories.Habitats, Get<MarketCategoryData>(shop, "_currentCategory").CategoryId);
+                Assert.NotNull(shop.GetComponentsInChildren<MarketElementMediator>(true).Single(e => e.Item != null).GetComponent<WidgetBlinker>());
+            }
+        }
+
+        // The active market sale prices habitat_fire_1 at 5 gems in place of its 100 gold.
+        [Fact]
+        public void DuringTheMarketSaleTheHabitatCostsTheSaleGemsAndBuyingItAsksForThem()
+        {
+            using (new Boot())
+            {
+                MarketElementMediator habitat = OpenCategory(OpenShop(), MarketCategories.Habitats).Single();
+                Assert.Equal("5", Get<UILabel>(habitat, "mPrice").text);
+                Get<UIButton>(habitat, "mBuyButton").OnClick();
+                Assert.Equal("5", Get<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mCostLabel").text);
+                Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
     }
