@@ -141,16 +141,21 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
         }
     }
 
+    /// <summary>The friend whose map is shown (the social manager's map owner).</summary>
     public FriendInfo CurrentFriendInfo
     {
         get
         {
-            UserId friend = Locator.VisitUserHybridId;
-            FriendInfo info;
-            if (!FriendInfos.TryGetValue(friend, out info))
-                FriendInfos[friend] = info = new FriendInfo(friend);
-            return info;
+            return Friend(Use<ISocialManager>().MapOwnerId);
         }
+    }
+
+    private FriendInfo Friend(UserId friend)
+    {
+        FriendInfo info;
+        if (!FriendInfos.TryGetValue(friend, out info))
+            FriendInfos[friend] = info = new FriendInfo(friend);
+        return info;
     }
 
     public int TotalGiftsRemaining
@@ -318,6 +323,11 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
                 break;
             case "gift_for_review": GiftForReview.Update(value != null && value.HasProperty("current") ? value["current"] : null); break;
             case "month_daily_rewards": MonthDailyRewardModel.Update(value); break;
+            case "friend_help":
+                if (value != null && value.IsObject)
+                    foreach (string friend in value.GetPropertyNames())
+                        Friend(new UserId(friend)).Help.Update(value[friend]);
+                break;
             case "last_seen_banner_timestamp":
             case "last_time_news_seen":
                 if (OnNewsTimestampChanged != null)

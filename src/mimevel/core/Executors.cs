@@ -60,6 +60,9 @@ namespace mimevel.core
 			this.registerFunction("event_manager_delete_expired_quests", (object args) => global::haxe.root.globals.context.quest.delete_all_expired(global::haxe.lang.Runtime.getField_f(args, "Time", 936769581, true)));
 			// plant_crop plants the crop type on the farm (args farm_id, type_id, time; DialogCropSelectionViewModel).
 			this.registerFunction("plant_crop", (object args) => global::haxe.root.globals.context.map.crops.plantCrop(((int) (global::haxe.lang.Runtime.getField_f(args, "farm_id", 1177429508, true)) ), global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "type_id", 2027188096, true)), global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
+			// set_friend_help keeps the habitats chosen on a friend's map for the player to help with
+			// (args friend_id, items; SharedController.CreateSuns) under player.friend_help.<friend_id>.
+			this.registerFunction("set_friend_help", (object args) => global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat("player.friend_help.", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "friend_id", global::haxe.lang.FieldLookup.hash("friend_id"), true))), global::haxe.lang.Runtime.getField(args, "items", global::haxe.lang.FieldLookup.hash("items"), true)));
 			this.registerFunction("clean_claws", (object args) => global::haxe.root.globals.context.event_manager.cleanClaws(global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
 			
 			// The DLF commands keep the names the client sends.
