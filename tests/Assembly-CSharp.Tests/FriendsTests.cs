@@ -41,5 +41,37 @@ namespace AssemblyCSharp.Tests
                 Assert.True(habitat.CanHelpFriend);
             }
         }
+
+        [Fact]
+        public void TheChatMessageMenuMutesTheSenderAfterTheConfirmationAndThenUnmutesAtOnce()
+        {
+            using (Boot game = new Boot())
+            {
+                Server.ServerPlayer me = game.Server.Players.Single();
+                me.State["guild"] = Newtonsoft.Json.Linq.JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + me.Uid + "':{guild_role:'GuildMember'}, u1:{guild_role:'Head'}}, "
+                    + "chat:{messages:{'1':{'$metaType':'TextMessage', id:1, lifetime:{creation_time:0, can_expire:false, duration:0}, sender:'u1', text:'Hi'}}}}");
+                game.Start();
+                GUIManager.I.Dialog.CloseAll();
+                EventDelegate.Execute(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button.onClick);
+                EngineLoop.RunFrames(2);
+                Guilds.TextMessageView line = (Guilds.TextMessageView)Object.FindObjectOfType(typeof(Guilds.TextMessageView));
+                Field<UnityEngine.UI.Button>(line, "contextMenuButton").onClick.Invoke();
+                EngineLoop.RunFrames(2);
+                MessageContextMenuView menu = GUIManager.I.Dialog.Find<MessageContextMenuView>();
+                Assert.Equal(Locale.Get("mute"), menu.LabelButtonMute);
+                Field<UnityEngine.UI.Button>(menu, "btnMute").onClick.Invoke();
+                EngineLoop.RunFrames(2);
+                Field<UIButton>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mYesButton").OnClick();
+                EngineLoop.RunFrames(2);
+                Assert.True(Locator.GlobalModel.Guild.Local.BlackList.Muted.ContainsKey(new Guilds.Models.UserId("u1")));
+                Field<UnityEngine.UI.Button>(line, "contextMenuButton").onClick.Invoke();
+                EngineLoop.RunFrames(2);
+                menu = GUIManager.I.Dialog.Find<MessageContextMenuView>();
+                Assert.Equal(Locale.Get("unmute"), menu.LabelButtonMute);
+                Field<UnityEngine.UI.Button>(menu, "btnMute").onClick.Invoke();
+                Assert.Null(GUIManager.I.Dialog.Find<DialogYesNoMediator>());
+                Assert.False(Locator.GlobalModel.Guild.Local.BlackList.Muted.ContainsKey(new Guilds.Models.UserId("u1")));
+            }
+        }
     }
 }
