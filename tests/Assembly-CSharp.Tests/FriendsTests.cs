@@ -39,6 +39,9 @@ namespace AssemblyCSharp.Tests
                 HabitatMapObjectView habitat = (HabitatMapObjectView)Locator.Container.Use<IMapView>().GetView(3);
                 Assert.Equal(new[] { 3 }, Locator.GlobalModel.PlayerModel.GetFriendInfo(new Guilds.Models.UserId(friend.Uid)).Help.HabitatIds);
                 Assert.True(habitat.CanHelpFriend);
+                // Home again: the social manager outlives the game (one per process).
+                Locator.Container.Use<IScreenMapServices>().GoHome();
+                Assert.True(EngineLoop.RunUntil(() => Locator.Container.Use<ISocialManager>().IsAtHome, 600));
             }
         }
 
