@@ -1,8 +1,10 @@
-// Stand-in for the game's tournament dialog: hands itself to the tabs it holds, and closes on the
-// back button.
+// Stand-in for the game's tournament dialog: hands itself to the tabs it holds, shows the tournament's
+// status tab, and closes on the back button.
+using UnityEngine;
 
-public class DLFDialogTournamentMediator : GuiMediatorBase
+public class DLFDialogTournamentMediator : GuiMediatorBaseViewModel<DialogViewModel>
 {
+    [SerializeField] private DLFTournamentTabElementMediator mStatusTab;
     private IDLFTournamentTabBase[] mTabs = new IDLFTournamentTabBase[0];
 
     public override ViewType ViewType
@@ -18,6 +20,7 @@ public class DLFDialogTournamentMediator : GuiMediatorBase
         {
             tab.Init(this);
         }
+        mStatusTab.Refresh();
     }
 
     public bool BackButtonListening()

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFScreenLeagueMediator: the league map screen, with its league panel and tournament window; closing it leaves the map (IScreenMapServices.CloseMap).
+// Stand-in for the game's DLFScreenLeagueMediator: the league map screen, with its league panel and tournament window (the tournament dialog); closing it leaves the map (IScreenMapServices.CloseMap).
 using UnityEngine;
 
 public class DLFScreenLeagueMediator : GuiMediatorBaseViewModel<DialogViewModel>
@@ -32,6 +32,7 @@ public class DLFScreenLeagueMediator : GuiMediatorBaseViewModel<DialogViewModel>
     public void OpenTournamentWindow()
     {
         NGUITools.SetActive(mTournamentWindow, true);
+        Use<IGuiManager>().ShowDialog<DLFDialogTournamentMediator>();
     }
 
     public void OnClosePress()

@@ -21,6 +21,31 @@ public class DLFTournamentConfig
 
     public List<DLFTournamentReward> Rewards { get; private set; }
 
+    /// <summary>
+    /// Reads the tournament the server holds (player.tournament.config: start_date and duration in ms,
+    /// win_streak_period in ms, power_attack_modificator, rewards); the attack costs are the battle
+    /// settings' (dlf_common normal_attack_energy_cost / power_attack_energy_cost), which the shared logic charges.
+    /// </summary>
+    public static DLFTournamentConfig Parse(AJSValue value, AJSValue common)
+    {
+        DLFTournamentConfig config = new DLFTournamentConfig();
+        config.TournamentStartDateMS = (long)Number(value, "start_date", 0);
+        config.TournamentDurationMS = (long)Number(value, "duration", 0);
+        config.WinStreakPeriodMS = (long)Number(value, "win_streak_period", 0);
+        config.PowerAttackModificator = Number(value, "power_attack_modificator", 1);
+        config.NormalAttackEnergyCost = (int)Number(common, "normal_attack_energy_cost", 1);
+        config.PowerAttackEnergyCost = (int)Number(common, "power_attack_energy_cost", 2);
+        if (value != null && value.HasProperty("rewards"))
+            foreach (AJSValue reward in value["rewards"].ToList())
+                config.Rewards.Add(DLFTournamentReward.Parse(reward));
+        return config;
+    }
+
+    private static double Number(AJSValue value, string name, double def)
+    {
+        return value != null && value.HasProperty(name) && !value[name].IsNull ? value[name].AsNumber : def;
+    }
+
     /// <summary>The lowest step of the kind not yet reached by count; null when all are reached.</summary>
     public DLFTournamentReward GetNextReward(EDLFTournamentRewardType type, long count)
     {

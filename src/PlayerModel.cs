@@ -1,5 +1,5 @@
 // Stand-in for the game's PlayerModel: mirror of the storage's "player" (balances, level, resources, battle team,
-// league, battle, energy, item storage, gift for review, month rewards) as the commands change it, with its events.
+// league, tournament, battle, energy, item storage, gift for review, month rewards) as the commands change it, with its events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -311,6 +311,11 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
                 Raise(key == "energy" ? PlayerEventType.ENERGY : PlayerEventType.MAX_ENERGY);
                 break;
             case "battle_team": UpdateBattleTeam(); break;
+            case "tournament":
+                Tournament = value == null || value.IsNull ? null : new DLFTournament(
+                    DLFTournamentConfig.Parse(value.HasProperty("config") ? value["config"] : null, Use<IDataCenter>().Definitions.DLFCommonDefinition.Settings),
+                    DLFTournamentModel.Parse(value));
+                break;
             case "item_storage":
                 StorageItems = value != null && value.HasProperty("items") && value["items"].IsObject
                     ? value["items"].GetPropertyNames().Select(id => new DeferredItem(int.Parse(id), value["items"][id])).ToList()
@@ -346,6 +351,7 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
     {
         _state = Helper.JSON.ToValue("{}");
         BattleTeam = new List<int>();
+        Tournament = null;
         StorageItems = new List<DeferredItem>();
         SentGifts.Clear();
         FriendInfos.Clear();
