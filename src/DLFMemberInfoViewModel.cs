@@ -11,8 +11,6 @@ public class DLFMemberInfoViewModel : ViewModelBase
         GoHome
     }
 
-    private DropDownGuildScenarioViewModel mDropDown;
-
     public DLFMemberInfoViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory)
     {
     }
@@ -48,33 +46,35 @@ public class DLFMemberInfoViewModel : ViewModelBase
     {
         PlayerModel = null;
         EnemyModel = null;
-        mDropDown = null;
     }
 
     /// <summary>A member's popup offers the fight and a visit; the player's own, going home.</summary>
     public DropDownGuildScenarioViewModel CreateDropDownScenarioViewModel()
     {
-        mDropDown = new DropDownGuildScenarioViewModel(ScreenName.League, _container, _viewModelFactory);
+        var dropDown = new DropDownGuildScenarioViewModel(ScreenName.League, _container, _viewModelFactory);
         var buttons = new List<DropDownValue>();
         if (EnemyModel != null)
             buttons.Add(new DropDownValue((int)Buttons.Fight, "fight", type: typeof(Buttons)));
         else
             buttons.Add(new DropDownValue((int)Buttons.GoHome, "go_home", type: typeof(Buttons)));
-        mDropDown.Initialize(buttons, null, DropDownSide.Right, ArrowAlign.Middle);
+        dropDown.Initialize(buttons, null, DropDownSide.Right, ArrowAlign.Middle);
         if (EnemyModel != null)
         {
-            mDropDown.HybridId = EnemyModel.Id;
-            mDropDown.UserName = EnemyModel.Name;
-            mDropDown.GuildInfo = EnemyModel.Guild;
-            mDropDown.AddStandartButtons(DropDownGuildScenarioViewModel.StandartButton.Visit);
+            dropDown.HybridId = EnemyModel.Id;
+            dropDown.UserName = EnemyModel.Name;
+            dropDown.GuildInfo = EnemyModel.Guild;
+            dropDown.AddStandartButtons(DropDownGuildScenarioViewModel.StandartButton.Visit);
         }
-        return mDropDown;
+        return dropDown;
     }
 
-    /// <summary>Visits the member the drop-down was made for.</summary>
+    /// <summary>
+    /// The popup's part of a visit picked in its drop-down: none. The drop-down's scenario
+    /// (DropDownGuildsScenario) has already made the visit through its standard actions before it
+    /// hands the result to the popup, which has cleared this view model by then.
+    /// </summary>
     public void Visit()
     {
-        mDropDown.UseStandartActions(DropDownGuildScenarioViewModel.StandartButton.Visit);
     }
 
     public void GoHome()

@@ -55,6 +55,73 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        private const string League = "level:4, league:{stage:1, enemies:{e1:{id:'league_1_0', name:'Rival', level:3, beaten:false, team:[]}}}";
+
+        // Nothing in this version opens a member's popup: the test shows it over an island as the league map would,
+        // the island 40 up on a map scaled by 2.
+        private static DLFMemberInfoMediator Popup(DLFEnemyModel enemy)
+        {
+            Locator.Container.Use<IScreenMapServices>().ShowLeague();
+            GameObject map = new GameObject("Map");
+            map.transform.localScale = new Vector3(2, 2, 1);
+            DLFLeagueIslandMediator island = GUIManager.I.CreateView<DLFLeagueIslandMediator>(new GameObject("Islands"));
+            island.transform.parent.parent = map.transform;
+            island.transform.localPosition = new Vector3(10, 40, 0);
+            island.ViewModel.Enemy = enemy;
+            island.ViewModel.Player = Locator.Player;
+            DLFMemberInfoMediator popup = GUIManager.I.CreateView<DLFMemberInfoMediator>();
+            if (enemy != null)
+                popup.Refresh(enemy, island.transform, island);
+            else
+                popup.Refresh(Locator.Player, island.transform, island);
+            return popup;
+        }
+
+        private static void Pick(int button)
+        {
+            ColoredButton[] buttons = ((DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator))).GetComponentsInChildren<ColoredButton>(true);
+            EventDelegate.Execute(buttons[button].onClick);
+            EngineLoop.RunFrame();
+        }
+
+        [Fact]
+        public void AMembersPopupSitsUnderTheTopEdgeAndItsFightButtonPicksACustomBattleWithHim()
+        {
+            using (GameWith(League))
+            {
+                DLFEnemyModel enemy = Locator.Player.League.Enemies.Single();
+                DLFMemberInfoMediator popup = Popup(enemy);
+                Assert.Equal(new Vector3(20, 120, 0), popup.transform.localPosition);
+                Assert.Equal("3", Field<UILabel>(popup, "mLevelLable").text);
+                string fought = null;
+                popup.OnFightSelected += (type, info) => fought = type + " " + info.Id;
+                Pick(0);
+                Assert.Equal("custom_battle league_1_0", fought);
+                Assert.False(popup.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void VisitingAMemberFromHisPopupLeavesTheMapForHisWorldOnce()
+        {
+            using (Boot game = GameWith(League))
+            {
+                Popup(Locator.Player.League.Enemies.Single());
+                try
+                {
+                    Pick(1);
+                    Assert.Equal("league_1_0", Locator.VisitUserHybridId.ToString());
+                    Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                    EngineLoop.RunUntil(() => false, 120);
+                    Assert.Single(game.Server.Requests, r => r.Route == "app/switch");
+                }
+                finally
+                {
+                    Locator.VisitUserHybridId = default(Guilds.Models.UserId);
+                }
+            }
+        }
+
         // Nothing in this version shows a reward step's rewards: the test calls SetRewards as its caller would,
         // with the layouts the prefab holds (one pivot set per DLFRewardsCountType).
         [Fact]
