@@ -21,10 +21,7 @@ namespace AssemblyCSharp.Tests
             return game;
         }
 
-        private static T Field<T>(object view, string name)
-        {
-            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-        }
+        private static T Field<T>(object view, string name) => (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
 
         [Fact]
         public void TheTournamentMapShowsTheStatusTabWithTheBarTowardTheNextReward()
@@ -68,12 +65,8 @@ namespace AssemblyCSharp.Tests
             island.transform.parent.parent = map.transform;
             island.transform.localPosition = new Vector3(10, 40, 0);
             island.ViewModel.Enemy = enemy;
-            island.ViewModel.Player = Locator.Player;
             DLFMemberInfoMediator popup = GUIManager.I.CreateView<DLFMemberInfoMediator>();
-            if (enemy != null)
-                popup.Refresh(enemy, island.transform, island);
-            else
-                popup.Refresh(Locator.Player, island.transform, island);
+            popup.Refresh(enemy, island.transform, island);
             return popup;
         }
 
