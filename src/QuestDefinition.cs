@@ -4,7 +4,7 @@ public class QuestDefinition : BaseDefinition
     public QuestDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
         View = hash["view"];
-        Reward = hash.HasProperty("reward") ? generator.GenerateDefinition<RewardDefinition>(typeId, hash["reward"]) : null;
+        Reward = hash.HasProperty("rewards") ? generator.GenerateDefinition<RewardDefinition>(typeId, hash["rewards"]) : null;
     }
 
     public AJSValue View { get; private set; }

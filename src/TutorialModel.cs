@@ -7,6 +7,8 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
     private bool _completed;
     private bool _done;
     private bool _started;
+    private bool _completePending;
+    private ISharedController _sharedController;
 
     public TutorialModel(IServiceContainer container) : base(container)
     {
@@ -41,8 +43,18 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
         }
         bool wasInTutorial = InTutorial;
         InTutorial = !_completed && !_done;
+        // The quest is finished inside a command, and the completion runs commands of its own
+        // (the day's reward): it waits until that command is processed.
         if (wasInTutorial && !InTutorial && _started)
-            TutorialHelper.Complete();
+            _completePending = true;
+    }
+
+    private void OnEventProcessingComplete(string name, System.Collections.Generic.Dictionary<string, object> parameters)
+    {
+        if (!_completePending)
+            return;
+        _completePending = false;
+        TutorialHelper.Complete();
     }
 
     /// <summary>The boot's environment of the tutorial; the views reach it as a service too.</summary>
@@ -51,6 +63,8 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
     public void SetData(TutorialHelper helper, ISharedController sharedController, ToolManager toolManager)
     {
         TutorialHelper = helper;
+        _sharedController = sharedController;
+        _sharedController.OnEventProcessingComplete += OnEventProcessingComplete;
 #pragma warning disable 618
         Container.RegisterInstance<TutorialHelper>(helper);
 #pragma warning restore 618
@@ -76,6 +90,9 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
     {
         Container.Use<IContextEventDispatcher>().RemoveHandler("quests", this);
         _started = false;
+        _completePending = false;
+        if (_sharedController != null)
+            _sharedController.OnEventProcessingComplete -= OnEventProcessingComplete;
         TutorialHelper = null;
     }
 

@@ -34,6 +34,9 @@ namespace mimevel.core
 			this.register("sell", typeof(global::mimevel.commands.first_line.SellCommand));
 			this.register("move", typeof(global::mimevel.commands.first_line.MoveCommand));
 			this.register("clear_new_tokens_counter", typeof(global::mimevel.commands.first_line.ClearNewTokensCounterCommand));
+			this.register("accept_quest", typeof(global::mimevel.commands.first_line.AcceptQuestCommand));
+			this.register("complete_quest", typeof(global::mimevel.commands.first_line.CompleteQuestCommand));
+			this.register("collect_quest_reward", typeof(global::mimevel.commands.first_line.CollectQuestRewardCommand));
 			// The guild commands run the player's guild module (context.player.guild); those marked
 			// in-guild are refused outside a guild. They run and commit on the device like the others.
 			string[] guildCommands = new string[]{"createGuild", "joinOpenGuild", "respondInvite", "requestEntry", "updateMute", "updatePreferences", "receiveInvitation", "setFriends", "sendPrivateMessage", "requestFriendship", "respondRequestFriendship"};
