@@ -28,20 +28,6 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ATutorialRunsUntilItsLastQuestIsCompletedThenTheStartRewardsFollow()
         {
-            using (GameWithAccepted("last_tutor_quest:{conditions:{built:{complete:false, count:0}}, start_date:1}"))
-            {
-                Assert.True(TutorialModel.InTutorial);
-                Assert.Null(GUIManager.I.Dialog.Find<DialogDailyRewardMediator>());
-                Assert.False(Act("complete_quest", "last_tutor_quest"));
-                Assert.True(TutorialModel.InTutorial);
-                EngineLoop.RunUntil(() => false, 10);
-                System.Console.WriteLine("DLG " + GUIManager.I.Dialog.Current);
-            }
-        }
-
-        [Fact]
-        public void ATutorialRunsUntilItsLastQuestIsCompletedThenTheStartRewardsFollow2()
-        {
             using (GameWithAccepted("last_tutor_quest:{conditions:{built:{complete:true, count:1}}, start_date:1}"))
             {
                 Assert.True(TutorialModel.InTutorial);
@@ -49,6 +35,45 @@ namespace AssemblyCSharp.Tests
                 Assert.True(Act("complete_quest", "last_tutor_quest"));
                 Assert.False(TutorialModel.InTutorial);
                 Assert.NotNull(GUIManager.I.Dialog.Find<DialogDailyRewardMediator>());
+                Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        [Fact]
+        public void AQuestWhoseConditionsAreNotMetStaysAcceptedAndTheTutorialGoesOn()
+        {
+            using (GameWithAccepted("last_tutor_quest:{conditions:{built:{complete:false, count:0}}, start_date:1}"))
+            {
+                Assert.False(Act("complete_quest", "last_tutor_quest"));
+                Assert.True(TutorialModel.InTutorial);
+                Assert.False(Locator.GlobalModel.QuestModel.IsQuestComplete("last_tutor_quest"));
+            }
+        }
+
+        [Fact]
+        public void TheQuestRewardToolPlacesTheRewardBuildingAndPaysTheCompletedQuestOnce()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:5, month_daily_rewards:{day:1}}, quests:{completed:{farm_quest_1:true}}, "
+                    + "map:{last_item_id:1, islands:{'1':{item_id:1, type_id:'island_1', state:{state_id:2}}}, item_type_index:{island_1:{'1':true}}}}");
+                game.Start();
+                IToolManager tools = Locator.Container.Use<IToolManager>();
+                QuestRewardTool tool = (QuestRewardTool)tools.SwitchTool(Constants.QUEST_REWARD_TOOL);
+                tools.SetTarget(Locator.GlobalModel.Definitions.Quests.Single(q => q.TypeId == "farm_quest_1"));
+                Assert.True(EngineLoop.RunUntil(() => tool.TargetView != null, 600));
+                Assert.True(tools.ConfirmTool());
+                Assert.True(tool.AllSet);
+
+                int farm = Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("farm").Single();
+                Assert.NotNull(Locator.Container.Use<IMapView>().GetView(farm));
+                Assert.Equal(55, Locator.GlobalModel.PlayerModel.GameBalance);
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.Food);
+                Assert.True(Locator.GlobalModel.QuestModel.IsQuestComplete("farm_quest_1"));
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("collect_quest_reward")), 600));
+
+                Assert.False(Locator.SharedController.OnAction("collect_quest_reward", new Dictionary<string, object> { { "quest_id", "farm_quest_1" }, { "data", new Dictionary<string, object>() } }));
+                Assert.Equal(55, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
     }
