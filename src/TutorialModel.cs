@@ -12,6 +12,8 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
 
     public TutorialModel(IServiceContainer container) : base(container)
     {
+        // A start begins outside the tutorial (the flag is static) until the saved quests say otherwise.
+        InTutorial = false;
         container.Use<IContextEventDispatcher>().AddHandler("quests", this);
     }
 
