@@ -32,6 +32,40 @@ namespace mimevel.modules
 		}
 		
 		
+		/// <summary>
+		/// The lowest id in map.items whose definition's map_item_type (such as "smeltery") is the
+		/// type and whose state_id is one of the states; null when there is none.
+		/// </summary>
+		public virtual object getItemByTypeAndState(string mapItemType, global::haxe.root.Array<object> states)
+		{
+			global::haxe.root.Array<object> keys = global::haxe.root._DynamicMapBase.DynamicMapBase_Impl_.orderedKeys<object, object>(global::haxe.root.globals.context.storage.getProperty("map.items", false));
+			int i = 0;
+			while (( i < keys.length ))
+			{
+				int id = global::haxe.root.Std.parseInt(global::haxe.lang.Runtime.toString(keys[i])).@value;
+				i++;
+				object type = global::haxe.root.globals.context.defs.searchProperty(new global::haxe.root.Array<object>(new object[]{"map_items", global::haxe.root.globals.context.map.getItemType(id), "map_item_type"}));
+				if (!global::haxe.lang.Runtime.valEq(global::haxe.lang.Runtime.toString(type), mapItemType))
+				{
+					continue;
+				}
+				
+				int j = 0;
+				while (( j < states.length ))
+				{
+					if (( global::haxe.lang.Runtime.toInt(states[j]) == global::haxe.root.globals.context.map.stateId(id) ))
+					{
+						return id;
+					}
+					
+					j++;
+				}
+			}
+			
+			return null;
+		}
+		
+		
 		public virtual void removeFromTypeIndex(int itemId, string typeId)
 		{
 			global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.item_type_index.", typeId), "."), global::haxe.lang.Runtime.toString(itemId)), null);
