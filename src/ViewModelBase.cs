@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 
-public abstract partial class ViewModelBase : IViewModel
+public partial class ViewModelBase : IViewModel
 {
     protected readonly IServiceContainer _container;
     protected readonly IViewModelFactory _viewModelFactory;

@@ -11,14 +11,14 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class ArmorTests
     {
-        /// <summary>A saved world with a built smeltery (item 1) and a fire dragon (item 2), each when asked.</summary>
-        private static Boot Game(bool smeltery = true, bool dragon = true)
+        /// <summary>A saved world with a built smeltery (item 1) when asked, and a fire dragon (item 2) with the fields given unless null.</summary>
+        private static Boot Game(bool smeltery = true, string dragon = "")
         {
             Boot game = new Boot();
             game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:100}, map:{last_item_id:2, item_type_index:{"
-                + (smeltery ? "smeltery_1:{'1':true}, " : "") + (dragon ? "dragon_fire:{'2':true}" : "") + "}, archipelagos:{archipelago_1:{'1':true}}, items:{"
+                + (smeltery ? "smeltery_1:{'1':true}, " : "") + (dragon != null ? "dragon_fire:{'2':true}" : "") + "}, archipelagos:{archipelago_1:{'1':true}}, items:{"
                 + (smeltery ? "'1':{item_id:1, type_id:'smeltery_1', state:{state_id:1}, rotation:0, coords:{x:4, y:4}}" : "") + "}, dragons:{"
-                + (dragon ? "'2':{item_id:2, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}}" : "") + "}}}");
+                + (dragon != null ? "'2':{item_id:2, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}" + dragon + "}" : "") + "}}}");
             game.Start();
             GUIManager.I.Dialog.CloseAll();
             return game;
@@ -73,6 +73,20 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void TheArmorDescriptionShowsTheDefinitionsStatsAndRarity()
+        {
+            using (Game())
+            {
+                // Nothing opens the description yet: done here as its caller would.
+                DialogArmorTransformMediator description = GUIManager.I.ShowDialog<DialogArmorTransformMediator>();
+                description.initDescriptionMode(Locator.GlobalModel.Definitions.Armors.GetArmor("armor_fire_1"));
+                Assert.Equal("10", Field<UILabel>(description, "mAttackLabel").text);
+                Assert.Equal("5", Field<UILabel>(description, "mDefenceLabel").text);
+                Assert.Equal(Rarity.Common, Field<RarityRatingElement>(description, "mRarityElement").Rarity);
+            }
+        }
+
         private static void Press(object view, string button) => EventDelegate.Execute(Field<UIButton>(view, button).onClick);
 
         [Fact]
@@ -117,7 +131,7 @@ namespace AssemblyCSharp.Tests
                 EngineLoop.RunFrame();
                 Assert.Equal("A", Field<UILabel>(GUIManager.I.Dialog.Find<DialogCloakRoomMediator>(), "mDragonsLabel").text);
             }
-            using (Game(dragon: false))
+            using (Game(dragon: null))
             {
                 Press(Click(Armor()), "mDressButton");
                 EngineLoop.RunFrame();
@@ -126,12 +140,13 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        /// <summary>The smeltery's screen, opened from its view on the map, and one of its buttons pressed.</summary>
+        /// <summary>The smeltery's screen opened for its view on the map (no map view of the program opens it yet), and one of its buttons pressed.</summary>
         private static void SmelteryButton(string button)
         {
-            ((IMapObjectView)Locator.Container.Use<IMapView>().GetView(1)).ShowScreen();
+            ScreenSmelteryMediator screen = GUIManager.I.ShowScreen<ScreenSmelteryMediator>();
+            screen.Init((IMapObjectView)Locator.Container.Use<IMapView>().GetView(1));
             EngineLoop.RunFrame();
-            Press(Field<LabeledButton>(GUIManager.I.Screen.Current, button).Button, "mButton");
+            EventDelegate.Execute(Field<LabeledButton>(screen, button).Button.onClick);
             EngineLoop.RunFrame();
         }
 
@@ -149,6 +164,20 @@ namespace AssemblyCSharp.Tests
                 SmelteryButton("mMergeButton");
                 Assert.Null(GUIManager.I.Dialog.Find<DialogSmelteryMergeMediator>());
                 Assert.Equal(Locale.Get("feature_will_be_available_in_next_update"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text);
+            }
+        }
+
+        [Fact]
+        public void EvolutionCostCutsTheGoldByTheDragonsPerksAndSprayEssencesFollowTheTable()
+        {
+            using (Game(dragon: ", perks:{evolution_cost:2}"))
+            {
+                // Nothing asks for them yet: done here as the evolution temple would.
+                CommonDataDefinition common = Locator.GlobalModel.Definitions.CommonDef;
+                DragonObjectModel dragon = Locator.GlobalModel.ModelsPool.Dragons.Single();
+                Assert.Equal(83, common.EvolutionCosts.CalculateEvolutionCost(Locator.GlobalModel, dragon).Get(MarketCategoriesFilters.Gold));
+                Assert.Equal(5, common.EvolutionSprayEssences.GetSprayEssencesNumber(dragon.ElementCount, dragon.EvolutionCounter));
+                Assert.Equal(0, common.EvolutionSprayEssences.GetSprayEssencesNumber(1, 2));
             }
         }
     }

@@ -327,6 +327,7 @@ namespace Assets.Scripts.GameData.ViewModels
 
         public ExpData(ArmorModel model)
         {
+            _sharedLogicQuery = SharedLogicQuery.Instance;
             CurrentExp = model.Experience;
             NextExp = _sharedLogicQuery.Armors.CalculateRequiredXP(model.Level, model.Definition.Rarity);
             Level = model.Level;
