@@ -180,5 +180,20 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(0, common.EvolutionSprayEssences.GetSprayEssencesNumber(1, 2));
             }
         }
+
+        [Fact]
+        public void TheLibraryGradeListShowsTheParametersLevelsAboveZeroMarkingThoseTheDragonReached()
+        {
+            using (Game(dragon: ", LibraryUpgrades:{library_upgrade_attack:{Level:1, WisdomPoints:0}}"))
+            {
+                LibraryDragonGradePanelView panel = GUIManager.I.CreateView<LibraryDragonGradePanelView>(viewModel: Locator.Container.Use<IViewModelFactory>().CreateViewModel<LibraryDragonGradePanelViewModel>());
+                panel.ViewModel.Model = Locator.GlobalModel.ModelsPool.Dragons.Single();
+                panel.ViewModel.GradeParamater = GameData.Definitions.LibraryUpgradesDefinition.LibraryUpgradeParameter.LibraryUpgradeAttack;
+                Field<UnityEngine.UI.Button>(panel, "_gradeListButton").onClick.Invoke();
+                LibraryDragonGradeItemView[] rows = panel.GetComponentsInChildren<LibraryDragonGradeItemView>(true);
+                Assert.Equal(new[] { false, true, true }, rows.Select(r => r.gameObject.activeSelf));
+                Assert.Equal(new[] { true, false }, rows.Skip(1).Select(r => Field<GameObject>(r, "_reachedMark").activeSelf));
+            }
+        }
     }
 }
