@@ -1,0 +1,147 @@
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>The screens around the battle: the tournament dialog, the league member popup, the team choice.</summary>
+    [Collection("SharedLogic")]
+    public class TournamentTests
+    {
+        private const string Tournament = "tournament:{status:'active', battle_points:320, rank:7, win_streak:0, config:{start_date:0, duration:604800000, "
+            + "rewards:[{type:'battle_points', required_count:500, resources:{game_balance:100}}, {type:'battle_points', required_count:200, resources:{food:5}}]}}";
+
+        private static Boot GameWith(string player)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{player:{" + player + "}}");
+            game.Start();
+            return game;
+        }
+
+        private static T Field<T>(object view, string name) => (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+
+        [Fact]
+        public void TheTournamentMapShowsTheStatusTabWithTheBarTowardTheNextReward()
+        {
+            using (GameWith(Tournament))
+            {
+                Locator.Container.Use<IScreenMapServices>().ShowMapTournament();
+                DLFDialogTournamentMediator dialog = GUIManager.I.Dialog.Find<DLFDialogTournamentMediator>();
+                DLFTournamentTabElementMediator tab = Field<DLFTournamentTabElementMediator>(dialog, "mStatusTab");
+                Assert.Equal(0.64f, Field<ClippedProgressbar>(tab, "mBattleRewardSlider").Progress, 3);
+                Assert.Equal("500", Field<UILabel>(tab, "mBattleRewardLabel").text);
+                Assert.Equal("7", Field<UILabel>(tab, "mRatingLabel").text);
+                Assert.Equal("100", Field<UILabel>(Field<RewardElementMediator>(tab, "mRewardElement"), "mCountLabel").text);
+            }
+        }
+
+        [Fact]
+        public void PastTheLastRewardTheBarIsFullAndAllRewardsAreReceived()
+        {
+            using (GameWith(Tournament.Replace("battle_points:320", "battle_points:640")))
+            {
+                Locator.Container.Use<IScreenMapServices>().ShowMapTournament();
+                DLFTournamentTabElementMediator tab = Field<DLFTournamentTabElementMediator>(GUIManager.I.Dialog.Find<DLFDialogTournamentMediator>(), "mStatusTab");
+                Assert.Equal(1f, Field<ClippedProgressbar>(tab, "mBattleRewardSlider").Progress);
+                Assert.Equal("500", Field<UILabel>(tab, "mBattleRewardLabel").text);
+                Assert.True(Field<UILabel>(tab, "mAllBattleRewardsReseivedLabel").gameObject.activeSelf);
+                Assert.False(Field<RewardElementMediator>(tab, "mRewardElement").gameObject.activeSelf);
+            }
+        }
+
+        private const string League = "level:4, league:{stage:1, enemies:{e1:{id:'league_1_0', name:'Rival', level:3, beaten:false, team:[]}}}";
+
+        // Nothing in this version opens a member's popup: the test shows it over an island as the league map would,
+        // the island 40 up on a map scaled by 2.
+        private static DLFMemberInfoMediator Popup(DLFEnemyModel enemy)
+        {
+            Locator.Container.Use<IScreenMapServices>().ShowLeague();
+            GameObject map = new GameObject("Map");
+            map.transform.localScale = new Vector3(2, 2, 1);
+            DLFLeagueIslandMediator island = GUIManager.I.CreateView<DLFLeagueIslandMediator>(new GameObject("Islands"));
+            island.transform.parent.parent = map.transform;
+            island.transform.localPosition = new Vector3(10, 40, 0);
+            island.ViewModel.Enemy = enemy;
+            DLFMemberInfoMediator popup = GUIManager.I.CreateView<DLFMemberInfoMediator>();
+            popup.Refresh(enemy, island.transform, island);
+            return popup;
+        }
+
+        private static void Pick(int button)
+        {
+            ColoredButton[] buttons = ((DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator))).GetComponentsInChildren<ColoredButton>(true);
+            EventDelegate.Execute(buttons[button].onClick);
+            EngineLoop.RunFrame();
+        }
+
+        [Fact]
+        public void AMembersPopupSitsUnderTheTopEdgeAndItsFightButtonPicksACustomBattleWithHim()
+        {
+            using (GameWith(League))
+            {
+                DLFEnemyModel enemy = Locator.Player.League.Enemies.Single();
+                DLFMemberInfoMediator popup = Popup(enemy);
+                Assert.Equal(new Vector3(20, 120, 0), popup.transform.localPosition);
+                Assert.Equal("3", Field<UILabel>(popup, "mLevelLable").text);
+                string fought = null;
+                popup.OnFightSelected += (type, info) => fought = type + " " + info.Id;
+                Pick(0);
+                Assert.Equal("custom_battle league_1_0", fought);
+                Assert.False(popup.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void VisitingAMemberFromHisPopupLeavesTheMapForHisWorldOnce()
+        {
+            using (Boot game = GameWith(League))
+            {
+                Popup(Locator.Player.League.Enemies.Single());
+                try
+                {
+                    Pick(1);
+                    Assert.Equal("league_1_0", Locator.VisitUserHybridId.ToString());
+                    Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                    EngineLoop.RunUntil(() => false, 120);
+                    Assert.Single(game.Server.Requests, r => r.Route == "app/switch");
+                }
+                finally
+                {
+                    Locator.VisitUserHybridId = default(Guilds.Models.UserId);
+                }
+            }
+        }
+
+        // Nothing in this version shows a reward step's rewards: the test calls SetRewards as its caller would,
+        // with the layouts the prefab holds (one pivot set per DLFRewardsCountType).
+        [Fact]
+        public void TheRewardsPanelSaysAllReceivedForNoneAndLaysTwoRewardsOnTheTwoRewardPivots()
+        {
+            using (GameWith(""))
+            {
+                GameObject panelObject = (GameObject)Object.Instantiate(Resources.Load("DLFTournamentRewards"));
+                DLFTournamentRewardsGUIMediator panel = panelObject.AddComponent<DLFTournamentRewardsGUIMediator>();
+                for (int layout = 0; layout < 7; layout++)
+                {
+                    DLFPivotsContaner pivots = new GameObject("Layout" + layout).AddComponent<DLFPivotsContaner>();
+                    pivots.mPivots = Enumerable.Range(0, 4).Select(p => new GameObject("Pivot" + p)).ToList();
+                    for (int p = 0; p < 4; p++)
+                        pivots.mPivots[p].transform.localPosition = new Vector3(layout, p, 0);
+                    Field<System.Collections.Generic.List<DLFPivotsContaner>>(panel, "mPivotsContaners").Add(pivots);
+                }
+                panel.SetRewards(null);
+                Assert.True(Field<UILabel>(panel, "mLabelAllRewardsReseived").gameObject.activeSelf);
+
+                panel.SetRewards(Locator.Container.Use<Assets.Scripts.Rewards.IRewardsHelper>().ParseRewards(
+                    Helper.JSON.ToValue("{game_balance:100, food:5}"), null).GetAllRewards().ToList());
+                Assert.False(Field<UILabel>(panel, "mLabelAllRewardsReseived").gameObject.activeSelf);
+                Assets.Scripts.Rewards.DLFRewardItem[] items = panel.GetComponentsInChildren<Assets.Scripts.Rewards.DLFRewardItem>();
+                Assert.Equal(new[] { "100", "5" }, items.Select(item => Field<UILabel>(item, "mCountLabel").text));
+                Assert.Equal(new[] { new Vector3(3, 0, 0), new Vector3(3, 1, 0) }, items.Select(item => item.transform.localPosition));
+            }
+        }
+    }
+}
