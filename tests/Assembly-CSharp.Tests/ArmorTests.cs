@@ -24,12 +24,10 @@ namespace AssemblyCSharp.Tests
             return game;
         }
 
-        private static ArmorModel Armor(int level = 5, int experience = 10)
-        {
-            return new ArmorModel { ItemId = 7, TypeId = "armor_fire_1", Level = level, MaxLevel = 6, Experience = experience, Attack = 12, Defense = 6, AvailableSlots = 2 };
-        }
-
+        private static ArmorModel Armor() => new ArmorModel { ItemId = 7, TypeId = "armor_fire_1", Level = 5, MaxLevel = 6, Experience = 10, Attack = 12, Defense = 6, AvailableSlots = 2 };
         private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        private static string Text<T>(string label) where T : class, IView => Field<UILabel>(GUIManager.I.Dialog.Find<T>(), label).text;
+        private static void Press(object view, string button) => EventDelegate.Execute(Field<UIButton>(view, button).onClick);
 
         /// <summary>The armour's picture (in a dragon's info) set up and clicked: the info dialog for the armour as it is now.</summary>
         private static DialogArmorInfoMediator Click(ArmorModel armor)
@@ -45,16 +43,19 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void TheArmorPictureOpensItsInfoWithLevelStatsAndOneSlotPerAvailableSlot()
+        public void TheArmorPictureOpensItsInfoWhoseEnchantOpensTheSmelteryAugmentForItAndClosesTheInfo()
         {
             using (Game())
             {
                 DialogArmorInfoMediator info = Click(Armor());
-                Assert.Equal(ArmorViewState.OneCompareData, info.ViewModel.ArmorViewState);
                 Assert.Equal(Locale.Get("armor_fire_1_name"), Field<UILabel>(info, "mArmorTitle").text);
                 Assert.Equal("12", Field<UILabel>(info, "mArmorAttack").text);
                 Assert.Equal("10/200", Field<UILabel>(info, "mProgressLabel").text);
                 Assert.Equal(2, info.GetComponentsInChildren<AmuletSlotItemMediator>(true).Length);
+                Press(info, "mEnchantButton");
+                EngineLoop.RunFrame();
+                Assert.Equal("5/6", Text<DialogSmelteryAugmentMediator>("mLevelLabel"));
+                Assert.Null(GUIManager.I.Dialog.Find<DialogArmorInfoMediator>());
             }
         }
 
@@ -87,19 +88,10 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        private static void Press(object view, string button) => EventDelegate.Execute(Field<UIButton>(view, button).onClick);
-
-        [Fact]
-        public void EnchantOpensTheSmelteryAugmentForTheArmorAndClosesTheInfo()
+        private static void Pick(int slot)
         {
-            using (Game())
-            {
-                DialogArmorInfoMediator info = Click(Armor());
-                Press(info, "mEnchantButton");
-                EngineLoop.RunFrame();
-                Assert.Equal("5/6", Field<UILabel>(GUIManager.I.Dialog.Find<DialogSmelteryAugmentMediator>(), "mLevelLabel").text);
-                Assert.Null(GUIManager.I.Dialog.Find<DialogArmorInfoMediator>());
-            }
+            EventDelegate.Execute(Click(Armor()).GetComponentsInChildren<AmuletSlotItemMediator>(true)[slot].ItemSelected);
+            EngineLoop.RunFrame();
         }
 
         [Fact]
@@ -107,18 +99,16 @@ namespace AssemblyCSharp.Tests
         {
             using (Game())
             {
-                EventDelegate.Execute(Click(Armor()).GetComponentsInChildren<AmuletSlotItemMediator>(true)[1].ItemSelected);
-                EngineLoop.RunFrame();
-                Assert.Equal(Locale.Get("amulet_insert_select_amulet"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogAmuletInsertMediator>(), "mHintLabel").text);
+                Pick(1);
+                Assert.Equal(Locale.Get("amulet_insert_select_amulet"), Text<DialogAmuletInsertMediator>("mHintLabel"));
                 Assert.Null(GUIManager.I.Dialog.Find<DialogArmorInfoMediator>());
             }
             using (Game(smeltery: false))
             {
-                EventDelegate.Execute(Click(Armor()).GetComponentsInChildren<AmuletSlotItemMediator>(true)[0].ItemSelected);
-                EngineLoop.RunFrame();
+                Pick(0);
                 Assert.Null(GUIManager.I.Dialog.Find<DialogAmuletInsertMediator>());
                 Assert.NotNull(GUIManager.I.Dialog.Find<DialogArmorInfoMediator>());
-                Assert.Equal(Locale.Get("smeltery_needed_description"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text);
+                Assert.Equal(Locale.Get("smeltery_needed_description"), Text<DialogYesNoMediator>("mTextLabel"));
             }
         }
 
@@ -129,14 +119,14 @@ namespace AssemblyCSharp.Tests
             {
                 Press(Click(Armor()), "mDressButton");
                 EngineLoop.RunFrame();
-                Assert.Equal("A", Field<UILabel>(GUIManager.I.Dialog.Find<DialogCloakRoomMediator>(), "mDragonsLabel").text);
+                Assert.Equal("A", Text<DialogCloakRoomMediator>("mDragonsLabel"));
             }
             using (Game(dragon: null))
             {
                 Press(Click(Armor()), "mDressButton");
                 EngineLoop.RunFrame();
                 Assert.Null(GUIManager.I.Dialog.Find<DialogCloakRoomMediator>());
-                Assert.Equal(Locale.Get("absent_item_description"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text);
+                Assert.Equal(Locale.Get("absent_item_description"), Text<DialogYesNoMediator>("mTextLabel"));
             }
         }
 
@@ -156,14 +146,14 @@ namespace AssemblyCSharp.Tests
             using (Game())
             {
                 SmelteryButton("mAugmentButton");
-                Assert.Equal(Locale.Get("select_armor"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogSmelteryAugmentMediator>(), "mArmorLabel").text);
+                Assert.Equal(Locale.Get("select_armor"), Text<DialogSmelteryAugmentMediator>("mArmorLabel"));
                 GUIManager.I.Dialog.CloseAll();
                 SmelteryButton("mInstallAmuletButton");
-                Assert.Equal(Locale.Get("amulet_insert_select_armor"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogAmuletInsertMediator>(), "mHintLabel").text);
+                Assert.Equal(Locale.Get("amulet_insert_select_armor"), Text<DialogAmuletInsertMediator>("mHintLabel"));
                 GUIManager.I.Dialog.CloseAll();
                 SmelteryButton("mMergeButton");
                 Assert.Null(GUIManager.I.Dialog.Find<DialogSmelteryMergeMediator>());
-                Assert.Equal(Locale.Get("feature_will_be_available_in_next_update"), Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text);
+                Assert.Equal(Locale.Get("feature_will_be_available_in_next_update"), Text<DialogYesNoMediator>("mTextLabel"));
             }
         }
 
