@@ -40,6 +40,7 @@ public static class CoreServices
         container.RegisterInstance<ISocialManager>(SocialManager.Instance);
         container.RegisterType<IEventDispatcher, EventDispatcher>();
         container.RegisterType<LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries, LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries>();
+        container.RegisterType<Assets.Scripts.Common.Services.IResourcesUsageUtility, Assets.Scripts.Common.Services.ResourcesUsageUtility>();
         return container;
     }
 }

@@ -22,9 +22,10 @@ public class DLFLeagueVeiwManagerController : MonoBehaviour
         get { return Locator.Player.League.Enemies.Where(e => !e.Beaten).ToList(); }
     }
 
-    /// <summary>A battle enqueued before the arena loaded starts at once.</summary>
+    /// <summary>The league map is shown; a battle enqueued before the arena loaded starts from it at once.</summary>
     public void Init()
     {
+        Locator.Container.Use<IScreenMapServices>().ShowMap();
         IStartBattleProxy proxy = Locator.Container.Use<IStartBattleProxy>();
         if (proxy != null && proxy.BattleEnqueued)
             SelectFight(proxy.BattleType, proxy.EnemyLeagueId.ToString(), proxy.EnemyName, proxy.EnemyAvatar);

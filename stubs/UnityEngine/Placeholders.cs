@@ -48,9 +48,17 @@ namespace UnityEngine
             return null;
         }
 
-        // A placeholder holds the game script asked of it, as the missing prefab would have.
+        // A placeholder holds the game script asked of it, as the missing prefab would have; an animated
+        // one (a camera's intro) has its Animation, with a blank default clip.
         internal static Component Script(GameObject go, Type type)
         {
+            if (go.mPlaceholderDepth >= 0 && type == typeof(Animation))
+            {
+                Animation animation = go.AddComponent<Animation>();
+                animation.clip = new AnimationClip();
+                animation.clip.name = go.name;
+                return animation;
+            }
             return go.mPlaceholderDepth >= 0 && IsGameScript(type) ? go.AddComponent(type) : null;
         }
 

@@ -74,7 +74,11 @@ namespace mimevel.modules
 			core.DataStorage st = globals.context.storage;
 			object league = st.getProperty(LEAGUE, true);
 			if (league != null && F(league, "enemies") != null && !LeagueFinished(league))
+			{
+				// An unfinished league is sent back as it is: the arena's loading waits for its update.
+				st.set_property(LEAGUE, league);
 				return;
+			}
 			int stage = 1;
 			if (league != null && F(league, "enemies") != null)
 			{
