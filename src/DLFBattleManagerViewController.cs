@@ -382,6 +382,7 @@ public class DLFBattleManagerViewController : DLFBehaviour
 		mDLFScreenBattleHUDMediator.Init(this, false);
 		mDLFScreenBattleHUDMediator.OnSkillSelected += this.OnSkillItemClick;
 		mDLFScreenBattleHUDMediator.OnSuperSkillSelected += OnSuperSkillItemClick;
+		((DLFBattleSceneManager)Locator.BattleSceneManager).ShowTimeShiftingButton();
 
 		UserEventLog.LogEvent(UserEventType.dlf, 1, "fight_started", mBattleType);
 

@@ -21,7 +21,7 @@ public class DLFBattleModel
     public Dictionary<string, DLFBattleDragonModel> Dragons = new Dictionary<string, DLFBattleDragonModel>();
     public Dictionary<string, DLFBattleDragonModel.SelectedBattleSkill> super_skills_cooldown = new Dictionary<string, DLFBattleDragonModel.SelectedBattleSkill>();
 
-    /// <summary>Takes the stored battle; log entries not seen before are queued and told to OnBattleLogChanged.</summary>
+    /// <summary>Takes the stored battle; log entries not seen before are told to OnBattleLogChanged, or queued while it has no listener.</summary>
     public void Update(AJSValue value)
     {
         BattleType = value["battle_type"].AsString;
@@ -38,9 +38,11 @@ public class DLFBattleModel
         for (; mLogCount < log.Count; mLogCount++)
         {
             Pair<string, AJSValue> entry = new Pair<string, AJSValue>(log[mLogCount][0].AsString, log[mLogCount][1]);
-            mBattleLog.Enqueue(entry);
+            // Queued until a listener (the DLFBattlePlayer holding this queue) takes each new entry itself.
             if (OnBattleLogChanged != null)
                 OnBattleLogChanged(entry);
+            else
+                mBattleLog.Enqueue(entry);
         }
     }
 

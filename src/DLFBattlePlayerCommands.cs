@@ -120,6 +120,7 @@ public static class DLFBattlePlayerCommands
         public string skill_id { get; set; }
         public float damage { get; set; }
         public float target_hp { get; set; }
+        public float element_coef { get; set; }
 
         protected override void Play()
         {
@@ -138,7 +139,7 @@ public static class DLFBattlePlayerCommands
                         param_name = DLFSkillDefiition.ChangedState.power,
                         old_value = hp + Mathf.RoundToInt(damage),
                         new_value = hp,
-                        element_coef = 1f
+                        element_coef = element_coef
                     }
                 });
             }
@@ -170,7 +171,7 @@ public static class DLFBattlePlayerCommands
         }
     }
 
-    /// <summary>END_BATTLE: the turn closes and the result goes to the log.</summary>
+    /// <summary>END_BATTLE: the turn closes, the result goes to the log and its screen opens (closing it ends the battle).</summary>
     public class DLFEndBattleCommand : DLFCommandsBase
     {
         public string winner { get; set; }
@@ -184,6 +185,13 @@ public static class DLFBattlePlayerCommands
             DLFBattleLogMediator log = BattleLog;
             if (log != null && log.CheckBattleLogMessageLable())
                 log.Add(Locale.Instance.GetString(winner == "player" ? "dlf_battle_log_DLFPlayerWin" : "dlf_battle_log_DLFEnemyWin"));
+            IGuiManager gui = Container.Use<IGuiManager>();
+            if (Battle.BattleType == "tournament_battle_simple" || Battle.BattleType == "tournament_battle_forced")
+                gui.ShowDialog<DLFScreenTournamentBattleResultMediator>();
+            else if (winner == "player")
+                gui.ShowScreen<DLFScreenWinnerMediator>();
+            else
+                gui.ShowScreen<DLFScreenLoserMediator>();
             Complete();
         }
     }

@@ -59,13 +59,14 @@ public class ScenesController : ServiceBase, IScenesController
     }
 
     /// <summary>
-    /// The arena: a GUI manager for its dialogs, and DLFBattleSceneManager with its camera, memory
+    /// The arena: a GUI manager for its dialogs, the root of the dragons' floating texts, and DLFBattleSceneManager with its camera, memory
     /// chart and dialog layer (the time-shifting button's prefab is not shipped: a blank one).
     /// </summary>
     public static void LoadArena()
     {
         Application.LoadLevel(Constants.BATTLE_SCENE_NAME);
         new GameObject("GUIManager").AddComponent<GUIManager>();
+        new GameObject("HUDRoot").AddComponent<HUDRoot>();
         GameObject root = Inactive("DLFBattleSceneManager");
         DLFBattleSceneManager manager = root.AddComponent<DLFBattleSceneManager>();
         Wire(manager, "mRenderToTextureCamera", new GameObject("RenderToTextureCamera").AddComponent<Camera>());

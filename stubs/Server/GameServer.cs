@@ -214,6 +214,7 @@ namespace Server
                 ["manifest_url"] = BaseUrl + "cdn/manifest",
                 ["stats_key"] = "",
                 ["stats_disabled"] = true,
+                ["fight_speedup_enabled"] = true,
                 ["app_routes"] = routes
             };
             if (StatusExtra != null)

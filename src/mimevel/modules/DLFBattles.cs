@@ -162,13 +162,17 @@ namespace mimevel.modules
 		/// <summary>skill damage x (1 + (level - 1) x damage_per_level) x the rarity's modifier_damage x the element coefficient against the target.</summary>
 		public static double Damage(object skill, object attacker, object target)
 		{
-			double damage = BaseDamage(skill, attacker);
+			return System.Math.Round(BaseDamage(skill, attacker) * ElementCoef(skill, target));
+		}
+
+		/// <summary>The skill's element against the target's first element (dlf.elements_interaction), 1 when not listed.</summary>
+		private static double ElementCoef(object skill, object target)
+		{
 			int targetElements = (int)N(target, "element_types", 0);
 			int element = 1;
 			while (element <= targetElements && (targetElements & element) == 0)
 				element <<= 1;
-			damage *= N(F(F(Def("dlf.elements_interaction"), Runtime.toString(N(skill, "element_type", 0))), "elements"), element.ToString(), 1);
-			return System.Math.Round(damage);
+			return N(F(F(Def("dlf.elements_interaction"), Runtime.toString(N(skill, "element_type", 0))), "elements"), element.ToString(), 1);
 		}
 
 		private static double BaseDamage(object skill, object attacker)
@@ -305,7 +309,7 @@ namespace mimevel.modules
 			double hp = System.Math.Max(0, N(target, "cur_hp", 0) - damage);
 			S(target, "cur_hp", hp);
 			Log(battle, "LOGINFO_DRAGON_ATTACK", "dragon_id", F(attacker, "id"), "skill_id", skillId);
-			Log(battle, "ACTION", "attacker_id", F(attacker, "id"), "target_id", F(target, "id"), "skill_id", skillId, "damage", damage, "target_hp", hp);
+			Log(battle, "ACTION", "attacker_id", F(attacker, "id"), "target_id", F(target, "id"), "skill_id", skillId, "damage", damage, "target_hp", hp, "element_coef", ElementCoef(skill, target));
 			Log(battle, "LOGINFO_SPELL_ATTACK", "dragon_id", F(target, "id"), "damage", damage);
 			if (hp <= 0)
 				S(attacker, "killed_dragons", N(attacker, "killed_dragons", 0) + 1);

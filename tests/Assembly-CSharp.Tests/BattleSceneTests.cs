@@ -1,0 +1,122 @@
+using System.Linq;
+using System.Reflection;
+using Common.Models;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>A league battle played in the arena through the battle views (DLFBattleManagerViewController, DLFBattlePlayer, the HUD).</summary>
+    [Collection("SharedLogic")]
+    public class BattleSceneTests
+    {
+        private const string World = "{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:8, state:{state_id:3}}, "
+            + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8, state:{state_id:3}}}}, player:{battle_team:[5, 6], real_balance:3}}";
+
+        // A fight enqueued on the map (as a league member's fight button would) starts when the arena has loaded; this waits for the player's first turn.
+        private static DLFBattleManagerViewController ArenaBattle(Boot game)
+        {
+            game.Server.Players.Single().State = JObject.Parse(World);
+            ((SharedController)Locator.SharedController).Init();
+            Assert.True(EngineLoop.RunUntil(() => Locator.SharedController.IsInitialized && Logic.Read("map.dragons") != null, 300));
+            DLFSharedLogicCommands.UpdateLeague();
+            Locator.Container.Use<IStartBattleProxy>().EnqueueBattle("league_battle", new Guilds.Models.UserId("league_1_0"), "Enemy", null, null, false);
+            Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+            DLFBattleManagerViewController view = ((DLFBattleSceneManager)Locator.BattleSceneManager).BattleManagerView;
+            Assert.True(EngineLoop.RunUntil(() => view.IsPlayerTurn, 3000), "the player's turn did not come");
+            Assert.IsType<DLFScreenBattleHUDMediator>(GUIManager.I.Screen.Current);
+            return view;
+        }
+
+        private static string[] HitTexts(DLFDragonController dragon)
+        {
+            return Field<HUDText>(dragon, "mHUDText").GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
+        }
+
+        // The player changes dragon in the selection dialog: the chosen dragon takes the pivot and the enemy's hit shows over it
+        // (fire against fire is doubled in defs dlf.elements_interaction: the "heavy" label, then the damage).
+        [Fact]
+        public void ADragonChosenInTheDialogTakesThePivotAndTheEnemysHitShowsOverIt()
+        {
+            using (Boot game = new Boot())
+            {
+                DLFBattleManagerViewController view = ArenaBattle(game);
+                view.ChangeDragon(true);
+                DLFDialogBattleDragonSelectionMediator dialog = Assert.IsType<DLFDialogBattleDragonSelectionMediator>(GUIManager.I.Dialog.Current);
+                EventDelegate.Execute(dialog.GetComponentsInChildren<UIButton>(true).Where(b => b.name.StartsWith("mDragonButtonPrefab")).ElementAt(1).onClick);
+                Assert.Equal("p6", Locator.Player.Battles.CurrentBattle.mCurPlayerDragon);
+                Assert.True(EngineLoop.RunUntil(() => view.BattlePlayer.mDragons.ContainsKey("p6") && HitTexts(view.BattlePlayer.mDragons["p6"]).Length == 2, 600), "the change was not played");
+                Assert.Equal(new[] { "dlf_heavy_skill_attack", "-60" }, HitTexts(view.BattlePlayer.mDragons["p6"]));
+                Assert.False(view.BattlePlayer.mDragons.ContainsKey("p5"));
+            }
+        }
+
+        // Skill turns until the log's END_BATTLE opens the result screen; closing it ends the battle and brings the league up to date.
+        [Fact]
+        public void SkillTurnsPlayTheBattleToItsResultScreenWhoseClosingEndsTheBattle()
+        {
+            using (Boot game = new Boot())
+            {
+                DLFBattleManagerViewController view = ArenaBattle(game);
+                for (int i = 0; i < 6000 && !(GUIManager.I.Screen.Current is DLFScreenWinnerMediator); i++)
+                {
+                    if (view.IsPlayerTurn)
+                        view.ApplySkill(1);
+                    EngineLoop.RunFrame();
+                }
+                DLFScreenWinnerMediator result = Assert.IsType<DLFScreenWinnerMediator>(GUIManager.I.Screen.Current);
+                Assert.Equal("player", Locator.Player.Battles.CurrentBattle.Winner);
+                result.Close();
+                Assert.Null(Locator.Player.Battles.CurrentBattle);
+                Assert.True(Locator.Player.League.Enemies.Single(e => e.Id.HybridId == "league_1_0").Beaten);
+            }
+        }
+
+        // A super skill costing more crystals (5) than the player has (3): the not-enough dialog's yes opens the market's crystals.
+        [Fact]
+        public void ASuperSkillWithoutEnoughCrystalsOpensTheMarket()
+        {
+            using (Boot game = new Boot())
+            {
+                DLFBattleManagerViewController view = ArenaBattle(game);
+                // The market prefab's six category cells, as MarketTests wires them.
+                GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
+                DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>();
+                shop.GetType().GetField("mCategoryCells", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shop,
+                    Enumerable.Range(0, 6).Select(i => { GameObject cell = new GameObject("Cell" + i); cell.transform.SetParent(prefab.transform.Find("CategoryGrid"), false); return cell; }).ToArray());
+                view.ApplySuperSkill(7);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                DialogMarketMediator market = GUIManager.I.Dialog.Find<DialogMarketMediator>();
+                Assert.Equal(MarketCategories.Treasures, Field<MarketCategoryData>(market, "_currentCategory").CategoryId);
+                Assert.Equal(MarketCategoriesFilters.Reals, Field<MarketTabData>(market, "_currentTab").FilterId);
+                Assert.Equal(3, Locator.Player.RealBalance);
+                Assert.True(view.IsPlayerTurn);
+            }
+        }
+
+        // The HUD brings the speed-up button (enabled by the server's config); holding it runs the battle at 2x.
+        [Fact]
+        public void HoldingTheShiftButtonRunsTheBattleAtTwiceTheSpeed()
+        {
+            using (Boot game = new Boot())
+            {
+                ArenaBattle(game);
+                GameObject button = ((DLFBattleSceneManager)Locator.BattleSceneManager).GetTimeShiftingButton();
+                Assert.True(button.activeSelf);
+                UIButton press = Field<UIButton>(button.GetComponent<DLFShiftButton>(), "mButtonMediator");
+                press.OnPress(true);
+                EngineLoop.RunFrame();
+                Assert.Equal(2f, Time.timeScale);
+                press.OnPress(false);
+                EngineLoop.RunFrame();
+                Assert.Equal(1f, Time.timeScale);
+            }
+        }
+
+        private static T Field<T>(object view, string name)
+        {
+            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        }
+    }
+}
