@@ -15,14 +15,18 @@ namespace AssemblyCSharp.Tests
             + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8, state:{state_id:3}}}}, player:{battle_team:[5, 6], real_balance:3}}";
 
         // A fight enqueued on the map (as a league member's fight button would) starts when the arena has loaded; this waits for the player's first turn.
-        private static DLFBattleManagerViewController ArenaBattle(Boot game)
+        private static DLFBattleManagerViewController ArenaBattle(Boot game, string battleType = "league_battle")
         {
-            game.Server.Players.Single().State = JObject.Parse(World);
+            JObject world = JObject.Parse(World);
+            world["player"]["tournament"] = JObject.Parse("{status:'active', config:{power_attack_modificator:1.25}}");
+            game.Server.Players.Single().State = world;
             ((SharedController)Locator.SharedController).Init();
             Assert.True(EngineLoop.RunUntil(() => Locator.SharedController.IsInitialized && Logic.Read("map.dragons") != null, 300));
             DLFSharedLogicCommands.UpdateLeague();
-            Locator.Container.Use<IStartBattleProxy>().EnqueueBattle("league_battle", new Guilds.Models.UserId("league_1_0"), "Enemy", null, null, false);
+            Locator.Container.Use<IStartBattleProxy>().EnqueueBattle(battleType, new Guilds.Models.UserId("league_1_0"), "Enemy", null, null, false);
             Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+            if (battleType == "tournament_battle_forced")
+                return null;
             DLFBattleManagerViewController view = ((DLFBattleSceneManager)Locator.BattleSceneManager).BattleManagerView;
             Assert.True(EngineLoop.RunUntil(() => view.IsPlayerTurn, 3000), "the player's turn did not come");
             Assert.IsType<DLFScreenBattleHUDMediator>(GUIManager.I.Screen.Current);
@@ -92,6 +96,20 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(MarketCategoriesFilters.Reals, Field<MarketTabData>(market, "_currentTab").FilterId);
                 Assert.Equal(3, Locator.Player.RealBalance);
                 Assert.True(view.IsPlayerTurn);
+            }
+        }
+
+        // Before a forced tournament attack the countdown shows its bonus: (1.25 - 1) x 100.
+        [Fact]
+        public void TheCountdownOfAForcedAttackShowsItsBonusPercent()
+        {
+            using (Boot game = new Boot())
+            {
+                ArenaBattle(game, "tournament_battle_forced");
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is DLFScreenBattleCountDownMediator, 3000), "no countdown");
+                DLFScreenBattleCountDownMediator countDown = (DLFScreenBattleCountDownMediator)GUIManager.I.Screen.Current;
+                Assert.True(countDown._localizedLable.gameObject.activeSelf);
+                Assert.Equal("25", countDown.ViewModel.Text);
             }
         }
 
