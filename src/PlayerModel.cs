@@ -1,5 +1,5 @@
 // Stand-in for the game's PlayerModel: mirror of the storage's "player" (balances, level, resources, battle team,
-// league, battle, energy, item storage, gift for review, month rewards) as the commands change it, with its events.
+// league, tournament, battle, energy, item storage, gift for review, month rewards) as the commands change it, with its events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -141,16 +141,21 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
         }
     }
 
+    /// <summary>The friend whose map is shown (the social manager's map owner).</summary>
     public FriendInfo CurrentFriendInfo
     {
         get
         {
-            UserId friend = Locator.VisitUserHybridId;
-            FriendInfo info;
-            if (!FriendInfos.TryGetValue(friend, out info))
-                FriendInfos[friend] = info = new FriendInfo(friend);
-            return info;
+            return Friend(Use<ISocialManager>().MapOwnerId);
         }
+    }
+
+    private FriendInfo Friend(UserId friend)
+    {
+        FriendInfo info;
+        if (!FriendInfos.TryGetValue(friend, out info))
+            FriendInfos[friend] = info = new FriendInfo(friend);
+        return info;
     }
 
     public int TotalGiftsRemaining
@@ -311,6 +316,11 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
                 Raise(key == "energy" ? PlayerEventType.ENERGY : PlayerEventType.MAX_ENERGY);
                 break;
             case "battle_team": UpdateBattleTeam(); break;
+            case "tournament":
+                Tournament = value == null || value.IsNull ? null : new DLFTournament(
+                    DLFTournamentConfig.Parse(value.HasProperty("config") ? value["config"] : null, Use<IDataCenter>().Definitions.DLFCommonDefinition.Settings),
+                    DLFTournamentModel.Parse(value));
+                break;
             case "item_storage":
                 StorageItems = value != null && value.HasProperty("items") && value["items"].IsObject
                     ? value["items"].GetPropertyNames().Select(id => new DeferredItem(int.Parse(id), value["items"][id])).ToList()
@@ -318,6 +328,11 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
                 break;
             case "gift_for_review": GiftForReview.Update(value != null && value.HasProperty("current") ? value["current"] : null); break;
             case "month_daily_rewards": MonthDailyRewardModel.Update(value); break;
+            case "friend_help":
+                if (value != null && value.IsObject)
+                    foreach (string friend in value.GetPropertyNames())
+                        Friend(new UserId(friend)).Help.Update(value[friend]);
+                break;
             case "last_seen_banner_timestamp":
             case "last_time_news_seen":
                 if (OnNewsTimestampChanged != null)
@@ -346,6 +361,7 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
     {
         _state = Helper.JSON.ToValue("{}");
         BattleTeam = new List<int>();
+        Tournament = null;
         StorageItems = new List<DeferredItem>();
         SentGifts.Clear();
         FriendInfos.Clear();

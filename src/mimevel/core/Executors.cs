@@ -34,6 +34,9 @@ namespace mimevel.core
 			this.register("sell", typeof(global::mimevel.commands.first_line.SellCommand));
 			this.register("move", typeof(global::mimevel.commands.first_line.MoveCommand));
 			this.register("clear_new_tokens_counter", typeof(global::mimevel.commands.first_line.ClearNewTokensCounterCommand));
+			this.register("accept_quest", typeof(global::mimevel.commands.first_line.AcceptQuestCommand));
+			this.register("complete_quest", typeof(global::mimevel.commands.first_line.CompleteQuestCommand));
+			this.register("collect_quest_reward", typeof(global::mimevel.commands.first_line.CollectQuestRewardCommand));
 			// The guild commands run the player's guild module (context.player.guild); those marked
 			// in-guild are refused outside a guild. They run and commit on the device like the others.
 			string[] guildCommands = new string[]{"createGuild", "joinOpenGuild", "respondInvite", "requestEntry", "updateMute", "updatePreferences", "receiveInvitation", "setFriends", "sendPrivateMessage", "requestFriendship", "respondRequestFriendship"};
@@ -60,6 +63,9 @@ namespace mimevel.core
 			this.registerFunction("event_manager_delete_expired_quests", (object args) => global::haxe.root.globals.context.quest.delete_all_expired(global::haxe.lang.Runtime.getField_f(args, "Time", 936769581, true)));
 			// plant_crop plants the crop type on the farm (args farm_id, type_id, time; DialogCropSelectionViewModel).
 			this.registerFunction("plant_crop", (object args) => global::haxe.root.globals.context.map.crops.plantCrop(((int) (global::haxe.lang.Runtime.getField_f(args, "farm_id", 1177429508, true)) ), global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "type_id", 2027188096, true)), global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
+			// set_friend_help keeps the habitats chosen on a friend's map for the player to help with
+			// (args friend_id, items; SharedController.CreateSuns) under player.friend_help.<friend_id>.
+			this.registerFunction("set_friend_help", (object args) => global::haxe.root.globals.context.storage.set_property(global::haxe.lang.Runtime.concat("player.friend_help.", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "friend_id", global::haxe.lang.FieldLookup.hash("friend_id"), true))), global::haxe.lang.Runtime.getField(args, "items", global::haxe.lang.FieldLookup.hash("items"), true)));
 			this.registerFunction("clean_claws", (object args) => global::haxe.root.globals.context.event_manager.cleanClaws(global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true)));
 			
 			// The DLF commands keep the names the client sends.
