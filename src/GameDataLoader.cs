@@ -1,8 +1,10 @@
 // The game's transport to its server (IGameDataLoader): the init and switch requests, and the
 // player's commands uploaded in batches on the batch route (when batch_size are queued, after
-// batch_delay seconds, or at once for immediate commands). An error reply goes to OnReload.
+// batch_delay seconds, or at once for immediate commands). An error reply goes to OnReload; the
+// batch reply's verdicts go to the shared controller.
 using System;
 using System.Collections.Generic;
+using Common.Models;
 using Guilds.Models;
 using Network.WebRequestBridge;
 using UnityEngine;
@@ -141,13 +143,40 @@ public class GameDataLoader : ServiceBase, IGameDataLoader
 
     private void BatchSent(ATask task)
     {
+        List<GameAction> sent = mSending;
         FirstSharedAction = null;
         mSending = null;
+        AJSValue data = ((ServerLoaderTask)task).Loader.Data;
+        List<AJSValue> results = data != null && data.IsObject && data.HasProperty("results") ? data["results"].ToList() : new List<AJSValue>();
+        for (int i = 0; i < sent.Count; i++)
+            Settle(sent[i], i < results.Count ? results[i] : null);
         SetStatus("batch done");
         if (OnSendActionsCompleted != null)
             OnSendActionsCompleted(true);
         if (onComplete != null)
             onComplete();
+    }
+
+    /// <summary>
+    /// The server's verdict on one uploaded command (the reply's "results", in upload order): an
+    /// error_code is a conflict, failed_services or failed_server_commands a failure; otherwise
+    /// it is accepted, and a command that waited for the server runs now.
+    /// </summary>
+    private void Settle(GameAction action, AJSValue verdict)
+    {
+        ISharedController shared = Locator.SharedController;
+        ErrorCode code;
+        if (verdict != null && verdict.HasProperty("error_code"))
+            shared.SharedCommandConfilicted(action.Name, action.Params, Enum.TryParse(verdict["error_code"].AsString.Replace("_", ""), true, out code) ? code : ErrorCode.Unknown);
+        else if (verdict != null && verdict.HasProperty("failed_services"))
+            shared.SharedServicesFailed(action.Name, action.Params, verdict["failed_services"]);
+        else if (verdict != null && verdict.HasProperty("failed_server_commands"))
+            shared.ServerCommandFailed(action.Name, action.Params, verdict["failed_server_commands"]);
+        else if (action.IsDelayedCommand)
+        {
+            shared.SharedCommandAccepted(action);
+            Use<IEventDispatcher>().Publish(new SharedCommandExecutedEvent(action));
+        }
     }
 
     /// <summary>The commands go back to the front of the queue and wait for the next upload.</summary>

@@ -62,6 +62,13 @@ namespace Server
         /// <summary>Keys added to (or replacing those of) the status reply.</summary>
         public JObject StatusExtra { get; set; }
 
+        /// <summary>
+        /// When set, each batch reply carries "results": the server's verdict on each uploaded
+        /// command, in order, as given here for its name ({error_code}, {failed_services} or
+        /// {failed_server_commands}; {} accepts). No game rules run here, so a test gives them.
+        /// </summary>
+        public JObject BatchVerdicts { get; set; }
+
         public List<ServerRequest> Requests
         {
             get { lock (_lock) return new List<ServerRequest>(_requests); }
@@ -363,7 +370,11 @@ namespace Server
             JObject state = batch["state"] as JObject;
             if (state != null)
                 player.State = state;
-            return new JObject { ["options"] = Options() };
+            var reply = new JObject { ["options"] = Options() };
+            JArray actions = batch["actions"] as JArray;
+            if (BatchVerdicts != null && actions != null)
+                reply["results"] = new JArray(actions.Select(a => BatchVerdicts[(string)a["name"]] ?? new JObject()));
+            return reply;
         }
 
         /// <summary>params {users:[uid..], links:bool} (or a users field) to {uid:{links?}} for known users.</summary>

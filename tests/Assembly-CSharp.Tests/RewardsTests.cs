@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,29 @@ namespace AssemblyCSharp.Tests
 
                 Assert.False(Locator.SharedController.OnAction("collect_quest_reward", new Dictionary<string, object> { { "quest_id", "farm_quest_1" }, { "data", new Dictionary<string, object>() } }));
                 Assert.Equal(55, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        private static T Widget<T>(object mediator, string field)
+        {
+            return (T)mediator.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mediator);
+        }
+
+        [Fact]
+        public void AServerConflictOnAPurchaseTheLogicCannotRepeatShowsTheConflictDialog()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.BatchVerdicts = JObject.Parse("{buy_map_item:{error_code:'not_enough_resources'}}");
+                Assert.True(Locator.SharedController.OnAction("buy_map_item", new Dictionary<string, object>
+                {
+                    { "type_id", "habitat_fire_1" }, { "coords", new Dictionary<string, object> { { "x", 10 }, { "y", 12 } } }, { "rotation", 0 },
+                    { "buy_for_real_balance", false }, { "archipelago_id", Locator.Container.Use<INavigationService>().CurrentArchipelago }
+                }));
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Dialog.Find<DialogYesNoMediator>() != null, 600));
+                DialogYesNoMediator dialog = GUIManager.I.Dialog.Find<DialogYesNoMediator>();
+                Assert.Equal(Locale.Get("error_not_enough_resources_title"), Widget<UILabel>(dialog, "mTitleLabel").text);
+                Assert.Single(Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("habitat"));
             }
         }
     }
