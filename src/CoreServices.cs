@@ -41,6 +41,7 @@ public static class CoreServices
         container.RegisterType<IEventDispatcher, EventDispatcher>();
         container.RegisterType<LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries, LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries>();
         container.RegisterType<Assets.Scripts.Rewards.IRewardsHelper, Assets.Scripts.Rewards.RewardsHelper>();
+        container.RegisterType<Assets.Scripts.Common.Services.IRateUsShowSerivce, RateUsShowSerivce>();
         return container;
     }
 }

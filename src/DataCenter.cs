@@ -75,6 +75,8 @@ public class DataCenter : ServiceBase, IDataCenter
         Events = new Events(container);
         dispatcher.AddHandler("events", Events);
         Library = new Library(container);
+        // Listens for the player's level-ups from now on.
+        Use<Assets.Scripts.Common.Services.IRateUsShowSerivce>();
     }
 
     /// <summary>The shop's "new" labels (registered by MarketInitializer).</summary>

@@ -100,5 +100,26 @@ namespace AssemblyCSharp.Tests
                 Assert.Single(Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("habitat"));
             }
         }
+
+        [Fact]
+        public void TheRateUsPromptComesAtALevelUpFromLevelEightThenWaitsItsIntervalWhichDoubles()
+        {
+            using (Boot game = new Boot())
+            {
+                PlayerPrefs.DeleteKey("date_for_rate_us");
+                PlayerPrefs.DeleteKey("days_interval_for_rate_us");
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:7}}");
+                game.Start();
+                // The player's level as a server reply sets it (no command raises it).
+                Locator.SharedController.UnconditionalDataSetToState(Helper.JSON.ToValue("{state:{player:{level:8}}}"));
+                int now = (int)(ToolHelper.DateTimeToUnix(System.DateTime.Now) / 1000L);
+                Assert.InRange(PlayerPreferences.DateForRateUsDialog, now + 3 * 86400 - 5, now + 3 * 86400);
+                Assert.Equal(6, PlayerPreferences.DaysIntervalForRateUs);
+
+                int next = PlayerPreferences.DateForRateUsDialog;
+                Locator.SharedController.UnconditionalDataSetToState(Helper.JSON.ToValue("{state:{player:{level:9}}}"));
+                Assert.Equal(next, PlayerPreferences.DateForRateUsDialog);
+            }
+        }
     }
 }
