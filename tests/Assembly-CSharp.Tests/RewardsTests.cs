@@ -121,5 +121,29 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(next, PlayerPreferences.DateForRateUsDialog);
             }
         }
+
+        /// <summary>A start with the rate-us offer in the given status; the platform dialog it opens is answered.</summary>
+        private static Boot StartWithReviewOffer(int status, bool answer)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{player:{gift_for_review:{current:{id:'r1', status:" + status + "}}}}");
+            game.Start();
+            ((AndroidListener)Object.FindObjectOfType(typeof(AndroidListener))).Answer(answer);
+            return game;
+        }
+
+        [Fact]
+        public void AnOpenReviewOfferAgreedToAtTheStartIsReportedReviewedAndTheNextStartGivesTheGiftOnce()
+        {
+            using (StartWithReviewOffer(5, true))
+                Assert.Equal(3, Locator.GlobalModel.PlayerModel.GiftForReview.Status);
+            using (StartWithReviewOffer(3, true))
+            {
+                Assert.Equal(2, Locator.GlobalModel.PlayerModel.GiftForReview.Status);
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.False(Locator.SharedController.OnAction("gift_for_review_status_report", new Dictionary<string, object> { { "status", 2 }, { "time", 5 } }));
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+        }
     }
 }
