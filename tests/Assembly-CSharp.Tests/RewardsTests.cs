@@ -145,5 +145,19 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(10, Locator.GlobalModel.PlayerModel.RealBalance);
             }
         }
+
+        [Fact]
+        public void AnAdRewardLeftByTheAdNetworkIsClaimedAtTheStartAndDroppedWhenTheServerRefusesIt()
+        {
+            using (Boot game = new Boot())
+            {
+                string file = System.IO.Path.Combine(Application.persistentDataPath, "reward_1");
+                System.IO.File.WriteAllText(file, "referrer=x&reward=5&sig=s");
+                game.Start();
+                Assert.True(EngineLoop.RunUntil(() => !System.IO.File.Exists(file), 600));
+                Assert.Equal("5", game.Server.Requests.Last(r => r.Route == "app/ad_reward").Form["reward"]);
+                Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+        }
     }
 }
