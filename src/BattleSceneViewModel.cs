@@ -15,10 +15,11 @@ public class BattleSceneViewModel : ISceneViewModel
         IsWorkFinished = true;
     }
 
-    /// <summary>A finished battle may have beaten a league member: the league is brought up to date.</summary>
+    /// <summary>A finished battle may have beaten a league member: the league is brought up to date and its map shown again.</summary>
     public void UpdateLeague()
     {
         DLFSharedLogicCommands.UpdateLeague();
+        Locator.Container.Use<IScreenMapServices>().ShowMap();
     }
 
     public void Dispose()

@@ -119,6 +119,7 @@ public static class DLFBattlePlayerCommands
         public string target_id { get; set; }
         public string skill_id { get; set; }
         public float damage { get; set; }
+        public float target_old_hp { get; set; }
         public float target_hp { get; set; }
         public float element_coef { get; set; }
 
@@ -137,7 +138,7 @@ public static class DLFBattlePlayerCommands
                     new DLFSkillDefiition.DLFChangedState
                     {
                         param_name = DLFSkillDefiition.ChangedState.power,
-                        old_value = hp + Mathf.RoundToInt(damage),
+                        old_value = Mathf.RoundToInt(target_old_hp),
                         new_value = hp,
                         element_coef = element_coef
                     }

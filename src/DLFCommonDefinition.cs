@@ -7,6 +7,7 @@ public class DLFCommonDefinition : BaseDefinition
         TurnTime = Int(hash, "turn_time", 20);
         TurnTimeBeforeTimer = Int(hash, "turn_time_before_timer", 5);
         LeagueBattleEnergyCost = Int(hash, "league_battle_energy_cost", 1);
+        EnergyRestoreTime = Int(hash, "energy_restore_time", 600);
         DragonLevelForBattleRequire = Int(hash, "dragon_level_for_battle_require", 1);
         DragonLevelForTrainingRequire = Int(hash, "dragon_level_for_training_require", 1);
         ArmorMergeEnabled = hash.HasProperty("armor_merge_enabled") && hash["armor_merge_enabled"].AsBool;
@@ -20,6 +21,7 @@ public class DLFCommonDefinition : BaseDefinition
     public int TurnTime { get; private set; }
     public int TurnTimeBeforeTimer { get; private set; }
     public int LeagueBattleEnergyCost { get; private set; }
+    public int EnergyRestoreTime { get; private set; }
     public int DragonLevelForBattleRequire { get; private set; }
     public int DragonLevelForTrainingRequire { get; private set; }
     public bool ArmorMergeEnabled { get; private set; }

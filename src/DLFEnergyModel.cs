@@ -10,12 +10,15 @@ public class DLFEnergyModel
     public int MaxEnergy { get; private set; }
     public double LastUpdateTime { get; private set; }
     /// <summary>Seconds between two energy points (dlf_common.energy_restore_time).</summary>
-    public double RestoreTime { get; set; }
+    public double RestoreTime
+    {
+        get { return Locator.Def.DLFCommonDefinition.EnergyRestoreTime; }
+    }
 
-    /// <summary>Seconds until the next point; negative once it is due.</summary>
+    /// <summary>Milliseconds until the next point (the last update time is the shared logic's, in ms); negative once it is due.</summary>
     public double TimeLeft
     {
-        get { return LastUpdateTime + RestoreTime - TimeProvider.Instance.GetTime(); }
+        get { return LastUpdateTime + RestoreTime * 1000 - TimeProvider.Instance.GetTime(); }
     }
 
     /// <summary>One of the three keys of the player's state and its value.</summary>

@@ -15,10 +15,10 @@ public class DLFLeagueModel
         Enemies = new List<DLFEnemyModel>();
     }
 
-    /// <summary>True once every member has been beaten (or there are none yet): DLFUpdateLeague then opens the next stage.</summary>
+    /// <summary>True once every member has been beaten: DLFUpdateLeague then opens the next stage. With no league yet it is not finished (the arena asks for the first).</summary>
     public bool IsFinished
     {
-        get { return Enemies.All(e => e.Beaten); }
+        get { return Enemies.Count > 0 && Enemies.All(e => e.Beaten); }
     }
 
     public void Update(AJSValue value)

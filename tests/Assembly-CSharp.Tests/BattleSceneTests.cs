@@ -56,7 +56,8 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Skill turns until the log's END_BATTLE opens the result screen; closing it ends the battle and brings the league up to date.
+        // Skill turns until the log's END_BATTLE opens the result screen; closing it ends the battle, brings the league up to date
+        // and shows its map again.
         [Fact]
         public void SkillTurnsPlayTheBattleToItsResultScreenWhoseClosingEndsTheBattle()
         {
@@ -74,6 +75,84 @@ namespace AssemblyCSharp.Tests
                 result.Close();
                 Assert.Null(Locator.Player.Battles.CurrentBattle);
                 Assert.True(Locator.Player.League.Enemies.Single(e => e.Id.HybridId == "league_1_0").Beaten);
+                Assert.IsType<DLFScreenLeagueMediator>(GUIManager.I.Screen.Current);
+            }
+        }
+
+        // The player's first hit (60) kills the enemy's first dragon (50 HP): the number over it is the HP it lost.
+        [Fact]
+        public void AKillingHitShowsTheHPTheDragonHadLeft()
+        {
+            using (Boot game = new Boot())
+            {
+                DLFBattleManagerViewController view = ArenaBattle(game);
+                DLFDragonController enemy = view.BattlePlayer.mDragons["e0"];
+                view.ApplySkill(1);
+                Assert.True(EngineLoop.RunUntil(() => HitTexts(enemy).Length == 2, 600), "the hit was not played");
+                Assert.Equal(new[] { "dlf_heavy_skill_attack", "-50" }, HitTexts(enemy));
+            }
+        }
+
+        // A new player has no league yet: entering the arena asks for the first stage before its map opens.
+        [Fact]
+        public void ANewPlayersArenaOpensOnTheLeaguesFirstStage()
+        {
+            using (new Boot())
+            {
+                Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+                DLFBattleSceneManager arena = (DLFBattleSceneManager)Locator.BattleSceneManager;
+                Assert.True(EngineLoop.RunUntil(() => arena.LeagueViewManager != null, 600), "the arena's league view did not open");
+                Assert.Equal(1, Locator.Player.League.Stage);
+                Assert.Equal(5, arena.LeagueViewManager.AvailableEnemies.Count);
+            }
+        }
+
+        // The battle's loading screen shows the enemy while the battle loads, and closes when the battle starts.
+        [Fact]
+        public void TheBattleLoadingScreenShowsTheEnemyUntilTheBattleStarts()
+        {
+            using (Boot game = new Boot())
+            {
+                ArenaBattle(game, "tournament_battle_forced");
+                DLFScreenBattleLoadingMediator loading = GUIManager.I.Dialog.Find<DLFScreenBattleLoadingMediator>();
+                Assert.Equal("Enemy", Field<UILabel>(loading, "mEnemyName").text);
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is DLFScreenBattleHUDMediator, 3000), "no HUD");
+                Assert.Null(GUIManager.I.Dialog.Find<DLFScreenBattleLoadingMediator>());
+            }
+        }
+
+        // The battle cost a point of energy. The energy bar (nothing in this version places it: made as the league panel would)
+        // shows the 9 left, then the time to the next point (dlf_common.energy_restore_time, 600 s by default).
+        [Fact]
+        public void TheEnergyBarShowsTheEnergyLeftThenTheTimeToTheNextPoint()
+        {
+            using (Boot game = new Boot())
+            {
+                ArenaBattle(game);
+                DLFBattleEnergySliderMediator bar = GUIManager.I.CreateView<DLFBattleEnergySliderMediator>();
+                Assert.Equal("9", Field<UILabel>(bar, "mLabel").text);
+                float shown = Time.time;
+                EngineLoop.RunUntil(() => Time.time > shown + 10.5f, 1000);
+                Assert.Matches("^(10m|9m [0-9]+s)$", Field<UILabel>(bar, "mLabel").text);
+            }
+        }
+
+        // The tournament's status tab holds the win streak timer: a streak whose period (win_streak_period) is over is lost.
+        [Fact]
+        public void TheWinStreakTimerEndsAStreakWhosePeriodIsOver()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{tournament:{status:'active', win_streak:2, last_victory_time:1000, "
+                    + "config:{win_streak_period:3600000, rewards:[{type:'battle_points', required_count:500, resources:{food:5}}]}}}}");
+                game.Start();
+                GUIManager.I.Dialog.CloseAll(true);
+                Locator.Container.Use<IScreenMapServices>().ShowMapTournament();
+                DLFTournamentTabElementMediator tab = Field<DLFTournamentTabElementMediator>(GUIManager.I.Dialog.Find<DLFDialogTournamentMediator>(), "mStatusTab");
+                Assert.Equal("2", Field<UILabel>(tab, "mWinStreakCounterLabel").text);
+                Assert.True(EngineLoop.RunUntil(() => Locator.Player.Tournament.Model.WinningStreakCount == 0, 120), "the streak was kept");
+                Assert.Equal("0", Field<UILabel>(tab, "mWinStreakCounterLabel").text);
+                Assert.True(Field<GameObject>(tab, "mWinStreakZeroCountPanel").activeSelf);
             }
         }
 

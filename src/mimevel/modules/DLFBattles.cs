@@ -33,7 +33,8 @@ namespace mimevel.modules
 			}
 			double energy = Player.amountAt("player.energy");
 			double last = st.has_property("player.last_energy_update_time") ? Player.amountAt("player.last_energy_update_time") : now;
-			double step = Common("energy_restore_time", 600);
+			// The logic's time is in milliseconds.
+			double step = Common("energy_restore_time", 600) * 1000;
 			if (energy >= max)
 				last = now;
 			else
@@ -306,10 +307,11 @@ namespace mimevel.modules
 		private static void Attack(object battle, object attacker, object target, string skillId, object skill)
 		{
 			double damage = Damage(skill, attacker, target);
-			double hp = System.Math.Max(0, N(target, "cur_hp", 0) - damage);
+			double oldHp = N(target, "cur_hp", 0);
+			double hp = System.Math.Max(0, oldHp - damage);
 			S(target, "cur_hp", hp);
 			Log(battle, "LOGINFO_DRAGON_ATTACK", "dragon_id", F(attacker, "id"), "skill_id", skillId);
-			Log(battle, "ACTION", "attacker_id", F(attacker, "id"), "target_id", F(target, "id"), "skill_id", skillId, "damage", damage, "target_hp", hp, "element_coef", ElementCoef(skill, target));
+			Log(battle, "ACTION", "attacker_id", F(attacker, "id"), "target_id", F(target, "id"), "skill_id", skillId, "damage", damage, "target_old_hp", oldHp, "target_hp", hp, "element_coef", ElementCoef(skill, target));
 			Log(battle, "LOGINFO_SPELL_ATTACK", "dragon_id", F(target, "id"), "damage", damage);
 			if (hp <= 0)
 				S(attacker, "killed_dragons", N(attacker, "killed_dragons", 0) + 1);
