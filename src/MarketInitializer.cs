@@ -72,13 +72,10 @@ public class MarketInitializer : ServiceBase, IMarketInitializer
 		return definition is ObjectDefinition ? _dataCenter.Definitions.GetMapItemBuyCost(definition.TypeId).CostValue : GameCurrency.ZeroCost;
 	}
 
-	// The market's in-app items whose product the store table holds, priced for the player's level (none for a
-	// world saved without a level: the reward tables start at level 1).
+	// The market's in-app items whose product the store table holds, priced for the player's level.
 	private IEnumerable<BaseDefinition> InAppItems()
 	{
 		Definitions definitions = _dataCenter.Definitions;
-		if (_dataCenter.PlayerModel.Level < 1)
-			return Enumerable.Empty<BaseDefinition>();
 		return definitions.Market.Wealth.Values.Where(w => definitions.ProductsTable[w.TypeId] != null)
 			.Select(w => (BaseDefinition)new MarketMobileItemDefinition(null, w, 0, (DataCenter)_dataCenter));
 	}

@@ -12,7 +12,7 @@ namespace AssemblyCSharp.Tests
     public class BattleSceneTests
     {
         private const string World = "{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:8, state:{state_id:3}}, "
-            + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8, state:{state_id:3}}}}, player:{battle_team:[5, 6], real_balance:3}}";
+            + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8, state:{state_id:3}}}}, player:{level:1, battle_team:[5, 6], real_balance:3}}";
 
         // A fight enqueued on the map (as a league member's fight button would) starts when the arena has loaded; this waits for the player's first turn.
         private static DLFBattleManagerViewController ArenaBattle(Boot game, string battleType = "league_battle")
