@@ -1,5 +1,5 @@
 // Stand-in for the game's shared dialog: a message with yes and no (or a single OK), an optional
-// price and "don't ask again" box; OnConfirm gets the box's state, OnCancel runs on no or close.
+// price and "don't ask again" box; OnConfirm gets the box's state (true where the dialog has no box), OnCancel runs on no or close.
 using System;
 using UnityEngine;
 
@@ -166,7 +166,7 @@ public partial class DialogYesNoMediator : GuiMediatorBaseViewModel<DialogViewMo
         mHintLabel.text = hint ?? string.Empty;
         mHintLabel.gameObject.SetActive(show && hint != null);
         mDontAskToggle.gameObject.SetActive(show && hint != null);
-        mDontAskToggle.value = show;
+        mDontAskToggle.value = show || hint == null;
     }
 
     // Button captions are locale keys; a missing key shows as given.
