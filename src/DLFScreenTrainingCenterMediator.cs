@@ -18,6 +18,8 @@ public class DLFScreenTrainingCenterMediator : GuiMediatorBaseViewModel<DialogVi
     private GameObject mArena;
     private GameObject mDragon;
     private GameObject mDummyDragon;
+    // The camera the screen turned off: Camera.main no longer finds it once it is off.
+    private Camera mMainCamera;
 
     public override ViewType ViewType
     {
@@ -73,7 +75,8 @@ public class DLFScreenTrainingCenterMediator : GuiMediatorBaseViewModel<DialogVi
         mDragon = (GameObject)Object.Instantiate(dragon);
         mDummyDragon = (GameObject)Object.Instantiate(dummyDragon);
         NGUITools.SetActive(mLoadingMark, false);
-        mLauncher.ScreenOpened(Camera.main);
+        mMainCamera = Camera.main;
+        mLauncher.ScreenOpened(mMainCamera);
     }
 
     /// <summary>The dragon chosen anew replaces the one in the arena.</summary>
@@ -94,7 +97,7 @@ public class DLFScreenTrainingCenterMediator : GuiMediatorBaseViewModel<DialogVi
         Object.Destroy(mDragon);
         Object.Destroy(mDummyDragon);
         if (mLauncher != null)
-            mLauncher.ScreenClosed(Camera.main);
+            mLauncher.ScreenClosed(mMainCamera);
         base.Close();
     }
 

@@ -145,6 +145,9 @@ public class GuiManager : MonoBehaviour, IGuiManager
         ViewType type = _container.Use<IViewFactory>().GetViewType(typeof(T));
         if (parent == null && type == ViewType.Dialog)
             return _dialog.Show<T>(prefab, viewModel, ShowMethod.AddFront, null);
+        // A screen made with no parent opens over the current one (the training center's launcher).
+        if (parent == null && type == ViewType.Screen)
+            return _screen.ShowScreen<T>();
         T view = Build<T>(parent ?? Root(type), prefab, viewModel);
         view.CloseHandler += DestroyView;
         return view;

@@ -143,5 +143,36 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(new[] { new Vector3(3, 0, 0), new Vector3(3, 1, 0) }, items.Select(item => item.transform.localPosition));
             }
         }
+            private const string TrainingCenter = "map:{last_item_id:6, item_type_index:{dlf_training_center_1:{'1':true}, dragon_fire:{'5':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+            + "items:{'1':{item_id:1, type_id:'dlf_training_center_1', state:{state_id:2, start_time:NOW, duration:5400000}, rotation:0, coords:{x:10, y:12}}}, "
+            + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:0, state:{state_id:3}}}}";
+
+        // Nothing in this version picks the training center's dragon: the test hands it to the launcher as the picker would,
+        // then asks the skill preview's helper what the missing preview dialog would.
+        [Fact]
+        public void TheTrainingCenterOpensOnceItsArenaIsLoadedAndPricesItsSpeedUpAndSkillsByTheRules()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{" + TrainingCenter.Replace("NOW", ((long)TimeProvider.Instance.GetTime()).ToString()) + "}");
+                game.Start();
+                IObjectModel center = Locator.GlobalModel.ModelsPool.GetObjects<DLFTrainingCenterMapObjectModel>().Single();
+                DragonObjectModel dragon = Locator.GlobalModel.ModelsPool.GetObjects<DragonObjectModel>().Single();
+                Camera main = Camera.main;
+                new TrainingCenterScreenLauncher((DLFTrainingCenterMapObjectModel)center, Locator.Container).OnDragonSelected(dragon);
+                DLFScreenTrainingCenterMediator screen = (DLFScreenTrainingCenterMediator)GUIManager.I.Screen.Current;
+                Assert.Equal("A", Field<UILabel>(screen, "mDragonNameLabel").text);
+                Assert.Equal("3/3", Field<UILabel>(screen, "mLoadingLabel").text);
+                Assert.False(main.gameObject.activeSelf);
+
+                Assert.Equal(2, DLFDialogTCHelper.CalculateSpeedUpCost(null, center));
+                Assert.Equal(30, DLFDialogTCHelper.CalculateSkillsImprovement(dragon, 2, 3));
+
+                screen.OnBackButtonPress();
+                EngineLoop.RunFrame();
+                Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                Assert.True(main.gameObject.activeSelf);
+            }
+        }
     }
 }
