@@ -2,7 +2,7 @@
 // IModelBindingService), released when the view model is disposed.
 using Parsing;
 
-public abstract partial class ViewModelBase
+public partial class ViewModelBase
 {
     private ModelBindingService.Binder _binder;
 

@@ -1,12 +1,12 @@
 // Stand-in for the game's GUI framework: the newer view model base - services from the container,
 // PropertyChanged(() => P) notifications for the views bound to it, and its parent and child
-// view models.
+// view models. Views of View<ViewModelBase> get a plain one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 
-public abstract partial class ViewModelBase : IViewModel
+public partial class ViewModelBase : IViewModel
 {
     protected readonly IServiceContainer _container;
     protected readonly IViewModelFactory _viewModelFactory;

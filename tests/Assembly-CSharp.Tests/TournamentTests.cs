@@ -174,5 +174,55 @@ namespace AssemblyCSharp.Tests
                 Assert.True(main.gameObject.activeSelf);
             }
         }
+    
+
+        // Nothing in this version fills the tournament's top list: the test gives a row its player as the carousel would.
+        [Fact]
+        public void ATopRowShowsOnlyTheSecondCupForSecondPlaceAndItsClickOffersAVisit()
+        {
+            using (GameWith(""))
+            {
+                DLFUsersTopSelectionListElementMediator row = GUIManager.I.CreateView<DLFUsersTopSelectionListElementMediator>();
+                UserInfo user = new UserInfo { UserId = new Guilds.Models.UserId("u2"), UserName = "Second", Level = 9, Loaded = true };
+                row.SetItem(new DLFUsersTopSelectionListElementMediator.Data(2, user, 1500));
+                Assert.Equal(new[] { false, true, false, false }, new[] { "m1PlaceGO", "m2PlaceGO", "m3PlaceGO", "mPlaceInTopGO" }.Select(f => Field<GameObject>(row, f).activeSelf));
+                Assert.Equal("Second", Field<UILabel>(row, "mName").text);
+                Assert.Equal("1,500", Field<UILabel>(row, "mBattlePoints").text);
+
+                UIEventListener.Get(row.gameObject).onClick(row.gameObject);
+                EngineLoop.RunFrame();
+                DropDownButtonMediator dropDown = (DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator));
+                Assert.Single(dropDown.GetComponentsInChildren<ColoredButton>(true));
+            }
+        }
+    
+
+        // Nothing in this version builds a dragon's info panel: the test sets up its widgets as the panel would, with the
+        // sprites per rank the prefab holds.
+        [Fact]
+        public void ADragonsInfoShowsItsSkillDamageItsRankFromItsVictoriesAndAnOrangeBarAt40Percent()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:0, victory_count:12, state:{state_id:3}}}}}");
+                game.Start();
+                DragonObjectModel dragon = Locator.GlobalModel.ModelsPool.GetObjects<DragonObjectModel>().Single();
+                GameObject panel = (GameObject)Object.Instantiate(Resources.Load("DLFDragonInfo"));
+                DLFDragonInfoListSkillsElementMediator skill = GUIManager.I.CreateView<DLFDragonInfoListSkillsElementMediator>(panel);
+                skill.Init(1, dragon);
+                Assert.Equal("30", Field<UILabel>(skill, "mSkillDamage").text);
+                Assert.Throws<System.Exception>(() => skill.Init(99, dragon));
+
+                DragonRankLabel rank = panel.AddComponent<DragonRankLabel>();
+                Field<System.Collections.Generic.List<DragonRankLabel.DragonRankListElement>>(rank, "mElements").AddRange(new[] {
+                    new DragonRankLabel.DragonRankListElement { Rank = 1, SpriteName = "rank_1" }, new DragonRankLabel.DragonRankListElement { Rank = 2, SpriteName = "rank_2" } });
+                rank.Setup(dragon);
+                Assert.Equal("rank_2", panel.GetComponent<UISprite>().spriteName);
+
+                DLFCompositeColorSlider hp = panel.AddComponent<DLFCompositeColorSlider>();
+                hp.SetValue(0.4f);
+                Assert.Equal("progress_bar_orange_for_fight", Field<UISprite>(hp, "mForegroundSprite").spriteName);
+            }
+        }
     }
 }
