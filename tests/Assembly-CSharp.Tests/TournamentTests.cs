@@ -224,5 +224,30 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("progress_bar_orange_for_fight", Field<UISprite>(hp, "mForegroundSprite").spriteName);
             }
         }
+    
+
+        // Nothing in this version opens the team dialog: the test shows it over the league map as its caller would, with
+        // the three slots and preview pivots its prefab holds. Team A, B, C; B and A taken off, D picked: D takes the
+        // first free slot, C keeps its own.
+        [Fact]
+        public void ATeamDragonKeepsItsSlotAndANewOneTakesTheFirstFreeSlot()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{battle_team:[5, 6, 7]}, map:{dragons:{" + string.Join(", ", new[] { 5, 6, 7, 8 }.Select(id =>
+                    "'" + id + "':{item_id:" + id + ", type_id:'dragon_fire', name:'D" + id + "', location_id:0, feed_counter:8, state:{state_id:3}}")) + "}}}");
+                game.Start();
+                Locator.Container.Use<IScreenMapServices>().ShowLeague();
+                Locator.Container.Use<IScreenMapServices>().DragonPreviewCamera.TeamPivots = Enumerable.Range(0, 3).Select(i => new GameObject("Pivot" + i).transform).ToArray();
+                DLFDialogSelectDragonsTeamMediator dialog = GUIManager.I.ShowDialog<DLFDialogSelectDragonsTeamMediator>();
+                System.Collections.Generic.List<DLFDragonsTeamDragonSelectSlot> slots = Field<System.Collections.Generic.List<DLFDragonsTeamDragonSelectSlot>>(dialog, "mSelectedDragonsSlot");
+                for (int i = 0; i < 3; i++)
+                    slots.Add(((GameObject)Object.Instantiate(Resources.Load("DLFDragonsTeamDragonSelectSlot"))).AddComponent<DLFDragonsTeamDragonSelectSlot>());
+                dialog.Initialize();
+                foreach (int id in new[] { 6, 5, 8 })
+                    EventDelegate.Execute(Field<UIButton>(dialog.GetComponentsInChildren<DragonSelectionListElementMediator>(true).Single(r => r.Data != null && r.Data.Id == id), "mButton").onClick);
+                Assert.Equal(new int?[] { 8, null, 7 }, slots.Select(slot => slot.mDragon == null ? (int?)null : slot.mDragon.Id));
+            }
+        }
     }
 }
