@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,88 @@ namespace AssemblyCSharp.Tests
 
                 Assert.False(Locator.SharedController.OnAction("collect_quest_reward", new Dictionary<string, object> { { "quest_id", "farm_quest_1" }, { "data", new Dictionary<string, object>() } }));
                 Assert.Equal(55, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        private static T Widget<T>(object mediator, string field)
+        {
+            return (T)mediator.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mediator);
+        }
+
+        [Fact]
+        public void AServerConflictOnAPurchaseTheLogicCannotRepeatShowsTheConflictDialog()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.BatchVerdicts = JObject.Parse("{buy_map_item:{error_code:'not_enough_resources'}}");
+                Assert.True(Locator.SharedController.OnAction("buy_map_item", new Dictionary<string, object>
+                {
+                    { "type_id", "habitat_fire_1" }, { "coords", new Dictionary<string, object> { { "x", 10 }, { "y", 12 } } }, { "rotation", 0 },
+                    { "buy_for_real_balance", false }, { "archipelago_id", Locator.Container.Use<INavigationService>().CurrentArchipelago }
+                }));
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Dialog.Find<DialogYesNoMediator>() != null, 600));
+                DialogYesNoMediator dialog = GUIManager.I.Dialog.Find<DialogYesNoMediator>();
+                Assert.Equal(Locale.Get("error_not_enough_resources_title"), Widget<UILabel>(dialog, "mTitleLabel").text);
+                Assert.Single(Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("habitat"));
+            }
+        }
+
+        [Fact]
+        public void TheRateUsPromptComesAtALevelUpFromLevelEightThenWaitsItsIntervalWhichDoubles()
+        {
+            using (Boot game = new Boot())
+            {
+                PlayerPrefs.DeleteKey("date_for_rate_us");
+                PlayerPrefs.DeleteKey("days_interval_for_rate_us");
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:7}}");
+                game.Start();
+                // The player's level as a server reply sets it (no command raises it).
+                Locator.SharedController.UnconditionalDataSetToState(Helper.JSON.ToValue("{state:{player:{level:8}}}"));
+                int now = (int)(ToolHelper.DateTimeToUnix(System.DateTime.Now) / 1000L);
+                Assert.InRange(PlayerPreferences.DateForRateUsDialog, now + 3 * 86400 - 5, now + 3 * 86400);
+                Assert.Equal(6, PlayerPreferences.DaysIntervalForRateUs);
+
+                int next = PlayerPreferences.DateForRateUsDialog;
+                Locator.SharedController.UnconditionalDataSetToState(Helper.JSON.ToValue("{state:{player:{level:9}}}"));
+                Assert.Equal(next, PlayerPreferences.DateForRateUsDialog);
+            }
+        }
+
+        /// <summary>A start with the rate-us offer in the given status; the platform dialog it opens is answered.</summary>
+        private static Boot StartWithReviewOffer(int status, bool answer)
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{player:{gift_for_review:{current:{id:'r1', status:" + status + "}}}}");
+            game.Start();
+            ((AndroidListener)Object.FindObjectOfType(typeof(AndroidListener))).Answer(answer);
+            return game;
+        }
+
+        [Fact]
+        public void AnOpenReviewOfferAgreedToAtTheStartIsReportedReviewedAndTheNextStartGivesTheGiftOnce()
+        {
+            using (StartWithReviewOffer(5, true))
+                Assert.Equal(3, Locator.GlobalModel.PlayerModel.GiftForReview.Status);
+            using (StartWithReviewOffer(3, true))
+            {
+                Assert.Equal(2, Locator.GlobalModel.PlayerModel.GiftForReview.Status);
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.False(Locator.SharedController.OnAction("gift_for_review_status_report", new Dictionary<string, object> { { "status", 2 }, { "time", 5 } }));
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+        }
+
+        [Fact]
+        public void AnAdRewardLeftByTheAdNetworkIsClaimedAtTheStartAndDroppedWhenTheServerRefusesIt()
+        {
+            using (Boot game = new Boot())
+            {
+                string file = System.IO.Path.Combine(Application.persistentDataPath, "reward_1");
+                System.IO.File.WriteAllText(file, "referrer=x&reward=5&sig=s");
+                game.Start();
+                Assert.True(EngineLoop.RunUntil(() => !System.IO.File.Exists(file), 600));
+                Assert.Equal("5", game.Server.Requests.Last(r => r.Route == "app/ad_reward").Form["reward"]);
+                Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
             }
         }
     }
