@@ -6,7 +6,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The screens around the battle: the tournament dialog, the league member popup, the team choice.</summary>
+    /// <summary>The screens around the battle: the tournament dialog and top list, the league member popup, the team choice, the training center, a dragon's info.</summary>
     [Collection("SharedLogic")]
     public class TournamentTests
     {
@@ -164,17 +164,13 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("A", Field<UILabel>(screen, "mDragonNameLabel").text);
                 Assert.Equal("3/3", Field<UILabel>(screen, "mLoadingLabel").text);
                 Assert.False(main.gameObject.activeSelf);
-
                 Assert.Equal(2, DLFDialogTCHelper.CalculateSpeedUpCost(null, center));
                 Assert.Equal(30, DLFDialogTCHelper.CalculateSkillsImprovement(dragon, 2, 3));
-
                 screen.OnBackButtonPress();
-                EngineLoop.RunFrame();
                 Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
                 Assert.True(main.gameObject.activeSelf);
             }
         }
-    
 
         // Nothing in this version fills the tournament's top list: the test gives a row its player as the carousel would.
         [Fact]
@@ -195,7 +191,6 @@ namespace AssemblyCSharp.Tests
                 Assert.Single(dropDown.GetComponentsInChildren<ColoredButton>(true));
             }
         }
-    
 
         // Nothing in this version builds a dragon's info panel: the test sets up its widgets as the panel would, with the
         // sprites per rank the prefab holds.
@@ -212,7 +207,6 @@ namespace AssemblyCSharp.Tests
                 skill.Init(1, dragon);
                 Assert.Equal("30", Field<UILabel>(skill, "mSkillDamage").text);
                 Assert.Throws<System.Exception>(() => skill.Init(99, dragon));
-
                 DragonRankLabel rank = panel.AddComponent<DragonRankLabel>();
                 Field<System.Collections.Generic.List<DragonRankLabel.DragonRankListElement>>(rank, "mElements").AddRange(new[] {
                     new DragonRankLabel.DragonRankListElement { Rank = 1, SpriteName = "rank_1" }, new DragonRankLabel.DragonRankListElement { Rank = 2, SpriteName = "rank_2" } });
@@ -224,7 +218,6 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("progress_bar_orange_for_fight", Field<UISprite>(hp, "mForegroundSprite").spriteName);
             }
         }
-    
 
         // Nothing in this version opens the team dialog: the test shows it over the league map as its caller would, with
         // the three slots and preview pivots its prefab holds. Team A, B, C; B and A taken off, D picked: D takes the
