@@ -6,7 +6,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The screens around the battle: the tournament dialog, the league member popup, the team choice.</summary>
+    /// <summary>The screens around the battle: the tournament dialog and top list, the league member popup, the team choice, the training center, a dragon's info.</summary>
     [Collection("SharedLogic")]
     public class TournamentTests
     {
@@ -141,6 +141,105 @@ namespace AssemblyCSharp.Tests
                 Assets.Scripts.Rewards.DLFRewardItem[] items = panel.GetComponentsInChildren<Assets.Scripts.Rewards.DLFRewardItem>();
                 Assert.Equal(new[] { "100", "5" }, items.Select(item => Field<UILabel>(item, "mCountLabel").text));
                 Assert.Equal(new[] { new Vector3(3, 0, 0), new Vector3(3, 1, 0) }, items.Select(item => item.transform.localPosition));
+            }
+        }
+            private const string TrainingCenter = "map:{last_item_id:6, item_type_index:{dlf_training_center_1:{'1':true}, dragon_fire:{'5':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+            + "items:{'1':{item_id:1, type_id:'dlf_training_center_1', state:{state_id:2, start_time:NOW, duration:5400000}, rotation:0, coords:{x:10, y:12}}}, "
+            + "dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:0, state:{state_id:3}}}}";
+
+        // Nothing in this version picks the training center's dragon: the test hands it to the launcher as the picker would,
+        // then asks the skill preview's helper what the missing preview dialog would.
+        [Fact]
+        public void TheTrainingCenterOpensOnceItsArenaIsLoadedAndPricesItsSpeedUpAndSkillsByTheRules()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{" + TrainingCenter.Replace("NOW", ((long)TimeProvider.Instance.GetTime()).ToString()) + "}");
+                game.Start();
+                IObjectModel center = Locator.GlobalModel.ModelsPool.GetObjects<DLFTrainingCenterMapObjectModel>().Single();
+                DragonObjectModel dragon = Locator.GlobalModel.ModelsPool.GetObjects<DragonObjectModel>().Single();
+                Camera main = Camera.main;
+                new TrainingCenterScreenLauncher((DLFTrainingCenterMapObjectModel)center, Locator.Container).OnDragonSelected(dragon);
+                DLFScreenTrainingCenterMediator screen = (DLFScreenTrainingCenterMediator)GUIManager.I.Screen.Current;
+                Assert.Equal("A", Field<UILabel>(screen, "mDragonNameLabel").text);
+                Assert.Equal("3/3", Field<UILabel>(screen, "mLoadingLabel").text);
+                Assert.False(main.gameObject.activeSelf);
+                Assert.Equal(2, DLFDialogTCHelper.CalculateSpeedUpCost(null, center));
+                Assert.Equal(30, DLFDialogTCHelper.CalculateSkillsImprovement(dragon, 2, 3));
+                screen.OnBackButtonPress();
+                Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                Assert.True(main.gameObject.activeSelf);
+            }
+        }
+
+        // Nothing in this version fills the tournament's top list: the test gives a row its player as the carousel would.
+        [Fact]
+        public void ATopRowShowsOnlyTheSecondCupForSecondPlaceAndItsClickOffersAVisit()
+        {
+            using (GameWith(""))
+            {
+                DLFUsersTopSelectionListElementMediator row = GUIManager.I.CreateView<DLFUsersTopSelectionListElementMediator>();
+                UserInfo user = new UserInfo { UserId = new Guilds.Models.UserId("u2"), UserName = "Second", Level = 9, Loaded = true };
+                row.SetItem(new DLFUsersTopSelectionListElementMediator.Data(2, user, 1500));
+                Assert.Equal(new[] { false, true, false, false }, new[] { "m1PlaceGO", "m2PlaceGO", "m3PlaceGO", "mPlaceInTopGO" }.Select(f => Field<GameObject>(row, f).activeSelf));
+                Assert.Equal("Second", Field<UILabel>(row, "mName").text);
+                Assert.Equal("1,500", Field<UILabel>(row, "mBattlePoints").text);
+
+                UIEventListener.Get(row.gameObject).onClick(row.gameObject);
+                EngineLoop.RunFrame();
+                DropDownButtonMediator dropDown = (DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator));
+                Assert.Single(dropDown.GetComponentsInChildren<ColoredButton>(true));
+            }
+        }
+
+        // Nothing in this version builds a dragon's info panel: the test sets up its widgets as the panel would, with the
+        // sprites per rank the prefab holds.
+        [Fact]
+        public void ADragonsInfoShowsItsSkillDamageItsRankFromItsVictoriesAndAnOrangeBarAt40Percent()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:0, victory_count:12, state:{state_id:3}}}}}");
+                game.Start();
+                DragonObjectModel dragon = Locator.GlobalModel.ModelsPool.GetObjects<DragonObjectModel>().Single();
+                GameObject panel = (GameObject)Object.Instantiate(Resources.Load("DLFDragonInfo"));
+                DLFDragonInfoListSkillsElementMediator skill = GUIManager.I.CreateView<DLFDragonInfoListSkillsElementMediator>(panel);
+                skill.Init(1, dragon);
+                Assert.Equal("30", Field<UILabel>(skill, "mSkillDamage").text);
+                Assert.Throws<System.Exception>(() => skill.Init(99, dragon));
+                DragonRankLabel rank = panel.AddComponent<DragonRankLabel>();
+                Field<System.Collections.Generic.List<DragonRankLabel.DragonRankListElement>>(rank, "mElements").AddRange(new[] {
+                    new DragonRankLabel.DragonRankListElement { Rank = 1, SpriteName = "rank_1" }, new DragonRankLabel.DragonRankListElement { Rank = 2, SpriteName = "rank_2" } });
+                rank.Setup(dragon);
+                Assert.Equal("rank_2", panel.GetComponent<UISprite>().spriteName);
+
+                DLFCompositeColorSlider hp = panel.AddComponent<DLFCompositeColorSlider>();
+                hp.SetValue(0.4f);
+                Assert.Equal("progress_bar_orange_for_fight", Field<UISprite>(hp, "mForegroundSprite").spriteName);
+            }
+        }
+
+        // Nothing in this version opens the team dialog: the test shows it over the league map as its caller would, with
+        // the three slots and preview pivots its prefab holds. Team A, B, C; B and A taken off, D picked: D takes the
+        // first free slot, C keeps its own.
+        [Fact]
+        public void ATeamDragonKeepsItsSlotAndANewOneTakesTheFirstFreeSlot()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{battle_team:[5, 6, 7]}, map:{dragons:{" + string.Join(", ", new[] { 5, 6, 7, 8 }.Select(id =>
+                    "'" + id + "':{item_id:" + id + ", type_id:'dragon_fire', name:'D" + id + "', location_id:0, feed_counter:8, state:{state_id:3}}")) + "}}}");
+                game.Start();
+                Locator.Container.Use<IScreenMapServices>().ShowLeague();
+                Locator.Container.Use<IScreenMapServices>().DragonPreviewCamera.TeamPivots = Enumerable.Range(0, 3).Select(i => new GameObject("Pivot" + i).transform).ToArray();
+                DLFDialogSelectDragonsTeamMediator dialog = GUIManager.I.ShowDialog<DLFDialogSelectDragonsTeamMediator>();
+                System.Collections.Generic.List<DLFDragonsTeamDragonSelectSlot> slots = Field<System.Collections.Generic.List<DLFDragonsTeamDragonSelectSlot>>(dialog, "mSelectedDragonsSlot");
+                for (int i = 0; i < 3; i++)
+                    slots.Add(((GameObject)Object.Instantiate(Resources.Load("DLFDragonsTeamDragonSelectSlot"))).AddComponent<DLFDragonsTeamDragonSelectSlot>());
+                dialog.Initialize();
+                foreach (int id in new[] { 6, 5, 8 })
+                    EventDelegate.Execute(Field<UIButton>(dialog.GetComponentsInChildren<DragonSelectionListElementMediator>(true).Single(r => r.Data != null && r.Data.Id == id), "mButton").onClick);
+                Assert.Equal(new int?[] { 8, null, 7 }, slots.Select(slot => slot.mDragon == null ? (int?)null : slot.mDragon.Id));
             }
         }
     }
