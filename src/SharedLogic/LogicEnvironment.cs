@@ -25,10 +25,10 @@ namespace SharedLogic
 
         private static double Now()
         {
-            return (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+            return (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
         }
 
-        /// <summary>Server time in seconds: the last synced time advanced by the local clock.</summary>
+        /// <summary>Server time in milliseconds: the last synced time advanced by the local clock.</summary>
         public double getTime()
         {
             return Now() + _timeOffset;
