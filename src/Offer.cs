@@ -1,10 +1,12 @@
-// The game's cross-promotion offer: a task in another game, its texts, icon, state and time left,
+// The game's cross-promotion offer: a task in another game, its texts, icon, link, state and time left,
 // as the offers service receives it.
 public class Offer
 {
 	public string OfferTitle { get; set; }
 	public string OfferDescription { get; set; }
 	public string IconLink { get; set; }
+	/// <summary>The other game's page.</summary>
+	public string Link { get; set; }
 	public string TaskCompletedTitle { get; set; }
 	public string TaskCompletedDescription { get; set; }
 	public string RewardTitle { get; set; }

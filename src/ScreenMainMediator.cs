@@ -1,5 +1,5 @@
 // Stand-in for the game's main screen: the map's HUD with the shop and guild chat buttons and the timed offer
-// buttons (claw, event, pack, island; one button a source, shown while its source is visible); the back key asks
+// buttons (claw, event, pack, island, cross-promotion; one button a source, shown while its source is visible); the back key asks
 // whether to leave the game.
 using System.Collections.Generic;
 using Assets.Scripts.Common;
@@ -43,6 +43,7 @@ public class ScreenMainMediator : GuiMediatorBaseViewModel<DialogViewModel>
         AddTimedButton(new EventButtonSource());
         AddTimedButton(new PackButtonSource());
         AddTimedButton(new IslandButtonSource());
+        AddTimedButton(new CrossPromoButtonSource(_container.Use<Assets.Scripts.Infrastracture.Services.ICrossPromo>()));
     }
 
     // The button is named after its source's class.
