@@ -4,6 +4,7 @@ using Assets.Scripts.GameData.ViewModels;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
@@ -25,7 +26,6 @@ namespace AssemblyCSharp.Tests
         }
 
         private static ArmorModel Armor() => new ArmorModel { ItemId = 7, TypeId = "armor_fire_1", Level = 5, MaxLevel = 6, Experience = 10, Attack = 12, Defense = 6, AvailableSlots = 2 };
-        private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         private static string Text<T>(string label) where T : class, IView => Field<UILabel>(GUIManager.I.Dialog.Find<T>(), label).text;
         private static void Press(object view, string button) => EventDelegate.Execute(Field<UIButton>(view, button).onClick);
 

@@ -4,6 +4,7 @@ using Common.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
@@ -163,11 +164,7 @@ namespace AssemblyCSharp.Tests
             using (Boot game = new Boot())
             {
                 DLFBattleManagerViewController view = ArenaBattle(game);
-                // The market prefab's six category cells, as MarketTests wires them.
-                GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
-                DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>();
-                shop.GetType().GetField("mCategoryCells", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shop,
-                    Enumerable.Range(0, 6).Select(i => { GameObject cell = new GameObject("Cell" + i); cell.transform.SetParent(prefab.transform.Find("CategoryGrid"), false); return cell; }).ToArray());
+                ShopCells();
                 view.ApplySuperSkill(7);
                 GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
                 DialogMarketMediator market = GUIManager.I.Dialog.Find<DialogMarketMediator>();
@@ -211,9 +208,5 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        private static T Field<T>(object view, string name)
-        {
-            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-        }
     }
 }

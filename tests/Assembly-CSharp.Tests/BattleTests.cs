@@ -4,6 +4,7 @@ using haxe.lang;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
@@ -101,9 +102,5 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        private static T Field<T>(object view, string name)
-        {
-            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-        }
     }
 }

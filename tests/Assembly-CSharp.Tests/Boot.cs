@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,25 @@ namespace AssemblyCSharp.Tests
         public object Get(string field)
         {
             return typeof(Core).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Core);
+        }
+
+        /// <summary>A view's private field, as its prefab or its enclosing view sets it.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>The shop prefab's cell for each of its six categories (a placeholder cannot know how many it holds).</summary>
+        public static void ShopCells()
+        {
+            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
+            DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>() ?? prefab.AddComponent<DialogMarketMediator>();
+            typeof(DialogMarketMediator).GetField("mCategoryCells", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shop, Enumerable.Range(0, 6).Select(i =>
+            {
+                GameObject cell = new GameObject("Cell" + i);
+                cell.transform.SetParent(prefab.transform.Find("CategoryGrid"), false);
+                return cell;
+            }).ToArray());
         }
 
         public void Dispose()

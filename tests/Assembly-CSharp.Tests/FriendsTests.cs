@@ -2,17 +2,13 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
     [Collection("SharedLogic")]
     public class FriendsTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static DialogFriendsMediator OpenFriends()
         {
             GUIManager.I.Dialog.CloseAll();

@@ -7,13 +7,13 @@ using Xunit;
 using ChatScreen = GuildChat.uGUI.ScreenGuildChatUguiView;
 using InfoPage = Garsatia.Gui.GuildInfoMediator;
 using TextMessage = Guilds.Models.Messages.Chat.TextMessage;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
     [Collection("SharedLogic")]
     public class GuildTests
     {
-        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         private static void Click(UIButton button) => EventDelegate.Execute(button.onClick);
         private static Guild Mine => Locator.GlobalModel.Guild.CurrentGuild;
 

@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
@@ -48,7 +49,6 @@ namespace AssemblyCSharp.Tests
             return prefab;
         }
 
-        private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         private static LibraryBookMediator Book(DialogLibraryView library) => library.GetComponentsInChildren<LibraryBookMediator>(true).Single();
         private static DragonObjectModel Dragon(int id) => Locator.GlobalModel.ModelsPool.Dragons.Single(d => d.ItemId == id);
         private static LibraryUpgrades.Models.LibraryUpgrade Attack() => Dragon(5).LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeAttack];

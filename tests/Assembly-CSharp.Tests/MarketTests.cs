@@ -4,41 +4,29 @@ using Common.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
     [Collection("SharedLogic")]
     public class MarketTests
     {
-        private const BindingFlags Field = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        private static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, Field).GetValue(o);
-        }
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 
         // The shop's prefab holds a cell for each category (the placeholder cannot know how many); the player
         // closes the start's dialogs and taps the main screen's shop button (or an offer button).
         private static DialogMarketMediator OpenShop(UIButton button = null)
         {
-            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
-            DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>() ?? prefab.AddComponent<DialogMarketMediator>();
-            Transform grid = prefab.transform.Find("CategoryGrid");
-            typeof(DialogMarketMediator).GetField("mCategoryCells", Field).SetValue(shop, Enumerable.Range(0, 6).Select(i =>
-            {
-                GameObject cell = new GameObject("Cell" + i);
-                cell.transform.SetParent(grid, false);
-                return cell;
-            }).ToArray());
+            ShopCells();
             GUIManager.I.Dialog.CloseAll();
-            (button ?? Get<UIButton>(GUIManager.I.Screen.Current, "mMarketButton")).OnClick();
+            (button ?? Field<UIButton>(GUIManager.I.Screen.Current, "mMarketButton")).OnClick();
             EngineLoop.RunFrame();
             return (DialogMarketMediator)GUIManager.I.Dialog.Current;
         }
 
         // The main screen's button of a timed offer source.
         private static UIButton OfferButton(string source) =>
-            Get<UIGrid>(GUIManager.I.Screen.Current, "mTimedButtonsGrid").transform.Find(source).GetComponent<UIButton>();
+            Field<UIGrid>(GUIManager.I.Screen.Current, "mTimedButtonsGrid").transform.Find(source).GetComponent<UIButton>();
 
         private static MarketElementMediator[] OpenCategory(DialogMarketMediator shop, string categoryId)
         {
@@ -52,12 +40,12 @@ namespace AssemblyCSharp.Tests
             using (new Boot())
             {
                 DialogMarketMediator shop = OpenShop();
-                Assert.Equal(DialogMarketMediator.MarketState.ChooseCategory, Get<DialogMarketMediator.MarketState>(shop, "_state"));
+                Assert.Equal(DialogMarketMediator.MarketState.ChooseCategory, Field<DialogMarketMediator.MarketState>(shop, "_state"));
                 Assert.Equal(6, shop.GetComponentsInChildren<MarketCategoryMediator>(true).Length);
 
                 MarketElementMediator item = OpenCategory(shop, MarketCategories.Habitats).Single();
                 Assert.Equal("habitat_fire_1", item.Item.TypeId);
-                Assert.Equal(DialogMarketMediator.MarketState.ChooseProduct, Get<DialogMarketMediator.MarketState>(shop, "_state"));
+                Assert.Equal(DialogMarketMediator.MarketState.ChooseProduct, Field<DialogMarketMediator.MarketState>(shop, "_state"));
             }
         }
 
@@ -67,9 +55,9 @@ namespace AssemblyCSharp.Tests
             using (new Boot())
             {
                 DialogMarketMediator shop = OpenShop();
-                Get<MarketBalanceMediator>(shop, "mGameBalance").mButton.OnClick();
-                Assert.Equal(MarketCategories.Treasures, Get<MarketCategoryData>(shop, "_currentCategory").CategoryId);
-                Assert.Equal(MarketCategoriesFilters.Gold, Get<MarketTabData>(shop, "_currentTab").FilterId);
+                Field<MarketBalanceMediator>(shop, "mGameBalance").mButton.OnClick();
+                Assert.Equal(MarketCategories.Treasures, Field<MarketCategoryData>(shop, "_currentCategory").CategoryId);
+                Assert.Equal(MarketCategoriesFilters.Gold, Field<MarketTabData>(shop, "_currentTab").FilterId);
             }
         }
 
@@ -79,9 +67,9 @@ namespace AssemblyCSharp.Tests
             using (new Boot())
             {
                 DialogMarketMediator shop = OpenShop();
-                Get<UIButton>(OpenCategory(shop, MarketCategories.Dragons).Single(), "mBuyButton").OnClick();
+                Field<UIButton>(OpenCategory(shop, MarketCategories.Dragons).Single(), "mBuyButton").OnClick();
                 DialogYesNoMediator offer = GUIManager.I.Dialog.Find<DialogYesNoMediator>();
-                Assert.Equal("100", Get<UILabel>(offer, "mCostLabel").text);
+                Assert.Equal("100", Field<UILabel>(offer, "mCostLabel").text);
                 Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
 
                 GUIManager.I.HandleBackButton();
@@ -89,7 +77,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Same(offer, GUIManager.I.Dialog.Current);
                 offer.Confirm();
                 DialogMarketMediator treasures = (DialogMarketMediator)GUIManager.I.Dialog.Current;
-                Assert.Equal(MarketCategoriesFilters.Gold, Get<MarketTabData>(treasures, "_currentTab").FilterId);
+                Assert.Equal(MarketCategoriesFilters.Gold, Field<MarketTabData>(treasures, "_currentTab").FilterId);
             }
         }
 
@@ -102,10 +90,10 @@ namespace AssemblyCSharp.Tests
                 bool finished = false;
                 Locator.GlobalModel.BuyWealthHandler.OnFinished += w => finished = true;
                 MarketElementMediator gold = OpenCategory(OpenShop(), MarketCategories.Treasures).Single();
-                Assert.Equal("500", Get<UILabel>(gold, "mName").text);
-                Assert.Equal("4.99", Get<UILabel>(gold, "mPrice").text);
+                Assert.Equal("500", Field<UILabel>(gold, "mName").text);
+                Assert.Equal("4.99", Field<UILabel>(gold, "mPrice").text);
 
-                Get<UIButton>(gold, "mBuyButton").OnClick();
+                Field<UIButton>(gold, "mBuyButton").OnClick();
                 Assert.True(finished);
                 Assert.False(Game.Config.PaymentInProgress);
                 Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
@@ -127,7 +115,7 @@ namespace AssemblyCSharp.Tests
                 DialogMarketMediator shop = OpenShop();
                 Assert.Equal(1, NewCount(shop, MarketCategories.Dragons));
                 OpenCategory(shop, MarketCategories.Dragons);
-                Get<UIButton>(shop, "mBackButton").OnClick();
+                Field<UIButton>(shop, "mBackButton").OnClick();
                 Assert.Equal(0, NewCount(shop, MarketCategories.Dragons));
             }
         }
@@ -158,7 +146,7 @@ namespace AssemblyCSharp.Tests
                 game.Start();
                 object habitat = Locator.Container.Use<IMapView>().GetView(1);
                 for (int i = 0; i < 3; i++)
-                    typeof(HabitatMapObjectView).GetMethod("ClickHandler", Field).Invoke(habitat, new object[] { null });
+                    typeof(HabitatMapObjectView).GetMethod("ClickHandler", Private).Invoke(habitat, new object[] { null });
                 Assert.False(Locator.GlobalModel.Events.Claw.ClawUsed);
             }
         }
@@ -172,9 +160,9 @@ namespace AssemblyCSharp.Tests
                     + "LifeTime:{CanExpire:true, CreationTime:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", Duration:3600000}}}}");
                 game.Start();
                 DialogMarketMediator shop = OpenShop(OfferButton("ClawButtonSource"));
-                Assert.Equal(MarketCategoriesFilters.Reals, Get<MarketTabData>(shop, "_currentTab").FilterId);
-                Assert.True(Get<UnityEngine.Component>(shop, "mBonusPanel").gameObject.activeSelf);
-                Assert.False(Get<MarketBalanceMediator>(shop, "mGameBalance").gameObject.activeSelf);
+                Assert.Equal(MarketCategoriesFilters.Reals, Field<MarketTabData>(shop, "_currentTab").FilterId);
+                Assert.True(Field<UnityEngine.Component>(shop, "mBonusPanel").gameObject.activeSelf);
+                Assert.False(Field<MarketBalanceMediator>(shop, "mGameBalance").gameObject.activeSelf);
             }
         }
 
@@ -200,7 +188,7 @@ namespace AssemblyCSharp.Tests
             using (new Boot())
             {
                 DialogMarketMediator shop = OpenShop(OfferButton("PackButtonSource"));
-                Assert.Equal(MarketCategories.Habitats, Get<MarketCategoryData>(shop, "_currentCategory").CategoryId);
+                Assert.Equal(MarketCategories.Habitats, Field<MarketCategoryData>(shop, "_currentCategory").CategoryId);
                 Assert.NotNull(shop.GetComponentsInChildren<MarketElementMediator>(true).Single(e => e.Item != null).GetComponent<WidgetBlinker>());
             }
         }
@@ -212,9 +200,9 @@ namespace AssemblyCSharp.Tests
             using (new Boot())
             {
                 MarketElementMediator habitat = OpenCategory(OpenShop(), MarketCategories.Habitats).Single();
-                Assert.Equal("5", Get<UILabel>(habitat, "mPrice").text);
-                Get<UIButton>(habitat, "mBuyButton").OnClick();
-                Assert.Equal("5", Get<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mCostLabel").text);
+                Assert.Equal("5", Field<UILabel>(habitat, "mPrice").text);
+                Field<UIButton>(habitat, "mBuyButton").OnClick();
+                Assert.Equal("5", Field<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mCostLabel").text);
                 Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }

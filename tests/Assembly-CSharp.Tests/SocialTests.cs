@@ -2,17 +2,13 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
     [Collection("SharedLogic")]
     public class SocialTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static int Sent(Boot game, string command)
         {
             return game.Server.Players.Single().Batches.SelectMany(b => b["actions"] ?? new Newtonsoft.Json.Linq.JArray())

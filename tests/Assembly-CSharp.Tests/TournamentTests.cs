@@ -3,6 +3,7 @@ using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.Boot;
 
 namespace AssemblyCSharp.Tests
 {
@@ -21,7 +22,6 @@ namespace AssemblyCSharp.Tests
             return game;
         }
 
-        private static T Field<T>(object view, string name) => (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
 
         [Fact]
         public void TheTournamentMapShowsTheStatusTabWithTheBarTowardTheNextReward()
