@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.GameData.ViewModels.CrossPromo;
 using Assets.Scripts.Infrastracture.Services;
 using UnityEngine;
@@ -11,11 +10,6 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class PromoTests
     {
-        private static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         private static CrossPromo Promo
         {
             get { return (CrossPromo)Locator.Container.Use<ICrossPromo>(); }
@@ -23,7 +17,7 @@ namespace AssemblyCSharp.Tests
 
         private static UIButton PromoButton
         {
-            get { return Get<UIGrid>(GUIManager.I.Screen.Current, "mTimedButtonsGrid").transform.Find("CrossPromoButtonSource").GetComponent<UIButton>(); }
+            get { return Boot.Field<UIGrid>(GUIManager.I.Screen.Current, "mTimedButtonsGrid").transform.Find("CrossPromoButtonSource").GetComponent<UIButton>(); }
         }
 
         // The service's status reply: an hour left on each offer, counted from now.
@@ -67,10 +61,10 @@ namespace AssemblyCSharp.Tests
 
                 IView dialog = OpenOffers();
                 Assert.Equal("PromoOffersDialogMediator", dialog.GetType().Name);
-                Assert.Equal("More games", Get<UILabel>(dialog, "_titleLabel").text);
-                Component grid = Get<Component>(dialog, "_grid");
+                Assert.Equal("More games", Boot.Field<UILabel>(dialog, "_titleLabel").text);
+                Component grid = Boot.Field<Component>(dialog, "_grid");
                 Assert.Equal(new[] { "dragons", "castles" }, grid.GetComponentsInChildren<MonoBehaviour>(true)
-                    .Where(c => c.GetType().Name == "PromoOfferElementMediator").Select(e => Get<UILabel>(e, "_titleLabel").text));
+                    .Where(c => c.GetType().Name == "PromoOfferElementMediator").Select(e => Boot.Field<UILabel>(e, "_titleLabel").text));
             }
         }
 
@@ -81,7 +75,7 @@ namespace AssemblyCSharp.Tests
             {
                 Offer offer = Receive("dragons").Single();
                 IView dialog = OpenOffers();
-                ColoredButton accept = Get<Component>(dialog, "_grid").GetComponentsInChildren<ColoredButton>(true).Single();
+                ColoredButton accept = Boot.Field<Component>(dialog, "_grid").GetComponentsInChildren<ColoredButton>(true).Single();
                 Assert.Equal(Locale.Get("cross_promo_accept"), accept.Text);
 
                 accept.OnClick();
@@ -107,7 +101,7 @@ namespace AssemblyCSharp.Tests
                 var dialog = (IView)typeof(GuiManager).GetMethod("ShowDialog").MakeGenericMethod(type).Invoke(GuiManager.I, new object[] { null, null, ShowMethod.Queued, null });
                 ((PromoTaskCompleteDialogViewModel)type.GetProperty("ViewModel").GetValue(dialog)).Init(offer);
                 EngineLoop.RunFrame();
-                UIButton accept = Get<UIButton>(dialog, "_acceptButton");
+                UIButton accept = Boot.Field<UIButton>(dialog, "_acceptButton");
                 Assert.Equal("Play", accept.GetComponentInChildren<UILabel>().text);
 
                 Assert.Contains("Application.OpenURL: http://other.example/dragons", Log(accept.OnClick));
