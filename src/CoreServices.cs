@@ -42,7 +42,6 @@ public static class CoreServices
         container.RegisterType<LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries, LibraryUpgrades.SharedLogic.LibrarySharedLogicQueries>();
         container.RegisterType<Assets.Scripts.Common.Services.IResourcesUsageUtility, Assets.Scripts.Common.Services.ResourcesUsageUtility>();
         container.RegisterType<Assets.Scripts.Rewards.IRewardsHelper, Assets.Scripts.Rewards.RewardsHelper>();
-        container.RegisterType<Assets.Scripts.Common.Services.IRateUsShowSerivce, RateUsShowSerivce>();
         container.RegisterType<Assets.Scripts.Infrastracture.Services.ICrossPromo, CrossPromo>();
         return container;
     }

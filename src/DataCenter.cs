@@ -75,7 +75,9 @@ public class DataCenter : ServiceBase, IDataCenter
         Events = new Events(container);
         dispatcher.AddHandler("events", Events);
         Library = new Library(container);
-        // Listens for the player's level-ups from now on.
+        // A rate-us listener for this player's level-ups (a reload makes a new data center and player).
+        container.UnRegister<Assets.Scripts.Common.Services.IRateUsShowSerivce>();
+        container.RegisterType<Assets.Scripts.Common.Services.IRateUsShowSerivce, RateUsShowSerivce>();
         Use<Assets.Scripts.Common.Services.IRateUsShowSerivce>();
     }
 

@@ -109,7 +109,9 @@ namespace AssemblyCSharp.Tests
                 PlayerPrefs.DeleteKey("date_for_rate_us");
                 PlayerPrefs.DeleteKey("days_interval_for_rate_us");
                 game.Server.Players.Single().State = JObject.Parse("{player:{level:7}}");
-                game.Start();
+                // A reload in the running app (the same services) loads the level-7 player.
+                Locator.Updater.ReloadApp(ReloadResaon.ByServer);
+                Assert.True(EngineLoop.RunUntil(() => Locator.GlobalModel.PlayerModel.Level == 7, 3600));
                 // The player's level as a server reply sets it (no command raises it).
                 Locator.SharedController.UnconditionalDataSetToState(Helper.JSON.ToValue("{state:{player:{level:8}}}"));
                 int now = (int)(ToolHelper.DateTimeToUnix(System.DateTime.Now) / 1000L);

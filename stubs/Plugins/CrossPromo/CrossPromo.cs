@@ -67,15 +67,14 @@ public class CrossPromo : ServiceBase, ICrossPromo
         action(Status);
     }
 
-    // Milliseconds until the offer ends: its seconds counted from its status's timestamp.
     public double GetTimeLeft(Offer offer)
     {
-        return (offer.ParentStatus.Timestamp + offer.TimeLeft) * 1000 - Use<ITimeProvider>().GetTime();
+        return Helper.GetTimeLeft(offer);
     }
 
     public bool IsAvailable(Offer offer)
     {
-        return _offers.Contains(offer) && offer.Status != OfferStatus.Finished && GetTimeLeft(offer) > 0;
+        return _offers.Contains(offer) && offer.Status != OfferStatus.Finished && Helper.IsAvailable(offer);
     }
 
     public void AcceptOffer(Offer offer)
