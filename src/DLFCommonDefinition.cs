@@ -3,11 +3,12 @@ public class DLFCommonDefinition : BaseDefinition
 {
     public DLFCommonDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)
     {
-        Settings = hash;
         TurnTime = Int(hash, "turn_time", 20);
         TurnTimeBeforeTimer = Int(hash, "turn_time_before_timer", 5);
         LeagueBattleEnergyCost = Int(hash, "league_battle_energy_cost", 1);
         EnergyRestoreTime = Int(hash, "energy_restore_time", 600);
+        NormalAttackEnergyCost = Int(hash, "normal_attack_energy_cost", 1);
+        PowerAttackEnergyCost = Int(hash, "power_attack_energy_cost", 2);
         DragonLevelForBattleRequire = Int(hash, "dragon_level_for_battle_require", 1);
         DragonLevelForTrainingRequire = Int(hash, "dragon_level_for_training_require", 1);
         ArmorMergeEnabled = hash.HasProperty("armor_merge_enabled") && hash["armor_merge_enabled"].AsBool;
@@ -22,9 +23,9 @@ public class DLFCommonDefinition : BaseDefinition
     public int TurnTimeBeforeTimer { get; private set; }
     public int LeagueBattleEnergyCost { get; private set; }
     public int EnergyRestoreTime { get; private set; }
+    public int NormalAttackEnergyCost { get; private set; }
+    public int PowerAttackEnergyCost { get; private set; }
     public int DragonLevelForBattleRequire { get; private set; }
     public int DragonLevelForTrainingRequire { get; private set; }
     public bool ArmorMergeEnabled { get; private set; }
-
-    public AJSValue Settings { get; private set; }
 }

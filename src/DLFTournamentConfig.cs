@@ -24,17 +24,17 @@ public class DLFTournamentConfig
     /// <summary>
     /// Reads the tournament the server holds (player.tournament.config: start_date and duration in ms,
     /// win_streak_period in ms, power_attack_modificator, rewards); the attack costs are the battle
-    /// settings' (dlf_common normal_attack_energy_cost / power_attack_energy_cost), which the shared logic charges.
+    /// settings' (dlf_common), which the shared logic charges.
     /// </summary>
-    public static DLFTournamentConfig Parse(AJSValue value, AJSValue common)
+    public static DLFTournamentConfig Parse(AJSValue value, DLFCommonDefinition common)
     {
         DLFTournamentConfig config = new DLFTournamentConfig();
         config.TournamentStartDateMS = (long)Number(value, "start_date", 0);
         config.TournamentDurationMS = (long)Number(value, "duration", 0);
         config.WinStreakPeriodMS = (long)Number(value, "win_streak_period", 0);
         config.PowerAttackModificator = Number(value, "power_attack_modificator", 1);
-        config.NormalAttackEnergyCost = (int)Number(common, "normal_attack_energy_cost", 1);
-        config.PowerAttackEnergyCost = (int)Number(common, "power_attack_energy_cost", 2);
+        config.NormalAttackEnergyCost = common.NormalAttackEnergyCost;
+        config.PowerAttackEnergyCost = common.PowerAttackEnergyCost;
         if (value != null && value.HasProperty("rewards"))
             foreach (AJSValue reward in value["rewards"].ToList())
                 config.Rewards.Add(DLFTournamentReward.Parse(reward));

@@ -318,7 +318,7 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
             case "battle_team": UpdateBattleTeam(); break;
             case "tournament":
                 Tournament = value == null || value.IsNull ? null : new DLFTournament(
-                    DLFTournamentConfig.Parse(value.HasProperty("config") ? value["config"] : null, Use<IDataCenter>().Definitions.DLFCommonDefinition.Settings),
+                    DLFTournamentConfig.Parse(value.HasProperty("config") ? value["config"] : null, Use<IDataCenter>().Definitions.DLFCommonDefinition),
                     DLFTournamentModel.Parse(value));
                 break;
             case "item_storage":
