@@ -94,20 +94,6 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // A new player has no league yet: entering the arena asks for the first stage before its map opens.
-        [Fact]
-        public void ANewPlayersArenaOpensOnTheLeaguesFirstStage()
-        {
-            using (new Boot())
-            {
-                Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
-                DLFBattleSceneManager arena = (DLFBattleSceneManager)Locator.BattleSceneManager;
-                Assert.True(EngineLoop.RunUntil(() => arena.LeagueViewManager != null, 600), "the arena's league view did not open");
-                Assert.Equal(1, Locator.Player.League.Stage);
-                Assert.Equal(5, arena.LeagueViewManager.AvailableEnemies.Count);
-            }
-        }
-
         // The battle's loading screen shows the enemy while the battle loads, and closes when the battle starts.
         [Fact]
         public void TheBattleLoadingScreenShowsTheEnemyUntilTheBattleStarts()

@@ -57,6 +57,9 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(GameScene.Battle, Locator.Updater.CurrentScene);
                 DLFBattleSceneManager arena = Assert.IsType<DLFBattleSceneManager>(Locator.BattleSceneManager);
                 Assert.True(EngineLoop.RunUntil(() => arena.LeagueViewManager != null, 600), "the arena's league view did not open");
+                // A new player has no league yet: the arena asked for the first stage before its map opened.
+                Assert.Equal(1, Locator.Player.League.Stage);
+                Assert.Equal(5, arena.LeagueViewManager.AvailableEnemies.Count);
 
                 arena.ReturnToMainScene();
                 Assert.Equal(GameScene.Main, Locator.Updater.CurrentScene);

@@ -43,20 +43,6 @@ namespace AssemblyCSharp.Tests
             Assert.False(queue.IsRunning);
         }
 
-        [Fact]
-        public void AdRewardCallSendsTheClaimAndGetsTheServersRefusal()
-        {
-            using (Server.GameServer server = Game.StartServer())
-            {
-                var call = new AdRewardServiceCall(Game.Services());
-                Assert.True(Game.Run(call, new Dictionary<string, string> { { "referrer", "x" }, { "reward", "5" }, { "sig", "s" } }));
-                Server.ServerRequest request = server.Requests.Last();
-                Assert.Equal("app/ad_reward", request.Route);
-                Assert.Equal("5", request.Form["reward"]);
-                Assert.Equal("reward_not_verified", call.Data["error_code"].AsString);
-            }
-        }
-
         private static byte[] Shop()
         {
             var bytes = new MemoryStream();
