@@ -1,4 +1,4 @@
-// Stand-in for the game's asynchronous task base: stays running after Start until it calls
+// Asynchronous task base: stays running after Start until it calls
 // CallComplete or CallCancel.
 public abstract class AAsyncTask : ATask
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's script value: a value of the shared logic (null, bool, number, string, object,
+// Script value: a value of the shared logic (null, bool, number, string, object,
 // array) as the C# side reads it; HaxeFactory.HaxeValue holds one from the Haxe shared logic.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's progress bar widget base (the armour info dialog holds one but sets it through its sprite and label).
+// Progress bar widget base (the armour info dialog holds one but sets it through its sprite and label).
 using UnityEngine;
 
 public class AProgressBar : MonoBehaviour

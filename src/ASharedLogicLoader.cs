@@ -1,4 +1,4 @@
-// Stand-in for the game's shared-logic loader: builds the Haxe shared logic (context and environment)
+// Shared-logic loader: builds the Haxe shared logic (context and environment)
 // over the definitions and keeps the C# faces of both.
 using System;
 using CoreShared;

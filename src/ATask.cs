@@ -1,4 +1,4 @@
-// Stand-in for the game's task base: a unit of work a TaskQueue runs. A plain ATask is done when
+// Task base: a unit of work a TaskQueue runs. A plain ATask is done when
 // Start returns; an AAsyncTask is done when it calls CallComplete or CallCancel.
 using System;
 

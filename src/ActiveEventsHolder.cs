@@ -1,4 +1,4 @@
-// Stand-in for the game's active events holder (IActiveEventsHolder / IActiveEnentHolder): which events of the definitions are active or may start, as the shared logic's checkEvents judges them, and the claw the player holds (the shared logic's events.Claw).
+// Active events holder (IActiveEventsHolder / IActiveEnentHolder): which events of the definitions are active or may start, as the shared logic's checkEvents judges them, and the claw the player holds (the shared logic's events.Claw).
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

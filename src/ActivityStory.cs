@@ -1,4 +1,4 @@
-// Stand-in for the game's ActivityStory: one social activity story (sharing_settings.activity_story.<reason>): its id is the reason key, its action and object types come from the section.
+// ActivityStory: one social activity story (sharing_settings.activity_story.<reason>): its id is the reason key, its action and object types come from the section.
 public class ActivityStory : BaseDefinition
 {
     public ActivityStory(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

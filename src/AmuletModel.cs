@@ -1,4 +1,4 @@
-// Stand-in for the game's AmuletModel: one amulet the player holds in the forge (forge.items.<id> of item_type amulet).
+// AmuletModel: one amulet the player holds in the forge (forge.items.<id> of item_type amulet).
 public class AmuletModel
 {
     public int ItemId { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the game's amulet slot of the armour info dialog: the amulet's icon or the empty mark, and a button to pick the slot.
+// Amulet slot of the armour info dialog: the amulet's icon or the empty mark, and a button to pick the slot.
 using System.Collections.Generic;
 using Garsatia.Core.Config;
 using Garsatia.Gui;

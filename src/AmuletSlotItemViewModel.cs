@@ -1,4 +1,4 @@
-// Stand-in for the game's amulet slot view model: a slot of an armour and the amulet in it (null when empty).
+// Amulet slot view model: a slot of an armour and the amulet in it (null when empty).
 public class AmuletSlotItemViewModel : ViewModelBase
 {
     public AmuletSlotItemViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory)

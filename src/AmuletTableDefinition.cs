@@ -1,4 +1,4 @@
-// Stand-in for the game's AmuletTableDefinition: the amulets section (amulets): each amulet as an object definition.
+// AmuletTableDefinition: the amulets section (amulets): each amulet as an object definition.
 using System.Collections.Generic;
 
 public class AmuletTableDefinition : BaseDefinition

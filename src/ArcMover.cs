@@ -1,4 +1,4 @@
-// Stand-in for the game's arc mover: flies the camera on an arc round a centre to face a target, and back to where it started.
+// Arc mover: flies the camera on an arc round a centre to face a target, and back to where it started.
 using System;
 using UnityEngine;
 

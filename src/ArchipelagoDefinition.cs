@@ -1,4 +1,4 @@
-// Stand-in for the game's ArchipelagoDefinition: an archipelago (archipelagos.<id>): the islands it holds.
+// ArchipelagoDefinition: an archipelago (archipelagos.<id>): the islands it holds.
 using System.Collections.Generic;
 
 public class ArchipelagoDefinition : BaseDefinition, IArchipelagoDefinition

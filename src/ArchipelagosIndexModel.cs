@@ -1,4 +1,4 @@
-// Stand-in for the game's archipelago index: mirrors the storage's map.archipelagos.<archipelago>.<item id>
+// Archipelago index: mirrors the storage's map.archipelagos.<archipelago>.<item id>
 // (which map items stand on which archipelago).
 using System.Collections.Generic;
 

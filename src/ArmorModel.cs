@@ -1,4 +1,4 @@
-// Stand-in for the game's ArmorModel: one armour the player holds ({item_id, type_id, level, experience, attack, defense, available_slots, max_level, slots{index: {type_id}}}), with its definition.
+// ArmorModel: one armour the player holds ({item_id, type_id, level, experience, attack, defense, available_slots, max_level, slots{index: {type_id}}}), with its definition.
 using System.Collections.Generic;
 using Guilds.Attributes;
 using Parsing;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ArmorTableDefinition: the armor section (armor): each armor as an object definition.
+// ArmorTableDefinition: the armor section (armor): each armor as an object definition.
 using System.Collections.Generic;
 
 public class ArmorTableDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's armored dragon script: it wears one armor set, a copy of the set's prefab under the dragon, replacing the one worn before.
+// Armored dragon script: it wears one armor set, a copy of the set's prefab under the dragon, replacing the one worn before.
 using UnityEngine;
 
 public class Armored : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's async manager: work handed over from other threads (Post) runs on the
+// Async manager: work handed over from other threads (Post) runs on the
 // main thread at the scene updater's next Update.
 using System;
 using System.Collections.Generic;

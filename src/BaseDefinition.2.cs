@@ -1,4 +1,4 @@
-// Stand-in for the game's definition base class (BaseDefinition.cs holds only the IObjectDefinition interfaces):
+// Definition base class (BaseDefinition.cs holds only the IObjectDefinition interfaces):
 // the type id, the generator for sub-definitions, and the value helpers the definitions share.
 using System;
 using System.Collections.Generic;

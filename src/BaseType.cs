@@ -1,4 +1,4 @@
-// Stand-in for the game's creature base type: an entry of CreatureOptions.mTypes; no caller reads one yet.
+// Creature base type: an entry of CreatureOptions.mTypes; no caller reads one yet.
 public class BaseType
 {
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's BattlePlayerInfo: who a fight picked on the league map is against - the league member's id, name and level.
+// BattlePlayerInfo: who a fight picked on the league map is against - the league member's id, name and level.
 using Guilds.Models;
 
 public class BattlePlayerInfo

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle scene view model: loads the arena (its root, DLFBattleSceneManager) and, after each battle, asks for the league's update.
+// Battle scene view model: loads the arena (its root, DLFBattleSceneManager) and, after each battle, asks for the league's update.
 
 public class BattleSceneViewModel : ISceneViewModel
 {

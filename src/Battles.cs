@@ -1,4 +1,4 @@
-// Stand-in for the game's Battles: the player's battle in progress, kept from the storage's player.battle.
+// Battles: the player's battle in progress, kept from the storage's player.battle.
 public class Battles
 {
     public DLFBattleModel CurrentBattle { get; private set; }

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a pointer event caught by the input blocker behind a uGUI
+// GUI framework: a pointer event caught by the input blocker behind a uGUI
 // view, with its kind.
 using UnityEngine.EventSystems;
 

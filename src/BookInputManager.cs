@@ -1,4 +1,4 @@
-// Stand-in for the game's book input: turns a horizontal drag on its collider (NGUI OnPress/OnDrag messages) into a swipe left or right.
+// Book input: turns a horizontal drag on its collider (NGUI OnPress/OnDrag messages) into a swipe left or right.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book: the two page contents of one spread.
+// Dragon book: the two page contents of one spread.
 public class BookSpreadViewModel
 {
     public BookSpreadViewModel(PageContent leftContent, PageContent rightContent)

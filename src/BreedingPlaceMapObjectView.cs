@@ -1,4 +1,4 @@
-// Stand-in for the game's breeding cave view on the map: the map object view of a breeding place model.
+// Breeding cave view on the map: the map object view of a breeding place model.
 public class BreedingPlaceMapObjectView : MapObjectView<BreedingPlaceMapObjectModel>
 {
     public BreedingPlaceMapObjectView(BreedingPlaceMapObjectModel model, IServiceContainer container) : base(model, container)

@@ -1,4 +1,4 @@
-// Stand-in for the game's buy tool: shows a bought map object as a fake one at a free spot, lets it be dragged and rotated, and on confirm sends "buy_map_item" with its coords and rotation.
+// Buy tool: shows a bought map object as a fake one at a free spot, lets it be dragged and rotated, and on confirm sends "buy_map_item" with its coords and rotation.
 using System;
 using System.Collections.Generic;
 using Scripts.Common.Helpers;

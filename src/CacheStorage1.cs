@@ -1,4 +1,4 @@
-// Stand-in for the game's bounded cache: at most maxCount entries by key; when full, the entry
+// Bounded cache: at most maxCount entries by key; when full, the entry
 // used longest ago leaves and is handed to onRemove (which may free it).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's caching loader: assets loaded from Resources by name and kept (up to a capacity, the oldest dropped first) until disposed.
+// Caching loader: assets loaded from Resources by name and kept (up to a capacity, the oldest dropped first) until disposed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

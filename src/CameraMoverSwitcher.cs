@@ -1,4 +1,4 @@
-// Stand-in for the game's camera mover switcher: takes the game camera's mover out of the input manager and puts it back; silences the map view's input by its Enabled flag.
+// Camera mover switcher: takes the game camera's mover out of the input manager and puts it back; silences the map view's input by its Enabled flag.
 public class CameraMoverSwitcher : ServiceBase, ICameraMoverSwitcher
 {
     public bool CurrentCameraMoverEnable

@@ -1,4 +1,4 @@
-// Stand-in for the game's element icon row: one NGUI sprite shown per element bit of a mask, the rest hidden.
+// Element icon row: one NGUI sprite shown per element bit of a mask, the rest hidden.
 using System.Collections.Generic;
 using UnityEngine;
 

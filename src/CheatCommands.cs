@@ -1,4 +1,4 @@
-// Stand-in for the game's cheat commands: holds the shared controller the debug commands are run through.
+// Cheat commands: holds the shared controller the debug commands are run through.
 public static class CheatCommands
 {
     public static ISharedController Controller { get; private set; }

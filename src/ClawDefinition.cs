@@ -1,4 +1,4 @@
-// Stand-in for the game's ClawDefinition: the claw event settings (events.claw): how many habitat taps start it and how long a claw lasts.
+// ClawDefinition: the claw event settings (events.claw): how many habitat taps start it and how long a claw lasts.
 public class ClawDefinition : BaseDefinition
 {
     public ClawDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

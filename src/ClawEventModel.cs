@@ -1,4 +1,4 @@
-// Stand-in for the game's missing ClawEventModel: the golden claw the player holds (the shared logic's events.Claw): picked at PickDate, lasting the claw settings' ClawDuration, IsUsed once spent.
+// ClawEventModel: the golden claw the player holds (the shared logic's events.Claw): picked at PickDate, lasting the claw settings' ClawDuration, IsUsed once spent.
 public class ClawEventModel : HiddenEventModel
 {
 	/// <summary>state is the events.Claw record: LifeTime (CreationTime, Duration) and ClawUsed.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's clickable map object component: takes the clicks on the object, keeps its selected and highlighted state and the shader names it would draw with.
+// Clickable map object component: takes the clicks on the object, keeps its selected and highlighted state and the shader names it would draw with.
 using System;
 using UnityEngine;
 

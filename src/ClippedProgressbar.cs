@@ -1,4 +1,4 @@
-// Stand-in for the game's clipped progress bar: a fill sprite whose shown part is the progress (0..1).
+// Clipped progress bar: a fill sprite whose shown part is the progress (0..1).
 using UnityEngine;
 
 public class ClippedProgressbar : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's camera collision disabler: the component on the map camera that IGameCamera hands out.
+// Camera collision disabler: the component on the map camera that IGameCamera hands out.
 using UnityEngine;
 
 public class CollisionDisabler : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's ComplexLocalizedLabel: a label showing a locale string formatted with values, refreshed on Update.
+// ComplexLocalizedLabel: a label showing a locale string formatted with values, refreshed on Update.
 using UnityEngine;
 
 public class ComplexLocalizedLabel : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the new-style half of the game's Config: the IConfig members the old static Config
+// The new-style half of Config: the IConfig members the old static Config
 // lacks, so that Config.Instance is also the IConfig service. Keys no config file sets keep their
 // "off" values.
 using System.Collections.Generic;

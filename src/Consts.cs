@@ -1,4 +1,4 @@
-// Stand-in for the game's Consts: the state ids of a map object as the shared logic gives them (see BaseObjectStates).
+// Consts: the state ids of a map object as the shared logic gives them (see BaseObjectStates).
 public static class Consts
 {
     public static class ObjectState

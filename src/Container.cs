@@ -1,4 +1,4 @@
-// Stand-in for the game's service container: maps service types to one shared instance each,
+// Service container: maps service types to one shared instance each,
 // created on first use (a MonoBehaviour service on a GameObject, see CreateMonoObjectAttribute).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's container task queue: a TaskQueue that hands each container task the
+// Container task queue: a TaskQueue that hands each container task the
 // service container and itself before the task runs.
 public class ContainerQueue : TaskQueue
 {

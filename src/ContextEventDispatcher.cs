@@ -1,4 +1,4 @@
-// Stand-in for the game's storage change dispatcher: hands each [path, value] change of a command or
+// Storage change dispatcher: hands each [path, value] change of a command or
 // of the server's state to the models registered for the path's prefix, and tells the listeners.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing CopyObject: a deep copy of definitions and stored values.
+// CopyObject: a deep copy of definitions and stored values.
 // The same helper is also named as mimevel.modules.CopyObject, mimevel.modules._Reason.CopyObject and
 // mimevel.modules.events.CopyObject; those names derive from this class and add nothing.
 public class CopyObject

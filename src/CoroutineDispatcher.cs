@@ -1,4 +1,4 @@
-// Stand-in for the game's coroutine service: runs delayed calls for objects that are not
+// Coroutine service: runs delayed calls for objects that are not
 // MonoBehaviours and can drop all of one owner's pending calls.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the game's debug memory statistic: one entry of a counter's list by object name (IDifference); no caller reads it yet.
+// Debug memory statistic: one entry of a counter's list by object name (IDifference); no caller reads it yet.
 public class CountByName
 {
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's CrashGenerator: the test switch (config crash_on_start) that makes the app die as on a native crash.
+// CrashGenerator: the test switch (config crash_on_start) that makes the app die as on a native crash.
 using System;
 
 public static class CrashGenerator

@@ -1,4 +1,4 @@
-// Stand-in for the game's service attribute: the container creates this MonoBehaviour service on
+// Service attribute: the container creates this MonoBehaviour service on
 // the GameObject of the given name (made when missing), kept across scene loads when asked.
 using System;
 

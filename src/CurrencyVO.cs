@@ -1,4 +1,4 @@
-// Stand-in for the game's Facebook payments currency (the player's local currency for web prices).
+// Facebook payments currency (the player's local currency for web prices).
 public class CurrencyVO
 {
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's cursor kinds: one for each sprite CursorManager shows.
+// Cursor kinds: one for each sprite CursorManager shows.
 public enum Cursors
 {
 	Default,

@@ -1,4 +1,4 @@
-// Stand-in for the game's service ids: each carries its server route name (MessageAttribute),
+// Service ids: each carries its server route name (MessageAttribute),
 // which is also the name Execute takes as a string.
 public enum CustomService
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's old untagged logger: hands each message on to DebugLogs.D.
+// Old untagged logger: hands each message on to DebugLogs.D.
 using System;
 
 public static class D

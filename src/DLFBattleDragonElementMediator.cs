@@ -1,4 +1,4 @@
-// Stand-in for the game's row of the battle dragon choice: one team dragon's name, level, rank, HP and
+// Row of the battle dragon choice: one team dragon's name, level, rank, HP and
 // icon; a dead dragon shows as such.
 using UnityEngine;
 

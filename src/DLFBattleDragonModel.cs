@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFBattleDragonModel: one dragon of a battle (player.battle.dragons.<id>), as the shared logic keeps it.
+// DLFBattleDragonModel: one dragon of a battle (player.battle.dragons.<id>), as the shared logic keeps it.
 using System.Collections.Generic;
 
 public class DLFBattleDragonModel

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle effect base: an effect set on a dragon's point that plays for its duration, then says it is over and goes.
+// Battle effect base: an effect set on a dragon's point that plays for its duration, then says it is over and goes.
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's skill FX player: the attack sound and animation on the attacker, the camera
+// Skill FX player: the attack sound and animation on the attacker, the camera
 // clip, then the hit animation on the target.
 using System.Collections;
 using UnityEngine;

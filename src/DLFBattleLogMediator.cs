@@ -1,4 +1,4 @@
-// Stand-in for the game's battle log panel on the battle HUD: the latest lines of the battle, newest last;
+// Battle log panel on the battle HUD: the latest lines of the battle, newest last;
 // it steps aside (hides) while a dialog covers the arena.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFBattleModel: the battle in progress (player.battle): its dragons, whose turn, the cooldowns and the log.
+// DLFBattleModel: the battle in progress (player.battle): its dragons, whose turn, the cooldowns and the log.
 using System;
 using System.Collections.Generic;
 

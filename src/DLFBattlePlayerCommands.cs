@@ -1,4 +1,4 @@
-// Stand-in for the game's battle log commands: each entry the shared logic writes to player.battle.log
+// Battle log commands: each entry the shared logic writes to player.battle.log
 // (DLFBattles: ACTION, CHANGE_DRAGON, END_BATTLE, LOGINFO_*) replayed on the arena's dragons and HUD.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the game's arena resource loader: the prefabs the league views and a battle need, loaded
+// Arena resource loader: the prefabs the league views and a battle need, loaded
 // through ResourceStorage before they are shown and unloaded when the battle is over.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFCommonDefinition: the battle common settings (dlf.dlf_common), the same values the shared logic's DLF rules read.
+// DLFCommonDefinition: the battle common settings (dlf.dlf_common), the same values the shared logic's DLF rules read.
 public class DLFCommonDefinition : BaseDefinition
 {
     public DLFCommonDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

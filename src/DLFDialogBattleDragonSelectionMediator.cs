@@ -1,4 +1,4 @@
-// Stand-in for the game's battle dragon selection dialog: a button for each of the player's alive dragons;
+// Battle dragon selection dialog: a button for each of the player's alive dragons;
 // picking one ends the turn and sends the change. Only a change the player asked for can be cancelled.
 using UnityEngine;
 

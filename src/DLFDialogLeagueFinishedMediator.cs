@@ -1,4 +1,4 @@
-// Stand-in for the game's league-finished dialog: the league stage is won; collecting the reward
+// League-finished dialog: the league stage is won; collecting the reward
 // moves the league on to its next stage and closes the dialog.
 using UnityEngine;
 

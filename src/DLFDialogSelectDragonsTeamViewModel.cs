@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFDialogSelectDragonsTeamViewModel: the battle team being chosen (up to three of the dragons that can fight, starting from the player's team), the list filtered by element, and saving the team (shared logic DLFSetBattleTeam).
+// DLFDialogSelectDragonsTeamViewModel: the battle team being chosen (up to three of the dragons that can fight, starting from the player's team), the list filtered by element, and saving the team (shared logic DLFSetBattleTeam).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament dialog: hands itself to the tabs it holds, shows the tournament's
+// Tournament dialog: hands itself to the tabs it holds, shows the tournament's
 // status tab, and closes on the back button.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFDragonsConfigSelector: the training centre's dragon list, a single choice of the dragon to train.
+// DLFDragonsConfigSelector: the training centre's dragon list, a single choice of the dragon to train.
 public class DLFDragonsConfigSelector : DragonSelectionListMediator
 {
 }

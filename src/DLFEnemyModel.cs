@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFEnemyModel: one member of the player's league (player.league.enemies.<id>) and its team.
+// DLFEnemyModel: one member of the player's league (player.league.enemies.<id>) and its team.
 using System.Collections.Generic;
 using Guilds.Models;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFEnergyModel: the battle energy (player.energy, max_energy, last_energy_update_time).
+// DLFEnergyModel: the battle energy (player.energy, max_energy, last_energy_update_time).
 using System;
 
 public class DLFEnergyModel

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFLeagueIslandMediator: one island of the league map - the league member's (or the player's) name, avatar or blank icon, social network icon; each change of who it stands for is reported through OnMediatorRefresh.
+// DLFLeagueIslandMediator: one island of the league map - the league member's (or the player's) name, avatar or blank icon, social network icon; each change of who it stands for is reported through OnMediatorRefresh.
 using System;
 using Garsatia.Gui;
 using UnityEngine;

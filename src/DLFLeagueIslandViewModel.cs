@@ -1,4 +1,4 @@
-// Stand-in for the game's view model of a league map island: the league member (or the player) the island stands for.
+// View model of a league map island: the league member (or the player) the island stands for.
 public class DLFLeagueIslandViewModel : ViewModelBase
 {
     private DLFEnemyModel mEnemy;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFLeagueModel: the player's league (player.league): its stage and its members to fight.
+// DLFLeagueModel: the player's league (player.league): its stage and its members to fight.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's league view controller in the arena: starts the battle the map enqueued, or
+// League view controller in the arena: starts the battle the map enqueued, or
 // a fight the player picks among the league's enemies not yet beaten.
 using System;
 using System.Collections.Generic;

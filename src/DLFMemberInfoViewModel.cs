@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFMemberInfoViewModel: the league member (or the player) a map popup shows, with its guild, its drop-down (fight a member, go home from one's own island, visit) and what those buttons do.
+// DLFMemberInfoViewModel: the league member (or the player) a map popup shows, with its guild, its drop-down (fight a member, go home from one's own island, visit) and what those buttons do.
 using System.Collections.Generic;
 using Common.Models;
 using Guilds.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFRareBasePowerTableDefinitions: the rarity power table (dlf.rare_power_defs), by rarity id.
+// DLFRareBasePowerTableDefinitions: the rarity power table (dlf.rare_power_defs), by rarity id.
 using System.Collections.Generic;
 
 public class DLFRareBasePowerTableDefinitions : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle HUD screen: the current dragon's skills and the super skills (a click
+// Battle HUD screen: the current dragon's skills and the super skills (a click
 // is handed on to the battle view), both dragons' HP, the battle log and the surrender button.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle loading screen: both players' names and avatars while the arena loads,
+// Battle loading screen: both players' names and avatars while the arena loads,
 // then the closing animation, after which the battle starts.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFScreenLeagueMediator: the league map screen, with its league panel and tournament window (the tournament dialog); closing it leaves the map (IScreenMapServices.CloseMap).
+// DLFScreenLeagueMediator: the league map screen, with its league panel and tournament window (the tournament dialog); closing it leaves the map (IScreenMapServices.CloseMap).
 using UnityEngine;
 
 public class DLFScreenLeagueMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle defeat screen: shown when a league battle ends; closing it ends the battle scene's battle.
+// Battle defeat screen: shown when a league battle ends; closing it ends the battle scene's battle.
 using UnityEngine;
 
 public class DLFScreenLoserMediator : GuiMediatorBaseViewModel<DialogViewModel>

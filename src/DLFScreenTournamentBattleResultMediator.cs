@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament battle result dialog: shown when a tournament battle ends; closing it ends the battle scene's battle.
+// Tournament battle result dialog: shown when a tournament battle ends; closing it ends the battle scene's battle.
 using UnityEngine;
 
 public class DLFScreenTournamentBattleResultMediator : GuiMediatorBaseViewModel<DialogViewModel>

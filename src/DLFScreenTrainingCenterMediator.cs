@@ -1,4 +1,4 @@
-// Stand-in for the game's training center screen: the dragon training arena with the chosen dragon and the practice dummy,
+// Training center screen: the dragon training arena with the chosen dragon and the practice dummy,
 // opened by its launcher once they have loaded (a loading mark counts the loads); the back key leaves it for the main screen.
 using UnityEngine;
 

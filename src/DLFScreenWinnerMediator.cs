@@ -1,4 +1,4 @@
-// Stand-in for the game's battle victory screen: shown when a league battle ends; closing it ends the battle scene's battle.
+// Battle victory screen: shown when a league battle ends; closing it ends the battle scene's battle.
 using UnityEngine;
 
 public class DLFScreenWinnerMediator : GuiMediatorBaseViewModel<DialogViewModel>

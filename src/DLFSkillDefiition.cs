@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFSkillDefiition: one battle skill (dlf.skills.<id>).
+// DLFSkillDefiition: one battle skill (dlf.skills.<id>).
 public class DLFSkillDefiition
 {
     public DLFSkillDefiition(AJSValue hash)

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle skill slot: a skill's id and name, its icon loaded by id, the lock
+// Battle skill slot: a skill's id and name, its icon loaded by id, the lock
 // overlay and the cooldown overlay.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFSkillsDefinition: the battle skills table (dlf.skills), by id.
+// DLFSkillsDefinition: the battle skills table (dlf.skills), by id.
 using System.Collections.Generic;
 
 public class DLFSkillsDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's arena avatar loader: downloads league players' avatar pictures once each and
+// Arena avatar loader: downloads league players' avatar pictures once each and
 // hands them to OnAvatarLoaded (user id, picture; null when the download failed).
 using System;
 using System.Collections;

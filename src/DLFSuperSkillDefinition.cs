@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFSuperSkillDefinition: one super skill (dlf.super_skills.<id>), paid for in real balance.
+// DLFSuperSkillDefinition: one super skill (dlf.super_skills.<id>), paid for in real balance.
 public class DLFSuperSkillDefinition
 {
     public DLFSuperSkillDefinition(AJSValue hash)

@@ -1,4 +1,4 @@
-// Stand-in for the game's super skill slot on the battle HUD: the skill's id, name, its price in real
+// Super skill slot on the battle HUD: the skill's id, name, its price in real
 // balance and the cooldown overlay.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFSuperSkillsDefinition: the battle super skills table (dlf.super_skills), kept by id.
+// DLFSuperSkillsDefinition: the battle super skills table (dlf.super_skills), kept by id.
 using System.Collections.Generic;
 
 public class DLFSuperSkillsDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFTournament: the battle tournament; the player model has none until one is loaded.
+// DLFTournament: the battle tournament; the player model has none until one is loaded.
 public class DLFTournament
 {
     /// <summary>Cleared on each scene load, so the tournament is set up again.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament config: its dates, attack costs, win streak period and reward steps.
+// Tournament config: its dates, attack costs, win streak period and reward steps.
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Rewards;

@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament model: the player's status, points, rank and win streak in the tournament (player.tournament).
+// Tournament model: the player's status, points, rank and win streak in the tournament (player.tournament).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's training center loader: the arena, the chosen dragon's model and the practice dummy, loaded through
+// Training center loader: the arena, the chosen dragon's model and the practice dummy, loaded through
 // ResourceStorage, each announced by its event; a skill's effects come from ResourceStorage when played.
 using System;
 using System.Collections.Generic;

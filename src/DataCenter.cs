@@ -1,4 +1,4 @@
-// Stand-in for the game's DataCenter: the service that holds the client's models of the storage (player, map, game
+// DataCenter: the service that holds the client's models of the storage (player, map, game
 // objects, quests, tokens, guild, events, library, ...), created by the boot and registered in the container.
 using Assets.Scripts.Common.Managers;
 using DorraLin.DragonLands.EventManager.Models;

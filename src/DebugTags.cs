@@ -1,4 +1,4 @@
-// Stand-in for the game's log tags: the names DebugLogs.D prints before a message.
+// Log tags: the names DebugLogs.D prints before a message.
 public static class DebugTags
 {
     public const string Common = "Common";

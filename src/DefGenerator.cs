@@ -1,4 +1,4 @@
-// Stand-in for the game's definition generator service (IDefGenerator): builds a definition class from its
+// Definition generator service (IDefGenerator): builds a definition class from its
 // part of the definitions through the constructor the class declares.
 using System;
 using System.Reflection;

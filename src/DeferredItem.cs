@@ -1,4 +1,4 @@
-// Stand-in for the game's DeferredItem: one entry of player.item_storage.items ({item_type, type_id}), a reward kept for later.
+// DeferredItem: one entry of player.item_storage.items ({item_type, type_id}), a reward kept for later.
 public class DeferredItem
 {
     public DeferredItem(int id, AJSValue value)

@@ -1,4 +1,4 @@
-// Stand-in for the game's delayed loadable: an item (a texture, say) loaded for a key (a user); Loaded turns true when the load has ended, Item stays null if it failed.
+// Delayed loadable: an item (a texture, say) loaded for a key (a user); Loaded turns true when the load has ended, Item stays null if it failed.
 using Parsing;
 
 public class DelayedLoadable<TKey, TItem> : INotifyingEntity, IDelayedLoadable

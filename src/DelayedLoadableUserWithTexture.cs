@@ -1,4 +1,4 @@
-// Stand-in for the game's user with avatar: the user's info (with its own Loaded) and the avatar texture; Loaded turns true when the avatar load has ended.
+// User with avatar: the user's info (with its own Loaded) and the avatar texture; Loaded turns true when the avatar load has ended.
 using Parsing;
 using UnityEngine;
 

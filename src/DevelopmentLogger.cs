@@ -1,4 +1,4 @@
-// Stand-in for the game's development milestone logger: writes each milestone, with the time since
+// Development milestone logger: writes each milestone, with the time since
 // start, to the log under the "DEV" tag.
 using System.Diagnostics;
 

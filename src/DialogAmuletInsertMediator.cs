@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogAmuletInsertMediator: the smeltery's dialog for putting an amulet into an armour, opened empty, for an armour or for an amulet; closed by its button.
+// DialogAmuletInsertMediator: the smeltery's dialog for putting an amulet into an armour, opened empty, for an armour or for an amulet; closed by its button.
 using UnityEngine;
 
 public class DialogAmuletInsertMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog: the dialog of an armor being crafted, as InfoType maps it; closed by its button.
+// Dialog: the dialog of an armor being crafted, as InfoType maps it; closed by its button.
 using UnityEngine;
 
 public class DialogArmorCraftProcessMediator : GuiMediatorBaseViewModel<DialogViewModel>

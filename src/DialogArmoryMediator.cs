@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogArmoryMediator: the forge's armory dialog, listing armour and amulet recipes (craft), the items
+// DialogArmoryMediator: the forge's armory dialog, listing armour and amulet recipes (craft), the items
 // the forge holds (storage) or the armours a dragon may wear; opened as its one concrete kind (DevicesDialogArmoryMediator).
 using System.Collections.Generic;
 using System.Linq;

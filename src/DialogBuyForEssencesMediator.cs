@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogBuyForEssencesMediator: the essences (resources) an obstacle's cleaning costs against those the player has; its button pays through the shop controller's price check (the not-enough dialog when short) and then raises OnBuySuccess.
+// DialogBuyForEssencesMediator: the essences (resources) an obstacle's cleaning costs against those the player has; its button pays through the shop controller's price check (the not-enough dialog when short) and then raises OnBuySuccess.
 using System;
 using System.Linq;
 using Garsatia.Core.Config;

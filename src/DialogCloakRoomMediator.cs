@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogCloakRoomMediator: the dressing room where an armour is put on a dragon; lists the player's dragons of the element asked for (or the one dragon given); closed by its button.
+// DialogCloakRoomMediator: the dressing room where an armour is put on a dragon; lists the player's dragons of the element asked for (or the one dragon given); closed by its button.
 using System.Linq;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogCropSelectionMediator: one button per crop the farm grows, with its name and cost; a click plants it if the player can pay.
+// DialogCropSelectionMediator: one button per crop the farm grows, with its name and cost; a click plants it if the player can pay.
 using Assets.Scripts.GameData.ViewModels;
 using Garsatia.Core.Config;
 using Garsatia.Gui;

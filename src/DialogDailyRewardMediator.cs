@@ -1,4 +1,4 @@
-// Stand-in for the game's daily reward dialog: the day of the month reward the player has just taken.
+// Daily reward dialog: the day of the month reward the player has just taken.
 using UnityEngine;
 
 public class DialogDailyRewardMediator : GuiMediatorBaseViewModel<DialogViewModel>

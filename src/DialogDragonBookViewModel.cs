@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book view model: the dragon type the book opens on, and whether it opens on that dragon's info page.
+// Dragon book view model: the dragon type the book opens on, and whether it opens on that dragon's info page.
 public class DialogDragonBookViewModel : ViewModelBase
 {
     public DialogDragonBookViewModel(IServiceContainer container, IViewModelFactory factory) : base(container, factory)

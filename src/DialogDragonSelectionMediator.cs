@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogDragonSelectionMediator: only its list entry type, DragonElement, which the code builds (Helper).
+// DialogDragonSelectionMediator: only its list entry type, DragonElement, which the code builds (Helper).
 using System;
 
 public class DialogDragonSelectionMediator

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogDragonTaskMediator: a dragon quest obstacle's task - its name, text and the dragons each slot asks for; its button opens the dragon selection that starts the task.
+// DialogDragonTaskMediator: a dragon quest obstacle's task - its name, text and the dragons each slot asks for; its button opens the dragon selection that starts the task.
 using System.Linq;
 using Garsatia.Core.Config;
 using Garsatia.Gui;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogEssencesInfoMediator: the info dialog of an essence, by its name; closed by its button.
+// DialogEssencesInfoMediator: the info dialog of an essence, by its name; closed by its button.
 using UnityEngine;
 
 public class DialogEssencesInfoMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's send-gifts dialog: one button per friend in the game; a pick opens the gift selection for that friend and sends the chosen gift.
+// Send-gifts dialog: one button per friend in the game; a pick opens the gift selection for that friend and sends the chosen gift.
 using UnityEngine;
 
 public class DialogGiftsMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogGoldenClawTraiderMediator: the golden claw trader's dialog, here its congratulations on a claw bought; closed by its button.
+// DialogGoldenClawTraiderMediator: the golden claw trader's dialog, here its congratulations on a claw bought; closed by its button.
 using UnityEngine;
 
 public class DialogGoldenClawTraiderMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's library level-up result dialog view model: the dragon, parameter and quality being rolled.
+// Library level-up result dialog view model: the dragon, parameter and quality being rolled.
 using GameData.Definitions.LibraryUpgradesDefinition;
 
 public class DialogGradeResultViewModel : ViewModelBase

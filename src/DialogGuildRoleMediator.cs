@@ -1,4 +1,4 @@
-// Stand-in for the game's guild role dialog: a button for each role the player may give the member; a press assigns that role and closes the dialog.
+// Guild role dialog: a button for each role the player may give the member; a press assigns that role and closes the dialog.
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using Guilds.Models;

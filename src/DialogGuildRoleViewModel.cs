@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogGuildRoleViewModel: the view model of the dialog that changes a guild member's role; it holds the member it is opened for.
+// DialogGuildRoleViewModel: the view model of the dialog that changes a guild member's role; it holds the member it is opened for.
 using Guilds.Models;
 using Guilds.Models.Services;
 using Guilds.SharedLogic;

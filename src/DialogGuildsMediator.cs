@@ -1,4 +1,4 @@
-// Stand-in for the game's guilds dialog: the pages (guild info, members, announcements, search,
+// Guilds dialog: the pages (guild info, members, announcements, search,
 // create, settings, emblem) under their tabs, shown by the view model's ContentCases. The pages are
 // child views, so their view models have this dialog's model as parent; the create and settings pages
 // sit in the shared editor (description, type, level) beside its emblem icon, whose models they use.

@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog tab button: a button that shows its page of a dialog; onChangeHandler runs each time the tab is chosen.
+// Dialog tab button: a button that shows its page of a dialog; onChangeHandler runs each time the tab is chosen.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's guilds dialog model: which content the dialog shows (ContentCases) and the
+// Guilds dialog model: which content the dialog shows (ContentCases) and the
 // guild it shows, handed on to its guild info and member list children.
 using System.Linq;
 using Guilds.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogHatchActionMediator: an egg whose time is over; its button takes the player to a habitat for the newborn (the hatch tool), as a transfer resumes a hatch.
+// DialogHatchActionMediator: an egg whose time is over; its button takes the player to a habitat for the newborn (the hatch tool), as a transfer resumes a hatch.
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using UnityEngine;

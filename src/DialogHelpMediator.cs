@@ -1,4 +1,4 @@
-// Stand-in for the game's shared dialog: the help dialog of the info types, closed by its button.
+// Shared dialog: the help dialog of the info types, closed by its button.
 using UnityEngine;
 
 public class DialogHelpMediator : GuiMediatorBaseViewModel<DialogViewModel>

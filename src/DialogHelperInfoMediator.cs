@@ -1,4 +1,4 @@
-// Stand-in for the game's shared help dialog: a title and a description (locale keys, or texts already translated), closed by its buttons.
+// Shared help dialog: a title and a description (locale keys, or texts already translated), closed by its buttons.
 using UnityEngine;
 
 public class DialogHelperInfoMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogLibraryLevelUpScenario: an upgrade from the library dialog at the quality chosen there; the shared logic checks it, then rolls it; a refusal is told in a message.
+// DialogLibraryLevelUpScenario: an upgrade from the library dialog at the quality chosen there; the shared logic checks it, then rolls it; a refusal is told in a message.
 using System.Collections.Generic;
 using Common.Models;
 using Utils;

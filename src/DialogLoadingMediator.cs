@@ -1,4 +1,4 @@
-// Stand-in for the game's shared dialog: the loading dialog - a progress bar that follows a task
+// Shared dialog: the loading dialog - a progress bar that follows a task
 // queue, and loading hints shown one after another until UninitHints.
 using UnityEngine;
 

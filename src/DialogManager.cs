@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the open dialogs, front one current, and those queued
+// GUI framework: the open dialogs, front one current, and those queued
 // behind them; a closed dialog is destroyed and the next queued one comes to the front.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog: the info dialog of a map object, as InfoType maps it; closed by its button.
+// Dialog: the info dialog of a map object, as InfoType maps it; closed by its button.
 using System;
 using UnityEngine;
 

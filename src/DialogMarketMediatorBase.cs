@@ -1,4 +1,4 @@
-// Stand-in for the game's shop dialog base: what callers open (ShowDialog<DialogMarketMediatorBase>) and Init, the shop dialog (DialogMarketMediator) being its one kind.
+// Shop dialog base: what callers open (ShowDialog<DialogMarketMediatorBase>) and Init, the shop dialog (DialogMarketMediator) being its one kind.
 public abstract class DialogMarketMediatorBase : GuiMediatorBaseViewModel<DialogMarketViewModel>
 {
 	/// <summary>Opens at a category and tab, or at an item; with neither, at the category chooser.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop dialog view model: how the shop was left and what was picked, the "new" labels (IMarketNewLabelHandler) and the egg sale.
+// Shop dialog view model: how the shop was left and what was picked, the "new" labels (IMarketNewLabelHandler) and the egg sale.
 using System.Linq;
 
 public class DialogMarketViewModel : ViewModelBase

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogNewsMediator: the news - the active news banners one after another, or one event's page; the button shows the next banner and closes the dialog after the last.
+// DialogNewsMediator: the news - the active news banners one after another, or one event's page; the button shows the next banner and closes the dialog after the last.
 using System.Collections.Generic;
 using System.Linq;
 using Garsatia.Core.Config;

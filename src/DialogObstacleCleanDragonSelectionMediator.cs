@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogObstacleCleanDragonSelectionMediator: one row per dragon slot of a dragon obstacle (its need and the dragon picked, a click picks the next free dragon that fits); its button sends the dragons to clean it (clean_obstacle_dragon), a ruin's price checked first.
+// DialogObstacleCleanDragonSelectionMediator: one row per dragon slot of a dragon obstacle (its need and the dragon picked, a click picks the next free dragon that fits); its button sends the dragons to clean it (clean_obstacle_dragon), a ruin's price checked first.
 using System.Collections.Generic;
 using System.Linq;
 using Garsatia.Core.Config;

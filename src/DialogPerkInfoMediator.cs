@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogPerkInfoMediator: the dialog listing a dragon's perks of one type (name, description, how many); closed by its button.
+// DialogPerkInfoMediator: the dialog listing a dragon's perks of one type (name, description, how many); closed by its button.
 using System.Linq;
 using UnityEngine;
 

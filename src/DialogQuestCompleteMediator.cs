@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogQuestCompleteMediator: the "you receive" dialog - a finished dragon quest's text, an invite gift's crystals and gold, or the rewards an ad gave; its button closes it.
+// DialogQuestCompleteMediator: the "you receive" dialog - a finished dragon quest's text, an invite gift's crystals and gold, or the rewards an ad gave; its button closes it.
 using System.Collections.Generic;
 using System.Linq;
 using Garsatia.Core.Config;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogQuestNpcMediator: an NPC's portrait with its lines shown one at a time; the button shows the next line and closes the dialog after the last.
+// DialogQuestNpcMediator: an NPC's portrait with its lines shown one at a time; the button shows the next line and closes the dialog after the last.
 using Assets.Scripts.Common.Managers;
 using Garsatia.Core.Config;
 using Garsatia.Gui;

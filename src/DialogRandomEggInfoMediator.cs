@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog: the info dialog of a random egg, as InfoType maps it; closed by its button.
+// Dialog: the info dialog of a random egg, as InfoType maps it; closed by its button.
 using UnityEngine;
 
 public class DialogRandomEggInfoMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogRarityTypesMediator: the shop's info dialog naming the rarity grades, lowest first; closed by its button.
+// DialogRarityTypesMediator: the shop's info dialog naming the rarity grades, lowest first; closed by its button.
 using System;
 using System.Linq;
 using UnityEngine;

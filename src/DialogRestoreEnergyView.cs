@@ -1,4 +1,4 @@
-// Stand-in for the game's energy restore dialog: shows the battle energy; its buy button opens the market's treasures (reals).
+// Energy restore dialog: shows the battle energy; its buy button opens the market's treasures (reals).
 using Common.Models;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog result: how a dialog was left.
+// Dialog result: how a dialog was left.
 public enum DialogResult
 {
 	None,

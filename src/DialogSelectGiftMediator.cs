@@ -1,4 +1,4 @@
-// Stand-in for the game's gift selection dialog: one button per gift type of the gifts definition; a pick answers the caller with the gift and whether it is paid.
+// Gift selection dialog: one button per gift type of the gifts definition; a pick answers the caller with the gift and whether it is paid.
 using System;
 using UnityEngine;
 

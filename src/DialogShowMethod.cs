@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the newer name of ShowMethod; its values are ShowMethod's.
+// GUI framework: the newer name of ShowMethod; its values are ShowMethod's.
 public static class DialogShowMethod
 {
     public const ShowMethod Queued = ShowMethod.Queued;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogSmelteryAugmentMediator: the smeltery's armour enchanting dialog, for the smeltery and the armour chosen (if any); closed by its button.
+// DialogSmelteryAugmentMediator: the smeltery's armour enchanting dialog, for the smeltery and the armour chosen (if any); closed by its button.
 using System.Globalization;
 using UnityEngine;
 

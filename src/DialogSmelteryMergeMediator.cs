@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogSmelteryMergeMediator: the smeltery's armour fusion dialog, opened for the smeltery's map view; closed by its button.
+// DialogSmelteryMergeMediator: the smeltery's armour fusion dialog, opened for the smeltery's map view; closed by its button.
 using UnityEngine;
 
 public class DialogSmelteryMergeMediator : GuiMediatorBaseViewModel<DialogViewModel>

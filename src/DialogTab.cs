@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog tab: a labelled button of a DialogTabGroup; onChangeHandler runs when a click chooses it.
+// Dialog tab: a labelled button of a DialogTabGroup; onChangeHandler runs when a click chooses it.
 using System;
 using UnityEngine;
 

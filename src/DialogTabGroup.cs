@@ -1,4 +1,4 @@
-// Stand-in for the game's dialog tab row: tabs made from its sample, by id; the chosen one and a deactivated one take no clicks.
+// Dialog tab row: tabs made from its sample, by id; the chosen one and a deactivated one take no clicks.
 using System.Collections.Generic;
 using UnityEngine;
 

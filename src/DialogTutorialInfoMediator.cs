@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial hint dialog: the hint box placed at an absolute position plus an offset.
+// Tutorial hint dialog: the hint box placed at an absolute position plus an offset.
 using UnityEngine;
 
 public class DialogTutorialInfoMediator : GuiMediatorBaseViewModel<DialogViewModel>

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the view model of the shared dialogs (yes/no, wait,
+// GUI framework: the view model of the shared dialogs (yes/no, wait,
 // loading, help), which keep their state in their widgets.
 public class DialogViewModel : ViewModelBase
 {

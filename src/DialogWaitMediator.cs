@@ -1,4 +1,4 @@
-// Stand-in for the game's shared dialog: "please wait" with a message, closed by its opener.
+// Shared dialog: "please wait" with a message, closed by its opener.
 using UnityEngine;
 
 public class DialogWaitMediator : GuiMediatorBaseViewModel<DialogViewModel>

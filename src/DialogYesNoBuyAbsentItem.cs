@@ -1,4 +1,4 @@
-// Stand-in for the game's DialogYesNoBuyAbsentItem: asks whether to buy what the player lacks (e.g. a dragon of an armour's elements); yes opens the shop at that category and element tab.
+// DialogYesNoBuyAbsentItem: asks whether to buy what the player lacks (e.g. a dragon of an armour's elements); yes opens the shop at that category and element tab.
 using Common.Models;
 
 public static class DialogYesNoBuyAbsentItem

@@ -1,4 +1,4 @@
-// Stand-in for the game's shared dialog: the yes/no forms that take a price in game currency.
+// Shared dialog: the yes/no forms that take a price in game currency.
 using Common.Models;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's shared dialog: a message with yes and no (or a single OK), an optional
+// Shared dialog: a message with yes and no (or a single OK), an optional
 // price and "don't ask again" box; OnConfirm gets the box's state (true where the dialog has no box), OnCancel runs on no or close.
 using System;
 using UnityEngine;

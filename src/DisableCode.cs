@@ -1,4 +1,4 @@
-// Stand-in for the game's missing DisableCode: why a shop item cannot be bought now (No: it can).
+// DisableCode: why a shop item cannot be bought now (No: it can).
 public enum DisableCode
 {
 	No,

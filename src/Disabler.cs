@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: shows or hides an object. A component keeps running
+// GUI framework: shows or hides an object. A component keeps running
 // (its widgets are switched off); a GameObject is switched off itself.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DisposeMap: holds disposables and disposes them all together.
+// DisposeMap: holds disposables and disposes them all together.
 using System;
 using System.Collections.Generic;
 

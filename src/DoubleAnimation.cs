@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a number animated from one value to another over a time,
+// GUI framework: a number animated from one value to another over a time,
 // ticked by its view's Update.
 using System;
 

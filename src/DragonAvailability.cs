@@ -1,4 +1,4 @@
-// Stand-in for the game's missing DragonAvailability: why a dragon can or cannot be picked in a selection dialog.
+// DragonAvailability: why a dragon can or cannot be picked in a selection dialog.
 public enum DragonAvailability
 {
 	Available,

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book info page (left): the dragon's name and its token count.
+// Dragon book info page (left): the dragon's name and its token count.
 using Assets.Scripts.GameData.ViewModels;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book info page (right): one line per token of the dragon (its bonus, or the map items counted towards it).
+// Dragon book info page (right): one line per token of the dragon (its bonus, or the map items counted towards it).
 using Assets.Scripts.GameData.ViewModels;
 using System.Collections.Generic;
 using UnityEngine;

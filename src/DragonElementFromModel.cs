@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonElementFromModel: an owned dragon as an entry of the dragon selection dialog, its availability given by the selection's filter and its perks by the perk type asked for.
+// DragonElementFromModel: an owned dragon as an entry of the dragon selection dialog, its availability given by the selection's filter and its perks by the perk type asked for.
 public class DragonElementFromModel : DragonModelData1, IDragonElementData
 {
     private readonly string mPerkType;

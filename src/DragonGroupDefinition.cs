@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonGroupDefinition: one dragon group (dragon_tokens.dragon_group.<id>): the dragons in it.
+// DragonGroupDefinition: one dragon group (dragon_tokens.dragon_group.<id>): the dragons in it.
 using System.Collections.Generic;
 
 public class DragonGroupDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book list page: up to a page of dragon cells (name button each); a click reports the dragon id.
+// Dragon book list page: up to a page of dragon cells (name button each); a click reports the dragon id.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonMultiSelectionListMediator: a dragon list where each click adds or removes a dragon from the selection, up to MaximumItemToSelect dragons.
+// DragonMultiSelectionListMediator: a dragon list where each click adds or removes a dragon from the selection, up to MaximumItemToSelect dragons.
 using System;
 using System.Collections.Generic;
 

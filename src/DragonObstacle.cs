@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon obstacle prefab script: it knows whether the obstacle's destroy effect is running.
+// Dragon obstacle prefab script: it knows whether the obstacle's destroy effect is running.
 using UnityEngine;
 
 public class DragonObstacle : MonoBehaviour

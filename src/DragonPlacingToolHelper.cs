@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon placing helper: the habitats on the map a dragon can move into (its element, a free place).
+// Dragon placing helper: the habitats on the map a dragon can move into (its element, a free place).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonPreview: the component of the ObjectPreviewSettings prefab that the
+// DragonPreview: the component of the ObjectPreviewSettings prefab that the
 // dragon preview reads; it holds nothing the build uses.
 using UnityEngine;
 

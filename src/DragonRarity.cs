@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon rarity in selection lists: Normal, Rare, Unique in rising order (DragonElementSortingHelper sorts by it).
+// Dragon rarity in selection lists: Normal, Rare, Unique in rising order (DragonElementSortingHelper sorts by it).
 public enum DragonRarity
 {
     Normal,

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing DragonSelectionFilter: the limits a dragon selection applies; a null Level means no minimum level.
+// DragonSelectionFilter: the limits a dragon selection applies; a null Level means no minimum level.
 public struct DragonSelectionFilter
 {
 	public int? Level;

@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonSelectionListElementMediator: one row of a dragon selection list - the dragon's name, level, rank and icon, its selected mark, and a busy mark while it cannot be picked; a click is reported to the list.
+// DragonSelectionListElementMediator: one row of a dragon selection list - the dragon's name, level, rank and icon, its selected mark, and a busy mark while it cannot be picked; a click is reported to the list.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonSelectionListMediator: a scrolling list of dragons, one DragonSelectionListElementMediator a dragon, sorted as asked; a click on an available dragon selects it alone and is reported through OnElementSelectChanged.
+// DragonSelectionListMediator: a scrolling list of dragons, one DragonSelectionListElementMediator a dragon, sorted as asked; a click on an available dragon selects it alone and is reported through OnElementSelectChanged.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament reward kinds: what count a reward step is reached by.
+// Tournament reward kinds: what count a reward step is reached by.
 public enum EDLFTournamentRewardType
 {
     BATTLE_POINTS,

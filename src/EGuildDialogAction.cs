@@ -1,4 +1,4 @@
-// Stand-in for the game's guild member menu actions: the drop-down ids GuildMemberScrollElementMediator switches on (2 role, 3 kick, 4 mute, 5 unmute, 6 friendship).
+// Guild member menu actions: the drop-down ids GuildMemberScrollElementMediator switches on (2 role, 3 kick, 4 mute, 5 unmute, 6 friendship).
 public enum EGuildDialogAction
 {
     CHANGE_ROLE = 2,

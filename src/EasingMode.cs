@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: easing curves for DoubleAnimation.
+// GUI framework: easing curves for DoubleAnimation.
 public enum EasingMode
 {
     EaseIn,

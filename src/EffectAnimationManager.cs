@@ -1,4 +1,4 @@
-// Stand-in for the game's effect animation component on a map object: keeps which named effects are on (the animations they would play are not drawn).
+// Effect animation component on a map object: keeps which named effects are on (the animations they would play are not drawn).
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's effect prefab component that carries values (texture, item id) to the effect's own scripts.
+// Effect prefab component that carries values (texture, item id) to the effect's own scripts.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's EggButtonMediator: a nursery egg button showing the hatch time left, reporting its clicks.
+// EggButtonMediator: a nursery egg button showing the hatch time left, reporting its clicks.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's ElementIconType: which set of element icons a row of element icons shows.
+// ElementIconType: which set of element icons a row of element icons shows.
 public enum ElementIconType
 {
     MarketIcon

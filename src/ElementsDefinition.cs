@@ -1,4 +1,4 @@
-// Stand-in for the game's element definition: one element of the elements table, its locale name key and its bit in an element mask.
+// Element definition: one element of the elements table, its locale name key and its bit in an element mask.
 public class ElementsDefinition
 {
     public ElementsDefinition(string name, int bitMask)

@@ -1,4 +1,4 @@
-// Stand-in for the game's element filter: a row of NGUI toggles, the first for all elements (0), toggle i for element bit 1 << (i - 1); a change runs onChange.
+// Element filter: a row of NGUI toggles, the first for all elements (0), toggle i for element bit 1 << (i - 1); a change runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's element helper: the elements of the definitions' elements table, and those an element mask holds.
+// Element helper: the elements of the definitions' elements table, and those an element mask holds.
 using System.Collections.Generic;
 
 public static class ElementsHelper

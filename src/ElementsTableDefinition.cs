@@ -1,4 +1,4 @@
-// Stand-in for the game's ElementsTableDefinition: the elements table (elements_table), each element's locale name key with its bit in an element mask, in mask order.
+// ElementsTableDefinition: the elements table (elements_table), each element's locale name key with its bit in an element mask, in mask order.
 using System.Collections.Generic;
 
 public class ElementsTableDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's EssenceDefinition: a resource that is the essence of one or more elements (mask "elements").
+// EssenceDefinition: a resource that is the essence of one or more elements (mask "elements").
 public class EssenceDefinition : ResourceDefinition
 {
     public EssenceDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

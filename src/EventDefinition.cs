@@ -1,4 +1,4 @@
-// Stand-in for the game's EventDefinition: an event (events.events.<type>): its conditions, extra data and lifetime.
+// EventDefinition: an event (events.events.<type>): its conditions, extra data and lifetime.
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.GameData.Definitions;

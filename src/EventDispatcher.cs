@@ -1,4 +1,4 @@
-// Stand-in for the game's event dispatcher (IEventDispatcher): each published event reaches the handlers subscribed for its type, in the order they subscribed.
+// Event dispatcher (IEventDispatcher): each published event reaches the handlers subscribed for its type, in the order they subscribed.
 using System;
 using System.Collections.Generic;
 

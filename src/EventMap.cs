@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the button and widget callbacks a view has mapped, so
+// GUI framework: the button and widget callbacks a view has mapped, so
 // that they can all be taken off again.
 using System.Collections.Generic;
 

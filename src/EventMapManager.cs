@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: hands out EventMaps and unmaps every live one on Uninit.
+// GUI framework: hands out EventMaps and unmaps every live one on Uninit.
 using System;
 using System.Collections.Generic;
 

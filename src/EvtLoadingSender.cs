@@ -1,4 +1,4 @@
-// Stand-in for the game's loading-funnel analytics sender: writes the loading_evt events to the log.
+// Loading-funnel analytics sender: writes the loading_evt events to the log.
 public class EvtLoadingSender : Garsatia.Core.Log.VerticaLogSender
 {
     public enum LoadingEvent

@@ -1,4 +1,4 @@
-// Stand-in for the game's ExchangeRateDefinition section: the resource exchange rates (exchange_rate_table). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
+// ExchangeRateDefinition section: the resource exchange rates (exchange_rate_table). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
 using System.Collections.Generic;
 
 public class ExchangeRateDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's ExposePropertyAttribute: marks a property that the Unity editor shows in the inspector; nothing reads it at run time.
+// ExposePropertyAttribute: marks a property that the Unity editor shows in the inspector; nothing reads it at run time.
 using System;
 
 [AttributeUsage(AttributeTargets.Property)]

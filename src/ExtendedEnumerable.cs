@@ -1,4 +1,4 @@
-// Stand-in for the game's ExtendedEnumerable: enumerable helpers the code calls (ForEach over any sequence).
+// ExtendedEnumerable: enumerable helpers the code calls (ForEach over any sequence).
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's ExtendedGameObject: GameObject helpers; SetEnabled makes the uGUI controls of an object and its children (but those excepted) interactable or not.
+// ExtendedGameObject: GameObject helpers; SetEnabled makes the uGUI controls of an object and its children (but those excepted) interactable or not.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Stand-in for the game's fake data of its test scenes: the server's status reply (the config) that
+// Fake data of its test scenes: the server's status reply (the config) that
 // a scene uses without asking the server - the app routes under the client's own base URL.
 using System.Collections.Generic;
 using System.Linq;

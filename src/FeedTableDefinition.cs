@@ -1,4 +1,4 @@
-// Stand-in for the game's FeedTableDefinition section: the feed table (feed_table). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
+// FeedTableDefinition section: the feed table (feed_table). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
 using System.Collections.Generic;
 
 public class FeedTableDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's FindGuildType: the guild type filter of the guild search (GuildSearchViewModel.FindType).
+// FindGuildType: the guild type filter of the guild search (GuildSearchViewModel.FindType).
 public enum FindGuildType
 {
     None,

@@ -1,4 +1,4 @@
-// Stand-in for the game's armory list entry: a recipe (an armour or amulet definition) or an item the forge holds (its model).
+// Armory list entry: a recipe (an armour or amulet definition) or an item the forge holds (its model).
 public class ForgeItem
 {
     public ForgeItem(ForgeItemTypes type, ObjectDefinition definition, object model = null)

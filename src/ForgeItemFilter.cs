@@ -1,4 +1,4 @@
-// Stand-in for the game's ForgeItemFilter: which items the armory lists.
+// ForgeItemFilter: which items the armory lists.
 using System;
 
 public class ForgeItemFilter

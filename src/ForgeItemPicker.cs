@@ -1,4 +1,4 @@
-// Stand-in for the game's ForgeItemPicker: what picking an item in the armory does; the callback answers whether the pick was taken.
+// ForgeItemPicker: what picking an item in the armory does; the callback answers whether the pick was taken.
 using System;
 
 public class ForgeItemPicker

@@ -1,4 +1,4 @@
-// Stand-in for the game's ForgeItemTypes: the two kinds of forge item, each a tab of the armory.
+// ForgeItemTypes: the two kinds of forge item, each a tab of the armory.
 public enum ForgeItemTypes
 {
     Armor,

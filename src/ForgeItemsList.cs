@@ -1,4 +1,4 @@
-// Stand-in for the game's armory item list: one button per forge item in its grid, made from its sample; a click reports the item.
+// Armory item list: one button per forge item in its grid, made from its sample; a click reports the item.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's FriendInfo: what the player model knows of one friend (the friend's id and the help on their map)
+// FriendInfo: what the player model knows of one friend (the friend's id and the help on their map)
 // and the gift/wish times with them (ms, as TimeProvider gives them; one wish and one free gift a day each way).
 using System;
 using Guilds.Models;

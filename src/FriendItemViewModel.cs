@@ -1,4 +1,4 @@
-// Stand-in for the game's FriendItemViewModel: a friends-list row's data (the friend's guild, the player's sign-in) and its wish, invite and drop-down actions.
+// FriendItemViewModel: a friends-list row's data (the friend's guild, the player's sign-in) and its wish, invite and drop-down actions.
 using System.Collections.Generic;
 using Common.Models;
 using Guilds.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the game's FriendSNWidget: a friend's name and social-network photo in a friend row, with the row's frame.
+// FriendSNWidget: a friend's name and social-network photo in a friend row, with the row's frame.
 using System;
 using UnityEngine;
 

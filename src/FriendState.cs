@@ -1,4 +1,4 @@
-// Stand-in for the game's FriendState: the friends-list row state of a friend who plays; its menu button opens the row's drop-down.
+// FriendState: the friends-list row state of a friend who plays; its menu button opens the row's drop-down.
 using System;
 using UnityEngine;
 

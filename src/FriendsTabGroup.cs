@@ -1,4 +1,4 @@
-// Stand-in for the game's friends dialog tab group: the FriendsTabButtons under it; the content of the
+// Friends dialog tab group: the FriendsTabButtons under it; the content of the
 // enabled tab whose toggle is on is shown and resumed, the other contents are hidden and suspended.
 using Garsatia.Gui;
 

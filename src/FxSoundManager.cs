@@ -1,4 +1,4 @@
-// Stand-in for the game's FxSoundManager: the sound service (IFxSoundManager) over the two
+// FxSoundManager: the sound service (IFxSoundManager) over the two
 // SoundManager components the initializer makes, one for effects and one for music.
 using System.Reflection;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's map camera service: the scene's main camera with its mover, sphere mover and arc mover, kept inside the world bounds.
+// Map camera service: the scene's main camera with its mover, sphere mover and arc mover, kept inside the world bounds.
 using UnityEngine;
 
 public class GameCamera : IGameCamera, ICameraPlaneMover

@@ -1,4 +1,4 @@
-// Stand-in for the game's currency helpers: GameCurrencyTools reads the balances of a GameCurrency.
+// Currency helpers: GameCurrencyTools reads the balances of a GameCurrency.
 using Common.Models;
 
 public static class GameCurrencyResources

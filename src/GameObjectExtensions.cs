@@ -1,4 +1,4 @@
-// Stand-in for the game's GameObject helpers: the object's path in the scene, "Root/Child/Leaf"; putting a new object under a parent.
+// GameObject helpers: the object's path in the scene, "Root/Child/Leaf"; putting a new object under a parent.
 using UnityEngine;
 
 public static class GameObjectExtensions

@@ -1,4 +1,4 @@
-// Stand-in for the game's models pool: one view of the map's buildings (MapModel) and the game objects (GameObjectsModel: dragons, crops, islands).
+// Models pool: one view of the map's buildings (MapModel) and the game objects (GameObjectsModel: dragons, crops, islands).
 using System;
 using System.Collections.Generic;
 using System.Linq;

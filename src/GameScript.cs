@@ -1,4 +1,4 @@
-// Stand-in for the game's script-object base: holds the script value and the service container its subclasses read.
+// Script-object base: holds the script value and the service container its subclasses read.
 public abstract class GameScript
 {
     protected readonly AJSValue _scriptObject;

@@ -1,4 +1,4 @@
-// Stand-in for the game's state service: the battle scene window to open (kept where the arena's
+// State service: the battle scene window to open (kept where the arena's
 // manager keeps it, with the one before) and whether the player screen is shown.
 using System;
 

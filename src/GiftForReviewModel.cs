@@ -1,4 +1,4 @@
-// Stand-in for the game's GiftForReviewModel: the rate-us offer of player.gift_for_review.current ({id, status, time}).
+// GiftForReviewModel: the rate-us offer of player.gift_for_review.current ({id, status, time}).
 public class GiftForReviewModel
 {
     /// <summary>Status 2: the gift was given.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's GiftFriendState: the friends-list row state for choosing a friend to send a gift to.
+// GiftFriendState: the friends-list row state for choosing a friend to send a gift to.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's GiftsDefinition: the gifts section (gifts.giftTypes keyed by the resource type sent) and the rules for sending one.
+// GiftsDefinition: the gifts section (gifts.giftTypes keyed by the resource type sent) and the rules for sending one.
 using System.Collections.Generic;
 
 public class GiftsDefinition : BaseDefinition

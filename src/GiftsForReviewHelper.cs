@@ -1,4 +1,4 @@
-// Stand-in for the game's GiftsForReviewHelper: the login-time offer of a gift for a review, kept
+// GiftsForReviewHelper: the login-time offer of a gift for a review, kept
 // by the shared logic at player.gift_for_review.current. Status 5 (the offer is open) asks for a
 // review, 3 (reviewed) hands out the gift, and the answers go back as gift_for_review_status_report.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's GlobalObstaclesDefinition section: the global obstacle lanes (global_obstacles). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
+// GlobalObstaclesDefinition section: the global obstacle lanes (global_obstacles). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
 using System.Collections.Generic;
 
 public class GlobalObstaclesDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: one drop-down open at a time; asking again for the one
+// GUI framework: one drop-down open at a time; asking again for the one
 // open from the same source closes it instead (and gives null). A closed one is destroyed by the
 // GUI manager.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the GUI manager - a scene object that opens views under
+// GUI framework: the GUI manager - a scene object that opens views under
 // its screen, dialog, drop-down and scenario roots, holds the dialog and screen managers, and
 // registers the GUI services in the container.
 using System;

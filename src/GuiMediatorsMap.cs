@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: each view type's prefab name on this platform, read from
+// GUI framework: each view type's prefab name on this platform, read from
 // its [PlatformSpecificView] attributes; a view without one opens on the prefab named as the type
 // less its "Mediator" ending (DialogLoadingMediator -> "DialogLoading").
 using System;

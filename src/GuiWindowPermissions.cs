@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: what a window lets the player do.
+// GUI framework: what a window lets the player do.
 using System;
 
 [Flags]

@@ -1,4 +1,4 @@
-// Stand-in for the game's GuildDefinition section: the guilds section (guilds). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
+// GuildDefinition section: the guilds section (guilds). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
 using System.Collections.Generic;
 
 public class GuildDefinition : BaseDefinition

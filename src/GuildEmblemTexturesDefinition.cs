@@ -1,4 +1,4 @@
-// Stand-in for the game's GuildEmblemTexturesDefinition: the guild emblem textures (guilds.guild_emblem_textures): the texture names of each emblem layer and the colours to pick from.
+// GuildEmblemTexturesDefinition: the guild emblem textures (guilds.guild_emblem_textures): the texture names of each emblem layer and the colours to pick from.
 using System.Collections.Generic;
 
 public class GuildEmblemTexturesDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's GuildMessagesDefinition section: the guild message options (guilds.guild_messages). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
+// GuildMessagesDefinition section: the guild message options (guilds.guild_messages). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
 using System.Collections.Generic;
 
 public class GuildMessagesDefinition : BaseDefinition

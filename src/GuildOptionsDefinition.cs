@@ -1,4 +1,4 @@
-// Stand-in for the game's GuildOptionsDefinition: the guild options (guilds.guild_options): member caps, caps and colours per role, creation cost, the default emblem.
+// GuildOptionsDefinition: the guild options (guilds.guild_options): member caps, caps and colours per role, creation cost, the default emblem.
 using System;
 using System.Collections.Generic;
 using Common.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the game's GuildSearchOptionsDefinition: the guild search options (guilds.guild_search_options): the filters' starting values and the bounds of the member and level sliders.
+// GuildSearchOptionsDefinition: the guild search options (guilds.guild_search_options): the filters' starting values and the bounds of the member and level sliders.
 using System;
 
 public class GuildSearchOptionsDefinition : BaseDefinition

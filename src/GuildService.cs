@@ -1,4 +1,4 @@
-// Stand-in for the game's guild directory service: asks the config's guild routes (search, top list,
+// Guild directory service: asks the config's guild routes (search, top list,
 // guild info) and puts the guilds found into the guild model: search results into GuildHouse, the top
 // list into GuildsGlobalTop. It keeps each guild as the directory gave it for the entry commands.
 using System;

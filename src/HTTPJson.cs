@@ -1,4 +1,4 @@
-// Stand-in for the game's JSON form field: a name and its value written as JSON text.
+// JSON form field: a name and its value written as JSON text.
 using Newtonsoft.Json;
 
 public class HTTPJson : IHTTPField

@@ -1,4 +1,4 @@
-// Stand-in for the game's HTTP request builder: collects the form fields (the argument pairs and the
+// HTTP request builder: collects the form fields (the argument pairs and the
 // added fields) and makes the transport request through the container's IRequestFactory.
 using System.Collections.Generic;
 using Network.WebRequestBridge;

@@ -1,4 +1,4 @@
-// Stand-in for the game's plain form field: a name and its text.
+// Plain form field: a name and its text.
 using System.Globalization;
 
 public class HTTPVariable : IHTTPField

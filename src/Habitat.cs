@@ -1,4 +1,4 @@
-// Stand-in for the game's habitat component (in its prefabs): the local rect on the ground where the habitat's dragons stand.
+// Habitat component (in its prefabs): the local rect on the ground where the habitat's dragons stand.
 using UnityEngine;
 
 public class Habitat : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's hardware manager: the device checks the boot and the loaders ask for.
+// Hardware manager: the device checks the boot and the loaders ask for.
 // Whether the device is a low-memory one comes from HardwareInfo. This platform has no native
 // hardware test and no OS version of a phone, and its network is reached directly.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's Haxe bridge helpers: C# values and JSON text to and from the values of the Haxe
+// Haxe bridge helpers: C# values and JSON text to and from the values of the Haxe
 // shared logic (anonymous objects, arrays, numbers, strings).
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the game's HelpInfo: the habitats chosen on a friend's map for the player to help with.
+// HelpInfo: the habitats chosen on a friend's map for the player to help with.
 using System.Collections.Generic;
 
 public class HelpInfo

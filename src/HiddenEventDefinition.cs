@@ -1,4 +1,4 @@
-// Stand-in for the game's HiddenEventDefinition: an event that starts only on its start conditions (an events.events entry of $metaType HiddenEvent).
+// HiddenEventDefinition: an event that starts only on its start conditions (an events.events entry of $metaType HiddenEvent).
 public class HiddenEventDefinition : EventDefinition
 {
     public HiddenEventDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

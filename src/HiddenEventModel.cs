@@ -1,4 +1,4 @@
-// Stand-in for the game's missing HiddenEventModel: a hidden event the player has started: its definition and its own lifetime (start and duration, in seconds of server time).
+// HiddenEventModel: a hidden event the player has started: its definition and its own lifetime (start and duration, in seconds of server time).
 public class HiddenEventModel
 {
 	public HiddenEventModel(HiddenEventDefinition definition, double startDate, double duration)

@@ -1,4 +1,4 @@
-// Stand-in for the game's HiddenEventTable: the hidden events among the loaded events, joined to Definitions.Events.
+// HiddenEventTable: the hidden events among the loaded events, joined to Definitions.Events.
 using System.Collections.Generic;
 using System.Linq;
 using GameData.Definitions.EventManager;

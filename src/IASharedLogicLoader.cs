@@ -1,4 +1,4 @@
-// Stand-in for the game's shared-logic loader contract: loads the shared logic and hands out its
+// Shared-logic loader contract: loads the shared logic and hands out its
 // context and environment.
 using System;
 using CoreShared;

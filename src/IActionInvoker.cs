@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the part of a view model that views may invoke actions on
+// GUI framework: the part of a view model that views may invoke actions on
 // (no member of it is called).
 public interface IActionInvoker
 {

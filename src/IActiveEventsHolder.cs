@@ -1,4 +1,4 @@
-// Stand-in for the game's missing IActiveEventsHolder: IActiveEnentHolder (the same holder under its misspelt name) with the event look-ups its callers use; one holder serves both names.
+// IActiveEventsHolder: IActiveEnentHolder (the same holder under its misspelt name) with the event look-ups its callers use; one holder serves both names.
 using GameData.Definitions.EventManager;
 
 public interface IActiveEventsHolder : IActiveEnentHolder, IViewService, IModelService

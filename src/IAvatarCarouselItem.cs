@@ -1,4 +1,4 @@
-// Stand-in for the game's carousel item with an avatar: the user it shows and where its loaded avatar goes (CarouselAvatarController).
+// Carousel item with an avatar: the user it shows and where its loaded avatar goes (CarouselAvatarController).
 using UnityEngine;
 
 public interface IAvatarCarouselItem

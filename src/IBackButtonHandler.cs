@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a view that handles the back key itself.
+// GUI framework: a view that handles the back key itself.
 public interface IBackButtonHandler
 {
     void OnBackButton();

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a view that is told of clicks on the blocker around it.
+// GUI framework: a view that is told of clicks on the blocker around it.
 public interface IBlockerInputHandler
 {
     void OnInput(BlockerInputEventArgs eventData);

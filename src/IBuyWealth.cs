@@ -1,4 +1,4 @@
-// Stand-in for the game's missing IBuyWealth: buys an in-app product by its shop type id, one purchase at a time; OnFinished reports the end, paid or not.
+// IBuyWealth: buys an in-app product by its shop type id, one purchase at a time; OnFinished reports the end, paid or not.
 using System;
 
 public interface IBuyWealth

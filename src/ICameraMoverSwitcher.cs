@@ -1,4 +1,4 @@
-// Stand-in for the game's ICameraMoverSwitcher: switches the map camera's movement and the map's own input (taps and drags on map objects) off while a tutorial step or a full screen holds the map still, and on again.
+// ICameraMoverSwitcher: switches the map camera's movement and the map's own input (taps and drags on map objects) off while a tutorial step or a full screen holds the map still, and on again.
 public interface ICameraMoverSwitcher : IViewService
 {
     bool CurrentCameraMoverEnable { set; }

@@ -1,4 +1,4 @@
-// Stand-in for the game's ICameraPlaneMover: the map camera service; LookToPoint is the point on the map plane the camera looks at.
+// ICameraPlaneMover: the map camera service; LookToPoint is the point on the map plane the camera looks at.
 using UnityEngine;
 
 public interface ICameraPlaneMover : IViewService, IServiceBase

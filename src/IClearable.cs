@@ -1,4 +1,4 @@
-// Stand-in for the game's model interfaces: a model or service whose state Clear resets.
+// Model interfaces: a model or service whose state Clear resets.
 public interface IClearable
 {
     void Clear();

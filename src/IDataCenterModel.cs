@@ -1,4 +1,4 @@
-// Stand-in for the game's model interfaces: marks a model the data center holds (its properties can be parsed and bound).
+// Model interfaces: marks a model the data center holds (its properties can be parsed and bound).
 public interface IDataCenterModel : Parsing.INotifyingEntity
 {
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's device bridge service: the component that forwards calls to the
+// Device bridge service: the component that forwards calls to the
 // platform's native code.
 public interface IDeviceBridgeService : IServiceBase
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's sound-effects player as IFxSoundManager hands it out: play a clip, stop all.
+// Sound-effects player as IFxSoundManager hands it out: play a clip, stop all.
 using UnityEngine;
 
 public interface IFXManager

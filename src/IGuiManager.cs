@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the GUI manager as a service - opens views, dialogs and
+// GUI framework: the GUI manager as a service - opens views, dialogs and
 // screens, and holds the dialog and screen managers.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's music player as IFxSoundManager hands it out: stop all (ShowLoadingDialogTask).
+// Music player as IFxSoundManager hands it out: stop all (ShowLoadingDialogTask).
 public interface IMusicManager
 {
     void StopAll();

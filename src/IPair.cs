@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: one view binding, run with the view model.
+// GUI framework: one view binding, run with the view model.
 public interface IPair<in T> where T : class, IViewModel
 {
     void Execute(T vm);

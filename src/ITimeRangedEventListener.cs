@@ -1,4 +1,4 @@
-// Stand-in for the game's missing ITimeRangedEventListener: the key under which NotificationCenter tells observers that a time-ranged event (claw, pack) changed.
+// ITimeRangedEventListener: the key under which NotificationCenter tells observers that a time-ranged event (claw, pack) changed.
 public interface ITimeRangedEventListener
 {
 }

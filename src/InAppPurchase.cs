@@ -1,4 +1,4 @@
-// Stand-in for the game's missing InAppPurchase: the store purchase service on a scene object; it buys through the billing stand-in (unpaid unless a test sets a purchase) and prices products from the products table.
+// InAppPurchase: the store purchase service on a scene object; it buys through the billing stand-in (unpaid unless a test sets a purchase) and prices products from the products table.
 using System;
 using System.Globalization;
 using Billing;

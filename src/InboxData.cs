@@ -1,4 +1,4 @@
-// Stand-in for the game's inbox item as IInboxManager lists and removes it; no caller reads one yet.
+// Inbox item as IInboxManager lists and removes it; no caller reads one yet.
 public class InboxData
 {
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's user and guild info loader: keeps one object a user or guild id (and one
+// User and guild info loader: keeps one object a user or guild id (and one
 // avatar a user), hands it out at once with Loaded false, and fills it in when the server's player
 // info route (users) or the guild directory (guilds) answers; avatars come through AvatarLoader.
 using System;

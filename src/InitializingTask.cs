@@ -1,4 +1,4 @@
-// Stand-in for the game's boot placeholder task: holds a loading step open until Stop (done) or
+// Boot placeholder task: holds a loading step open until Stop (done) or
 // Cancel.
 public class InitializingTask : AAsyncTask
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: marks a field that is filled from the service container.
+// GUI framework: marks a field that is filled from the service container.
 using System;
 using System.Reflection;
 

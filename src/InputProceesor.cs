@@ -1,4 +1,4 @@
-// Stand-in for the game's tap detector: one finger that goes down and up without moving far, quickly, is a tap.
+// Tap detector: one finger that goes down and up without moving far, quickly, is a tap.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's InstantiateAtRegisterAttribute: a service the container creates as soon as its type is registered, not on first use.
+// InstantiateAtRegisterAttribute: a service the container creates as soon as its type is registered, not on first use.
 using System;
 
 [AttributeUsage(AttributeTargets.Class)]

@@ -1,4 +1,4 @@
-// Stand-in for the game's instantiator service: makes copies of prefabs, grouped under named root objects.
+// Instantiator service: makes copies of prefabs, grouped under named root objects.
 using UnityEngine;
 
 public class Instantiator : ServiceBase

@@ -1,4 +1,4 @@
-// Stand-in for the game's IslandDefinition: an island (a map item with squares): its squares, the items it starts with, where it lies.
+// IslandDefinition: an island (a map item with squares): its squares, the items it starts with, where it lies.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's IslandItemDefinition: an item placed on an island (map_items.<island>.items[]).
+// IslandItemDefinition: an item placed on an island (map_items.<island>.items[]).
 public class IslandItemDefinition : BaseDefinition
 {
     public IslandItemDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

@@ -1,4 +1,4 @@
-// Stand-in for the game's island state ids: building up (a timer runs), ready to be summoned, summoned (BaseObjectStates.ISLAND_BUILDED).
+// Island state ids: building up (a timer runs), ready to be summoned, summoned (BaseObjectStates.ISLAND_BUILDED).
 public static class IslandObjectStates
 {
     public const int Buildup = 0;

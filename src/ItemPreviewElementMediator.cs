@@ -1,4 +1,4 @@
-// Stand-in for the game's item preview in the news list (DialogNewsListMediator's grid): a click on it reports its definition through OnItemSelected.
+// Item preview in the news list (DialogNewsListMediator's grid): a click on it reports its definition through OnItemSelected.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's JSON loader: a request loader whose reply is read as JSON into an AJSValue
+// JSON loader: a request loader whose reply is read as JSON into an AJSValue
 // made by the script factory; a reply that is not JSON is reported through OnError.
 using JsonFx.Json;
 

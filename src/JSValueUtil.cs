@@ -1,4 +1,4 @@
-// Stand-in for the game's script value helpers: copies, C# values to script values, and the parts of a
+// Script value helpers: copies, C# values to script values, and the parts of a
 // Haxe enum value (a query's result).
 using HaxeFactory;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's service request: the fields plus the player's session ("uid", "key"
+// Service request: the fields plus the player's session ("uid", "key"
 // from IConfig, once authorised) and format=json, the form the game server reads.
 using System.Collections.Generic;
 

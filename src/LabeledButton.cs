@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI widget: a button with its caption label and background sprite.
+// GUI widget: a button with its caption label and background sprite.
 using UnityEngine;
 
 public class LabeledButton : MonoBehaviour

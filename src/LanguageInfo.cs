@@ -1,4 +1,4 @@
-// Stand-in for the game's language entry (from the languages list): names, shortcut, culture and
+// Language entry (from the languages list): names, shortcut, culture and
 // the characters its text input allows.
 using System.Linq;
 using Globalization.Localization;

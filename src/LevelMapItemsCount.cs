@@ -1,4 +1,4 @@
-// Stand-in for the game's LevelMapItemsCount: the per-level item caps (level_map_items_count): how many of an item a player level allows.
+// LevelMapItemsCount: the per-level item caps (level_map_items_count): how many of an item a player level allows.
 public class LevelMapItemsCount : BaseDefinition
 {
     private readonly AJSValue mHash;

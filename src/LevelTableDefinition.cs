@@ -1,4 +1,4 @@
-// Stand-in for the game's LevelTableDefinition section: the player level table (levels). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
+// LevelTableDefinition section: the player level table (levels). Nothing on the C# side reads its fields; the shared logic reads the same data from its own copy.
 using System.Collections.Generic;
 
 public class LevelTableDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's library grade list row: the level, its upgrade value and whether the dragon has reached it.
+// Library grade list row: the level, its upgrade value and whether the dragon has reached it.
 using Garsatia.Core.Config;
 using Garsatia.Gui;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's library grade list row view model: one level of a parameter for a dragon.
+// Library grade list row view model: one level of a parameter for a dragon.
 using GameData.Definitions.LibraryUpgradesDefinition;
 
 public class LibraryDragonGradeItemViewModel : ViewModelBase

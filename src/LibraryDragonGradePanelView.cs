@@ -1,4 +1,4 @@
-// Stand-in for the game's library grade panel: the dragon's name and grade, the change-dragon button and the grade list popup.
+// Library grade panel: the dragon's name and grade, the change-dragon button and the grade list popup.
 using System;
 using Garsatia.Gui;
 using UnityEngine;

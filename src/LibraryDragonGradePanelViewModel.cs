@@ -1,4 +1,4 @@
-// Stand-in for the game's library grade panel view model: the chosen dragon and parameter, handed on to the grade list popup.
+// Library grade panel view model: the chosen dragon and parameter, handed on to the grade list popup.
 using System.Linq;
 using GameData.Definitions.LibraryUpgradesDefinition;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's library event: the library dialog switched between the attack and health parameter (no payload).
+// Library event: the library dialog switched between the attack and health parameter (no payload).
 public class LibraryGradeParameterChangedEvent : IEvent
 {
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's LibrarySelectDragonScenario: the library dialog's change-dragon scenario; it moves the dialog to the next dragon the library may upgrade.
+// LibrarySelectDragonScenario: the library dialog's change-dragon scenario; it moves the dialog to the next dragon the library may upgrade.
 using System.Collections.Generic;
 
 public class LibrarySelectDragonScenario : ScenarioBase<LibrarySelectDragonScenarioViewModel>

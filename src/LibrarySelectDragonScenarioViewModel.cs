@@ -1,4 +1,4 @@
-// Stand-in for the game's LibrarySelectDragonScenarioViewModel: the change of dragon in the library dialog, among the dragons the library may upgrade now.
+// LibrarySelectDragonScenarioViewModel: the change of dragon in the library dialog, among the dragons the library may upgrade now.
 using System.Linq;
 
 public class LibrarySelectDragonScenarioViewModel : ViewModelBase

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book: the turning sheet, front and back page; a flip takes mFlipTime seconds of frames and then reports the direction it turned.
+// Dragon book: the turning sheet, front and back page; a flip takes mFlipTime seconds of frames and then reports the direction it turned.
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's platform local user, the ISocialUser of the session type: the player's
+// Platform local user, the ISocialUser of the session type: the player's
 // Game Center / Play Games / Amazon and Facebook accounts and their friends. Nobody is signed in on
 // this machine: each login is answered as cancelled, no friends load, and the ids fall back to the
 // device's own id, so the device world is used.

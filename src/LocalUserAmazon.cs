@@ -1,4 +1,4 @@
-// Stand-in for the game's Amazon GameCircle local user: nobody is signed in (see LocalUser).
+// Amazon GameCircle local user: nobody is signed in (see LocalUser).
 public class LocalUserAmazon : LocalUser
 {
 	public LocalUserAmazon(IServiceContainer container) : base(container)

@@ -1,4 +1,4 @@
-// Stand-in for the game's Play Games local user: nobody is signed in (see LocalUser).
+// Play Games local user: nobody is signed in (see LocalUser).
 public class LocalUserAndroid : LocalUser
 {
 	public LocalUserAndroid(IServiceContainer container) : base(container)

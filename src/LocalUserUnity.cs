@@ -1,4 +1,4 @@
-// Stand-in for the game's editor (develop build) local user: nobody is signed in (see LocalUser).
+// Editor (develop build) local user: nobody is signed in (see LocalUser).
 public class LocalUserUnity : LocalUser
 {
 	public LocalUserUnity(IServiceContainer container) : base(container)

@@ -1,4 +1,4 @@
-// Stand-in for the game's localisation: the ILocale side, which picks the language from the
+// Localisation: the ILocale side, which picks the language from the
 // stored choice or the config.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's localisation: the old boot's start, from the static Config.
+// Localisation: the old boot's start, from the static Config.
 public partial class Locale
 {
     /// <summary>The old boot's start: the language the config names, no key map.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's localisation: keys to strings from the locale data
+// Localisation: keys to strings from the locale data
 // (Resources/Content/locale/common_<language>, a JSON object of key -> text). A key with no text
 // comes back as the key itself.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's old static registry: the scene updater, the native dialog manager and
+// Old static registry: the scene updater, the native dialog manager and
 // the map being visited.
 using Guilds.Models;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's old static registry: the world services (data center, shared logic,
+// Old static registry: the world services (data center, shared logic,
 // transport, ticks, service calls, sound).
 public static partial class Locator
 {

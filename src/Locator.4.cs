@@ -1,4 +1,4 @@
-// Stand-in for the game's old static registry: the resource loader and the device bridge.
+// Old static registry: the resource loader and the device bridge.
 public static partial class Locator
 {
     public static ResourceLoader ResLoader

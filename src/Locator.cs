@@ -1,4 +1,4 @@
-// Stand-in for the game's old static registry. Its service properties read and write the service
+// Old static registry. Its service properties read and write the service
 // container (Locator.Container), so old and new code share one instance of each service; the
 // plain flags and scene objects are kept here.
 using System;

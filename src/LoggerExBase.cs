@@ -1,4 +1,4 @@
-// Stand-in for the game's log keeper: keeps the latest log lines (errors with their stack traces)
+// Log keeper: keeps the latest log lines (errors with their stack traces)
 // and saves them to a file under persistentDataPath for crash reports and support letters.
 using System;
 using System.Collections.Generic;

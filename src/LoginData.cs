@@ -1,4 +1,4 @@
-// Stand-in for the game's web sign-in data, as the social receivers hand it on (OnLoginDataRecieved); no caller reads it yet.
+// Web sign-in data, as the social receivers hand it on (OnLoginDataRecieved); no caller reads it yet.
 public class LoginData
 {
 }

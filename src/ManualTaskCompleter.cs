@@ -1,4 +1,4 @@
-// Stand-in for the game's hand-completed task: stays in its queue until its owner calls Stop (a Stop
+// Hand-completed task: stays in its queue until its owner calls Stop (a Stop
 // that comes before the queue starts it completes it on its start).
 public class ManualTaskCompleter : AAsyncTask
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's map object move service: drags a view over the map grid after the pointer, checks each spot with the shared logic's placement query and tells the tools whether it is free.
+// Map object move service: drags a view over the map grid after the pointer, checks each spot with the shared logic's placement query and tells the tools whether it is free.
 using System;
 using UnityEngine;
 

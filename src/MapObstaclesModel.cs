@@ -1,4 +1,4 @@
-// Stand-in for the game's map obstacles model: the rects that tools mark as taken for a while (a quest
+// Map obstacles model: the rects that tools mark as taken for a while (a quest
 // reward being placed), by the item they stand for.
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop balance widget: one of the player's balances (gold, gems, food) and its button into the Treasures category.
+// Shop balance widget: one of the player's balances (gold, gems, food) and its button into the Treasures category.
 using UnityEngine;
 
 public class MarketBalanceMediator : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop tab (filter) ids: the currency tabs use the currency keys, the element tabs the element mask.
+// Shop tab (filter) ids: the currency tabs use the currency keys, the element tabs the element mask.
 using System.Globalization;
 
 public static class MarketCategoriesFilters

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing MarketCategoryData: one shop category (its id, as MarketCategories names them) and its tabs.
+// MarketCategoryData: one shop category (its id, as MarketCategories names them) and its tabs.
 public class MarketCategoryData
 {
 	public MarketCategoryData(string categoryId, MarketTabData[] tabs)

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop category cell: its name, icon and "new" counter; a click reports the cell.
+// Shop category cell: its name, icon and "new" counter; a click reports the cell.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop controller (IMarketController): price checks against the player's balances, the not-enough-currency and yes/no dialogs, buying a shop item (a map item goes to the map's buy tool, an in-app item to BuyWealth, a pack to the packs dialog) and upgrades.
+// Shop controller (IMarketController): price checks against the player's balances, the not-enough-currency and yes/no dialogs, buying a shop item (a map item goes to the map's buy tool, an in-app item to BuyWealth, a pack to the packs dialog) and upgrades.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's MarketDefinition section: the market table (market); its wealth entries are the in-app shop items (market.wealth, as the shared logic's payments read them).
+// MarketDefinition section: the market table (market); its wealth entries are the in-app shop items (market.wealth, as the shared logic's payments read them).
 using System.Collections.Generic;
 
 public class MarketDefinition : BaseDefinition

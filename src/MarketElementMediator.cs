@@ -1,4 +1,4 @@
-// Stand-in for the game's shop item cell: the item's name (an in-app item's amount), icon, price (an in-app item's store price) and "new" label, its buy and present buttons (disabled when the shop's filter refuses the item) and a blink that points it out.
+// Shop item cell: the item's name (an in-app item's amount), icon, price (an in-app item's store price) and "new" label, its buy and present buttons (disabled when the shop's filter refuses the item) and a blink that points it out.
 using System;
 using Common.Models;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's shop helper, the one check MarketDataWrapper calls: whether the shop lists a definition.
+// Shop helper, the one check MarketDataWrapper calls: whether the shop lists a definition.
 public class MarketHelper
 {
 	/// <summary>

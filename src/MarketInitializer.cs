@@ -1,4 +1,4 @@
-// Stand-in for the game's shop contents (IMarketInitializer): the categories (Constants.MarketCategories and Treasures) with an "all" tab and, for eggs, one tab per element mask (for Treasures, one per currency by the item's filter), built from the definitions the shop lists and, in Treasures, the market's in-app items; it also puts the shop's services in the container.
+// Shop contents (IMarketInitializer): the categories (Constants.MarketCategories and Treasures) with an "all" tab and, for eggs, one tab per element mask (for Treasures, one per currency by the item's filter), built from the definitions the shop lists and, in Treasures, the market's in-app items; it also puts the shop's services in the container.
 using System.Collections.Generic;
 using System.Linq;
 using Common.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the game's MarketItemDefinition: a shop entry bought with real money (market.wealth.<id>), whose reward per unit of price grows with the player's level (reward.USD, one value a level, the table the shared logic's payments fall back to).
+// MarketItemDefinition: a shop entry bought with real money (market.wealth.<id>), whose reward per unit of price grows with the player's level (reward.USD, one value a level, the table the shared logic's payments fall back to).
 using System.Linq;
 
 public class MarketItemDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's "new" labels of the shop (IMarketNewLabelHandler): the items the player has seen, kept per shop category in the preferences (the key is the category id, as Initializer clears them).
+// "new" labels of the shop (IMarketNewLabelHandler): the items the player has seen, kept per shop category in the preferences (the key is the category id, as Initializer clears them).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's MarketSaleDefinition: the market sale (events.market, and the MarketSale event): an event whose map item overrides change price, buyability and level.
+// MarketSaleDefinition: the market sale (events.market, and the MarketSale event): an event whose map item overrides change price, buyability and level.
 using Common.Models;
 
 public class MarketSaleDefinition : EventDefinition

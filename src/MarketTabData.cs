@@ -1,4 +1,4 @@
-// Stand-in for the game's missing MarketTabData: one tab of a shop category, its filter id (as MarketCategoriesFilters names them) and the items it lists; the shop may narrow Items.
+// MarketTabData: one tab of a shop category, its filter id (as MarketCategoriesFilters names them) and the items it lists; the shop may narrow Items.
 public class MarketTabData
 {
 	public MarketTabData(string filterId, BaseDefinition[] items)

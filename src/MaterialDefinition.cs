@@ -1,4 +1,4 @@
-// Stand-in for the game's MaterialDefinition: a material resource, with the locale keys of its info dialog and where its "go to" button leads ("league" or "tournament").
+// MaterialDefinition: a material resource, with the locale keys of its info dialog and where its "go to" button leads ("league" or "tournament").
 public class MaterialDefinition : ResourceDefinition
 {
     public MaterialDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

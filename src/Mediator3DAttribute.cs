@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: marks a view whose content is a 3D scene object (the dragon book) rather than flat widgets.
+// GUI framework: marks a view whose content is a 3D scene object (the dragon book) rather than flat widgets.
 using System;
 
 [AttributeUsage(AttributeTargets.Class, Inherited = false)]

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: marks a view built on uGUI; the number is how far the
+// GUI framework: marks a view built on uGUI; the number is how far the
 // canvas matches width (0) or height (1) when it scales.
 using System;
 

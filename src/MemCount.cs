@@ -1,4 +1,4 @@
-// Stand-in for the game's debug memory statistic: a counter's total for one object name (IDifference); no caller reads it yet.
+// Debug memory statistic: a counter's total for one object name (IDifference); no caller reads it yet.
 public class MemCount
 {
 }

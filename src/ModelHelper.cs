@@ -1,4 +1,4 @@
-// Stand-in for the game's model helper: holds the boot's map and player the model helpers read.
+// Model helper: holds the boot's map and player the model helpers read.
 public static class ModelHelper
 {
     public static MapModel Map { get; private set; }

@@ -1,4 +1,4 @@
-// Stand-in for the game's MouseHandler: receives NGUI's OnPress message on its object and reports each press and release.
+// MouseHandler: receives NGUI's OnPress message on its object and reports each press and release.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's map object screen view model: the object the screen shows, how the screen was left, moving it to another archipelago, and the shared-logic actions its buttons run.
+// Map object screen view model: the object the screen shows, how the screen was left, moving it to another archipelago, and the shared-logic actions its buttons run.
 using System;
 using System.Collections.Generic;
 using System.Linq;

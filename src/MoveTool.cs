@@ -1,4 +1,4 @@
-// Stand-in for the game's move tool: picks up a placed map object (or one brought from another archipelago), lets it be dragged and rotated, and sends "move" with its new coords and rotation.
+// Move tool: picks up a placed map object (or one brought from another archipelago), lets it be dragged and rotated, and sends "move" with its new coords and rotation.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

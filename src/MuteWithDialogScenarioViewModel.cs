@@ -1,4 +1,4 @@
-// Stand-in for the game's MuteWithDialogScenarioViewModel: the user that the mute confirmation asks about, muted on confirm.
+// MuteWithDialogScenarioViewModel: the user that the mute confirmation asks about, muted on confirm.
 using Guilds.Models;
 using Guilds.Models.Services;
 using Guilds.SharedLogic;

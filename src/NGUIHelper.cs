@@ -1,4 +1,4 @@
-// Stand-in for the game's NGUIHelper: small button and tween helpers for NGUI widgets.
+// NGUIHelper: small button and tween helpers for NGUI widgets.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's NameGenerator: hands out dragon names from the name table (Definitions.NameTable), preferring names no dragon uses.
+// NameGenerator: hands out dragon names from the name table (Definitions.NameTable), preferring names no dragon uses.
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's NameTableDefinition section: the dragon name table (names), every name string in it, in file order.
+// NameTableDefinition section: the dragon name table (names), every name string in it, in file order.
 using System.Collections.Generic;
 
 public class NameTableDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's NewsDefinition section: the news block (news_block), one entry per news
+// NewsDefinition section: the news block (news_block), one entry per news
 // item by id, each stamped with its time (timestamp, server seconds).
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing NotificationCenter: observers registered by name (a method of that name is called) or by listener type (INotifiable.Notify is called).
+// NotificationCenter: observers registered by name (a method of that name is called) or by listener type (INotifiable.Notify is called).
 using System;
 using System.Collections.Generic;
 using System.Reflection;

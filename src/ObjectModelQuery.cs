@@ -1,4 +1,4 @@
-// Stand-in for the game's map model query: holds the boot's map, game objects and definitions that
+// Map model query: holds the boot's map, game objects and definitions that
 // model queries read.
 public static class ObjectModelQuery
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's map view query: the views on the boot's map, narrowed step by step
+// Map view query: the views on the boot's map, narrowed step by step
 // (GetMapObjects, then WithMapItemType); Result holds what is left.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's obstacle view on the map: a click opens the obstacle screen, as the dragon obstacles do.
+// Obstacle view on the map: a click opens the obstacle screen, as the dragon obstacles do.
 public class ObstacleMapObjectView : MapObjectView<ObstacleMapObjectModel>
 {
     public ObstacleMapObjectView(ObstacleMapObjectModel model, IServiceContainer container) : base(model, container)

@@ -1,4 +1,4 @@
-// Stand-in for the game's options model: mirrors the storage's "options" (server_time, sq_session_id,
+// Options model: mirrors the storage's "options" (server_time, sq_session_id,
 // admin, last_command_id, last_command_time) as the init answer and the commands change it.
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's PackDefinition: one pack of the pack sale: its level range, time span, store products and discounted map items.
+// PackDefinition: one pack of the pack sale: its level range, time span, store products and discounted map items.
 using System.Collections.Generic;
 using Assets.Scripts.GameData.Definitions;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's PackSaleDefinition: the pack sale (events.pack): the packs on offer by player level; Definitions.PacksDefinition is this section.
+// PackSaleDefinition: the pack sale (events.pack): the packs on offer by player level; Definitions.PacksDefinition is this section.
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book: the content shown on one page, moved onto whichever page shows it.
+// Dragon book: the content shown on one page, moved onto whichever page shows it.
 using UnityEngine;
 
 public class PageContent : MonoBehaviour

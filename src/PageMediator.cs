@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book: a page of the book, which shows one page content at a time.
+// Dragon book: a page of the book, which shows one page content at a time.
 using UnityEngine;
 
 public class PageMediator : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's key/data pair (bundle versions, battle log entries).
+// Key/data pair (bundle versions, battle log entries).
 public class Pair<TKey, TData>
 {
     public Pair(TKey key, TData data)

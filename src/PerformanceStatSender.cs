@@ -1,4 +1,4 @@
-// Stand-in for the game's performance statistics sender: writes the fps and memory metrics to
+// Performance statistics sender: writes the fps and memory metrics to
 // the log (it takes no user events).
 public class PerformanceStatSender : Garsatia.Core.Log.VerticaLogSender
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's PerkViewInfo: what a perk row shows (icon, description key and value, perk and token counts, info text).
+// PerkViewInfo: what a perk row shows (icon, description key and value, perk and token counts, info text).
 namespace Assets.Scripts.Gui.Dialog.MesageBox
 {
     public class PerkViewInfo

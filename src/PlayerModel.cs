@@ -1,4 +1,4 @@
-// Stand-in for the game's PlayerModel: mirror of the storage's "player" (balances, level, resources, battle team,
+// PlayerModel: mirror of the storage's "player" (balances, level, resources, battle team,
 // league, tournament, battle, energy, item storage, gift for review, month rewards) as the commands change it, with its events.
 using System;
 using System.Collections.Generic;

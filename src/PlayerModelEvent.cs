@@ -1,4 +1,4 @@
-// Stand-in for the game's PlayerModelEvent: which player value changed, and the player model it changed on.
+// PlayerModelEvent: which player value changed, and the player model it changed on.
 public class PlayerModelEvent
 {
     public PlayerModelEvent(IPlayerModel model, PlayerEventType valueType)

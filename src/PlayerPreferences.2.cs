@@ -1,4 +1,4 @@
-// Stand-in for the game's typed player preferences: the pieces tied to the config and the social
+// Typed player preferences: the pieces tied to the config and the social
 // user (a world reset and the per-user claw preference).
 using Newtonsoft.Json;
 using UnityEngine;

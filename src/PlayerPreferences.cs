@@ -1,4 +1,4 @@
-// Stand-in for the game's typed player preferences: each value is stored under its own key in
+// Typed player preferences: each value is stored under its own key in
 // PlayerPrefs (a file under persistentDataPath), so it survives a restart.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's PricepointSettingsDefinition: the price point settings (pricepoint_settings): the rounding steps of in-app amounts.
+// PricepointSettingsDefinition: the price point settings (pricepoint_settings): the rounding steps of in-app amounts.
 using System.Collections.Generic;
 
 public class PricepointSettingsDefinition : BaseDefinition

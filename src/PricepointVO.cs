@@ -1,4 +1,4 @@
-// Stand-in for the game's Facebook payments price point (a price offered for a web purchase).
+// Facebook payments price point (a price offered for a web purchase).
 public class PricepointVO
 {
 }

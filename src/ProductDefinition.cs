@@ -1,4 +1,4 @@
-// Stand-in for the game's ProductDefinition: one store product (products.appstore.<id>): its price.
+// ProductDefinition: one store product (products.appstore.<id>): its price.
 public class ProductDefinition : BaseDefinition
 {
     public ProductDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

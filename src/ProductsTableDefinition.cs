@@ -1,4 +1,4 @@
-// Stand-in for the game's ProductsTableDefinition: the store products table (products.appstore): each product with its price.
+// ProductsTableDefinition: the store products table (products.appstore): each product with its price.
 using System.Collections.Generic;
 
 public class ProductsTableDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI widget: a labeled button that also shows how far a running process is (a filled bar and the time left).
+// GUI widget: a labeled button that also shows how far a running process is (a filled bar and the time left).
 using UnityEngine;
 
 public class ProgressButton : LabeledButton

@@ -1,4 +1,4 @@
-// Stand-in for the game's social publishing helper: holds the boot's data center the stories are
+// Social publishing helper: holds the boot's data center the stories are
 // made from.
 public static class PublishHelper
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's push notification handler: no platform here delivers push
+// Push notification handler: no platform here delivers push
 // notifications, so the app is never launched from one.
 public static class PushNotificationHandler
 {

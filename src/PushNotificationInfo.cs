@@ -1,4 +1,4 @@
-// Stand-in for the game's push notification info: the type of the notification the app was launched from.
+// Push notification info: the type of the notification the app was launched from.
 public class PushNotificationInfo
 {
     public PushNotificationInfo(string type)

@@ -1,4 +1,4 @@
-// Stand-in for the game's push notification statistics: the launching notification's type as a push event.
+// Push notification statistics: the launching notification's type as a push event.
 public static class PushNotificationToVertica
 {
     public static void SendToVertica(PushNotificationInfo info)

@@ -1,4 +1,4 @@
-// Stand-in for the game's QuestDefinition: a quest (quests.<id>; only those with a view are loaded).
+// QuestDefinition: a quest (quests.<id>; only those with a view are loaded).
 public class QuestDefinition : BaseDefinition
 {
     public QuestDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

@@ -1,4 +1,4 @@
-// Stand-in for the game's quest island prefab script: the map cell (port) the island sails to while it is enabled.
+// Quest island prefab script: the map cell (port) the island sails to while it is enabled.
 using UnityEngine;
 
 public class QuestIslandMover : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the game's quest model: mirrors the storage's quests.<state>.<quest id> (accessible,
+// Quest model: mirrors the storage's quests.<state>.<quest id> (accessible,
 // accepted, ready, completed, done, failed).
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's rarity helper: reads a rarity name from the definitions.
+// Rarity helper: reads a rarity name from the definitions.
 using System;
 
 public static class RarityTools

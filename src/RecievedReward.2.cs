@@ -1,4 +1,4 @@
-// Stand-in piece of the game's RecievedReward: what an info dialog describes for the reward (its definition, when the reward is an object; null for a plain balance).
+// A piece of RecievedReward: what an info dialog describes for the reward (its definition, when the reward is an object; null for a plain balance).
 public partial class RecievedReward
 {
     public IObjectDefinitionDescription Description

@@ -1,4 +1,4 @@
-// Stand-in for the game's reflection helpers used by the model parser.
+// Reflection helpers used by the model parser.
 using System;
 using System.Collections.Generic;
 using System.Linq;

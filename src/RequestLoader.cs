@@ -1,4 +1,4 @@
-// Stand-in for the game's request loader: starts an AWebRequest (after an optional pause in
+// Request loader: starts an AWebRequest (after an optional pause in
 // seconds), polls it every frame on a real-time timer and raises OnComplete or OnError with itself.
 using System;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ResourceLoader: the persistent object that loads the game's bundles through the
+// ResourceLoader: the persistent object that loads the game's bundles through the
 // resource manager the config names (CDN, local or remote) and reports when the start bundles are in, or failed.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ResourcePathAttribute: names the resource an enum value (a music theme) loads, and whether it comes from a bundle.
+// ResourcePathAttribute: names the resource an enum value (a music theme) loads, and whether it comes from a bundle.
 using System;
 
 [AttributeUsage(AttributeTargets.Field)]

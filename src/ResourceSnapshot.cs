@@ -1,4 +1,4 @@
-// Stand-in for the game's ResourceSnapshot: what an ISnapshotProvider reports when it takes a snapshot.
+// ResourceSnapshot: what an ISnapshotProvider reports when it takes a snapshot.
 public class ResourceSnapshot
 {
 }

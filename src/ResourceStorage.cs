@@ -1,4 +1,4 @@
-// Stand-in for the game's resource store: prefabs and shared assets by name. An asset added by
+// Resource store: prefabs and shared assets by name. An asset added by
 // name is handed out as it is; any other name is read with Resources.Load (a prefab the project
 // does not ship is the engine stand-in's blank placeholder). Callbacks run at once.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ResourcesDefinition: the resources section (resources): each resource (essences and items) as an object definition.
+// ResourcesDefinition: the resources section (resources): each resource (essences and items) as an object definition.
 using System.Collections.Generic;
 using System.Linq;
 

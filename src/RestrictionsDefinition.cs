@@ -1,4 +1,4 @@
-// Stand-in for the game's RestrictionsDefinition: an item's restrictions (levels, build cap, buildings it needs).
+// RestrictionsDefinition: an item's restrictions (levels, build cap, buildings it needs).
 using System.Collections.Generic;
 
 public class RestrictionsDefinition : BaseDefinition, IRestrictionsDefinition

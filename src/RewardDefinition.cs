@@ -1,4 +1,4 @@
-// Stand-in for the game's RewardDefinition: a reward: the amounts it gives (resources) and the items, as the shared logic pays them.
+// RewardDefinition: a reward: the amounts it gives (resources) and the items, as the shared logic pays them.
 using System.Collections.Generic;
 using Common.Models;
 

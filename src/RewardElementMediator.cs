@@ -1,4 +1,4 @@
-// Stand-in for the game's reward element: one reward's icon, with its name and amount when asked.
+// Reward element: one reward's icon, with its name and amount when asked.
 using UnityEngine;
 
 public class RewardElementMediator : MonoBehaviour

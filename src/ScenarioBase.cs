@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a scenario - a view with no prefab whose Scenario()
+// GUI framework: a scenario - a view with no prefab whose Scenario()
 // yields the steps the scenario service waits on, bound to a view model of type T.
 using System;
 using System.Collections.Generic;

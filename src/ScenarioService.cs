@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: runs scenarios - each waits on its current step until a
+// GUI framework: runs scenarios - each waits on its current step until a
 // view it names is created or closed (or the next frame, or a custom check), then goes on; a
 // finished scenario closes its view.
 using System;

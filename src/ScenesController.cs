@@ -1,4 +1,4 @@
-// Stand-in for the game's scenes controller: switches between the main scene and the arena. The
+// Scenes controller: switches between the main scene and the arena. The
 // engine's scene files are not written, so a switch loads the level and makes what the scene holds:
 // its root script (Core in the main scene, DLFBattleSceneManager in the arena) and their references.
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ScreenEvolutionTempleMediator: the evolution temple's map-object screen (name, move, sell, upgrade, speed-up).
+// ScreenEvolutionTempleMediator: the evolution temple's map-object screen (name, move, sell, upgrade, speed-up).
 using Garsatia.Gui;
 
 [PlatformSpecificView(Garsatia.Core.Config.RunPlatform.All, typeof(ScreenEvolutionTempleMediator), "ScreenEvolutionTemple")]

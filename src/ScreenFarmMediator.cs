@@ -1,4 +1,4 @@
-// Stand-in for the game's ScreenFarmMediator: the farm's map-object screen; an empty farm offers planting (the crop choice), a growing crop can be sped up.
+// ScreenFarmMediator: the farm's map-object screen; an empty farm offers planting (the crop choice), a growing crop can be sped up.
 using Garsatia.Gui;
 using UnityEngine;
 

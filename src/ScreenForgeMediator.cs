@@ -1,4 +1,4 @@
-// Stand-in for the game's ScreenForgeMediator: the forge's map-object screen (name, move, sell, upgrade, speed-up), whose craft and storage buttons open the armory.
+// ScreenForgeMediator: the forge's map-object screen (name, move, sell, upgrade, speed-up), whose craft and storage buttons open the armory.
 using UnityEngine;
 using Garsatia.Gui;
 

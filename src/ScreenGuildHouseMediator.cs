@@ -1,4 +1,4 @@
-// Stand-in for the game's guild house screen: opened from the guild house on the map, with the
+// Guild house screen: opened from the guild house on the map, with the
 // buttons to the guilds dialog, the help request dialog (in a guild) and the guild chat.
 using DorraLin.DragonLands.Guild.HelpRequest;
 using Garsatia.Gui;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ScreenMagicLabMediator: the magic lab's map-object screen; its dragon selection lists the player's
+// ScreenMagicLabMediator: the magic lab's map-object screen; its dragon selection lists the player's
 // hatched dragons sharing an element with the one asked.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's main screen: the map's HUD with the shop and guild chat buttons and the timed offer
+// Main screen: the map's HUD with the shop and guild chat buttons and the timed offer
 // buttons (claw, event, pack, island, cross-promotion; one button a source, shown while its source is visible); the back key asks
 // whether to leave the game.
 using System.Collections.Generic;

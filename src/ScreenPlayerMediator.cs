@@ -1,4 +1,4 @@
-// Stand-in for the game's player panel: the player's level, experience, food and balances, shown
+// Player panel: the player's level, experience, food and balances, shown
 // under the other screens (the boot opens it permanent) and redrawn when the player's values change.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the screens, each shown over the one before (which is
+// GUI framework: the screens, each shown over the one before (which is
 // hidden until it is back on top); permanent screens stay under them all.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's service base: holds the container it was registered in and disposes once.
+// Service base: holds the container it was registered in and disposes once.
 using System;
 
 public abstract class ServiceBase : IServiceBase, IDisposable

@@ -1,4 +1,4 @@
-// Stand-in for the game's MonoBehaviour service base: a component service that holds its
+// MonoBehaviour service base: a component service that holds its
 // container and disposes once.
 using System;
 using UnityEngine;

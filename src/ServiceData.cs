@@ -1,4 +1,4 @@
-// Stand-in for the game's ServiceData: a service call's reply read as data; ErrorCode is its "error_code" (null when the reply has none).
+// ServiceData: a service call's reply read as data; ErrorCode is its "error_code" (null when the reply has none).
 public class ServiceData
 {
     public ServiceData(AJSValue data)

@@ -1,4 +1,4 @@
-// Stand-in for the game's ServiceInfoProxy: the entries a server service reported, kept for the views.
+// ServiceInfoProxy: the entries a server service reported, kept for the views.
 using System.Collections.Generic;
 
 public class ServiceInfoProxy<T>

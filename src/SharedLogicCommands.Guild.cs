@@ -1,4 +1,4 @@
-// Stand-in for the game's static command facade, its guild part: registers the guild commands and
+// Static command facade, its guild part: registers the guild commands and
 // queries over the shared logic, the guild directory, the user/guild info loader and the chat
 // services in Locator.Container, beside the library ones.
 using GuildChat;

@@ -1,4 +1,4 @@
-// Stand-in for the game's static command facade over the shared logic: each member runs a named command through SharedController.OnAction.
+// Static command facade over the shared logic: each member runs a named command through SharedController.OnAction.
 using System.Collections.Generic;
 using Guilds.Models;
 using LibraryUpgrades.SharedLogic;

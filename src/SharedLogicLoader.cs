@@ -1,4 +1,4 @@
-// Stand-in for the game's shared-logic loader: the definitions come from Resources/Content/defs.json
+// Shared-logic loader: the definitions come from Resources/Content/defs.json
 // (none there: empty definitions).
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's query facade over the shared logic: each member runs a named query through ISharedController.Query.
+// Query facade over the shared logic: each member runs a named query through ISharedController.Query.
 using System.Collections.Generic;
 using System.Linq;
 using Common.Models;

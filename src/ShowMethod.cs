@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: how a dialog is shown when another is open - after the
+// GUI framework: how a dialog is shown when another is open - after the
 // open ones (Queued), in front of them (AddFront), or in their place (CloseOthers).
 public enum ShowMethod
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's SimpleResourcesDefinition: the simple resources section (simpleResources): each as an object definition.
+// SimpleResourcesDefinition: the simple resources section (simpleResources): each as an object definition.
 using System.Collections.Generic;
 
 public class SimpleResourcesDefinition : BaseDefinition

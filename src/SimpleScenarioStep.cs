@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a scenario step that waits until a view of type T is
+// GUI framework: a scenario step that waits until a view of type T is
 // created or closed (or the next frame, or a custom check), and then holds that view.
 using System;
 

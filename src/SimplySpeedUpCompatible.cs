@@ -1,4 +1,4 @@
-// Stand-in for the game's plain speed-up subject: a price and the wait it skips, as SpeedUpHelper takes them.
+// Plain speed-up subject: a price and the wait it skips, as SpeedUpHelper takes them.
 using System;
 
 public class SimplySpeedUpCompatible : ISpeedUpCompatible

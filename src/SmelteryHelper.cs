@@ -1,4 +1,4 @@
-// Stand-in for the game's SmelteryHelper: armour and amulet work needs a smeltery on the map; without one the player is told so.
+// SmelteryHelper: armour and amulet work needs a smeltery on the map; without one the player is told so.
 public static class SmelteryHelper
 {
     /// <summary>True (after telling the player) when the map holds no smeltery.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's Amazon GameCircle report manager: nobody is signed in to GameCircle, so achievements go only to the game's server (the base) and the rest is logged.
+// Amazon GameCircle report manager: nobody is signed in to GameCircle, so achievements go only to the game's server (the base) and the rest is logged.
 public class SocialReportManagerAmazon : SocialReportManager
 {
     public SocialReportManagerAmazon(IServiceContainer container) : base((PlayerModel)container.Use<IDataCenter>().PlayerModel)

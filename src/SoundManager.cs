@@ -1,4 +1,4 @@
-// Stand-in for the game's SoundManager: a component that plays named clips (read from the
+// SoundManager: a component that plays named clips (read from the
 // resources) on audio sources of its own, one player for music themes and one for effects.
 using System.Collections.Generic;
 using System.Linq;

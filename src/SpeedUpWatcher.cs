@@ -1,4 +1,4 @@
-// Stand-in for the game's speed-up watcher: keeps a speed-up dialog's time text current and closes the dialog once the wait is over.
+// Speed-up watcher: keeps a speed-up dialog's time text current and closes the dialog once the wait is over.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book: the dragon ids listed on the left and right page of one spread.
+// Dragon book: the dragon ids listed on the left and right page of one spread.
 using System.Collections.Generic;
 
 public class SpreadViewModel

@@ -1,4 +1,4 @@
-// Stand-in for the game's IStartBattleProxy service: keeps the battle (or league screen) asked for on the map until the arena scene has loaded.
+// IStartBattleProxy service: keeps the battle (or league screen) asked for on the map until the arena scene has loaded.
 using Guilds.Models;
 using UnityEngine;
 

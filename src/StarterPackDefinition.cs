@@ -1,4 +1,4 @@
-// Stand-in for the game's StarterPackDefinition section: the starter pack event (events.starter_pack): how many habitat clicks start it (clicks_to_start). The shared logic reads the rest from its own copy.
+// StarterPackDefinition section: the starter pack event (events.starter_pack): how many habitat clicks start it (clicks_to_start). The shared logic reads the rest from its own copy.
 using System.Collections.Generic;
 
 public class StarterPackDefinition : BaseDefinition

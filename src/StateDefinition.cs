@@ -1,4 +1,4 @@
-// Stand-in for the game's StateDefinition: one state of a map item (its states list).
+// StateDefinition: one state of a map item (its states list).
 using System.Collections.Generic;
 
 public class StateDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: what happened to which view, matched against a scenario's
+// GUI framework: what happened to which view, matched against a scenario's
 // waiting step.
 using System;
 

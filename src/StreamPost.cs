@@ -1,4 +1,4 @@
-// Stand-in for the game's StreamPost: one social share post (sharing_settings.sharing_settings_data.<reason>). Its fields are read by the views, which are not in the build yet; it keeps the section.
+// StreamPost: one social share post (sharing_settings.sharing_settings_data.<reason>). Its fields are read by the views, which are not in the build yet; it keeps the section.
 public class StreamPost : BaseDefinition
 {
     public StreamPost(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

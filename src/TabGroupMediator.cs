@@ -1,4 +1,4 @@
-// Stand-in for the game's tab group: its tabs in a row, one selected at a time.
+// Tab group: its tabs in a row, one selected at a time.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's tab widget: its id, icon and name; a click or Select marks it selected and reports it.
+// Tab widget: its id, icon and name; a click or Select marks it selected and reports it.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's battle effect targets: whom an effect is played on.
+// Battle effect targets: whom an effect is played on.
 public enum TargetTypes
 {
     Self

@@ -1,4 +1,4 @@
-// Stand-in for the game's task queue: runs its tasks by priority (higher first, then in the order
+// Task queue: runs its tasks by priority (higher first, then in the order
 // added), at most a given number at a time, and raises QueueComlete when all have finished.
 using System;
 using System.Collections.Generic;

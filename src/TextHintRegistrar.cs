@@ -1,4 +1,4 @@
-// Stand-in for the game's TextHintRegistrar: binds a text hint to its object while it is enabled.
+// TextHintRegistrar: binds a text hint to its object while it is enabled.
 using UnityEngine;
 
 namespace Assets.Scripts.Gui.Dialog.MesageBox

@@ -1,4 +1,4 @@
-// Stand-in for the game's throbber: the spinner shown while something loads; callers only show or
+// Throbber: the spinner shown while something loads; callers only show or
 // hide its object.
 using UnityEngine;
 

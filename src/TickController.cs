@@ -1,4 +1,4 @@
-// Stand-in for the game's TickController: once a second while its scheduler runs, it sends each
+// TickController: once a second while its scheduler runs, it sends each
 // map object's tick command when its state time has run out, and tells observers when a watched
 // time-ranged definition (event, pack) becomes active or inactive.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's clock: milliseconds since 1970 (UTC), shifted to the server's time once
+// Clock: milliseconds since 1970 (UTC), shifted to the server's time once
 // SyncTime has been given it.
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's loading-step stopwatch: Start marks a named step, End gives the
+// Loading-step stopwatch: Start marks a named step, End gives the
 // milliseconds since its Start.
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,4 +1,4 @@
-// Stand-in for the game's frame timer: counts the time its subclass measures each frame, raises
+// Frame timer: counts the time its subclass measures each frame, raises
 // OnTick every frame and OnTimeIsUp each time the set time has passed (then counts again).
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's countdown widget: the time left (seconds), counted down each frame and shown as h:mm:ss.
+// Countdown widget: the time left (seconds), counted down each frame and shown as h:mm:ss.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's ToggleSwitcher: a widget group (a perk's stars) switched on and off by the prefab; no code drives it.
+// ToggleSwitcher: a widget group (a perk's stars) switched on and off by the prefab; no code drives it.
 using UnityEngine;
 
 namespace Assets.Scripts.Gui.Dialog.MesageBox

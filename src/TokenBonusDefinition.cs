@@ -1,4 +1,4 @@
-// Stand-in for the game's TokenBonusDefinition: one token bonus (dragon_tokens.token_bonuses.<id>).
+// TokenBonusDefinition: one token bonus (dragon_tokens.token_bonuses.<id>).
 public class TokenBonusDefinition
 {
     public TokenBonusDefinition(AJSValue hash)

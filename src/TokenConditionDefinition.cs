@@ -1,4 +1,4 @@
-// Stand-in for the game's TokenConditionDefinition: one token condition (dragon_tokens.token_conditions.<id>).
+// TokenConditionDefinition: one token condition (dragon_tokens.token_conditions.<id>).
 public class TokenConditionDefinition
 {
     public TokenConditionDefinition(AJSValue hash)

@@ -1,4 +1,4 @@
-// Stand-in for the game's TokenConditionTypes: the type names of the token conditions (dragon_tokens.token_conditions.<id>.type).
+// TokenConditionTypes: the type names of the token conditions (dragon_tokens.token_conditions.<id>.type).
 public static class TokenConditionTypes
 {
     /// <summary>A condition met by owning map items of its target type.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's TokenDefinition: one dragon token (dragon_tokens.tokens.tokens.<id>): its group, bonuses and conditions.
+// TokenDefinition: one dragon token (dragon_tokens.tokens.tokens.<id>): its group, bonuses and conditions.
 using System.Collections.Generic;
 
 public class TokenDefinition : BaseDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's TokenItemData: one token line of the dragon book (a bonus description, or a map item count towards a target).
+// TokenItemData: one token line of the dragon book (a bonus description, or a map item count towards a target).
 public class TokenItemData
 {
     public TokenItemData(int currentCount, int maxCount, string iconId, string targetId, bool isOwned, TokenInfoElementState state, bool isSelected)

@@ -1,4 +1,4 @@
-// Stand-in for the game's TokenMapDefinition: one token map entry (dragon_tokens.tokens_map.<id>): which bonus type maps to which market filter.
+// TokenMapDefinition: one token map entry (dragon_tokens.tokens_map.<id>): which bonus type maps to which market filter.
 public class TokenMapDefinition
 {
     public TokenMapDefinition(string id, AJSValue hash)

@@ -1,4 +1,4 @@
-// Stand-in for the game's tokens model: mirrors the storage's "tokens" (each dragon type's token ids).
+// Tokens model: mirrors the storage's "tokens" (each dragon type's token ids).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's tool box: creates the map object dragger and the map tools and hands them to a new tool manager, which joins the services.
+// Tool box: creates the map object dragger and the map tools and hands them to a new tool manager, which joins the services.
 public class ToolBox : IToolBox
 {
     /// <summary>The map services reach the tools and the dragger through the container.</summary>

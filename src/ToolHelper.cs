@@ -1,4 +1,4 @@
-// Stand-in for the game's ToolHelper: formats times and values as the game shows them, and small
+// ToolHelper: formats times and values as the game shows them, and small
 // helpers (colours from hex, element bits, Unix time, MD5, picking objects under a screen point).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's map tool manager: holds the tools by name, switches between them and hands them the target and the clicks on map objects.
+// Map tool manager: holds the tools by name, switches between them and hands them the target and the clicks on map objects.
 using System;
 using System.Collections.Generic;
 

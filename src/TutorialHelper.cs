@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial helper: what the boot hands the tutorial - the map it runs on,
+// Tutorial helper: what the boot hands the tutorial - the map it runs on,
 // what runs when the tutorial is completed and what skips it - and the tutorial's own GUI
 // elements and arrows on the GUI's tutorial layer.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial event logger: while the player is in the tutorial, writes each step event to the log.
+// Tutorial event logger: while the player is in the tutorial, writes each step event to the log.
 using UnityEngine;
 
 public class TutorialLogger

@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial model: the tutorial state as the shared logic keeps it, in the
+// Tutorial model: the tutorial state as the shared logic keeps it, in the
 // storage's quests (the tutorial runs until last_tutor_quest is completed or done).
 public class TutorialModel : AContextEventHandler, IDataCenterModel
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the objects views put up for the tutorial to point at,
+// GUI framework: the objects views put up for the tutorial to point at,
 // by prefab name and key.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's TutorialStageDefinition: one tutorial stage, and how the GUI highlights its target.
+// TutorialStageDefinition: one tutorial stage, and how the GUI highlights its target.
 using UnityEngine;
 
 public class TutorialStageDefinition : ObjectDefinition

@@ -1,4 +1,4 @@
-// Stand-in for the game's UGUISpriteSetter: sets a sprite by name on the UISprite of its object.
+// UGUISpriteSetter: sets a sprite by name on the UISprite of its object.
 using UnityEngine;
 
 public class UGUISpriteSetter : MonoBehaviour

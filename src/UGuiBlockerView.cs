@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the uGUI input blocker behind a popup, which reports the pointer events it catches.
+// GUI framework: the uGUI input blocker behind a popup, which reports the pointer events it catches.
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-// Stand-in for the game's UIIconInput: an icon picked from a list of sprite names with previous and next buttons, shown in a sprite of its colour.
+// UIIconInput: an icon picked from a list of sprite names with previous and next buttons, shown in a sprite of its colour.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's UINumberInput: a whole-number field with minus and plus buttons, kept between MinValue and MaxValue.
+// UINumberInput: a whole-number field with minus and plus buttons, kept between MinValue and MaxValue.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's UnityAdDefinition: one Unity Ads asset (unity_ads.<asset>). Its fields are read by the views, which are not in the build yet; it keeps the section.
+// UnityAdDefinition: one Unity Ads asset (unity_ads.<asset>). Its fields are read by the views, which are not in the build yet; it keeps the section.
 public class UnityAdDefinition : BaseDefinition
 {
     public UnityAdDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

@@ -1,4 +1,4 @@
-// Stand-in for the game's UnusedGiftInfo: one received gift the player has not used yet.
+// UnusedGiftInfo: one received gift the player has not used yet.
 public class UnusedGiftInfo
 {
 }

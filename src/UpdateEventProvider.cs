@@ -1,4 +1,4 @@
-// Stand-in for the game's per-frame update hook: runs the added handlers once each frame.
+// Per-frame update hook: runs the added handlers once each frame.
 using System;
 using UnityEngine;
 

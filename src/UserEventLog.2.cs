@@ -1,4 +1,4 @@
-// Stand-in for the game's analytics event log: the player whose level goes with payment events.
+// Analytics event log: the player whose level goes with payment events.
 public static partial class UserEventLog
 {
     public static IPlayerModel Player { get; set; }

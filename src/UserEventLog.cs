@@ -1,4 +1,4 @@
-// Stand-in for the game's analytics event log: hands each event to the registered senders, which
+// Analytics event log: hands each event to the registered senders, which
 // write it to the log (nothing leaves the machine).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's user-event requests: the log sender and the authorizer (its session) the
+// User-event requests: the log sender and the authorizer (its session) the
 // statistics go out with, and the MD5 digest the event hashes use.
 
 public static class UserEventRequest

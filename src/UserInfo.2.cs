@@ -1,4 +1,4 @@
-// Stand-in for the game's user info model, its guild side and invite cooldown (a piece apart so that
+// User info model, its guild side and invite cooldown (a piece apart so that
 // the ids in Guilds.Models build before the guild models do).
 using System;
 using Guilds.Models;

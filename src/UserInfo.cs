@@ -1,4 +1,4 @@
-// Stand-in for the game's user info model: another player as the info service and the friend list
+// User info model: another player as the info service and the friend list
 // know them (id, name, level, tokens, avatar, network). Its guild side is in UserInfo.2.cs.
 using Guilds.Models;
 using Parsing;

@@ -1,4 +1,4 @@
-// Stand-in for the game's version helper: compares the app's build version with a section's lowest version.
+// Version helper: compares the app's build version with a section's lowest version.
 using System;
 
 public static class VersionExtensions

@@ -1,4 +1,4 @@
-// Stand-in for the game's map view input: one input listener that gives a touch to the drag handler, else to the click handler (clicks leave out drags).
+// Map view input: one input listener that gives a touch to the drag handler, else to the click handler (clicks leave out drags).
 using System;
 using System.Collections.Generic;
 using GameInput;

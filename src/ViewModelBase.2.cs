@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a view model's binder to the models it watches (through
+// GUI framework: a view model's binder to the models it watches (through
 // IModelBindingService), released when the view model is disposed.
 using Parsing;
 

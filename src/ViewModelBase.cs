@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the newer view model base - services from the container,
+// GUI framework: the newer view model base - services from the container,
 // PropertyChanged(() => P) notifications for the views bound to it, and its parent and child
 // view models. Views of View<ViewModelBase> get a plain one.
 using System;

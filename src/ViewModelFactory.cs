@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: makes view models with the container and this factory
+// GUI framework: makes view models with the container and this factory
 // (the constructor (container, factory) that every view model has).
 using System;
 using System.Reflection;

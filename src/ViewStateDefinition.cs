@@ -1,4 +1,4 @@
-// Stand-in for the game's ViewStateDefinition: one view state of a map item (its view_states list): the art to show.
+// ViewStateDefinition: one view state of a map item (its view_states list): the art to show.
 public class ViewStateDefinition : BaseDefinition
 {
     public ViewStateDefinition(string typeId, AJSValue hash, IDefGenerator generator) : base(typeId, hash, generator)

@@ -1,4 +1,4 @@
-// Stand-in for the game's state effect component (a progress effect on a map object): keeps how far the state has gone, from the time spent and the time left.
+// State effect component (a progress effect on a map object): keeps how far the state has gone, from the time spent and the time left.
 using UnityEngine;
 
 public class ViewStateEffectManager : MonoBehaviour

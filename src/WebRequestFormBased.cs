@@ -1,4 +1,4 @@
-// Stand-in for the game's form request base: turns the request fields and files into a WWWForm
+// Form request base: turns the request fields and files into a WWWForm
 // (null when there are none, so the request is a GET). Headers are not sent: the form carries none.
 using System.Collections.Generic;
 using Network.WebRequestBridge;

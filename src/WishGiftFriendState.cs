@@ -1,4 +1,4 @@
-// Stand-in for the game's WishGiftFriendState: the friends-list row state of a friend who wishes a gift from the player.
+// WishGiftFriendState: the friends-list row state of a friend who wishes a gift from the player.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's world bounds model: the circle around the squares of the islands on the map, for the camera and the zeppelin.
+// World bounds model: the circle around the squares of the islands on the map, for the camera and the zeppelin.
 using System;
 using System.Collections.Generic;
 using System.Linq;

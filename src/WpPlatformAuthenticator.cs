@@ -1,4 +1,4 @@
-// Stand-in for the game's Windows Phone sign-in strategy (Microsoft account): the common platform flow.
+// Windows Phone sign-in strategy (Microsoft account): the common platform flow.
 using Garsatia.Core.Services.Social.Strategies;
 
 public class WpPlatformAuthenticator : SocialPlatformAuthenticator

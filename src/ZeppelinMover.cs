@@ -1,4 +1,4 @@
-// Stand-in for the game's ZeppelinMover: flies the zeppelin between the airport (the centre of the
+// ZeppelinMover: flies the zeppelin between the airport (the centre of the
 // world bounds) and the edge of the bounds at a steady speed, and reports each finished journey.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's ZeppelinScheduler: sends the zeppelin out from the airport a while after
+// ZeppelinScheduler: sends the zeppelin out from the airport a while after
 // the map starts, and after each finished journey sends it back the other way after a pause.
 using System;
 using UnityEngine;

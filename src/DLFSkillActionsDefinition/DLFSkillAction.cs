@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFSkillAction: one battle skill action, the dragon animation and effect it plays.
+// DLFSkillAction: one battle skill action, the dragon animation and effect it plays.
 namespace DLFSkillActionsDefinition
 {
     public class DLFSkillAction

@@ -1,4 +1,4 @@
-// Stand-in for the game's SkillActionsDefinition: the battle skill actions table, each action by id.
+// SkillActionsDefinition: the battle skill actions table, each action by id.
 using System.Collections.Generic;
 
 namespace DLFSkillActionsDefinition

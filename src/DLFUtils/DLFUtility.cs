@@ -1,4 +1,4 @@
-// Stand-in for the game's DLFUtility: helpers of the dragon screens and battles (parenting, layers, ranks, essence costs).
+// DLFUtility: helpers of the dragon screens and battles (parenting, layers, ranks, essence costs).
 using System;
 using System.Linq;
 using Common.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the game's tagged logger: the call forms that pass the tag as an object and format
+// Tagged logger: the call forms that pass the tag as an object and format
 // arguments after the message (an empty argument list leaves the message as it is).
 namespace DebugLogs
 {

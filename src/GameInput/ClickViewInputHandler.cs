@@ -1,4 +1,4 @@
-// Stand-in for the game's click input on map views: a touch that starts on a map object's Clickable is that object's; on release it is a click, then a release.
+// Click input on map views: a touch that starts on a map object's Clickable is that object's; on release it is a click, then a release.
 using System.Collections.Generic;
 using UnityEngine;
 

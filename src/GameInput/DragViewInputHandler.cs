@@ -1,4 +1,4 @@
-// Stand-in for the game's drag input on map views: while the current tool drags an object, every touch is the tool's, so the camera does not pan under it.
+// Drag input on map views: while the current tool drags an object, every touch is the tool's, so the camera does not pan under it.
 using System.Collections.Generic;
 
 namespace GameInput

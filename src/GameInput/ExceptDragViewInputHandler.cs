@@ -1,4 +1,4 @@
-// Stand-in for the game's click input that leaves out drags: a touch on a map object clicks only when it did not move past the limit.
+// Click input that leaves out drags: a touch on a map object clicks only when it did not move past the limit.
 namespace GameInput
 {
     public class ExceptDragViewInputHandler : ClickViewInputHandler

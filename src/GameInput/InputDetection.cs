@@ -1,4 +1,4 @@
-// Stand-in for the game's gesture detection: turns a frame's input events into taps, a drag and a pinch zoom.
+// Gesture detection: turns a frame's input events into taps, a drag and a pinch zoom.
 using System.Collections.Generic;
 using UnityEngine;
 

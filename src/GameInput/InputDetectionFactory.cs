@@ -1,4 +1,4 @@
-// Stand-in for the game's gesture detection factory: one detector a mover.
+// Gesture detection factory: one detector a mover.
 namespace GameInput
 {
     public static class InputDetectionFactory

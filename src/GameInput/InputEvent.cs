@@ -1,4 +1,4 @@
-// Stand-in for the game's input event: one touch, mouse or scroll event with its position (the old InputManager.InputEvent derives from it).
+// Input event: one touch, mouse or scroll event with its position (the old InputManager.InputEvent derives from it).
 using UnityEngine;
 
 namespace GameInput

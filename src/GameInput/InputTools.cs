@@ -1,4 +1,4 @@
-// Stand-in for the game's input event helpers: filtering and counting a batch of events.
+// Input event helpers: filtering and counting a batch of events.
 using System.Collections.Generic;
 using System.Linq;
 

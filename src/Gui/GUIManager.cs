@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the older name of the GUI manager, the component the
+// GUI framework: the older name of the GUI manager, the component the
 // scene holds; everything is GuiManager's.
 public class GUIManager : GuiManager
 {

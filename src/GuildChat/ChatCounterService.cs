@@ -1,4 +1,4 @@
-// Stand-in for the game's unread counter of the guild chat and the incoming cards: counts the
+// Unread counter of the guild chat and the incoming cards: counts the
 // messages of IDataCenter.Guild.Chat the player can see and has not marked read; the read ids are
 // kept in PlayerPrefs by player.
 using System;

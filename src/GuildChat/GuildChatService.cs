@@ -1,4 +1,4 @@
-// Stand-in for the game's guild chat connection: there is no chat server, so the chat is the guild
+// Guild chat connection: there is no chat server, so the chat is the guild
 // state's chat (IDataCenter.Guild.Chat.ChatMessages); connecting follows it, and a line is sent as
 // the shared logic's guild_send_message command, which posts it into the guild's chat.
 using System;

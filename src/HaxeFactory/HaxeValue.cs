@@ -1,4 +1,4 @@
-// Stand-in for the game's Haxe bridge: a value of the Haxe shared logic (Haxe objects, arrays, enums and
+// Haxe bridge: a value of the Haxe shared logic (Haxe objects, arrays, enums and
 // simple values) read and written from C#.
 using System;
 using System.Collections.Generic;

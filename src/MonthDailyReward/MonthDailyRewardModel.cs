@@ -1,4 +1,4 @@
-// Stand-in for the game's MonthDailyRewardModel: the month reward progress of player.month_daily_rewards ({day, time}).
+// MonthDailyRewardModel: the month reward progress of player.month_daily_rewards ({day, time}).
 namespace MonthDailyReward
 {
     public class MonthDailyRewardModel

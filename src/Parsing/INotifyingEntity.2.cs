@@ -1,4 +1,4 @@
-// Stand-in for the game's model parsing: marks a model whose property changes the parser reports.
+// Model parsing: marks a model whose property changes the parser reports.
 namespace Parsing
 {
     public interface INotifyingEntity

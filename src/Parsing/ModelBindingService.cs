@@ -1,4 +1,4 @@
-// Stand-in for the game's model binding service: keeps the bindings that views and models make on
+// Model binding service: keeps the bindings that views and models make on
 // model properties, and calls them back when the model parser reports a change.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's entry point (the Haxe side of the bridge): runs the registered
+// The shared logic's entry point (the Haxe side of the bridge): runs the registered
 // commands and queries against haxe.root.Context, applies the server's state, and reports each
 // command's changes and state hash.
 using System;

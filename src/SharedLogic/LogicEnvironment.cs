@@ -1,4 +1,4 @@
-// Stand-in for the host side of the shared logic: the server clock, facts about the client, the log,
+// The host side of the shared logic: the server clock, facts about the client, the log,
 // analytics, the services a command uses, and commit/rollback of the context's storage.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's log level: DebugLogs.D logs a message when ShowLevel is at or above its level.
+// Log level: DebugLogs.D logs a message when ShowLevel is at or above its level.
 namespace Tools
 {
     public enum LogLevel

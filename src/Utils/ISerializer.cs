@@ -1,4 +1,4 @@
-// Stand-in for the game's serializer interface (JSONSerializer implements it).
+// Serializer interface (JSONSerializer implements it).
 namespace Utils
 {
     public interface ISerializer

@@ -1,4 +1,4 @@
-// Stand-in for the game's JSON helper, over Newtonsoft.Json. The untyped Deserialize gives plain
+// JSON helper, over Newtonsoft.Json. The untyped Deserialize gives plain
 // values: objects as Dictionary<string, object>, arrays as List<object>, integers as long.
 using System.Collections.Generic;
 using Newtonsoft.Json;

@@ -1,4 +1,4 @@
-// Stand-in for the game's string helpers: member names in snake case ("DragonNotFound" is "dragon_not_found").
+// String helpers: member names in snake case ("DragonNotFound" is "dragon_not_found").
 using System.Text;
 
 namespace Utils

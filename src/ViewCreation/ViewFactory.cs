@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: builds a view - its prefab (from [PlatformSpecificView],
+// GUI framework: builds a view - its prefab (from [PlatformSpecificView],
 // loaded through ResourceStorage; a scenario has none), the view component on it, the container
 // and the view model - and tears it down again.
 using System;

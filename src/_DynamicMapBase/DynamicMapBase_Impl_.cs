@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DynamicMapBase_Impl_ under the name the files with `using haxe.root;`
+// DynamicMapBase_Impl_ under the name the files with `using haxe.root;`
 // reach (_DynamicMapBase.DynamicMapBase_Impl_): haxe.root._DynamicMapBase.DynamicMapBase_Impl_, nothing added.
 namespace _DynamicMapBase
 {

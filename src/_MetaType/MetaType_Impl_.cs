@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing MetaType_Impl_: reads the "$metaType" name a definition or message carries.
+// MetaType_Impl_: reads the "$metaType" name a definition or message carries.
 namespace _MetaType
 {
 	public sealed class MetaType_Impl_

@@ -1,4 +1,4 @@
-// Stand-in for the game's uGUI image that shows a sprite of an NGUI atlas by name (the atlas art is not shipped: the sprite is a placeholder of that name).
+// uGUI image that shows a sprite of an NGUI atlas by name (the atlas art is not shipped: the sprite is a placeholder of that name).
 using UnityEngine;
 using UnityEngine.UI;
 

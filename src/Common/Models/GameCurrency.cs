@@ -1,4 +1,4 @@
-// Stand-in for the game's price/reward model: amounts of the player's balances (game_balance, real_balance, ...)
+// Price/reward model: amounts of the player's balances (game_balance, real_balance, ...)
 // and of the resources under "resources", as the definitions and the shared logic write them.
 using System.Collections.Generic;
 using System.Linq;

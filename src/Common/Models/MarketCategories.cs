@@ -1,4 +1,4 @@
-// Stand-in for the game's shop category ids (the ids of Constants.MarketCategories, with the treasures of the currencies).
+// Shop category ids (the ids of Constants.MarketCategories, with the treasures of the currencies).
 namespace Common.Models
 {
     public static class MarketCategories

@@ -1,4 +1,4 @@
-// Stand-in for the game's shared-logic bridge: the C# face (ISharedContext) of the shared logic's
+// Shared-logic bridge: the C# face (ISharedContext) of the shared logic's
 // context, with values passed as AJSValue.
 using System;
 using Common.Models;

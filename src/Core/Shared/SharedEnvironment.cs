@@ -1,4 +1,4 @@
-// Stand-in for the game's shared-logic bridge: the C# face (ISharedEnvironment) of the shared logic's
+// Shared-logic bridge: the C# face (ISharedEnvironment) of the shared logic's
 // environment: the server clock, commit and rollback.
 namespace CoreShared
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a view that shows a list of element view models, one
+// GUI framework: a view that shows a list of element view models, one
 // element view each under a parent object.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the prefab a view opens on, for the platforms in the mask.
+// GUI framework: the prefab a view opens on, for the platforms in the mask.
 using System;
 using Garsatia.Core.Config;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the map-object screen bound to the plain movable-object
+// GUI framework: the map-object screen bound to the plain movable-object
 // view model, the base of the smeltery, obstacle and nursery screens.
 namespace Garsatia.Gui
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: a view model that keeps one element view model a model
+// GUI framework: a view model that keeps one element view model a model
 // dictionary entry, sorted, and rebuilds them when the dictionary changes.
 using System;
 using System.Collections.Generic;

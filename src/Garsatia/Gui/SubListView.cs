@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the view of a SubListVM; one TView an element under
+// GUI framework: the view of a SubListVM; one TView an element under
 // ContentTransform, the no-items mark while the list is empty, and OnOnceLateUpdate once after each
 // rebuild, in the frame's LateUpdate, for the subclass to lay the elements out.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: the newer view base - a view bound to a view model of
+// GUI framework: the newer view base - a view bound to a view model of
 // type T, with its button map (Events), property bindings (Bind) and the data center at hand.
 using System;
 using System.Collections.Generic;

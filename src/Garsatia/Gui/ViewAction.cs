@@ -1,4 +1,4 @@
-// Stand-in for the game's GUI framework: an action a view model raises for its views. The view model
+// GUI framework: an action a view model raises for its views. The view model
 // exposes Raise as a plain Action (calling it runs every view's handler); View.BindAction adds a
 // handler through that Action.
 using System;

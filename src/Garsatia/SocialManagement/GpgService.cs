@@ -1,4 +1,4 @@
-// Stand-in for the game's Google Play Games service: the friends invited through it. The sign-in stand-in is never signed in, so no invite was made.
+// Google Play Games service: the friends invited through it. The sign-in stand-in is never signed in, so no invite was made.
 namespace Garsatia.SocialManagement
 {
     public static class GpgService

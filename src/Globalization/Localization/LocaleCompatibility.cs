@@ -1,4 +1,4 @@
-// Stand-in for the game's locale key compatibility map: turns a key the code asks for into the key
+// Locale key compatibility map: turns a key the code asks for into the key
 // the loaded locale data holds for this build (international or Russian).
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's key map parser: the key map is a JSON object with one
+// Key map parser: the key map is a JSON object with one
 // {"asked key": "data key"} object per build kind ("int", "ru"); this takes the one for its kind.
 using System.Collections.Generic;
 using Utils;

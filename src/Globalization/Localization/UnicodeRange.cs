@@ -1,4 +1,4 @@
-// Stand-in for the game's character range of a language's text input: Start..End, both included.
+// Character range of a language's text input: Start..End, both included.
 namespace Globalization.Localization
 {
     public class UnicodeRange

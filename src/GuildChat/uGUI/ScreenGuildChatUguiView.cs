@@ -1,4 +1,4 @@
-// Stand-in for the game's guild chat screen (uGUI): the chat and incoming tabs, one message view a
+// Guild chat screen (uGUI): the chat and incoming tabs, one message view a
 // message (the view its message class names with TypeMap), the input line with its send button,
 // and the close button.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's guild chat screen model: the chat lines (through IGuildChatService) or the
+// Guild chat screen model: the chat lines (through IGuildChatService) or the
 // incoming cards, oldest first, the unread counts, and sending a line; what is shown is marked read.
 using System.Collections.Generic;
 using System.Linq;

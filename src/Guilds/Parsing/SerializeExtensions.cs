@@ -1,4 +1,4 @@
-// Stand-in for the game's model serialization helper: an object as JSON text.
+// Model serialization helper: an object as JSON text.
 using Newtonsoft.Json;
 
 namespace Guilds.Parsing

@@ -1,4 +1,4 @@
-// Stand-in for the game's guild commands over the shared logic: each runs the guild module's command
+// Guild commands over the shared logic: each runs the guild module's command
 // "guild_<name>" (see mimevel/core/Executors.cs) with the arguments' properties.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's guild queries over the shared logic: each asks the guild module's query
+// Guild queries over the shared logic: each asks the guild module's query
 // "guild.<name>" (registered in InitQueriesCommand) and parses its answer.
 using Common.Models;
 using Common.SharedLogic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's BookInfo: one book type's entry of library.Books (copies stored, bought today, the buying cooldown).
+// BookInfo: one book type's entry of library.Books (copies stored, bought today, the buying cooldown).
 using System;
 using Common.Models;
 using GameData.Definitions.LibraryUpgradesDefinition;

@@ -1,4 +1,4 @@
-// Stand-in for the game's library argument class: a dragon's library upgrades and the parameter and grade level to price.
+// Library argument class: a dragon's library upgrades and the parameter and grade level to price.
 using System.Collections.Generic;
 using Guilds.Models.Services;
 using GameData.Definitions.LibraryUpgradesDefinition;

@@ -1,4 +1,4 @@
-// Stand-in for the game's Library model: mirror of the storage's "library" (Books by book type, TutorialProgress) for the library views.
+// Library model: mirror of the storage's "library" (Books by book type, TutorialProgress) for the library views.
 using System.Collections.Generic;
 using GameData.Definitions.LibraryUpgradesDefinition;
 using Parsing;

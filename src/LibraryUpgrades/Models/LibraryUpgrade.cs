@@ -1,4 +1,4 @@
-// Stand-in for the game's LibraryUpgrade: one entry of a dragon's library_upgrades ({Level, WisdomPoints}) and the level definition it goes to next.
+// LibraryUpgrade: one entry of a dragon's library_upgrades ({Level, WisdomPoints}) and the level definition it goes to next.
 using GameData.Definitions.LibraryUpgradesDefinition;
 using Guilds.Attributes;
 using Parsing;

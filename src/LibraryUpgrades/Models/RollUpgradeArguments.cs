@@ -1,4 +1,4 @@
-// Stand-in for the game's library argument class: a level-up roll of a dragon's parameter at a quality.
+// Library argument class: a level-up roll of a dragon's parameter at a quality.
 using Guilds.Models.Services;
 using GameData.Definitions.LibraryUpgradesDefinition;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's library argument class: the book to use on a dragon's upgrade parameter.
+// Library argument class: the book to use on a dragon's upgrade parameter.
 using Guilds.Models.Services;
 using GameData.Definitions.LibraryUpgradesDefinition;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's library commands: each runs the shared logic's library command through ISharedController.OnAction.
+// Library commands: each runs the shared logic's library command through ISharedController.OnAction.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Stand-in for the game's library queries: each asks the shared logic's library.* query through ISharedController.Query.
+// Library queries: each asks the shared logic's library.* query through ISharedController.Query.
 using System;
 using Common.Models;
 using LibraryUpgrades.Models;

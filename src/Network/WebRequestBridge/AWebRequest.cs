@@ -1,4 +1,4 @@
-// Stand-in for the game's web request base: one request polled through Update, raising OnDone or OnError once.
+// Web request base: one request polled through Update, raising OnDone or OnError once.
 using System;
 using UnityEngine;
 

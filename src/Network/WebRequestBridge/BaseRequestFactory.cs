@@ -1,4 +1,4 @@
-// Stand-in for the game's request factory base: joins the two factory designs. It is the old
+// Request factory base: joins the two factory designs. It is the old
 // static WebRequestFactory (WebRequestFactory.Instance) and the container service IRequestFactory
 // at once; every overload without a container hands on to the container overloads with its own
 // container (the one it was registered in, else Locator's).

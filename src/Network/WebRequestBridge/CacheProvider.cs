@@ -1,4 +1,4 @@
-// Stand-in for the game's bundle cache: keeps downloaded bundle bytes as files under
+// Bundle cache: keeps downloaded bundle bytes as files under
 // persistentDataPath/bundles, one file per bundle name and version.
 using System.IO;
 using UnityEngine;

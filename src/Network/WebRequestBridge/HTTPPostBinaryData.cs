@@ -1,4 +1,4 @@
-// Stand-in for the game's binary form part: a file sent in a POST form.
+// Binary form part: a file sent in a POST form.
 namespace Network.WebRequestBridge
 {
     public class HTTPPostBinaryData

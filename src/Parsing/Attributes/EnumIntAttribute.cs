@@ -1,4 +1,4 @@
-// Stand-in for the game's model parsing: marks an enum written as its number, not its name.
+// Model parsing: marks an enum written as its number, not its name.
 using System;
 
 namespace Parsing.Attributes

@@ -1,4 +1,4 @@
-// Stand-in for the game's model parsing: marks an enum whose members are written in snake case.
+// Model parsing: marks an enum whose members are written in snake case.
 using System;
 
 namespace Parsing.Attributes

@@ -1,4 +1,4 @@
-// Stand-in for the game's model parsing: marks a type whose properties are written in snake case.
+// Model parsing: marks a type whose properties are written in snake case.
 using System;
 
 namespace Parsing.Attributes

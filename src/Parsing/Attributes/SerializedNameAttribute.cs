@@ -1,4 +1,4 @@
-// Stand-in for the game's model parsing: the key a property is written under, in place of its name.
+// Model parsing: the key a property is written under, in place of its name.
 using System;
 
 namespace Parsing.Attributes

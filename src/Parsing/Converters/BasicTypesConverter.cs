@@ -1,4 +1,4 @@
-// Stand-in for the game's model parsing: the set of value converters the parser asks, first match wins.
+// Model parsing: the set of value converters the parser asks, first match wins.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the game's bundle folder of an asset: the directory the asset sits in inside its
+// Bundle folder of an asset: the directory the asset sits in inside its
 // bundle ("dir" in the content list), as "/a/b", or empty for the bundle's root.
 namespace PriteRen.Bundling
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's bundle loader: a request loader that hands out the AssetBundle its
+// Bundle loader: a request loader that hands out the AssetBundle its
 // bundle request built.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's bundle entry: one bundle of the content list, its version and CRC, the
+// Bundle entry: one bundle of the content list, its version and CRC, the
 // loader fetching it, and the callers waiting for it.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's raw loader: a request loader read as plain text (RawData).
+// Raw loader: a request loader read as plain text (RawData).
 namespace PriteRen.Loading
 {
     public class RawLoader : RequestLoader

@@ -1,4 +1,4 @@
-// Stand-in for the game's retry kinds of a failed bundle download: again through the cache, again
+// Retry kinds of a failed bundle download: again through the cache, again
 // after the cache is emptied, or straight from the server.
 namespace PriteRen.Loading
 {

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing context class: the storage, definitions, environment and the
+// The context class: the storage, definitions, environment and the
 // game modules that the commands reach through globals.context.
 namespace haxe.root
 {

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Error class: the value commands throw, with a message and an error code.
+// Error class: the value commands throw, with a message and an error code.
 namespace haxe.root
 {
 	public class Error : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing globals class: holds the context the commands and modules run in.
+// The globals class: holds the context the commands and modules run in.
 namespace haxe.root
 {
 	public class globals

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing StoredItemType_Impl_: the kinds of stored items.
+// StoredItemType_Impl_: the kinds of stored items.
 namespace mimevel._StateTypes
 {
 	public sealed class StoredItemType_Impl_

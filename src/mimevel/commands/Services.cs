@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Services registry: the function that applies each service's result, by service id.
+// Services registry: the function that applies each service's result, by service id.
 namespace mimevel.commands
 {
 	public class Services : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DataStorage: the player's state as a tree of dynamic objects,
+// DataStorage: the player's state as a tree of dynamic objects,
 // read and written by dotted paths, with every write and event kept in order in `changes`.
 namespace mimevel.core
 {

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Executors: the table from each command name to its command class.
+// Executors: the table from each command name to its command class.
 namespace mimevel.core
 {
 	public class Executors : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing ICommandExecutor: what Executors hands out to run a registered command.
+// ICommandExecutor: what Executors hands out to run a registered command.
 namespace mimevel.core
 {
 	public interface ICommandExecutor

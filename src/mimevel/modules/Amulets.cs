@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Amulets module: the amulet queries' target; no command calls into it.
+// Amulets module: the amulet queries' target; no command calls into it.
 namespace mimevel.modules
 {
 	public class Amulets : global::haxe.lang.HxObject

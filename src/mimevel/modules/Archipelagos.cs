@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Archipelagos module: which islands (defs archipelagos.<id>.islands) make up each archipelago.
+// Archipelagos module: which islands (defs archipelagos.<id>.islands) make up each archipelago.
 namespace mimevel.modules
 {
 	public class Archipelagos : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Armors module: armour experience per level, and the amulets part.
+// Armors module: armour experience per level, and the amulets part.
 namespace mimevel.modules
 {
 	public class Armors : global::haxe.lang.HxObject

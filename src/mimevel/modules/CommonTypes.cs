@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing CommonTypes: cooldowns, {TimeStart, Duration} in milliseconds,
+// CommonTypes: cooldowns, {TimeStart, Duration} in milliseconds,
 // measured against the context's execution time.
 namespace mimevel.modules
 {

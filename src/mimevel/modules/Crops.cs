@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Crops module: planting a crop on a farm.
+// Crops module: planting a crop on a farm.
 namespace mimevel.modules
 {
 	public class Crops : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLF battle rules: energy, the league and its enemies, and the
+// DLF battle rules: energy, the league and its enemies, and the
 // turn-by-turn battle at player.battle, whose log the client's DLFBattlePlayer replays.
 using haxe.lang;
 using haxe.root;

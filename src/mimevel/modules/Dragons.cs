@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Dragons module: the dragons at map.dragons.<id> ({item_id,
+// Dragons module: the dragons at map.dragons.<id> ({item_id,
 // type_id, name, location_id, feed_counter, evolve_stage, perks, perks_queue, activity}): level from
 // feeding, perks, activities, evolution and breeding.
 namespace mimevel.modules

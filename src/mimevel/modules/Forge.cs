@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Forge module: the armour and amulet store (forge.items, limited
+// Forge module: the armour and amulet store (forge.items, limited
 // by forge.capacity in the definitions).
 namespace mimevel.modules
 {

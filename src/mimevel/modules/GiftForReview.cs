@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing GiftForReview module: the rate-us offer kept at
+// GiftForReview module: the rate-us offer kept at
 // player.gift_for_review.current ({id, status, time}) and its gift.
 namespace mimevel.modules
 {

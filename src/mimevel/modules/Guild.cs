@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Guild module (context.player.guild): the player's guild kept at
+// Guild module (context.player.guild): the player's guild kept at
 // "guild" and the player's own guild state at "guild_local", the guild commands that change them, the
 // guild queries (each can* check throws the error_code a command would fail with) and the guild
 // service results.

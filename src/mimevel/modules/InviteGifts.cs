@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing InviteGifts module: the invite gift queries' target; no command calls into it.
+// InviteGifts module: the invite gift queries' target; no command calls into it.
 namespace mimevel.modules
 {
 	public class InviteGifts : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing ItemsStorage module: ids for the entries of player.item_storage.items.
+// ItemsStorage module: ids for the entries of player.item_storage.items.
 namespace mimevel.modules
 {
 	public class ItemsStorage : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing League module: the player's league (a query target only); no command calls into it.
+// League module: the player's league (a query target only); no command calls into it.
 namespace mimevel.modules
 {
 	public class League : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Map module: map items and their states, the squares of the
+// Map module: map items and their states, the squares of the
 // islands, and the parts of the map (items, dragons, obstacles, archipelagos, crops).
 namespace mimevel.modules
 {

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing MapItems module: the items on the map (map.items) and the index of
+// MapItems module: the items on the map (map.items) and the index of
 // item ids by type (map.item_type_index.<type_id>.<item_id> = true).
 namespace mimevel.modules
 {

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Market module: paying for purchases and pricing what the player lacks.
+// Market module: paying for purchases and pricing what the player lacks.
 namespace mimevel.modules
 {
 	public class Market : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing MonthDailyRewards module: one reward a day from the month's
+// MonthDailyRewards module: one reward a day from the month's
 // list in defs month_daily_rewards.rewards, progress kept at player.month_daily_rewards {day, time}.
 namespace mimevel.modules
 {

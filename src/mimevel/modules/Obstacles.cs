@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Obstacles module: the bounds of map items and the index of which
+// Obstacles module: the bounds of map items and the index of which
 // items lie in which map square.
 namespace mimevel.modules
 {

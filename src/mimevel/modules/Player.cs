@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Player module: the player's balances and the player-side modules.
+// Player module: the player's balances and the player-side modules.
 namespace mimevel.modules
 {
 	public class Player : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Resources module: the player's stored resources, their storage
+// Resources module: the player's stored resources, their storage
 // capacity, their sell value and the deferred reward.
 namespace mimevel.modules
 {

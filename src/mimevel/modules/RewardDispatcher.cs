@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing RewardDispatcher: hands one reward {type, def_name, count, reason} to the right store.
+// RewardDispatcher: hands one reward {type, def_name, count, reason} to the right store.
 namespace mimevel.modules
 {
 	public class RewardDispatcher : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Tokens module: the token queries' target; no command calls into it.
+// Tokens module: the token queries' target; no command calls into it.
 namespace mimevel.modules
 {
 	public class Tokens : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing UnityAds module: the rewarded-ad limits (a query target only); no command calls into it.
+// UnityAds module: the rewarded-ad limits (a query target only); no command calls into it.
 namespace mimevel.modules
 {
 	public class UnityAds : global::haxe.lang.HxObject

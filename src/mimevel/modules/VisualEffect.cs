@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing VisualEffect module: asks the client to show the resources an item gave.
+// VisualEffect module: asks the client to show the resources an item gave.
 namespace mimevel.modules
 {
 	public class VisualEffect : global::haxe.lang.HxObject

@@ -1,4 +1,4 @@
-// Stand-in for the game's DragonBookOpenedEvent: a marker event with no payload, published when the dragon book (token dialog) opens.
+// DragonBookOpenedEvent: a marker event with no payload, published when the dragon book (token dialog) opens.
 namespace Assets.Scripts.Events
 {
     public class DragonBookOpenedEvent : IEvent

@@ -1,4 +1,4 @@
-// Stand-in for the game's dragon book event: a dragon of the book's list was selected, by type id.
+// Dragon book event: a dragon of the book's list was selected, by type id.
 namespace Assets.Scripts.Events
 {
     public class DragonListPageContentPopupClicked : IEvent

@@ -1,4 +1,4 @@
-// Stand-in for the game's localisation helper: the language the player's interface is in.
+// Localisation helper: the language the player's interface is in.
 namespace Assets.Scripts.Helpers
 {
     public static class LocalizationHelper

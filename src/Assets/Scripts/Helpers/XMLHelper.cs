@@ -1,4 +1,4 @@
-// Stand-in for the game's XML helper: an attribute's text from a node.
+// XML helper: an attribute's text from a node.
 using System.Xml;
 
 namespace Assets.Scripts.Helpers

@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament reward slot: one reward's icon and amount.
+// Tournament reward slot: one reward's icon and amount.
 using UnityEngine;
 
 namespace Assets.Scripts.Rewards

@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament reward step: the count (e.g. battle points) at which it is given, and what it gives.
+// Tournament reward step: the count (e.g. battle points) at which it is given, and what it gives.
 namespace Assets.Scripts.Rewards
 {
     public class DLFTournamentReward

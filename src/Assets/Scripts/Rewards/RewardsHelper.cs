@@ -1,4 +1,4 @@
-// Stand-in for the game's IRewardsHelper service: turns a tournament reward step or a reply's resources and items into
+// IRewardsHelper service: turns a tournament reward step or a reply's resources and items into
 // the one list shape reward views show (Helper.ParseRewards); the other sources have no caller in this version.
 using System;
 using Common.Models;

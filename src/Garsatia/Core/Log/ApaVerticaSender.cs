@@ -1,4 +1,4 @@
-// Stand-in for the game's Vertica apa sender: writes its events to the log.
+// Vertica apa sender: writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class ApaVerticaSender : VerticaLogSender

@@ -1,4 +1,4 @@
-// Stand-in for the game's device CPU data sender: writes its events to the log.
+// Device CPU data sender: writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class CpuLogSender : VerticaLogSender

@@ -1,4 +1,4 @@
-// Stand-in for the game's error report sender: writes its events to the log.
+// Error report sender: writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class ErrorLogSender : VerticaLogSender

@@ -1,4 +1,4 @@
-// Stand-in for the game's install/payment tracking SDK bridge: writes each tracked event to the log.
+// Install/payment tracking SDK bridge: writes each tracked event to the log.
 namespace Garsatia.Core.Log
 {
     public static class EventTracker

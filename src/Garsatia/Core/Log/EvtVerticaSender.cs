@@ -1,4 +1,4 @@
-// Stand-in for the game's general Vertica event sender (every event): writes its events to the log.
+// General Vertica event sender (every event): writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class EvtVerticaSender : VerticaLogSender

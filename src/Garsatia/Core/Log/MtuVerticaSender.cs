@@ -1,4 +1,4 @@
-// Stand-in for the game's Vertica mtu sender: writes its events to the log.
+// Vertica mtu sender: writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class MtuVerticaSender : VerticaLogSender

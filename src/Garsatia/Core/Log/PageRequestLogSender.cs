@@ -1,4 +1,4 @@
-// Stand-in for the game's page request sender: writes its events to the log.
+// Page request sender: writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class PageRequestLogSender : VerticaLogSender

@@ -1,4 +1,4 @@
-// Stand-in for the game's app-tracking sender (install, payment and progress events): writes its events to the log.
+// App-tracking sender (install, payment and progress events): writes its events to the log.
 namespace Garsatia.Core.Log
 {
     public class TrackAppSender : VerticaLogSender

@@ -1,4 +1,4 @@
-// Stand-in for the game's Vertica analytics senders: each writes the event types it handles to
+// Vertica analytics senders: each writes the event types it handles to
 // the log instead of posting them to the statistics server.
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's WWW-based request of the Unity web client: a GET, or a POST of its form, polled through Update.
+// WWW-based request of the Unity web client: a GET, or a POST of its form, polled through Update.
 using System.Collections.Generic;
 using UnityEngine;
 

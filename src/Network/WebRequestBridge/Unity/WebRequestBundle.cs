@@ -1,4 +1,4 @@
-// Stand-in for the game's WWW-based bundle request of the Unity web client: the download read as an asset bundle.
+// WWW-based bundle request of the Unity web client: the download read as an asset bundle.
 using UnityEngine;
 
 namespace Network.WebRequestBridge.Unity

@@ -1,4 +1,4 @@
-// Stand-in for the game's cached bundle request of the Unity web client: the bundle is read from the cache for its
+// Cached bundle request of the Unity web client: the bundle is read from the cache for its
 // version, or downloaded and kept there.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's script helper access: the JSON converter and the value helpers of a factory.
+// Script helper access: the JSON converter and the value helpers of a factory.
 namespace Scripts.Common.Helpers
 {
     public static class JsHelper

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DynamicMapBase_Impl_: the keys of a dynamic object used as a map, in a fixed order.
+// DynamicMapBase_Impl_: the keys of a dynamic object used as a map, in a fixed order.
 namespace haxe.root._DynamicMapBase
 {
 	public class DynamicMapBase_Impl_

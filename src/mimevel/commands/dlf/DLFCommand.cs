@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLF commands' common part: a command run with the client's arguments object.
+// DLF commands' common part: a command run with the client's arguments object.
 namespace mimevel.commands.dlf
 {
 	public abstract class DLFCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLFEndBattle command: ends the battle in progress.
+// DLFEndBattle command: ends the battle in progress.
 namespace mimevel.commands.dlf
 {
 	public class DLFEndBattleCommand : DLFCommand

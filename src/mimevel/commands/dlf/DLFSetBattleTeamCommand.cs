@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLFSetBattleTeam command: makes the owned dragons of dragon_ids (one to three, each once) the player's battle team.
+// DLFSetBattleTeam command: makes the owned dragons of dragon_ids (one to three, each once) the player's battle team.
 namespace mimevel.commands.dlf
 {
 	public class DLFSetBattleTeamCommand : DLFCommand

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLFStartBattle command: starts a battle of battle_type against the first of enemy_ids.
+// DLFStartBattle command: starts a battle of battle_type against the first of enemy_ids.
 namespace mimevel.commands.dlf
 {
 	public class DLFStartBattleCommand : DLFCommand

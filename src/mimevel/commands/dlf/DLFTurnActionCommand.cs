@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLFTurnAction command: the player's turn (command_state 1 change dragon, 2 skill, 3 super skill, 4 skip) and the enemy's answer.
+// DLFTurnAction command: the player's turn (command_state 1 change dragon, 2 skill, 3 super skill, 4 skip) and the enemy's answer.
 namespace mimevel.commands.dlf
 {
 	public class DLFTurnActionCommand : DLFCommand

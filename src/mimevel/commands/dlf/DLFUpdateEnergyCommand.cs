@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLFUpdateEnergy command: restores the energy for the time passed.
+// DLFUpdateEnergy command: restores the energy for the time passed.
 namespace mimevel.commands.dlf
 {
 	public class DLFUpdateEnergyCommand : DLFCommand

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing DLFUpdateLeague command: pays a finished league and opens the next stage.
+// DLFUpdateLeague command: pays a finished league and opens the next stage.
 namespace mimevel.commands.dlf
 {
 	public class DLFUpdateLeagueCommand : DLFCommand

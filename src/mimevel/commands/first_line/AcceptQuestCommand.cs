@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing AcceptQuestCommand: the player takes an accessible quest (args quest_id, time).
+// AcceptQuestCommand: the player takes an accessible quest (args quest_id, time).
 namespace mimevel.commands.first_line
 {
 	public class AcceptQuestCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

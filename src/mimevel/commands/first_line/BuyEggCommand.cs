@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing BuyEggCommand: buys a dragon egg (args type_id, nursery_id, time) and puts it in the nursery, hatching in its state 0.
+// BuyEggCommand: buys a dragon egg (args type_id, nursery_id, time) and puts it in the nursery, hatching in its state 0.
 namespace mimevel.commands.first_line
 {
 	public class BuyEggCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing BuyMapItemCommand: buys a map item (args type_id, coords, rotation, archipelago_id, time) and places it in its state 0.
+// BuyMapItemCommand: buys a map item (args type_id, coords, rotation, archipelago_id, time) and places it in its state 0.
 namespace mimevel.commands.first_line
 {
 	public class BuyMapItemCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

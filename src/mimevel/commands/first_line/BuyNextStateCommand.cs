@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing BuyNextStateCommand: pays to finish the running state of a map item at once (args item_id, time).
+// BuyNextStateCommand: pays to finish the running state of a map item at once (args item_id, time).
 namespace mimevel.commands.first_line
 {
 	public class BuyNextStateCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

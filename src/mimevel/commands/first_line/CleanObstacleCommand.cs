@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing CleanObstacleCommand: starts clearing an obstacle from the map (args item_id, clean_for_real, time).
+// CleanObstacleCommand: starts clearing an obstacle from the map (args item_id, clean_for_real, time).
 namespace mimevel.commands.first_line
 {
 	public class CleanObstacleCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

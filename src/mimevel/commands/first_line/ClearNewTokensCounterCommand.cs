@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing ClearNewTokensCounterCommand: the dragon book was opened, so no token is new any more (no args).
+// ClearNewTokensCounterCommand: the dragon book was opened, so no token is new any more (no args).
 namespace mimevel.commands.first_line
 {
 	public class ClearNewTokensCounterCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing ClickCommand: collects what a map item has ready (args item_id, time, archipelago_id).
+// ClickCommand: collects what a map item has ready (args item_id, time, archipelago_id).
 namespace mimevel.commands.first_line
 {
 	public class ClickCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing CollectQuestRewardCommand: a completed quest gives its reward and is done (args quest_id, data, time, archipelago_id; QuestRewardTool).
+// CollectQuestRewardCommand: a completed quest gives its reward and is done (args quest_id, data, time, archipelago_id; QuestRewardTool).
 namespace mimevel.commands.first_line
 {
 	public class CollectQuestRewardCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

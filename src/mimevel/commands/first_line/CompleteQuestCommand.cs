@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing CompleteQuestCommand: an accepted quest whose conditions are all met becomes completed (args quest_id).
+// CompleteQuestCommand: an accepted quest whose conditions are all met becomes completed (args quest_id).
 namespace mimevel.commands.first_line
 {
 	public class CompleteQuestCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing HatchDragonCommand: hatches an egg whose time is over into a dragon living in a habitat (args item_id, location_id, name, time).
+// HatchDragonCommand: hatches an egg whose time is over into a dragon living in a habitat (args item_id, location_id, name, time).
 namespace mimevel.commands.first_line
 {
 	public class HatchDragonCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

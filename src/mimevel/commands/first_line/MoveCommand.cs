@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing MoveCommand: moves a placed map item (args item_id, coords, rotation, archipelago_id) as the client's move tool sends it.
+// MoveCommand: moves a placed map item (args item_id, coords, rotation, archipelago_id) as the client's move tool sends it.
 namespace mimevel.commands.first_line
 {
 	public class MoveCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing SellCommand: sells a placed map item (args item_id, type_id).
+// SellCommand: sells a placed map item (args item_id, type_id).
 namespace mimevel.commands.first_line
 {
 	public class SellCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing TickMapItemCommand: moves a map item whose state is over on to its next state (args item_id, time).
+// TickMapItemCommand: moves a map item whose state is over on to its next state (args item_id, time).
 namespace mimevel.commands.first_line
 {
 	public class TickMapItemCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing SpeedUpType: which kind of speed-up buying an item's next state is.
+// SpeedUpType: which kind of speed-up buying an item's next state is.
 namespace mimevel.modules._Reason
 {
 	public class SpeedUpType

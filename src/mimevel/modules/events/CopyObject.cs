@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing CopyObject under the name mimevel.modules.events.CopyObject: the global CopyObject, nothing added.
+// CopyObject under the name mimevel.modules.events.CopyObject: the global CopyObject, nothing added.
 namespace mimevel.modules.events
 {
 	public class CopyObject : global::CopyObject

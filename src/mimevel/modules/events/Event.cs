@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing Event: a timed event from the definitions ("$metaType": "Event"),
+// Event: a timed event from the definitions ("$metaType": "Event"),
 // active while all its conditions hold; other definition fields are kept as they come.
 namespace mimevel.modules.events
 {

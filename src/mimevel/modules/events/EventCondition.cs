@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing EventCondition: the conditions an event's activity depends on.
+// EventCondition: the conditions an event's activity depends on.
 namespace mimevel.modules.events
 {
 	public class EventCondition

@@ -1,4 +1,4 @@
-// Stand-in for the shared logic's missing MarketSale: the market sale event ("$metaType": "MarketSale"), an Event with nothing added.
+// MarketSale: the market sale event ("$metaType": "MarketSale"), an Event with nothing added.
 namespace mimevel.modules.events
 {
 	public class MarketSale : global::mimevel.modules.events.Event

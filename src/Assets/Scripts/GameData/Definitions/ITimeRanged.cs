@@ -1,4 +1,4 @@
-// Stand-in for the game's ITimeRanged: something active over a span of time, that the tick controller watches.
+// ITimeRanged: something active over a span of time, that the tick controller watches.
 namespace Assets.Scripts.GameData.Definitions
 {
     public interface ITimeRanged

@@ -1,4 +1,4 @@
-// Stand-in for the game's breeding cave state, as ChooseBreedingViewModel gives it: no island, cave not cleared, busy, ready.
+// Breeding cave state, as ChooseBreedingViewModel gives it: no island, cave not cleared, busy, ready.
 namespace Assets.Scripts.GameData.Models
 {
     public enum BreedingState

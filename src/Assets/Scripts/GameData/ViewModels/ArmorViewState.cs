@@ -1,4 +1,4 @@
-// Stand-in for the game's ArmorViewState: how many snapshots the armour info dialog compares (none, one, before and after).
+// ArmorViewState: how many snapshots the armour info dialog compares (none, one, before and after).
 namespace Assets.Scripts.GameData.ViewModels
 {
     public enum ArmorViewState

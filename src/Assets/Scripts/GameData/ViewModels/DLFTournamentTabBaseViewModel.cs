@@ -1,4 +1,4 @@
-// Stand-in for the game's tournament dialog: the base view model of its tabs.
+// Tournament dialog: the base view model of its tabs.
 namespace Assets.Scripts.GameData.ViewModels
 {
     public class DLFTournamentTabBaseViewModel : ViewModelBase

@@ -1,4 +1,4 @@
-// Stand-in for the game's PromoOfferElementViewModel: one cross-promotion offer in the offers dialog, its time left and its accept/go button.
+// PromoOfferElementViewModel: one cross-promotion offer in the offers dialog, its time left and its accept/go button.
 using System;
 using Assets.Scripts.Gui.CrossPromo;
 using Assets.Scripts.Infrastracture.Services;

@@ -1,4 +1,4 @@
-// Stand-in for the game's PromoOffersDialogViewModel: the cross-promotion offers dialog, one element per available task.
+// PromoOffersDialogViewModel: the cross-promotion offers dialog, one element per available task.
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Infrastracture.Services;

@@ -1,4 +1,4 @@
-// Stand-in for the game's PromoRewardElementViewModel: one reward of a finished cross-promotion task (name, amount, icon).
+// PromoRewardElementViewModel: one reward of a finished cross-promotion task (name, amount, icon).
 using UnityEngine;
 
 namespace Assets.Scripts.GameData.ViewModels

@@ -1,4 +1,4 @@
-// Stand-in for the game's ListScroll: the scroll view of a list, set back to the list's start when its content changes.
+// ListScroll: the scroll view of a list, set back to the list's start when its content changes.
 using UnityEngine;
 
 namespace Assets.Scripts.Gui.Component

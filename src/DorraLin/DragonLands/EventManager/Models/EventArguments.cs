@@ -1,4 +1,4 @@
-// Stand-in for the game's event manager argument class: the event type to start, end or check (Time is stamped when sent).
+// Event manager argument class: the event type to start, end or check (Time is stamped when sent).
 using Guilds.Models.Services;
 using GameData.Definitions.EventManager;
 

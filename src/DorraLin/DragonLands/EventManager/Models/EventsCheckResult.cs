@@ -1,4 +1,4 @@
-// Stand-in for the game's event check result: for each event type of the definitions, whether it can start and whether it is active.
+// Event check result: for each event type of the definitions, whether it can start and whether it is active.
 using System.Collections.Generic;
 
 namespace DorraLin.DragonLands.EventManager.Models

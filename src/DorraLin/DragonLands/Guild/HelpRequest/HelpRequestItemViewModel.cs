@@ -1,4 +1,4 @@
-// Stand-in for the game's help request row model: one item of the help request definition, whether
+// Help request row model: one item of the help request definition, whether
 // the player may ask for it now (level, open request, cooldown), and the request itself as the
 // guild's SendHelpRequest command; the cooldown skip as ReleaseHelpCooldown.
 using System;

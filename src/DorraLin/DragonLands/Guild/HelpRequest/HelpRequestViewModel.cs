@@ -1,4 +1,4 @@
-// Stand-in for the game's help request dialog model: the items the player may ask the guild for
+// Help request dialog model: the items the player may ask the guild for
 // (the help request item definition) and the notice that the player has left the guild.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's event manager commands: each runs the shared logic's event command through ISharedController.OnAction.
+// Event manager commands: each runs the shared logic's event command through ISharedController.OnAction.
 using System.Collections.Generic;
 using DorraLin.DragonLands.EventManager.Models;
 using LibraryUpgrades.SharedLogic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's event manager queries: canStartEvent, eventIsActive and checkEvents through ISharedController.Query.
+// Event manager queries: canStartEvent, eventIsActive and checkEvents through ISharedController.Query.
 using System.Collections.Generic;
 using DorraLin.DragonLands.EventManager.Models;
 using LibraryUpgrades.SharedLogic;

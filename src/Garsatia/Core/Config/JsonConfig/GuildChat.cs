@@ -1,4 +1,4 @@
-// Stand-in for the game's guild chat settings from the server config; the client reads none of
+// Guild chat settings from the server config; the client reads none of
 // their fields.
 namespace Garsatia.Core.Config.JsonConfig
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's PromoRewardDialogViewModel: the rewards of a finished cross-promotion task, one element each.
+// PromoRewardDialogViewModel: the rewards of a finished cross-promotion task, one element each.
 using System.Collections.Generic;
 
 namespace Assets.Scripts.GameData.ViewModels.CrossPromo

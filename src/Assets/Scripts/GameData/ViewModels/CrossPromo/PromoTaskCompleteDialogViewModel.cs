@@ -1,4 +1,4 @@
-// Stand-in for the game's PromoTaskCompleteDialogViewModel: a finished cross-promotion task and the way to the other game.
+// PromoTaskCompleteDialogViewModel: a finished cross-promotion task and the way to the other game.
 using Assets.Scripts.Infrastracture.Services;
 
 namespace Assets.Scripts.GameData.ViewModels.CrossPromo

@@ -1,4 +1,4 @@
-// Stand-in for the game's platform sign-in strategy: signs in to the platform's account (Game Center,
+// Platform sign-in strategy: signs in to the platform's account (Game Center,
 // Play Games, Amazon, Microsoft) and takes, links or chooses the world stored for it.
 using Garsatia.SocialManagement;
 
