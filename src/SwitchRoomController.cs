@@ -4,7 +4,7 @@ using Guilds.Models;
 /// <summary>
 /// Moves the player to another island (a friend's, a guild member's, or home) through the shared
 /// controller, raising loading start and complete around the switch. A switch asked for while one
-/// runs is ignored.
+/// runs is ignored; a switch ends when its task ends, refused or not.
 /// </summary>
 public class SwitchRoomController : ServiceBase, ISwitchRoomController
 {
@@ -44,12 +44,15 @@ public class SwitchRoomController : ServiceBase, ISwitchRoomController
             // The loader is already switching: that switch's completion ends this one too.
             return;
         }
-        task.OnCancel += OnSwitchRoomCancelled;
+        task.OnCancel += OnSwitchRoomTaskEnded;
+        // A switch the server refused completes its task without the shared controller's completion.
+        task.OnComplete += OnSwitchRoomTaskEnded;
     }
 
-    private void OnSwitchRoomCancelled(ATask task)
+    private void OnSwitchRoomTaskEnded(ATask task)
     {
-        task.OnCancel -= OnSwitchRoomCancelled;
+        task.OnCancel -= OnSwitchRoomTaskEnded;
+        task.OnComplete -= OnSwitchRoomTaskEnded;
         OnSwitchRoomCompleted();
     }
 

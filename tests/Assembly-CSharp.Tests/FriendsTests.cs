@@ -22,14 +22,19 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void VisitingAFriendClosesTheDialogsAndShowsTheFriendsIslandWithHelpOnItsHabitat()
+        public void AfterARefusedVisitVisitingAFriendShowsTheFriendsIslandWithHelpOnItsHabitat()
         {
             using (Boot game = new Boot())
             {
                 Server.ServerPlayer friend = game.Server.CreatePlayer();
                 friend.State = World(3, 2);
                 OpenFriends();
-                new TabContentViewModel(Locator.Container, Locator.Container.Use<IViewModelFactory>()).VisitFriendHandler(new Guilds.Models.UserId(friend.Uid));
+                TabContentViewModel friends = new TabContentViewModel(Locator.Container, Locator.Container.Use<IViewModelFactory>());
+                // A visit the server refuses (an unknown user) leaves the player at home and blocks no later visit.
+                friends.VisitFriendHandler(new Guilds.Models.UserId("unknown_user"));
+                Assert.True(EngineLoop.RunUntil(() => !Locator.Container.Use<IGameDataLoader>().SwitchRoomInProgress, 600));
+                Assert.True(Locator.Container.Use<ISocialManager>().IsAtHome);
+                friends.VisitFriendHandler(new Guilds.Models.UserId(friend.Uid));
                 Assert.Null(GUIManager.I.Dialog.Current);
                 Assert.True(EngineLoop.RunUntil(() => Locator.GlobalModel.MapProxy.HasItem(3), 600), "the visit did not load");
                 HabitatMapObjectView habitat = (HabitatMapObjectView)Locator.Container.Use<IMapView>().GetView(3);
