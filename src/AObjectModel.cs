@@ -45,7 +45,7 @@ public abstract class AObjectModel : AContextEventHandler, IObjectModel
     public int Cost { get { return BuyNextStateCost; } }
     /// <summary>One real-balance unit an hour begun: 90 minutes cost 2.</summary>
     public int BuyNextStateCost { get { return (int)Math.Ceiling(TimeToNextState.TotalHours); } }
-    public virtual string BlockedMessage { get { return null; } }
+    public virtual string BlockedMessage { get { return "not_sellable"; } }
     public virtual bool IsBlocked { get { return false; } }
     public virtual bool IsVisible { get { return true; } }
 

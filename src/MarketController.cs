@@ -92,7 +92,7 @@ public class MarketController : ServiceBase, IMarketController
 			return;
 		}
 		GameCurrency cost = _dataCenter.Definitions.GetMapItemBuyCost(productDef.TypeId).CostValue;
-		Action buy = () => PlaceOnMap((ObjectDefinition)productDef);
+		Action buy = () => PlaceOnMap((ObjectDefinition)productDef, cost.RealBalance > 0);
 		if (needConfirmGameBalance && cost.GameBalance > 0 && cost.RealBalance == 0 && IsEnough(cost))
 		{
 			DialogYesNoMediator dialog = CreateYesNoDialog(buy, null, false);
@@ -102,13 +102,16 @@ public class MarketController : ServiceBase, IMarketController
 		CheckPrice(cost, buy, null, null);
 	}
 
-	// The map's buy tool places the item; the shared logic takes the price when it is placed.
-	private void PlaceOnMap(ObjectDefinition definition)
+	// The map's buy tool places the item (in gems when the price shown is in gems, as during a sale), confirmed on the
+	// place screen; the shared logic takes the price when it is placed.
+	private void PlaceOnMap(ObjectDefinition definition, bool forRealBalance)
 	{
 		if (CloseDialog != null)
 			CloseDialog();
 		AToolBase tool = _toolManager.SwitchTool("buy");
+		((BuyTool)tool).BuyForRealBalance = forRealBalance;
 		_toolManager.SetTarget(definition);
+		GuiManager.I.ShowScreen<ScreenPlaceMapObjectMediator>().Init(ToolButton.CONFIRM | ToolButton.CANCEL | ToolButton.ROTATE, definition);
 		Action<bool> done = null;
 		// The tool manager has gone back to its default tool by the time the tool reports.
 		done = placed =>

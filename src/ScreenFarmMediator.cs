@@ -29,6 +29,7 @@ public class ScreenFarmMediator : ScreenMapObjectMediator
     protected override void UpdateElements()
     {
         NGUITools.SetActive(mPlantButton.gameObject, Farm.CropId == 0);
+        CheckSellButton();
         CheckSpeedUpButton();
         Redraw();
     }

@@ -75,6 +75,30 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // Item 1 a built habitat, 2 a farm (not sellable), 3 a habitat still being built.
+        [Fact]
+        public void TheSellButtonShowsOnlyForABuiltSellableBuildingAndSellsIt()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{game_balance:0, month_daily_rewards:{day:1}}, map:{last_item_id:3, item_type_index:{habitat_fire_1:{'1':true, '3':true}, farm_1:{'2':true}}, archipelagos:{archipelago_1:{'1':true, '2':true, '3':true}}, items:{"
+                    + "'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:3}, rotation:0, coords:{x:4, y:4}}, '2':{item_id:2, type_id:'farm_1', state:{state_id:2}, rotation:0, coords:{x:10, y:4}}, "
+                    + "'3':{item_id:3, type_id:'habitat_fire_1', state:{state_id:0, start_time:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", duration:3600000}, rotation:0, coords:{x:14, y:4}}}}}");
+                game.Start();
+                foreach (int id in new[] { 2, 3, 1 })
+                {
+                    ((IMapObjectView)MapView.GetView(id)).ShowScreen();
+                    EngineLoop.RunFrame();
+                    Assert.Equal(id == 1, Button("mSellButton").gameObject.activeSelf);
+                }
+                Button("mSellButton").Button.OnClick();
+                Assert.False(Locator.SharedController.Query("tokens.getTokensLostOnSellMapItem", "habitat_fire_1").IsNull);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.Null(Locator.GlobalModel.MapProxy.GetObjectModel(1));
+                Assert.Equal(50, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
         [Fact]
         public void ABuildingWhoseDefinitionIsNotSellableStays()
         {
@@ -91,15 +115,35 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        /// <summary>Takes the view under the pointer and drags it until its corner is on the cell, as a finger does.</summary>
+        /// <summary>The building prefab's collider and Clickable (the placeholder has none; issue "Prefab content").</summary>
+        private static void Tappable(string prefabId)
+        {
+            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(prefabId);
+            prefab.AddComponent<BoxCollider>().size = new Vector3(2, 1, 2);
+            prefab.AddComponent<Clickable>();
+        }
+
+        /// <summary>A finger pressed on the view, moved until the view's corner is on the cell and lifted (NGUI hands a touch on no widget to the input manager).</summary>
         private static void Drag(IMapObjectView view, Vector3 to)
         {
             Camera camera = Locator.Container.Use<IGameCamera>().Camera;
-            UICamera.lastTouchPosition = camera.WorldToScreenPoint(view.TargetModelPosition);
-            Tools.OnClick(new MouseProxyEvent("click", view, null));
-            UICamera.lastTouchPosition = camera.WorldToScreenPoint(to);
+            Vector3 at = view.CurrentInstance.transform.position;
+            Touch(camera.WorldToScreenPoint(at), "OnPress", true);
+            Touch(camera.WorldToScreenPoint(to + at - view.TargetModelPosition), "OnDrag", Vector2.zero);
+            Touch(UICamera.lastTouchPosition, "OnPress", false);
+        }
+
+        private static void Touch(Vector2 at, string message, object value)
+        {
+            UICamera.lastTouchPosition = at;
+            UICamera.fallThrough.SendMessage(message, value, SendMessageOptions.RequireReceiver);
             EngineLoop.RunFrame();
-            Tools.OnRelease(new MouseProxyEvent("release", view, null));
+        }
+
+        private static LabeledButton Button(string name)
+        {
+            object screen = GUIManager.I.Screen.Current;
+            return (LabeledButton)screen.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
         }
 
         private static IToolManager Tools { get { return Locator.Container.Use<IToolManager>(); } }
@@ -113,9 +157,10 @@ namespace AssemblyCSharp.Tests
                 MarketController.I.BuyItem("farm_1");
                 BuyTool tool = Assert.IsType<BuyTool>(Tools.CurrentTool);
                 Assert.True(EngineLoop.RunUntil(() => tool.TargetView != null, 600));
-                Assert.True(Tools.ConfirmTool());
+                Button("mConfirmButton").Button.OnClick();
                 Assert.Equal(new Vector3(0, 0, 2), Locator.GlobalModel.MapProxy.GetObjectModel(Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("farm").Max()).Position);
                 Assert.Equal(0, Locator.GlobalModel.PlayerModel.GameBalance);
+                Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
             }
         }
 
@@ -124,18 +169,19 @@ namespace AssemblyCSharp.Tests
         {
             using (Boot game = new Boot())
             {
+                Tappable("farm_1_construction");
                 Assert.True(Buy("farm_1", 10, 12));
                 Assert.True(Buy("farm_1", 20, 12));
                 int id = Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("farm").Max();
                 IMapObjectView view = (IMapObjectView)MapView.GetView(id);
                 view.ShowScreen();
                 EngineLoop.RunFrame();
-                object screen = GUIManager.I.Screen.Current;
-                ((LabeledButton)screen.GetType().GetField("mMoveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
+                Button("mMoveButton").Button.OnClick();
                 Drag(view, new Vector3(11, 0, 13));
-                Assert.False(Tools.ConfirmTool());
+                Button("mConfirmButton").Button.OnClick();
+                Assert.IsType<ScreenPlaceMapObjectMediator>(GUIManager.I.Screen.Current);
                 Drag(view, new Vector3(20, 0, 5));
-                Assert.True(Tools.ConfirmTool());
+                Button("mConfirmButton").Button.OnClick();
                 Assert.Equal(new Vector3(20, 0, 5), Locator.GlobalModel.MapProxy.GetObjectModel(id).Position);
                 Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"move\"")), 600));
                 var coords = new Dictionary<string, object> { { "x", 11 }, { "y", 13 } };

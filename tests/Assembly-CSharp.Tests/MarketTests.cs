@@ -206,5 +206,22 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
+
+        [Fact]
+        public void DuringTheMarketSaleTheHabitatIsPaidTheSaleGemsWhenConfirmedOnThePlaceScreen()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State["player"]["real_balance"] = 10;
+                game.Start();
+                long gold = Locator.GlobalModel.PlayerModel.GameBalance;
+                Field<UIButton>(OpenCategory(OpenShop(), MarketCategories.Habitats).Single(), "mBuyButton").OnClick();
+                Assert.True(EngineLoop.RunUntil(() => ((BuyTool)Locator.Container.Use<IToolManager>().CurrentTool).TargetView != null, 600));
+                Field<LabeledButton>(GUIManager.I.Screen.Current, "mConfirmButton").Button.OnClick();
+                Assert.Single(Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("habitat"));
+                Assert.Equal(5, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.Equal(gold, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
     }
 }

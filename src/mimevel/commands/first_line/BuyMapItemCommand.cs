@@ -20,7 +20,8 @@ namespace mimevel.commands.first_line
 		
 		
 		/// <summary>
-		/// Pays the definition's buy_cost (buy_for_real_balance pays it in real_balance only).
+		/// Pays the definition's buy_cost (buy_for_real_balance pays it in real_balance only, or the active
+		/// market sale's buy_cost for the item, events.events.market.extra.map_items).
 		/// </summary>
 		public virtual void execute(object args)
 		{
@@ -35,7 +36,16 @@ namespace mimevel.commands.first_line
 			object cost = global::CopyObject.copyObject<object>(global::haxe.lang.Runtime.getField(def, "buy_cost", 1017346342, false));
 			if (( ( cost != null ) && global::haxe.root.Reflect.hasField(args, "buy_for_real_balance") && global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(args, "buy_for_real_balance", 729106058, true)) ))
 			{
-				global::haxe.root.Reflect.deleteField(cost, "game_balance");
+				object sale = global::haxe.root.globals.context.defs.searchProperty(new global::haxe.root.Array<object>(new object[]{"events", "events", "market", "extra", "map_items", typeId, "buy_cost"}));
+				if (( ( sale != null ) && global::haxe.root.globals.context.event_manager.eventIsActive(new global::haxe.lang.DynamicObject(new int[]{501799892}, new object[]{"market"}, new int[]{936769581}, new double[]{time})) ))
+				{
+					cost = global::CopyObject.copyObject<object>(sale);
+				}
+				else
+				{
+					global::haxe.root.Reflect.deleteField(cost, "game_balance");
+				}
+				
 			}
 			
 			global::haxe.root.globals.context.market.buy(typeId, cost, global::mimevel.modules._Reason.Reason_Impl_.CreateBuy(typeId), new global::haxe.lang.Null<bool>(true, true));
