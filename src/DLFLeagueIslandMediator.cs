@@ -1,4 +1,4 @@
-// DLFLeagueIslandMediator: one island of the league map - the league member's (or the player's) name, avatar or blank icon, social network icon; each change of who it stands for is reported through OnMediatorRefresh.
+// DLFLeagueIslandMediator: one island of the league map - the league member's (or the player's) name, avatar or blank icon, social network icon; each change of who it stands for is reported through OnMediatorRefresh, a tap through OnClick.
 using System;
 using Garsatia.Gui;
 using UnityEngine;
@@ -10,8 +10,11 @@ public class DLFLeagueIslandMediator : View<DLFLeagueIslandViewModel>
     [SerializeField] private UITexture mUserIcon;
     [SerializeField] private UISprite mNoIcon;
     [SerializeField] private UISprite mLoadLable;
+    [SerializeField] private UIButton mButton;
 
     public event Action<DLFLeagueIslandMediator> OnMediatorRefresh;
+    /// <summary>The island is tapped (the league map shows its member's popup).</summary>
+    public event Action<DLFLeagueIslandMediator> OnClick;
 
     public UISprite SocialIcon { get { return mSocialIcon; } }
     public UITexture UserIcon { get { return mUserIcon; } }
@@ -21,6 +24,12 @@ public class DLFLeagueIslandMediator : View<DLFLeagueIslandViewModel>
     public override ViewType ViewType
     {
         get { return ViewType.ChildComponent; }
+    }
+
+    public override void OnCreate()
+    {
+        base.OnCreate();
+        Events.Map(mButton.onClick, () => OnClick(this));
     }
 
     protected override void PrepareBindings()
@@ -68,6 +77,7 @@ public class DLFLeagueIslandMediator : View<DLFLeagueIslandViewModel>
     protected override void OnDispose()
     {
         OnMediatorRefresh = null;
+        OnClick = null;
         base.OnDispose();
     }
 }

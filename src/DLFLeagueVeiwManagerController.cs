@@ -22,18 +22,47 @@ public class DLFLeagueVeiwManagerController : MonoBehaviour
         get { return Locator.Player.League.Enemies.Where(e => !e.Beaten).ToList(); }
     }
 
-    /// <summary>The league map is shown; a battle enqueued before the arena loaded starts from it at once.</summary>
+    /// <summary>The league map is shown; a battle enqueued before the arena loaded starts from it at once (once: the proxy is told it is handed over).</summary>
     public void Init()
     {
         Locator.Container.Use<IScreenMapServices>().ShowMap();
-        IStartBattleProxy proxy = Locator.Container.Use<IStartBattleProxy>();
-        if (proxy != null && proxy.BattleEnqueued)
-            SelectFight(proxy.BattleType, proxy.EnemyLeagueId.ToString(), proxy.EnemyName, proxy.EnemyAvatar);
+        StartEnqueuedBattle();
     }
 
+    private void StartEnqueuedBattle()
+    {
+        IStartBattleProxy proxy = Locator.Container.Use<IStartBattleProxy>();
+        if (proxy != null && proxy.BattleEnqueued)
+        {
+            proxy.BattleSceneLoaded();
+            SelectFight(proxy.BattleType, proxy.EnemyLeagueId.ToString(), proxy.EnemyName, proxy.EnemyAvatar);
+        }
+    }
+
+    /// <summary>The league map's islands on its panel, one an enemy not yet beaten; a tap shows the member's popup, whose fight is enqueued and started as the map's.</summary>
+    public void ShowIslands(GameObject map)
+    {
+        DLFMemberInfoMediator memberInfo = GuiManager.I.CreateView<DLFMemberInfoMediator>(map);
+        NGUITools.SetActive(memberInfo.gameObject, false);
+        memberInfo.OnFightSelected += (battleType, enemy) =>
+        {
+            Locator.Container.Use<IStartBattleProxy>().EnqueueBattle(battleType, enemy.Id, enemy.Name, null, null, false);
+            StartEnqueuedBattle();
+        };
+        foreach (DLFEnemyModel enemy in AvailableEnemies)
+        {
+            DLFLeagueIslandMediator island = GuiManager.I.CreateView<DLFLeagueIslandMediator>(map);
+            island.ViewModel.Enemy = enemy;
+            island.OnClick += i => memberInfo.Refresh(i.ViewModel.Enemy, i.transform, i);
+        }
+    }
+
+    /// <summary>A fight without its energy (IScreenMapServices.GetBattleCost) does not start: the energy window tells why.</summary>
     public void SelectFight(string battleType, string enemyLeagueId, string enemyName, Texture enemyAvatar)
     {
-        if (OnFightSelected != null)
+        if (Locator.Player.EnergyModel.Energy < Locator.Container.Use<IScreenMapServices>().GetBattleCost(battleType))
+            GuiManager.I.ShowDialog<DialogRestoreEnergyView>();
+        else if (OnFightSelected != null)
             OnFightSelected(battleType, enemyLeagueId, enemyName, enemyAvatar);
     }
 

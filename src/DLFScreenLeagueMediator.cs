@@ -21,6 +21,10 @@ public class DLFScreenLeagueMediator : GuiMediatorBaseViewModel<DialogViewModel>
         if (map.DragonPreviewCamera == null)
             map.InitInMapScene();
         mEvents.Map(mCloseButton.onClick, OnClosePress);
+        // In the arena its league panel shows the stage's members.
+        DLFBattleSceneManager arena = Locator.BattleSceneManager as DLFBattleSceneManager;
+        if (arena != null)
+            arena.LeagueViewManager.ShowIslands(mLeaguePanel);
     }
 
     public void OpenLeague()

@@ -9,20 +9,20 @@ namespace AssemblyCSharp.Tests
     public class BattleLogicTests
     {
         private const string Defs = "{map_items:{dragon_fire:{element_types:1, rarity:'common'}}, common_data:{dragons:{feeds_per_level:4}}, "
-            + "dlf:{dlf_common:{base_hp:50, league_battle_reward:{game_balance:10}}, skills:{'1':{skill_id:1, element_type:1, damage:30, cooldown:1}}, "
+            + "dlf:{dlf_common:{base_hp:50, custom_battle_reward:{game_balance:10}}, skills:{'1':{skill_id:1, element_type:1, damage:30, cooldown:1}}, "
             + "super_skills:{'7':{skill_id:7, damage:100, cost_real_balance:5}}}}";
 
         private static Logic StartedBattle()
         {
             Logic logic = new Logic(Defs, "{map:{dragons:{'5':{type_id:'dragon_fire', feed_counter:8}, '6':{type_id:'dragon_fire', feed_counter:8}}}, player:{battle_team:[5, 6], real_balance:3}}");
             Assert.Null(Reflect.field(logic.Execute("DLFUpdateLeague", "{time:1000, sell_resources:false}"), "error"));
-            Assert.Null(Reflect.field(logic.Execute("DLFStartBattle", "{time:1000, battle_type:'league_battle', field_type:'air', enemy_ids:['league_1_0']}"), "error"));
+            Assert.Null(Reflect.field(logic.Execute("DLFStartBattle", "{time:1000, battle_type:'custom_battle', field_type:'air', enemy_ids:['league_1_0']}"), "error"));
             return logic;
         }
 
         private static object Turn(Logic logic, int state, string skill, string dragon)
         {
-            return logic.Execute("DLFTurnAction", "{time:1000, battle_type:'league_battle', command_state:" + state + ", skill_id:'" + skill + "', new_dragonId:'" + dragon + "'}");
+            return logic.Execute("DLFTurnAction", "{time:1000, battle_type:'custom_battle', command_state:" + state + ", skill_id:'" + skill + "', new_dragonId:'" + dragon + "'}");
         }
 
         [Fact]

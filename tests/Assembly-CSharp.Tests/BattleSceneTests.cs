@@ -15,23 +15,63 @@ namespace AssemblyCSharp.Tests
         private const string World = "{map:{dragons:{'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:0, feed_counter:8, state:{state_id:3}}, "
             + "'6':{item_id:6, type_id:'dragon_fire', name:'B', location_id:0, feed_counter:8, state:{state_id:3}}}}, player:{level:1, battle_team:[5, 6], real_balance:3}}";
 
-        // A fight enqueued on the map (as a league member's fight button would) starts when the arena has loaded; this waits for the player's first turn.
-        private static DLFBattleManagerViewController ArenaBattle(Boot game, string battleType = "league_battle")
+        // A fight enqueued on the map (as the main map would) starts when the arena has loaded; this waits for the player's first turn.
+        // With none the arena shows the league map.
+        private static DLFBattleManagerViewController ArenaBattle(Boot game, string battleType = "custom_battle", string player = "")
         {
             JObject world = JObject.Parse(World);
             world["player"]["tournament"] = JObject.Parse("{status:'active', config:{power_attack_modificator:1.25}}");
+            ((JObject)world["player"]).Merge(JObject.Parse("{" + player + "}"));
             game.Server.Players.Single().State = world;
             ((SharedController)Locator.SharedController).Init();
             Assert.True(EngineLoop.RunUntil(() => Locator.SharedController.IsInitialized && Logic.Read("map.dragons") != null, 300));
             DLFSharedLogicCommands.UpdateLeague();
-            Locator.Container.Use<IStartBattleProxy>().EnqueueBattle(battleType, new Guilds.Models.UserId("league_1_0"), "Enemy", null, null, false);
+            if (battleType != null)
+                Locator.Container.Use<IStartBattleProxy>().EnqueueBattle(battleType, new Guilds.Models.UserId("league_1_0"), "Enemy", null, null, false);
             Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+            if (battleType == null)
+                return LeagueMap();
             if (battleType == "tournament_battle_forced")
                 return null;
             DLFBattleManagerViewController view = ((DLFBattleSceneManager)Locator.BattleSceneManager).BattleManagerView;
             Assert.True(EngineLoop.RunUntil(() => view.IsPlayerTurn, 3000), "the player's turn did not come");
             Assert.IsType<DLFScreenBattleHUDMediator>(GUIManager.I.Screen.Current);
             return view;
+        }
+
+        // The arena shows the league map and no battle starts.
+        private static DLFBattleManagerViewController LeagueMap()
+        {
+            Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is DLFScreenLeagueMediator, 3000), "no league map");
+            EngineLoop.RunUntil(() => false, 60);
+            Assert.IsType<DLFScreenLeagueMediator>(GUIManager.I.Screen.Current);
+            Assert.Null(Locator.Player.Battles.CurrentBattle);
+            return ((DLFBattleSceneManager)Locator.BattleSceneManager).BattleManagerView;
+        }
+
+        // Skill turns until the log's END_BATTLE opens the result screen.
+        private static DLFScreenWinnerMediator PlayToResult(DLFBattleManagerViewController view)
+        {
+            for (int i = 0; i < 6000 && !(GUIManager.I.Screen.Current is DLFScreenWinnerMediator); i++)
+            {
+                if (view.IsPlayerTurn)
+                    view.ApplySkill(1);
+                EngineLoop.RunFrame();
+            }
+            return Assert.IsType<DLFScreenWinnerMediator>(GUIManager.I.Screen.Current);
+        }
+
+        // A tap on the island of the league map's first member (league_1_0), then the fight in his popup's drop-down.
+        private static void FightOnTheLeagueMap()
+        {
+            DLFLeagueIslandMediator island = GUIManager.I.Screen.Current.Component.GetComponentsInChildren<DLFLeagueIslandMediator>().First();
+            Assert.Equal("league_1_0", island.ViewModel.Enemy.Id.HybridId);
+            EventDelegate.Execute(Field<UIButton>(island, "mButton").onClick);
+            EngineLoop.RunFrame();
+            Assert.True(GUIManager.I.Screen.Current.Component.GetComponentInChildren<DLFMemberInfoMediator>().gameObject.activeSelf);
+            ColoredButton fight = ((DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator))).GetComponentsInChildren<ColoredButton>(true)[0];
+            EventDelegate.Execute(fight.onClick);
+            EngineLoop.RunFrame();
         }
 
         private static string[] HitTexts(DLFDragonController dragon)
@@ -64,14 +104,7 @@ namespace AssemblyCSharp.Tests
         {
             using (Boot game = new Boot())
             {
-                DLFBattleManagerViewController view = ArenaBattle(game);
-                for (int i = 0; i < 6000 && !(GUIManager.I.Screen.Current is DLFScreenWinnerMediator); i++)
-                {
-                    if (view.IsPlayerTurn)
-                        view.ApplySkill(1);
-                    EngineLoop.RunFrame();
-                }
-                DLFScreenWinnerMediator result = Assert.IsType<DLFScreenWinnerMediator>(GUIManager.I.Screen.Current);
+                DLFScreenWinnerMediator result = PlayToResult(ArenaBattle(game));
                 Assert.Equal("player", Locator.Player.Battles.CurrentBattle.Winner);
                 result.Close();
                 Assert.Null(Locator.Player.Battles.CurrentBattle);
@@ -194,5 +227,47 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // A tap on a member's island on the league map opens his popup; its fight plays a battle to the result screen and back to the map.
+        [Fact]
+        public void AFightPickedInAMembersPopupOnTheLeagueMapIsPlayedBackToTheMap()
+        {
+            using (Boot game = new Boot())
+            {
+                DLFBattleManagerViewController view = ArenaBattle(game, null);
+                FightOnTheLeagueMap();
+                Assert.True(EngineLoop.RunUntil(() => view.IsPlayerTurn, 3000), "the player's turn did not come");
+                PlayToResult(view).Close();
+                Assert.True(Locator.Player.League.Enemies.Single(e => e.Id.HybridId == "league_1_0").Beaten);
+                Assert.IsType<DLFScreenLeagueMediator>(GUIManager.I.Screen.Current);
+            }
+        }
+
+        // The battle enqueued on the map is handed over once: after it, the league map's close and a second entry show the map and start nothing.
+        [Fact]
+        public void ASecondEntryShowsTheLeagueMapAndStartsNoFight()
+        {
+            using (Boot game = new Boot())
+            {
+                PlayToResult(ArenaBattle(game)).Close();
+                EventDelegate.Execute(Field<UIButton>(GUIManager.I.Screen.Current, "mCloseButton").onClick);
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is ScreenMainMediator, 600), "the map was not left");
+                Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+                LeagueMap();
+            }
+        }
+
+        // A fight costs dlf_common.league_battle_energy_cost (1): with none left the player stays on the league map and the energy window opens.
+        [Fact]
+        public void AFightWithoutEnergyLeavesThePlayerOnTheLeagueMapWithTheEnergyWindow()
+        {
+            using (Boot game = new Boot())
+            {
+                ArenaBattle(game, null, "energy:0, max_energy:10, last_energy_update_time:9e15");
+                FightOnTheLeagueMap();
+                Assert.NotNull(GUIManager.I.Dialog.Find<DialogRestoreEnergyView>());
+                LeagueMap();
+                Assert.Null(GUIManager.I.Dialog.Find<DLFScreenBattleLoadingMediator>());
+            }
+        }
     }
 }

@@ -32,13 +32,13 @@ namespace AssemblyCSharp.Tests
             {
                 // Away from home the battle views' commands are not sent.
                 SocialManager.Instance.MapState = MapSocialState.FRIEND_MAP;
-                DLFSharedLogicCommands.StartBattle("league_battle", new Guilds.Models.UserId("league_1_0"));
+                DLFSharedLogicCommands.StartBattle("custom_battle", new Guilds.Models.UserId("league_1_0"));
                 SocialManager.Instance.MapState = MapSocialState.LOCAL_MAP;
                 Assert.Null(Logic.Read("player.battle"));
 
                 DLFSharedLogicCommands.UpdateLeague();
-                DLFSharedLogicCommands.StartBattle("league_battle", new Guilds.Models.UserId("league_1_0"));
-                Assert.Equal("league_battle", Locator.GlobalModel.PlayerModel.Battles.CurrentBattle.BattleType);
+                DLFSharedLogicCommands.StartBattle("custom_battle", new Guilds.Models.UserId("league_1_0"));
+                Assert.Equal("custom_battle", Locator.GlobalModel.PlayerModel.Battles.CurrentBattle.BattleType);
                 DLFSharedLogicCommands.ApplySkill(1);
                 Assert.True(Runtime.toDouble(Logic.Read("player.battle.dragons.e0.cur_hp")) < 50);
                 DLFSharedLogicCommands.ChangeDragon("p6");

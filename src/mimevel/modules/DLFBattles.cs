@@ -52,7 +52,7 @@ namespace mimevel.modules
 
 		public static double BattleEnergyCost(string battleType)
 		{
-			if (battleType == "league_battle") return Common("league_battle_energy_cost", 1);
+			if (battleType == "custom_battle") return Common("league_battle_energy_cost", 1);
 			if (battleType == "tournament_battle_simple") return Common("normal_attack_energy_cost", 1);
 			if (battleType == "tournament_battle_forced") return Common("power_attack_energy_cost", 2);
 			return 0;
@@ -215,7 +215,7 @@ namespace mimevel.modules
 			if (old != null && F(old, "winner") == null)
 				Fail("battle_already_started", "A battle is in progress");
 			object enemy = F(F(st.getProperty(LEAGUE, false), "enemies"), enemyId);
-			if (enemy == null || battleType == "league_battle" && Runtime.toBool(F(enemy, "beaten")))
+			if (enemy == null || battleType == "custom_battle" && Runtime.toBool(F(enemy, "beaten")))
 				Fail("enemy_not_found", "No enemy " + enemyId + " to fight");
 			Array<object> team = (Array<object>)st.getProperty("player.battle_team", false);
 			if (team == null || team.length == 0)
