@@ -75,9 +75,10 @@ public class Core : MonoBehaviour
         // clear the device cache.
         ClearCacheIfNewVersion();
 
-        // Clears the reload flag set on the updater by a restart, now that a fresh Core is
-        // starting.
+        // Clears the reload flag set on the updater by a restart, and the error that led to it,
+        // now that a fresh Core is starting.
         Locator.Updater.mReloading = false;
+        Locator.HasError = false;
 
         mLoadingPrefab = Resources.Load("Content/Prefabs/GUI/Loading/DialogLoading") as GameObject;
         

@@ -302,8 +302,10 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
 
     public void ErrorDialogOkPressedHandler()
     {
-        // Batched data is dropped before the reload that follows an accepted server error.
-        Use<IGameDataLoader>().ClearBatchStorage();
+        // Batched data is dropped before the reload that follows an accepted server error (before
+        // the world loads there is no transport, and nothing is batched).
+        if (Container.IsRegistred<IGameDataLoader>())
+            Use<IGameDataLoader>().ClearBatchStorage();
         ReloadApp(ReloadResaon.NativeDialogErrorAccepted);
     }
 

@@ -36,15 +36,22 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        /// <summary>A start of the app on this device (its stored prefs and session stay).</summary>
-        public void Start()
+        /// <summary>A start of the app on this device (its stored prefs and session stay), by default until the main screen.</summary>
+        public void Start(bool untilReady = true)
         {
             EngineLoop.Reset();
             Locator.Container = null;
             Core = new GameObject("Core").AddComponent<Core>();
             typeof(Core).GetField("mGuiManager", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(Core, new GameObject("GUIManager").AddComponent<GUIManager>());
-            Assert.True(EngineLoop.RunUntil(() => Get("mInitializer") != null && Get("mLoadingPrefab") == null, 3600), "the game did not start");
+            if (untilReady)
+                Assert.True(EngineLoop.RunUntil(() => Get("mInitializer") != null && Get("mLoadingPrefab") == null, 3600), "the game did not start");
+        }
+
+        /// <summary>Points the config's status check at a route of the server stand-in.</summary>
+        public void StatusRoute(string route)
+        {
+            StatusUrl.SetValue(Game.Config, Server.BaseUrl + route);
         }
 
         public object Get(string field)

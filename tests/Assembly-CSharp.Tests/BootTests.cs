@@ -50,5 +50,19 @@ namespace AssemblyCSharp.Tests
                 Assert.NotNull(cache.GetBytes("Shop", 3));
             }
         }
+
+        [Fact]
+        public void AFailedServerCheckShowsAnErrorWhoseOkStartsAgainOnceTheServerAnswers()
+        {
+            using (Boot game = new Boot())
+            {
+                game.StatusRoute("down");
+                game.Start(false);
+                Assert.True(EngineLoop.RunUntil(() => Locator.HasError, 600), "no error dialog");
+                game.StatusRoute("status");
+                ((AndroidListener)Locator.DialogManager.ActionListener).Answer(true);
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "no main screen");
+            }
+        }
     }
 }

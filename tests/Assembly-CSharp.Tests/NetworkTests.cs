@@ -148,6 +148,28 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void EachServerErrorInARunShowsItsDialogWhoseOkReloads()
+        {
+            using (new Boot())
+            {
+                int reloads = 0;
+                Locator.Updater.OnReloadApp += (o, e) => reloads++;
+                for (int error = 1; error <= 2; error++)
+                {
+                    // One upload the server refuses (auth_failed).
+                    string uid = Config.Instance.UserHybridId, key = Config.Instance.AuthKey;
+                    Config.Instance.SetAuthorizationInfo(uid, "expired");
+                    Locator.Transport.SaveGameDataImmidiately(true);
+                    Config.Instance.SetAuthorizationInfo(uid, key);
+                    Assert.True(EngineLoop.RunUntil(() => Locator.HasError, 600), "no error dialog");
+                    ((AndroidListener)Locator.DialogManager.ActionListener).Answer(true);
+                    Assert.Equal(error, reloads);
+                    Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "no main screen");
+                }
+            }
+        }
+
+        [Fact]
         public void MessageWithoutDialogContinuesAtOnce()
         {
             bool? answer = null;
