@@ -1,9 +1,18 @@
-// Localisation: the old boot's start, from the static Config.
+// Localisation: the old boot's start, once the start bundles are in.
 public partial class Locale
 {
-    /// <summary>The old boot's start: the language the config names, no key map.</summary>
+    /// <summary>
+    /// The old boot's start: when the resource loader has the start bundles (the key map and the
+    /// language list come with them), ProcessLocaleTaskBundleReady picks the stored language.
+    /// </summary>
     public void Init()
     {
-        Apply(null, new LanguageInfo { Shortcut = Config.Instance.GetLocale() });
+        Locator.ResLoader.OnDone += OnBundlesReady;
+    }
+
+    private void OnBundlesReady(ResourceLoader loader)
+    {
+        loader.OnDone -= OnBundlesReady;
+        new ContainerQueue(Locator.Container).AddTask(new ProcessLocaleTaskBundleReady(), true);
     }
 }

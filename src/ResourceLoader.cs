@@ -1,5 +1,6 @@
 // ResourceLoader: the persistent object that loads the game's bundles through the
-// resource manager the config names (CDN, local or remote) and reports when the start bundles are in, or failed.
+// resource manager the config names (CDN, local or remote), hands their assets to the resource
+// storage and reports when the start bundles are in, or failed.
 using System;
 using System.Collections.Generic;
 using PriteRen.Loading;
@@ -139,6 +140,9 @@ public class ResourceLoader : MonoBehaviour, IServiceBase
     private void OnBundleLoaded(PriteRen.Loading.OneRes res)
     {
         mLoading--;
+        // The assets the content list names in the bundle are handed to the resource storage.
+        foreach (PriteRen.AssetInfo asset in mManager.GetResourcesNamesFromBundle(res.Name))
+            ResourceStorage.Instance.AddResources(asset.Name, res.ResBundle.AssetBundle.Load(asset.Name, typeof(UnityEngine.Object)));
         res.NotifySubscribers();
     }
 

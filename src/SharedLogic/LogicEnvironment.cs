@@ -73,9 +73,11 @@ namespace SharedLogic
             Services.Clear();
         }
 
+        /// <summary>An analytics event of the logic, to the game's writers; its level comes as a Haxe Null&lt;Int&gt;.</summary>
         public void trackEvent(string st1, string st2, string st3, string name, int value, object level, object data)
         {
-            log(string.Format("track {0}/{1}/{2} {3}={4} level {5} {6}", st1, st2, st3, name, value, level, HaxeHelper.ToJson(data)));
+            object number = level is haxe.lang.Null<int> ? ((haxe.lang.Null<int>)level).toDynamic() : level;
+            UserEventLog.LogEvent(UserEventType.custom_evt, HaxeHelper.ToJson(data), value, st1, st2, st3, name, number);
         }
 
         public void createServerCommand(string name, string guild_id, object args)

@@ -64,5 +64,22 @@ namespace AssemblyCSharp.Tests
                 Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "no main screen");
             }
         }
+
+        [Fact]
+        public void AStoredLanguageIsTheInterfacesLanguageAtTheNextStart()
+        {
+            using (Boot game = new Boot())
+            {
+                PlayerPreferences.Locale = "de";
+                game.Start();
+                string language = Locale.Instance.CurrentLanguage.Shortcut, title = Locale.Get("server_error_title");
+                int languages = Locale.Instance.SupportedLanguages.Count;
+                PlayerPreferences.Locale = "en";
+                game.Start();
+                Assert.Equal("de", language);
+                Assert.Equal("Verbindungsfehler", title);
+                Assert.Equal(2, languages);
+            }
+        }
     }
 }

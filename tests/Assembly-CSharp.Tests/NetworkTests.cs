@@ -111,6 +111,16 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Shop(), Cached());
         }
 
+        [Fact]
+        public void AnAssetOnlyACdnBundleHoldsLoadsThroughTheResourceStorage()
+        {
+            using (new Boot())
+            {
+                Assert.Null(Resources.Load<TextAsset>("languagesRu"));
+                Assert.Contains("shortcut=\"de\"", ResourceStorage.Instance.Get<TextAsset>("languagesRu").text);
+            }
+        }
+
         /// <summary>Resolves the server's message, presses the dialog's button and gives the log and the callback's answers.</summary>
         private static List<string> Dialog(string reply, bool press)
         {

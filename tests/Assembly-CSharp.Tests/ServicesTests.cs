@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -98,6 +101,26 @@ namespace AssemblyCSharp.Tests
             Locator.Container = new Container();
             Locator.DialogManager = manager;
             Assert.Same(manager, Locator.Container.Use<INativeDialogManager>());
+        }
+
+        [Fact]
+        public void AClawStartedByHabitatTapsGoesToTheAnalyticsWritersWithThePlayersLevel()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.StatusExtra = JObject.Parse("{stats_disabled:false}");
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:3, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, "
+                    + "archipelagos:{archipelago_1:{'1':true}}, items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:3}, rotation:0, coords:{x:4, y:4}}}}}");
+                game.Start();
+                object habitat = Locator.Container.Use<IMapView>().GetView(1);
+                var log = new List<string>();
+                Application.LogCallback onLog = (message, trace, type) => log.Add(message);
+                Application.logMessageReceived += onLog;
+                for (int i = 0; i < 3; i++)
+                    typeof(HabitatMapObjectView).GetMethod("ClickHandler", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(habitat, new object[] { null });
+                Application.logMessageReceived -= onLog;
+                Assert.Contains(log, line => line.StartsWith("[Vertica] evt: custom_evt [] 1 [clow, fall, , gold, 3]"));
+            }
         }
     }
 }
