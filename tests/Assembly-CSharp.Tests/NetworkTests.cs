@@ -111,6 +111,16 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Shop(), Cached());
         }
 
+        [Fact]
+        public void AnAssetOnlyACdnBundleHoldsLoadsThroughTheResourceStorage()
+        {
+            using (new Boot())
+            {
+                Assert.Null(Resources.Load<TextAsset>("languagesRu"));
+                Assert.Contains("shortcut=\"de\"", ResourceStorage.Instance.Get<TextAsset>("languagesRu").text);
+            }
+        }
+
         /// <summary>Resolves the server's message, presses the dialog's button and gives the log and the callback's answers.</summary>
         private static List<string> Dialog(string reply, bool press)
         {
@@ -145,6 +155,28 @@ namespace AssemblyCSharp.Tests
             List<string> log = Dialog("{dialog:{message:'m', buttons:[{caption:'later'}, "
                 + "{caption:'update', break:true, actions:[{id:'gotolink', args:{link:'http://forum.example/'}}]}]}}", false);
             Assert.Equal(new[] { "Native dialog: : m [later] [update]", "Application.OpenURL: http://forum.example/", "continue False" }, log);
+        }
+
+        [Fact]
+        public void EachServerErrorInARunShowsItsDialogWhoseOkReloads()
+        {
+            using (new Boot())
+            {
+                int reloads = 0;
+                Locator.Updater.OnReloadApp += (o, e) => reloads++;
+                for (int error = 1; error <= 2; error++)
+                {
+                    // One upload the server refuses (auth_failed).
+                    string uid = Config.Instance.UserHybridId, key = Config.Instance.AuthKey;
+                    Config.Instance.SetAuthorizationInfo(uid, "expired");
+                    Locator.Transport.SaveGameDataImmidiately(true);
+                    Config.Instance.SetAuthorizationInfo(uid, key);
+                    Assert.True(EngineLoop.RunUntil(() => Locator.HasError, 600), "no error dialog");
+                    ((AndroidListener)Locator.DialogManager.ActionListener).Answer(true);
+                    Assert.Equal(error, reloads);
+                    Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "no main screen");
+                }
+            }
         }
 
         [Fact]
