@@ -1,4 +1,4 @@
-// Shop controller (IMarketController): price checks against the player's balances, the not-enough-currency and yes/no dialogs, buying a shop item (a map item goes to the map's buy tool, an in-app item to BuyWealth, a pack to the packs dialog) and upgrades.
+// Shop controller (IMarketController): price checks against the player's balances, the not-enough-currency and yes/no dialogs, buying a shop item (a map item goes to the map's buy tool, an egg to the nursery, an in-app item to BuyWealth, a pack to the packs dialog) and upgrades.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,7 @@ public class MarketController : ServiceBase, IMarketController
 	private IDataCenter _dataCenter;
 	private ToolManager _toolManager;
 	private MapView _mapView;
+	private GameCamera _gameCamera;
 	private MarketDataWrapper _data;
 
 	public static MarketController I
@@ -26,6 +27,7 @@ public class MarketController : ServiceBase, IMarketController
 		_instance._dataCenter = dataCenter;
 		_instance._toolManager = toolManager;
 		_instance._mapView = mapView;
+		_instance._gameCamera = gameCamera;
 		_instance._data = new MarketDataWrapper();
 		_instance._data.Init(dataCenter.Definitions, (PlayerModel)dataCenter.PlayerModel);
 #pragma warning disable 618
@@ -93,6 +95,8 @@ public class MarketController : ServiceBase, IMarketController
 		}
 		GameCurrency cost = _dataCenter.Definitions.GetMapItemBuyCost(productDef.TypeId).CostValue;
 		Action buy = () => PlaceOnMap((ObjectDefinition)productDef);
+		if (productDef is DragonDefinition)
+			buy = () => PlaceEgg(productDef);
 		if (needConfirmGameBalance && cost.GameBalance > 0 && cost.RealBalance == 0 && IsEnough(cost))
 		{
 			DialogYesNoMediator dialog = CreateYesNoDialog(buy, null, false);
@@ -118,6 +122,19 @@ public class MarketController : ServiceBase, IMarketController
 				OnBought(definition);
 		};
 		tool.OnToolDone += done;
+	}
+
+	// An egg goes to the nursery (the helper offers the nursery's upgrade when it is full); the shared logic takes the price.
+	private void PlaceEgg(BaseDefinition egg)
+	{
+		if (CloseDialog != null)
+			CloseDialog();
+		int nurseryId = _mapView.GetView(MapObjectTypes.Nursery).Model.ItemId;
+		new GetEggHelper(_mapView, _gameCamera).PlaceEgg(() =>
+		{
+			if (SharedLogicCommands.BuyEgg(egg.TypeId, nurseryId))
+				OnBought(egg);
+		});
 	}
 
 	private void OnBought(BaseDefinition definition)

@@ -88,6 +88,11 @@ public static partial class SharedLogicCommands
         Run("buy_next_state", new Dictionary<string, object> { { "item_id", itemId }, { "state_id", stateId }, { "type_id", typeId } });
     }
 
+    public static bool BuyEgg(string typeId, int nurseryId)
+    {
+        return Run("buy_egg", new Dictionary<string, object> { { "type_id", typeId }, { "nursery_id", nurseryId } });
+    }
+
     public static void ClearNewTokensCounter()
     {
         Run("clear_new_tokens_counter", null);

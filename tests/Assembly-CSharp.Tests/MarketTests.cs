@@ -206,5 +206,26 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
+
+        // The nursery's prefab content (its Clickable; the screen's buttons in its layout) is issue "Prefab content"'s; the test supplies it until then.
+        [Fact]
+        public void AnEggBoughtInTheShopIsPaidForAndLaidInTheNursery()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:1, game_balance:300, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{nursery_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                    + "items:{'1':{item_id:1, type_id:'nursery_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}}}}}");
+                game.Start();
+                typeof(MapObjectView).GetField("mClickable", Private).SetValue(Locator.Container.Use<IMapView>().GetView(1), new GameObject("Clickable").AddComponent<Clickable>());
+                GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(ScreenNurseryMediator)]);
+                ScreenNurseryMediator screen = prefab.GetComponent<ScreenNurseryMediator>() ?? prefab.AddComponent<ScreenNurseryMediator>();
+                Field<LabeledButton>(screen, "mInfoButton").transform.SetParent(Field<Layout>(screen, "mLayout").transform, false);
+                Field<UIButton>(OpenCategory(OpenShop(), MarketCategories.Dragons).Single(), "mBuyButton").OnClick();
+                var model = (NurseryMapObjectModel)Locator.GlobalModel.MapProxy.GetObjectModel(1);
+                Assert.Equal("dragon_fire", Locator.GlobalModel.ModelsPool.GetObjectModel(model.DragonsId.Single()).TypeId);
+                Assert.Equal(100, Locator.GlobalModel.PlayerModel.GameBalance);
+                Assert.IsType<ScreenNurseryMediator>(GUIManager.I.Screen.Current);
+            }
+        }
     }
 }

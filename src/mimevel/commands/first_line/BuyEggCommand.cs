@@ -1,4 +1,4 @@
-// BuyEggCommand: buys a dragon egg (args type_id, nursery_id, time) and puts it in the nursery, hatching in its state 0.
+// BuyEggCommand: buys a dragon egg (args type_id, nursery_id, time) and puts it in the nursery (map.dragons, the nursery's dragons list), hatching in its state 0.
 namespace mimevel.commands.first_line
 {
 	public class BuyEggCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject
@@ -34,7 +34,13 @@ namespace mimevel.commands.first_line
 			global::haxe.root.Reflect.setField(egg, "type_id", typeId);
 			global::haxe.root.Reflect.setField(egg, "location_id", global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "nursery_id", 82608086, true)));
 			global::haxe.root.Reflect.setField(egg, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(typeId, 0)) ), "state_id", ((double) (0) )}));
-			global::haxe.root.globals.context.map.items.addItem(egg, null);
+			// The client keeps eggs with the dragons (map.dragons) and a nursery's eggs in its dragons list.
+			int eggId = global::haxe.root.globals.context.map.items.addItemAt("map.dragons.", egg, null);
+			string eggsPath = global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(global::haxe.root.Reflect.field(egg, "location_id"))), ".dragons");
+			object held = global::haxe.root.globals.context.storage.getProperty(eggsPath, false);
+			global::haxe.root.Array<object> eggs = ( (held == null) ? new global::haxe.root.Array<object>() : ((global::haxe.root.Array<object>) (global::haxe.root.Array<object>.__hx_cast<object>(((global::haxe.root.Array) (global::CopyObject.copyObject<object>(held)) ))) ) );
+			eggs.push(eggId);
+			global::haxe.root.globals.context.storage.set_property(eggsPath, eggs);
 		}
 		
 		
