@@ -456,6 +456,7 @@ public class Initializer
 
 		mTickController = Locator.TickController != null ? (TickController)Locator.TickController : new TickController(mSharedController, mDataCenter.MapProxy, mDataCenter.GameObjectsProxy, mSharedController, mDataCenter.PlayerModel);
 		Locator.TickController = mTickController;
+		mTickController.Init();
 
 
 		mMapMediator = new MapMediator(mDataCenter.MapProxy, mMapView, _mapObjectViewFactory, mDataCenter.PlayerModel); //MUST be created before sharedController.Init()

@@ -8,6 +8,7 @@ using Assets.Scripts.GameData.Definitions;
 public class TickController : ServiceBase, ITickController
 {
     private readonly ISharedController mActions;
+    private readonly MapModel mMap;
     private readonly GameObjectsModel mObjects;
     private readonly Dictionary<ITimeRanged, bool> mTimeRanged = new Dictionary<ITimeRanged, bool>();
     private readonly List<ITickable> mTickables = new List<ITickable>();
@@ -17,6 +18,7 @@ public class TickController : ServiceBase, ITickController
     public TickController(ISharedController actions, MapModel map, GameObjectsModel objects, ISharedController controller, IPlayerModel player)
     {
         mActions = actions;
+        mMap = map;
         mObjects = objects;
     }
 
@@ -25,9 +27,11 @@ public class TickController : ServiceBase, ITickController
         RestoreModelListeners();
     }
 
-    /// <summary>Watches every object the map holds now and each one created later.</summary>
+    /// <summary>Watches every object (map objects, dragons, crops, islands) held now and each one created later.</summary>
     public void RestoreModelListeners()
     {
+        mMap.OnObjectCreated -= ObjectsChanged;
+        mMap.OnObjectCreated += ObjectsChanged;
         mObjects.OnObjectCreated -= ObjectsChanged;
         mObjects.OnObjectCreated += ObjectsChanged;
         ObjectsChanged(null);
@@ -35,7 +39,7 @@ public class TickController : ServiceBase, ITickController
 
     private void ObjectsChanged(GameModelEvent e)
     {
-        foreach (ITickable tickable in mObjects.Items.OfType<ITickable>())
+        foreach (ITickable tickable in mObjects.Items.OfType<ITickable>().Concat(mMap.GetObjects<MapObjectModel>()))
             RegisterTickable(tickable);
     }
 
@@ -102,6 +106,7 @@ public class TickController : ServiceBase, ITickController
         foreach (ITickable tickable in mTickables.ToList())
             UnregisterTickable(tickable);
         mTimeRanged.Clear();
+        mMap.OnObjectCreated -= ObjectsChanged;
         mObjects.OnObjectCreated -= ObjectsChanged;
     }
 

@@ -226,5 +226,23 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(15, Locator.GlobalModel.PlayerModel.GameBalance);
             }
         }
+
+        [Fact]
+        public void ASpeedUpConfirmedOnTheBuildingsScreenIsChargedAndFinishesItsConstruction()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{real_balance:5, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                    + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:0, start_time:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", duration:5400000}, rotation:0, coords:{x:4, y:4}}}}}");
+                game.Start();
+                ((IMapObjectView)MapView.GetView(1)).ShowScreen();
+                EngineLoop.RunFrame();
+                object screen = GUIManager.I.Screen.Current;
+                ((LabeledButton)screen.GetType().GetField("mSpeedUpButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.True(EngineLoop.RunUntil(() => Locator.GlobalModel.MapProxy.GetObjectModel(1).StateId != 0, 120));
+                Assert.Equal(3, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+        }
     }
 }

@@ -63,13 +63,14 @@ namespace mimevel.modules
 		
 		
 		/// <summary>
-		/// Where the item's record is kept: map.crops.&lt;id&gt; for a crop (the client reads crops
-		/// there), map.items.&lt;id&gt; otherwise.
+		/// Where the item's record is kept: map.crops.&lt;id&gt; for a crop, map.dragons.&lt;id&gt; for a
+		/// dragon or an egg (the client reads them there), map.items.&lt;id&gt; otherwise.
 		/// </summary>
 		public virtual string itemPath(int itemId)
 		{
 			string crop = global::haxe.lang.Runtime.concat("map.crops.", global::haxe.lang.Runtime.toString(itemId));
-			return ( global::haxe.root.globals.context.storage.has_property(crop) ? crop : global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)) );
+			string dragon = global::mimevel.modules.Dragons.path(itemId);
+			return ( global::haxe.root.globals.context.storage.has_property(crop) ? crop : global::haxe.root.globals.context.storage.has_property(dragon) ? dragon : global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)) );
 		}
 		
 		

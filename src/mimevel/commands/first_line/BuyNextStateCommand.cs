@@ -30,7 +30,7 @@ namespace mimevel.commands.first_line
 			global::mimevel.modules.Map map = global::haxe.root.globals.context.map;
 			map.checkItemExists(itemId);
 			string typeId = map.getItemType(itemId);
-			string statePath = global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state");
+			string statePath = global::haxe.lang.Runtime.concat(map.itemPath(itemId), ".state");
 			object state = global::haxe.root.globals.context.storage.getProperty(statePath, true);
 			if (( ( state == null ) || map.isStateFinished(itemId, time) ))
 			{

@@ -20,7 +20,7 @@ namespace mimevel.commands.first_line
 		
 		
 		/// <summary>
-		/// The egg leaves map.items and the dragon, with the same id, goes to map.dragons as
+		/// The egg leaves its place (map.items or map.dragons) and the dragon, with the same id, goes to map.dragons as
 		/// {item_id, type_id, name, location_id, feed_counter: 0}; it stays in the type index.
 		/// </summary>
 		public virtual void execute(object args)
@@ -30,7 +30,7 @@ namespace mimevel.commands.first_line
 			double time = global::haxe.lang.Runtime.getField_f(args, "time", 1291635725, true);
 			global::mimevel.modules.Map map = global::haxe.root.globals.context.map;
 			global::mimevel.core.DataStorage storage = global::haxe.root.globals.context.storage;
-			string eggPath = global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(eggId));
+			string eggPath = map.itemPath(eggId);
 			object egg = storage.getProperty(eggPath, false);
 			if (( ( egg == null ) || ! (global::mimevel.modules.Dragons.isDragonType(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(egg, "type_id", 2027188096, true)))) ))
 			{
