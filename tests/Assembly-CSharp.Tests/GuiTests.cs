@@ -28,5 +28,17 @@ namespace AssemblyCSharp.Tests
                 Assert.Null(GUIManager.I.Dialog.Find<DialogYesNoMediator>());
             }
         }
+
+        // The book lists every fighting dragon of the definitions (a model made from each, holding no perks).
+        [Fact]
+        public void TheDragonBookOpensOnTheDragonsOfTheDefinitions()
+        {
+            using (new Boot())
+            {
+                DialogDragonTokenMediator book = GUIManager.I.ShowDialog<DialogDragonTokenMediator>();
+                book.Init();
+                Assert.Equal(new[] { "dragon_fire" }, book.ViewModel.DragonsIDFiltered);
+            }
+        }
     }
 }

@@ -47,7 +47,7 @@ public class DragonObjectModel : AObjectModel, IMovableObject, INotifyingEntity
     public int ActivityLocationId { get; private set; }
     public int? ArmorId { get; private set; }
     public int VictoryCount { get; private set; }
-    public Dictionary<string, int> PerkCounts { get; private set; }
+    public Dictionary<string, int> PerkCounts { get; private set; } = new Dictionary<string, int>();
     /// <summary>Every parameter has an entry: one the server has not stored yet is level 0 with no points.</summary>
     public Dictionary<LibraryUpgradeParameter, LibraryUpgrade> LibraryUpgrades { get; set; }
 
