@@ -1,4 +1,4 @@
-// Countdown widget: the time left (seconds), counted down each frame and shown as h:mm:ss.
+// Countdown widget: the time left (set in milliseconds, as server times are), counted down each frame and shown as h:mm:ss.
 using System;
 using UnityEngine;
 
@@ -9,9 +9,9 @@ public class TimerMediator : MonoBehaviour
 
 	private double _endTime;
 
-	public void SetTime(double seconds)
+	public void SetTime(double milliseconds)
 	{
-		_endTime = Time.time + seconds;
+		_endTime = Time.time + milliseconds / 1000;
 		Show();
 	}
 

@@ -136,18 +136,24 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // The claw lasts an hour (events.claw.claw_duration, ms).
         [Fact]
-        public void TappingABuiltHabitatEnoughTimesStartsTheClaw()
+        public void TappingABuiltHabitatEnoughTimesStartsTheClawWhoseButtonOpensTheShopWithItsHourLeft()
         {
             using (Boot game = new Boot())
             {
-                game.Server.Players.Single().State = JObject.Parse("{player:{month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                game.Server.Players.Single().State = JObject.Parse("{player:{level:1, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
                     + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:3}, rotation:0, coords:{x:4, y:4}}}}}");
                 game.Start();
                 object habitat = Locator.Container.Use<IMapView>().GetView(1);
                 for (int i = 0; i < 3; i++)
                     typeof(HabitatMapObjectView).GetMethod("ClickHandler", Private).Invoke(habitat, new object[] { null });
                 Assert.False(Locator.GlobalModel.Events.Claw.ClawUsed);
+                GUIManager.I.Screen.ShowMainScreen();
+                EngineLoop.RunFrame();
+                Assert.True(OfferButton("ClawButtonSource").gameObject.activeSelf);
+                DialogMarketMediator shop = OpenShop(OfferButton("ClawButtonSource"));
+                Assert.InRange(Field<TimerMediator>(shop, "mTimerMediator").TimeLeft, 3590, 3600);
             }
         }
 

@@ -1,4 +1,4 @@
-// Event manager commands: each runs the shared logic's event command through ISharedController.OnAction.
+// Event manager commands: each runs the shared logic's event command through ISharedController.OnAction; a start or an end refreshes the active events.
 using System.Collections.Generic;
 using DorraLin.DragonLands.EventManager.Models;
 using LibraryUpgrades.SharedLogic;
@@ -11,11 +11,13 @@ namespace DorraLin.DragonLands.StarterPack.SharedLogic
         public void StartEvent(EventArguments args)
         {
             Run("event_manager_start_event", args);
+            Use<IActiveEventsHolder>().UpdateCurrentEvents();
         }
 
         public void EndEvent(EventArguments args)
         {
             Run("event_manager_end_event", args);
+            Use<IActiveEventsHolder>().UpdateCurrentEvents();
         }
 
         public void DeleteExpiredQiests()
