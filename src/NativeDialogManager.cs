@@ -2,7 +2,7 @@ using Assets.Scripts.Common.Managers;
 
 /// <summary>
 /// The platform dialog service: finds the platform listener in the scene, or creates one on an
-/// object of its own that survives reloads.
+/// object of its own that survives reloads, with the back key's listener.
 /// </summary>
 public class NativeDialogManager : ServiceBaseMonoBehaviour, INativeDialogManager
 {
@@ -19,6 +19,7 @@ public class NativeDialogManager : ServiceBaseMonoBehaviour, INativeDialogManage
                 {
                     UnityEngine.GameObject listener = new UnityEngine.GameObject("AndroidListener");
                     listener.AddComponent<PersistentObject>();
+                    listener.AddComponent<BackButtonListener>();
                     mActionListener = listener.AddComponent<AndroidListener>();
                 }
             }

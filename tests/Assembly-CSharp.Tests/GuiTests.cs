@@ -40,5 +40,17 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(new[] { "dragon_fire" }, book.ViewModel.DragonsIDFiltered);
             }
         }
+
+        [Fact]
+        public void BackOnTheBareMainScreenAsksWhetherToLeaveTheGame()
+        {
+            using (new Boot())
+            {
+                GUIManager.I.Dialog.CloseAll();
+                Assert.True(((BackButtonListener)UnityEngine.Object.FindObjectOfType(typeof(BackButtonListener))).OnInputCatched());
+                Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                Assert.Equal(Locale.Get("exit_game_text"), Widget<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text);
+            }
+        }
     }
 }
