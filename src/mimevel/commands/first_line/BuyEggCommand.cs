@@ -32,11 +32,12 @@ namespace mimevel.commands.first_line
 			global::haxe.root.globals.context.market.buy(typeId, cost, global::mimevel.modules._Reason.Reason_Impl_.CreateBuy(typeId), new global::haxe.lang.Null<bool>(true, true));
 			object egg = new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{});
 			global::haxe.root.Reflect.setField(egg, "type_id", typeId);
-			global::haxe.root.Reflect.setField(egg, "location_id", global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "nursery_id", 82608086, true)));
+			int nurseryId = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(args, "nursery_id", 82608086, true));
+			global::haxe.root.Reflect.setField(egg, "location_id", nurseryId);
 			global::haxe.root.Reflect.setField(egg, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(typeId, 0)) ), "state_id", ((double) (0) )}));
 			// The client keeps eggs with the dragons (map.dragons) and a nursery's eggs in its dragons list.
 			int eggId = global::haxe.root.globals.context.map.items.addItemAt("map.dragons.", egg, null);
-			string eggsPath = global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(global::haxe.root.Reflect.field(egg, "location_id"))), ".dragons");
+			string eggsPath = global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(nurseryId)), ".dragons");
 			object held = global::haxe.root.globals.context.storage.getProperty(eggsPath, false);
 			global::haxe.root.Array<object> eggs = ( (held == null) ? new global::haxe.root.Array<object>() : ((global::haxe.root.Array<object>) (global::haxe.root.Array<object>.__hx_cast<object>(((global::haxe.root.Array) (global::CopyObject.copyObject<object>(held)) ))) ) );
 			eggs.push(eggId);
