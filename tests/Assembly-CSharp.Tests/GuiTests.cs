@@ -28,5 +28,29 @@ namespace AssemblyCSharp.Tests
                 Assert.Null(GUIManager.I.Dialog.Find<DialogYesNoMediator>());
             }
         }
+
+        // The book lists every fighting dragon of the definitions (a model made from each, holding no perks).
+        [Fact]
+        public void TheDragonBookOpensOnTheDragonsOfTheDefinitions()
+        {
+            using (new Boot())
+            {
+                DialogDragonTokenMediator book = GUIManager.I.ShowDialog<DialogDragonTokenMediator>();
+                book.Init();
+                Assert.Equal(new[] { "dragon_fire" }, book.ViewModel.DragonsIDFiltered);
+            }
+        }
+
+        [Fact]
+        public void BackOnTheBareMainScreenAsksWhetherToLeaveTheGame()
+        {
+            using (new Boot())
+            {
+                GUIManager.I.Dialog.CloseAll();
+                Assert.True(((BackButtonListener)UnityEngine.Object.FindObjectOfType(typeof(BackButtonListener))).OnInputCatched());
+                Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                Assert.Equal(Locale.Get("exit_game_text"), Widget<UILabel>(GUIManager.I.Dialog.Find<DialogYesNoMediator>(), "mTextLabel").text);
+            }
+        }
     }
 }
