@@ -1,7 +1,8 @@
 // The start: does the engine's part for the game. It starts the server stand-in where the client
-// config's connection points, builds what the scene holds (the Core object with its serialized
-// references) and runs frames until the loading screen closes.
+// config's connection points, builds what the scene holds (the main camera, the Core object with its
+// serialized references) and runs frames until the loading screen closes.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
@@ -34,17 +35,36 @@ public static class Program
             return 1;
         }
 
-        GameObject coreObject = new GameObject("Core");
-        Component core = coreObject.AddComponent(coreType);
-        SetSerialized(core, "mGuiManager", "GUIManager", "GUIManager");
-        SetSerialized(core, "mMemoryChart", "SimpleLineChart", "MemoryChart");
-        SetSerialized(core, "mFpsMeter", "HUDFPS", "FPS");
+        Component core = BuildScene(coreType);
 
         bool ready = EngineLoop.RunUntil(() => IsReady(core), MaxFrames);
         Console.WriteLine(ready ? "Game ready: the main screen is up after " + Time.frameCount + " frames."
                                 : "Game not ready after " + MaxFrames + " frames.");
         server.Stop();
         return ready ? 0 : 2;
+    }
+
+    /// <summary>What the scene holds: the main camera with its mover's settings, and the Core object with its serialized references.</summary>
+    public static Component BuildScene(Type coreType)
+    {
+        // Above the map, looking down at its first island's middle (32, 0, 32) from 56.6 away, tilted 45 degrees.
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(32, 40, -8);
+        camera.transform.rotation = Quaternion.Euler(45, 0, 0);
+        Component mover = camera.AddComponent(coreType.Assembly.GetType("CameraMover"));
+        Dictionary<string, float> settings = new Dictionary<string, float> {
+            { "mMinDistance", 20 }, { "mMaxDistance", 90 }, { "mMoveSpeed", 5 }, { "mSelectMoveSpeed", 3 }, { "mZoomSpeed", 5 },
+            { "mZoomConst", 60 }, { "mRotationSpeed", 5 }, { "mTiltSpeed", 1 }, { "mMinTiltAngle", 30 }, { "mMaxTiltAngle", 70 } };
+        foreach (KeyValuePair<string, float> setting in settings)
+            mover.GetType().GetField(setting.Key).SetValue(mover, setting.Value);
+
+        GameObject coreObject = new GameObject("Core");
+        Component core = coreObject.AddComponent(coreType);
+        SetSerialized(core, "mGuiManager", "GUIManager", "GUIManager");
+        SetSerialized(core, "mMemoryChart", "SimpleLineChart", "MemoryChart");
+        SetSerialized(core, "mFpsMeter", "HUDFPS", "FPS");
+        return core;
     }
 
     // The scene wires each reference to an object of its own, as the serialized scene would.

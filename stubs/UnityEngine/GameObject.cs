@@ -14,6 +14,8 @@ namespace UnityEngine
         internal bool mIsAsset;
         // Made from a prefab the project does not ship: added components get blank widgets (see Placeholders).
         internal int mPlaceholderDepth = -1;
+        // The shipped content of the prefab it was made from, for this object (see PrefabContent).
+        internal System.Text.Json.JsonElement mContent;
         private string mTag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -135,13 +137,11 @@ namespace UnityEngine
             foreach (Transform child in mTransform.mChildren.ToArray()) child.gameObject.CollectInChildren(found, includeInactive);
         }
 
+        // A search up the tree: only the scripts the objects hold (a placeholder is not given one here).
         public T GetComponentInParent<T>()
         {
             for (Transform t = mTransform; t != null; t = t.mParent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
+                foreach (Component c in t.gameObject.mComponents) if (c is T) return (T)(object)c;
             return default(T);
         }
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -13,14 +14,16 @@ namespace UnityEngine
         private const int MaxDepth = 4;
 
         // Each stored field of a game script that is still empty gets what a prefab would hold:
-        // a blank child object (with the component), an empty string, array or list.
+        // a blank child object (with the component), an empty string, array or list; a field the prefab's
+        // shipped content names gets what it names (PrefabContent).
         internal static void Fill(Component c, int depth)
         {
+            JsonElement content = PrefabContent.Values(c);
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.Stored(f)) continue;
+                    if (!Cloner.Stored(f) || PrefabContent.Names(content, f.Name)) continue;
                     object value = f.GetValue(c);
                     Component enclosing;
                     Type ft = f.FieldType;
@@ -33,10 +36,11 @@ namespace UnityEngine
                     else if (depth < MaxDepth && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
                     {
                         GameObject child = Child(c.gameObject, f.Name, depth);
-                        f.SetValue(c, child.AddComponent(ft));
+                        f.SetValue(c, child.mComponents.Find(ft.IsInstanceOfType) ?? child.AddComponent(ft));
                     }
                 }
             }
+            PrefabContent.Apply(c, content);
         }
 
         // A reference to the kind of script an enclosing object holds (a page's dialog) is that script.
@@ -83,9 +87,11 @@ namespace UnityEngine
             return go.mPlaceholderDepth >= 0 && go.mPlaceholderDepth < MaxDepth ? Child(go, name, go.mPlaceholderDepth).transform : null;
         }
 
-        // A widget of a prefab is a UI object: it has a RectTransform.
-        private static GameObject Child(GameObject parent, string name, int depth)
+        // A widget of a prefab is a UI object: it has a RectTransform. A child the prefab's content names is the one wired.
+        internal static GameObject Child(GameObject parent, string name, int depth)
         {
+            foreach (Transform t in parent.transform.mChildren)
+                if (t.name == name && t.gameObject.mContent.ValueKind == JsonValueKind.Object) return t.gameObject;
             GameObject child = new GameObject(name, parent.mIsAsset);
             child.mPlaceholderDepth = depth + 1;
             child.AddComponent<RectTransform>();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources, assets read from the repository's Resources/ folder (text and data files as TextAssets);
-// a prefab the project does not ship loads as a blank placeholder GameObject.
+// a prefab loads as a placeholder GameObject, blank unless the project ships its content (<path>.prefab.json, see PrefabContent).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,8 @@ namespace UnityEngine
         {
             string file = Find(path);
             string name = Path.GetFileName(path);
+            string content = Path.Combine(Root, path + ".prefab.json");
+            if (type.IsAssignableFrom(typeof(GameObject)) && File.Exists(content)) return PrefabContent.Load(name, content);
             if (file != null && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(name, File.ReadAllBytes(file));
             if (type == typeof(TextAsset)) return null;
             if (type.IsAssignableFrom(typeof(GameObject)))

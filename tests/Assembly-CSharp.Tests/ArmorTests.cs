@@ -32,7 +32,7 @@ namespace AssemblyCSharp.Tests
         /// <summary>The armour's picture (in a dragon's info) set up and clicked: the info dialog for the armour as it is now.</summary>
         private static DialogArmorInfoMediator Click(ArmorModel armor)
         {
-            DLFDragonInfo dragonInfo = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("DLFDragonInfo"))).AddComponent<DLFDragonInfo>();
+            DLFDragonInfo dragonInfo = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("DLFDragonInfo"))).GetComponent<DLFDragonInfo>();
             DragonArmorPicture picture = dragonInfo.dragonArmor;
             // The info panel's view gives its widgets their models.
             IViewModelFactory factory = Locator.Container.Use<IViewModelFactory>();

@@ -80,7 +80,8 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // The player's first hit (60) kills the enemy's first dragon (50 HP): the number over it is the HP it lost.
+        // The player's first hit (60), the HUD's first skill button, kills the enemy's first dragon (50 HP): the number over
+        // it is the HP it lost.
         [Fact]
         public void AKillingHitShowsTheHPTheDragonHadLeft()
         {
@@ -88,7 +89,9 @@ namespace AssemblyCSharp.Tests
             {
                 DLFBattleManagerViewController view = ArenaBattle(game);
                 DLFDragonController enemy = view.BattlePlayer.mDragons["e0"];
-                view.ApplySkill(1);
+                DLFSkillItemMediator skill = Field<System.Collections.Generic.List<DLFSkillItemMediator>>(GUIManager.I.Screen.Current, "mSkillItems")[0];
+                Assert.Equal(1, skill.SkillID);
+                EventDelegate.Execute(skill.GetComponent<UIButton>().onClick);
                 Assert.True(EngineLoop.RunUntil(() => HitTexts(enemy).Length == 2, 600), "the hit was not played");
                 Assert.Equal(new[] { "dlf_heavy_skill_attack", "-50" }, HitTexts(enemy));
             }
@@ -150,7 +153,6 @@ namespace AssemblyCSharp.Tests
             using (Boot game = new Boot())
             {
                 DLFBattleManagerViewController view = ArenaBattle(game);
-                ShopCells();
                 view.ApplySuperSkill(7);
                 GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
                 DialogMarketMediator market = GUIManager.I.Dialog.Find<DialogMarketMediator>();

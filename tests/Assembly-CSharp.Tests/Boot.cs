@@ -1,12 +1,11 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The game started as the Player starts it: the server stand-in, Core on its object, frames until the main screen.</summary>
+    /// <summary>The game started as the Player starts it: the server stand-in, the scene's objects (Program.BuildScene), frames until the main screen.</summary>
     internal sealed class Boot : IDisposable
     {
         private static readonly FieldInfo StatusUrl = typeof(Config).GetField("mCurrentStatusURL", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -41,9 +40,7 @@ namespace AssemblyCSharp.Tests
         {
             EngineLoop.Reset();
             Locator.Container = null;
-            Core = new GameObject("Core").AddComponent<Core>();
-            typeof(Core).GetField("mGuiManager", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(Core, new GameObject("GUIManager").AddComponent<GUIManager>());
+            Core = (Core)Program.BuildScene(typeof(Core));
             Assert.True(EngineLoop.RunUntil(() => Get("mInitializer") != null && Get("mLoadingPrefab") == null, 3600), "the game did not start");
         }
 
@@ -58,17 +55,21 @@ namespace AssemblyCSharp.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
-        /// <summary>The shop prefab's cell for each of its six categories (a placeholder cannot know how many it holds).</summary>
-        public static void ShopCells()
+        /// <summary>A finger's press, drag or release at a world point's place on the screen, as the engine hands it to the scene's input (NGUI's fall-through).</summary>
+        public static void Touch(string message, int finger, Vector3 world, object arg)
         {
-            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogMarketMediator)]);
-            DialogMarketMediator shop = prefab.GetComponent<DialogMarketMediator>() ?? prefab.AddComponent<DialogMarketMediator>();
-            typeof(DialogMarketMediator).GetField("mCategoryCells", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shop, Enumerable.Range(0, 6).Select(i =>
-            {
-                GameObject cell = new GameObject("Cell" + i);
-                cell.transform.SetParent(prefab.transform.Find("CategoryGrid"), false);
-                return cell;
-            }).ToArray());
+            UICamera.currentTouchID = finger;
+            UICamera.lastTouchPosition = Camera.main.WorldToScreenPoint(world);
+            UICamera.fallThrough.SendMessage(message, arg, SendMessageOptions.RequireReceiver);
+        }
+
+        /// <summary>A tap on a world point: pressed for a frame, then released.</summary>
+        public static void Tap(Vector3 world)
+        {
+            Touch("OnPress", 0, world, true);
+            EngineLoop.RunFrame();
+            Touch("OnPress", 0, world, false);
+            EngineLoop.RunFrame();
         }
 
         public void Dispose()

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Gui.Dialog.Library;
 using GameData.Definitions.LibraryUpgradesDefinition;
 using Newtonsoft.Json.Linq;
@@ -28,25 +27,12 @@ namespace AssemblyCSharp.Tests
             return game;
         }
 
-        // The prefabs hold what a placeholder cannot know: the progress bar's sprite per tab, a book's per rarity,
-        // and the dialog's Simple and Splendid boost panels. The dialog opens for dragon 5.
+        // The dialog opens for dragon 5.
         private static DialogLibraryView Open()
         {
-            Sprites<LibraryBookMediator>("_bookSprites", 3);
-            GameObject prefab = Sprites<DialogLibraryView>("_progressSprites", 2);
-            for (int i = prefab.GetComponentsInChildren<LibraryEventPanel>(true).Length; i < 2; i++)
-                prefab.transform.Find("EventPanel" + i).gameObject.AddComponent<LibraryEventPanel>();
             DialogLibraryViewModel vm = Locator.Container.Use<IViewModelFactory>().CreateViewModel<DialogLibraryViewModel>();
             vm.DragonModel = Dragon(5);
             return GUIManager.I.CreateView<DialogLibraryView>(viewModel: vm);
-        }
-
-        private static GameObject Sprites<T>(string field, int count)
-        {
-            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(T)]);
-            typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(prefab.GetComponent(typeof(T)) ?? prefab.AddComponent(typeof(T)), Enumerable.Range(0, count).Select(i => new Sprite()).ToList());
-            return prefab;
         }
 
         private static LibraryBookMediator Book(DialogLibraryView library) => library.GetComponentsInChildren<LibraryBookMediator>(true).Single();

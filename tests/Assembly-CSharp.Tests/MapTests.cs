@@ -143,6 +143,39 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // A finger dragged 4 east over the island takes the camera's look point 4 west (the ground follows the finger);
+        // two fingers spread apart zoom it in no nearer than the scene's least distance, 20.
+        [Fact]
+        public void ADragPansTheCameraAndAPinchZoomsItNoNearerThanItsLimit()
+        {
+            using (new Boot())
+            {
+                GUIManager.I.Dialog.CloseAll();
+                CameraMover mover = ((GameCamera)Locator.Container.Use<IGameCamera>()).Mover;
+                // The camera comes to rest over the start's look point.
+                EngineLoop.RunFrames(30);
+                Vector3 look = mover.LookPosition;
+                Boot.Touch("OnPress", 0, new Vector3(30, 0, 30), true);
+                EngineLoop.RunFrame();
+                Boot.Touch("OnDrag", 0, new Vector3(34, 0, 30), Vector2.zero);
+                EngineLoop.RunFrames(2);
+                Boot.Touch("OnPress", 0, new Vector3(34, 0, 30), false);
+                EngineLoop.RunFrame();
+                Assert.True((mover.LookPosition - look - new Vector3(-4, 0, 0)).magnitude < 0.1f, mover.LookPosition.ToString());
+
+                Boot.Touch("OnPress", 1, new Vector3(30, 0, 30), true);
+                Boot.Touch("OnPress", 2, new Vector3(34, 0, 30), true);
+                for (int i = 1; i <= 10; i++)
+                {
+                    EngineLoop.RunFrame();
+                    Boot.Touch("OnDrag", 1, new Vector3(30 - 3 * i, 0, 30), Vector2.zero);
+                    Boot.Touch("OnDrag", 2, new Vector3(34 + 3 * i, 0, 30), Vector2.zero);
+                }
+                EngineLoop.RunFrame();
+                Assert.Equal(20f, mover.mNextDistance);
+            }
+        }
+
         /// <summary>A saved world with a tree (item 1) on the map, the player holding the gold given (the day's reward is food).</summary>
         private static Boot GameWithATree(int gold)
         {

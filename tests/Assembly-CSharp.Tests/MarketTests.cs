@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Common.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -11,13 +10,9 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class MarketTests
     {
-        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        // The shop's prefab holds a cell for each category (the placeholder cannot know how many); the player
-        // closes the start's dialogs and taps the main screen's shop button (or an offer button).
+        // The player closes the start's dialogs and taps the main screen's shop button (or an offer button).
         private static DialogMarketMediator OpenShop(UIButton button = null)
         {
-            ShopCells();
             GUIManager.I.Dialog.CloseAll();
             (button ?? Field<UIButton>(GUIManager.I.Screen.Current, "mMarketButton")).OnClick();
             EngineLoop.RunFrame();
@@ -136,17 +131,21 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // Each tap on the habitat opens its screen; the third starts the claw.
         [Fact]
-        public void TappingABuiltHabitatEnoughTimesStartsTheClaw()
+        public void TappingABuiltHabitatOpensItsScreenAndEnoughTapsStartTheClaw()
         {
             using (Boot game = new Boot())
             {
                 game.Server.Players.Single().State = JObject.Parse("{player:{month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
                     + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:3}, rotation:0, coords:{x:4, y:4}}}}}");
                 game.Start();
-                object habitat = Locator.Container.Use<IMapView>().GetView(1);
+                GUIManager.I.Dialog.CloseAll();
                 for (int i = 0; i < 3; i++)
-                    typeof(HabitatMapObjectView).GetMethod("ClickHandler", Private).Invoke(habitat, new object[] { null });
+                {
+                    Tap(new Vector3(5.5f, 2, 5.5f));
+                    Assert.IsType<ScreenHabitatMediator>(GUIManager.I.Screen.Current);
+                }
                 Assert.False(Locator.GlobalModel.Events.Claw.ClawUsed);
             }
         }

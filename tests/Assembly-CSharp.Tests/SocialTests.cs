@@ -106,13 +106,9 @@ namespace AssemblyCSharp.Tests
         {
             using (GameWith("habitat_fire_1", 1))
             {
-                GameObject drop = new GameObject("drop");
-                drop.AddComponent<TextMesh>();
-                new GameObject("Icon").AddComponent<MeshRenderer>().transform.parent = drop.transform;
-                ResourceStorage.Instance.AddResources("drop", drop);
-                DropManager.Instance.ShowEffect(1, "drop", 1500, "game_balance");
+                DropManager.Instance.ShowEffect(1, "DropEffect", 1500, "game_balance");
                 EngineLoop.RunUntil(() => false, 30);
-                TextMesh text = GameObject.Find("drop(Clone)").GetComponent<TextMesh>();
+                TextMesh text = GameObject.Find("DropEffect(Clone)").GetComponent<TextMesh>();
                 Assert.Equal("+ 1,500", text.text);
             }
         }

@@ -115,23 +115,13 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Nothing in this version shows a reward step's rewards: the test calls SetRewards as its caller would,
-        // with the layouts the prefab holds (one pivot set per DLFRewardsCountType).
+        // Nothing in this version shows a reward step's rewards: the test calls SetRewards as its caller would.
         [Fact]
         public void TheRewardsPanelSaysAllReceivedForNoneAndLaysTwoRewardsOnTheTwoRewardPivots()
         {
             using (GameWith(""))
             {
-                GameObject panelObject = (GameObject)Object.Instantiate(Resources.Load("DLFTournamentRewards"));
-                DLFTournamentRewardsGUIMediator panel = panelObject.AddComponent<DLFTournamentRewardsGUIMediator>();
-                for (int layout = 0; layout < 7; layout++)
-                {
-                    DLFPivotsContaner pivots = new GameObject("Layout" + layout).AddComponent<DLFPivotsContaner>();
-                    pivots.mPivots = Enumerable.Range(0, 4).Select(p => new GameObject("Pivot" + p)).ToList();
-                    for (int p = 0; p < 4; p++)
-                        pivots.mPivots[p].transform.localPosition = new Vector3(layout, p, 0);
-                    Field<System.Collections.Generic.List<DLFPivotsContaner>>(panel, "mPivotsContaners").Add(pivots);
-                }
+                DLFTournamentRewardsGUIMediator panel = ((GameObject)Object.Instantiate(Resources.Load("DLFTournamentRewards"))).GetComponent<DLFTournamentRewardsGUIMediator>();
                 panel.SetRewards(null);
                 Assert.True(Field<UILabel>(panel, "mLabelAllRewardsReseived").gameObject.activeSelf);
 
@@ -140,7 +130,7 @@ namespace AssemblyCSharp.Tests
                 Assert.False(Field<UILabel>(panel, "mLabelAllRewardsReseived").gameObject.activeSelf);
                 Assets.Scripts.Rewards.DLFRewardItem[] items = panel.GetComponentsInChildren<Assets.Scripts.Rewards.DLFRewardItem>();
                 Assert.Equal(new[] { "100", "5" }, items.Select(item => Field<UILabel>(item, "mCountLabel").text));
-                Assert.Equal(new[] { new Vector3(3, 0, 0), new Vector3(3, 1, 0) }, items.Select(item => item.transform.localPosition));
+                Assert.Equal(new[] { new Vector3(-80, 0, 0), new Vector3(80, 0, 0) }, items.Select(item => item.transform.localPosition));
             }
         }
             private const string TrainingCenter = "map:{last_item_id:6, item_type_index:{dlf_training_center_1:{'1':true}, dragon_fire:{'5':true}}, archipelagos:{archipelago_1:{'1':true}}, "
@@ -192,8 +182,7 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Nothing in this version builds a dragon's info panel: the test sets up its widgets as the panel would, with the
-        // sprites per rank the prefab holds.
+        // Nothing in this version builds a dragon's info panel: the test sets up its widgets as the panel would.
         [Fact]
         public void ADragonsInfoShowsItsSkillDamageItsRankFromItsVictoriesAndAnOrangeBarAt40Percent()
         {
@@ -207,11 +196,9 @@ namespace AssemblyCSharp.Tests
                 skill.Init(1, dragon);
                 Assert.Equal("30", Field<UILabel>(skill, "mSkillDamage").text);
                 Assert.Throws<System.Exception>(() => skill.Init(99, dragon));
-                DragonRankLabel rank = panel.AddComponent<DragonRankLabel>();
-                Field<System.Collections.Generic.List<DragonRankLabel.DragonRankListElement>>(rank, "mElements").AddRange(new[] {
-                    new DragonRankLabel.DragonRankListElement { Rank = 1, SpriteName = "rank_1" }, new DragonRankLabel.DragonRankListElement { Rank = 2, SpriteName = "rank_2" } });
+                DragonRankLabel rank = panel.GetComponent<DLFDragonInfo>().draconRank;
                 rank.Setup(dragon);
-                Assert.Equal("rank_2", panel.GetComponent<UISprite>().spriteName);
+                Assert.Equal("rank_2", rank.GetComponent<UISprite>().spriteName);
 
                 DLFCompositeColorSlider hp = panel.AddComponent<DLFCompositeColorSlider>();
                 hp.SetValue(0.4f);
@@ -219,9 +206,8 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Nothing in this version opens the team dialog: the test shows it over the league map as its caller would, with
-        // the three slots and preview pivots its prefab holds. Team A, B, C; B and A taken off, D picked: D takes the
-        // first free slot, C keeps its own.
+        // Nothing in this version opens the team dialog: the test shows it over the league map as its caller would.
+        // Team A, B, C; B and A taken off, D picked: D takes the first free slot, C keeps its own.
         [Fact]
         public void ATeamDragonKeepsItsSlotAndANewOneTakesTheFirstFreeSlot()
         {
@@ -231,11 +217,9 @@ namespace AssemblyCSharp.Tests
                     "'" + id + "':{item_id:" + id + ", type_id:'dragon_fire', name:'D" + id + "', location_id:0, feed_counter:8, state:{state_id:3}}")) + "}}}");
                 game.Start();
                 Locator.Container.Use<IScreenMapServices>().ShowLeague();
-                Locator.Container.Use<IScreenMapServices>().DragonPreviewCamera.TeamPivots = Enumerable.Range(0, 3).Select(i => new GameObject("Pivot" + i).transform).ToArray();
                 DLFDialogSelectDragonsTeamMediator dialog = GUIManager.I.ShowDialog<DLFDialogSelectDragonsTeamMediator>();
                 System.Collections.Generic.List<DLFDragonsTeamDragonSelectSlot> slots = Field<System.Collections.Generic.List<DLFDragonsTeamDragonSelectSlot>>(dialog, "mSelectedDragonsSlot");
-                for (int i = 0; i < 3; i++)
-                    slots.Add(((GameObject)Object.Instantiate(Resources.Load("DLFDragonsTeamDragonSelectSlot"))).AddComponent<DLFDragonsTeamDragonSelectSlot>());
+                Assert.Equal(3, slots.Count);
                 dialog.Initialize();
                 foreach (int id in new[] { 6, 5, 8 })
                     EventDelegate.Execute(Field<UIButton>(dialog.GetComponentsInChildren<DragonSelectionListElementMediator>(true).Single(r => r.Data != null && r.Data.Id == id), "mButton").onClick);
