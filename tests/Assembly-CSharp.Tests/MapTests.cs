@@ -115,19 +115,11 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        /// <summary>The building prefab's collider and Clickable (the placeholder has none; issue "Prefab content").</summary>
-        private static void Tappable(string prefabId)
-        {
-            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(prefabId);
-            prefab.AddComponent<BoxCollider>().size = new Vector3(2, 1, 2);
-            prefab.AddComponent<Clickable>();
-        }
-
-        /// <summary>A finger pressed on the view, moved until the view's corner is on the cell and lifted (NGUI hands a touch on no widget to the input manager).</summary>
+        /// <summary>A finger pressed on the middle of the 2x2 view, moved until the view's corner is on the cell and lifted (NGUI hands a touch on no widget to the input manager).</summary>
         private static void Drag(IMapObjectView view, Vector3 to)
         {
             Camera camera = Locator.Container.Use<IGameCamera>().Camera;
-            Vector3 at = view.CurrentInstance.transform.position;
+            Vector3 at = view.CurrentInstance.transform.position + new Vector3(1, 0, 1);
             Touch(camera.WorldToScreenPoint(at), "OnPress", true);
             Touch(camera.WorldToScreenPoint(to + at - view.TargetModelPosition), "OnDrag", Vector2.zero);
             Touch(UICamera.lastTouchPosition, "OnPress", false);
@@ -169,7 +161,6 @@ namespace AssemblyCSharp.Tests
         {
             using (Boot game = new Boot())
             {
-                Tappable("farm_1_construction");
                 Assert.True(Buy("farm_1", 10, 12));
                 Assert.True(Buy("farm_1", 20, 12));
                 int id = Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("farm").Max();
@@ -186,6 +177,39 @@ namespace AssemblyCSharp.Tests
                 Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"move\"")), 600));
                 var coords = new Dictionary<string, object> { { "x", 11 }, { "y", 13 } };
                 Assert.False(Locator.SharedController.OnAction(Constants.MOVE_TOOL, new Dictionary<string, object> { { "item_id", id }, { "coords", coords } }));
+            }
+        }
+
+        // A finger dragged 4 east over the island takes the camera's look point 4 west (the ground follows the finger);
+        // two fingers spread apart zoom it in no nearer than the scene's least distance, 20.
+        [Fact]
+        public void ADragPansTheCameraAndAPinchZoomsItNoNearerThanItsLimit()
+        {
+            using (new Boot())
+            {
+                GUIManager.I.Dialog.CloseAll();
+                CameraMover mover = ((GameCamera)Locator.Container.Use<IGameCamera>()).Mover;
+                // The camera comes to rest over the start's look point.
+                EngineLoop.RunFrames(30);
+                Vector3 look = mover.LookPosition;
+                Boot.Touch("OnPress", 0, new Vector3(30, 0, 30), true);
+                EngineLoop.RunFrame();
+                Boot.Touch("OnDrag", 0, new Vector3(34, 0, 30), Vector2.zero);
+                EngineLoop.RunFrames(2);
+                Boot.Touch("OnPress", 0, new Vector3(34, 0, 30), false);
+                EngineLoop.RunFrame();
+                Assert.True((mover.LookPosition - look - new Vector3(-4, 0, 0)).magnitude < 0.1f, mover.LookPosition.ToString());
+
+                Boot.Touch("OnPress", 1, new Vector3(30, 0, 30), true);
+                Boot.Touch("OnPress", 2, new Vector3(34, 0, 30), true);
+                for (int i = 1; i <= 10; i++)
+                {
+                    EngineLoop.RunFrame();
+                    Boot.Touch("OnDrag", 1, new Vector3(30 - 3 * i, 0, 30), Vector2.zero);
+                    Boot.Touch("OnDrag", 2, new Vector3(34 + 3 * i, 0, 30), Vector2.zero);
+                }
+                EngineLoop.RunFrame();
+                Assert.Equal(20f, mover.mNextDistance);
             }
         }
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Common.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -11,13 +10,9 @@ namespace AssemblyCSharp.Tests
     [Collection("SharedLogic")]
     public class MarketTests
     {
-        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        // The shop's prefab holds a cell for each category (the placeholder cannot know how many); the player
-        // closes the start's dialogs and taps the main screen's shop button (or an offer button).
+        // The player closes the start's dialogs and taps the main screen's shop button (or an offer button).
         private static DialogMarketMediator OpenShop(UIButton button = null)
         {
-            ShopCells();
             GUIManager.I.Dialog.CloseAll();
             (button ?? Field<UIButton>(GUIManager.I.Screen.Current, "mMarketButton")).OnClick();
             EngineLoop.RunFrame();
@@ -136,18 +131,21 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // The claw lasts an hour (events.claw.claw_duration, ms).
+        // Each tap on the habitat opens its screen; the third starts the claw, which lasts an hour (events.claw.claw_duration, ms).
         [Fact]
-        public void TappingABuiltHabitatEnoughTimesStartsTheClawWhoseButtonOpensTheShopWithItsHourLeft()
+        public void TappingABuiltHabitatOpensItsScreenAndEnoughTapsStartTheClawWhoseButtonOpensTheShopWithItsHourLeft()
         {
             using (Boot game = new Boot())
             {
                 game.Server.Players.Single().State = JObject.Parse("{player:{level:1, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
                     + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:3}, rotation:0, coords:{x:4, y:4}}}}}");
                 game.Start();
-                object habitat = Locator.Container.Use<IMapView>().GetView(1);
+                GUIManager.I.Dialog.CloseAll();
                 for (int i = 0; i < 3; i++)
-                    typeof(HabitatMapObjectView).GetMethod("ClickHandler", Private).Invoke(habitat, new object[] { null });
+                {
+                    Tap(new Vector3(5.5f, 2, 5.5f));
+                    Assert.IsType<ScreenHabitatMediator>(GUIManager.I.Screen.Current);
+                }
                 Assert.False(Locator.GlobalModel.Events.Claw.ClawUsed);
                 GUIManager.I.Screen.ShowMainScreen();
                 EngineLoop.RunFrame();
@@ -230,7 +228,6 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // The nursery's prefab content (its Clickable; the screen's buttons in its layout) is issue "Prefab content"'s; the test supplies it until then.
         [Fact]
         public void AnEggBoughtInTheShopIsPaidForAndLaidInTheNursery()
         {
@@ -239,10 +236,6 @@ namespace AssemblyCSharp.Tests
                 game.Server.Players.Single().State = JObject.Parse("{player:{level:1, game_balance:300, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{nursery_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
                     + "items:{'1':{item_id:1, type_id:'nursery_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}}}}}");
                 game.Start();
-                typeof(MapObjectView).GetField("mClickable", Private).SetValue(Locator.Container.Use<IMapView>().GetView(1), new GameObject("Clickable").AddComponent<Clickable>());
-                GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(ScreenNurseryMediator)]);
-                ScreenNurseryMediator screen = prefab.GetComponent<ScreenNurseryMediator>() ?? prefab.AddComponent<ScreenNurseryMediator>();
-                Field<LabeledButton>(screen, "mInfoButton").transform.SetParent(Field<Layout>(screen, "mLayout").transform, false);
                 Field<UIButton>(OpenCategory(OpenShop(), MarketCategories.Dragons).Single(), "mBuyButton").OnClick();
                 var model = (NurseryMapObjectModel)Locator.GlobalModel.MapProxy.GetObjectModel(1);
                 Assert.Equal("dragon_fire", Locator.GlobalModel.ModelsPool.GetObjectModel(model.DragonsId.Single()).TypeId);
