@@ -33,6 +33,7 @@ namespace mimevel.core
 			this.register("tick_map_item", typeof(global::mimevel.commands.first_line.TickMapItemCommand));
 			this.register("sell", typeof(global::mimevel.commands.first_line.SellCommand));
 			this.register("move", typeof(global::mimevel.commands.first_line.MoveCommand));
+			this.register("upgrade", typeof(global::mimevel.commands.first_line.UpgradeCommand));
 			this.register("clear_new_tokens_counter", typeof(global::mimevel.commands.first_line.ClearNewTokensCounterCommand));
 			this.register("accept_quest", typeof(global::mimevel.commands.first_line.AcceptQuestCommand));
 			this.register("complete_quest", typeof(global::mimevel.commands.first_line.CompleteQuestCommand));
