@@ -107,6 +107,45 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void TheGuildHouseBoughtForTheMapOpensTheGuildsDialogFromItsScreen()
+        {
+            using (new Boot())
+            {
+                var coords = new System.Collections.Generic.Dictionary<string, object> { { "x", 10 }, { "y", 12 } };
+                Assert.True(Locator.SharedController.OnAction("buy_map_item", new System.Collections.Generic.Dictionary<string, object>
+                    { { "type_id", "guild_house" }, { "coords", coords }, { "rotation", 0 }, { "buy_for_real_balance", false }, { "archipelago_id", "archipelago_1" } }));
+                int id = Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("guild_house").Single();
+                ((IMapObjectView)Locator.Container.Use<IMapView>().GetView(id)).ShowScreen();
+                EngineLoop.RunFrame();
+                Field<LabeledButton>(GUIManager.I.Screen.Current, "mGuildsButton").Button.OnClick();
+                Assert.NotNull(GUIManager.I.Dialog.Find<DialogGuildsMediator>());
+            }
+        }
+
+        [Fact]
+        public void AGuildmatesHelpRequestShowsInTheChatAndIsAnsweredFromTheStorage()
+        {
+            using (Boot game = new Boot())
+            {
+                Server.ServerPlayer me = game.Server.Players.Single();
+                me.State["player"] = JObject.Parse("{resources:{food:3}}");
+                me.State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + me.Uid + "':{guild_role:'GuildMember'}, u1:{guild_role:'Head', help_request_id:1}}, "
+                    + "chat:{messages:{'1':{'$metaType':'HelpRequestMessage', id:1, lifetime:{creation_time:0, can_expire:false, duration:0}, "
+                    + "help_request:{requester_id:'u1', resource_def_type_id:'food', given_amount:0, requested_amount:100, assigned_amount:0, helped_users_ids:[]}}}}}");
+                game.Start();
+                GUIManager.I.Dialog.CloseAll();
+                Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
+                EngineLoop.RunFrames(2);
+                var line = (Guilds.HelpRequestMessageView)Object.FindObjectOfType(typeof(Guilds.HelpRequestMessageView));
+                Assert.Equal("food_icon", line.RecourceIconName);
+                Field<UnityEngine.UI.Button>(line, "btnHelp").onClick.Invoke();
+                EngineLoop.RunFrames(2);
+                Assert.Equal(2, Locator.GlobalModel.PlayerModel.Resources.Get("food"));
+                Assert.Equal(1, ((Guilds.Models.Messages.Chat.HelpRequestMessage)Locator.GlobalModel.Guild.Chat.ChatMessages.Values.Single()).HelpRequest.GivenAmount);
+            }
+        }
+
+        [Fact]
         public void WithoutTheCreationCostTheGuildIsRefused()
         {
             using (new Boot())

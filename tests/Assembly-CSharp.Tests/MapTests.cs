@@ -181,6 +181,82 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        /// <summary>A saved world on its island (item 9) with the map items and dragons given, the player holding what is given.</summary>
+        private static Boot SavedWorld(string player, string index, string items, string dragons = "")
+        {
+            Boot game = new Boot();
+            game.Server.Players.Single().State = JObject.Parse("{player:{month_daily_rewards:{day:1}" + player + "}, map:{last_item_id:9, item_type_index:{island_1:{'9':true}, " + index + "}, "
+                + "archipelagos:{archipelago_1:{'1':true, '2':true, '9':true}}, islands:{'9':{item_id:9, type_id:'island_1', state:{state_id:2}}}, items:{" + items + "}, dragons:{" + dragons + "}}}");
+            game.Start();
+            return game;
+        }
+
+        private const string Habitat = "'1':{item_id:1, type_id:'habitat_fire_1', rotation:0, coords:{x:10, y:12}, state:";
+
+        /// <summary>Opens the screen of map item 1 or 2, as a tap on it does, and presses its button.</summary>
+        private static void Press(int id, string button)
+        {
+            ((IMapObjectView)MapView.GetView(id)).ShowScreen();
+            EngineLoop.RunFrame();
+            object screen = GUIManager.I.Screen.Current;
+            ((LabeledButton)screen.GetType().GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
+        }
+
+        [Fact]
+        public void TheDragonsChosenInTheObstacleDialogGoToCleanIt()
+        {
+            using (SavedWorld("", "habitat_fire_1:{'1':true}, dragon_rock_1:{'2':true}", Habitat + "{state_id:2}}, '2':{item_id:2, type_id:'dragon_rock_1', state:{state_id:0}, rotation:0, coords:{x:4, y:4}}",
+                "'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}}"))
+            {
+                Press(2, "mRemoveButton");
+                EventDelegate.Execute(Boot.Field<UIButton>(GUIManager.I.Dialog.Find<DialogObstacleCleanDragonSelectionMediator>(), "mStartButton").onClick);
+                MapObjectModel rock = Locator.GlobalModel.MapProxy.GetObjectModel(2);
+                Assert.Equal(1, rock.StateId);
+                Assert.Equal(60, System.Math.Round(rock.TimeToNextState.TotalSeconds));
+                Assert.Equal(DragonObjectModel.Activity.Obstacle, Locator.GlobalModel.ModelsPool.Dragons.Single().ActivityType);
+            }
+        }
+
+        [Fact]
+        public void TheUpgradeButtonTurnsTheHabitatIntoItsUpgradeInPlace()
+        {
+            using (Boot game = SavedWorld("", "habitat_fire_1:{'1':true}", Habitat + "{state_id:2}}"))
+            {
+                Press(1, "mUpgradeButton");
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                MapObjectModel habitat = Locator.GlobalModel.MapProxy.GetObjectModel(1);
+                Assert.Equal("habitat_fire_2", habitat.TypeId);
+                Assert.Equal(new Vector3(10, 0, 12), habitat.Position);
+                Assert.IsType<HabitatMapObjectView>(MapView.GetView(1));
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"upgrade\"")), 600));
+            }
+        }
+
+        [Fact]
+        public void ASpeedUpIsChargedItsCostAndEndsTheConstruction()
+        {
+            using (SavedWorld(", real_balance:3", "habitat_fire_1:{'1':true}", Habitat + "{state_id:0, start_time:" + (long)TimeProvider.Instance.GetTime() + ", duration:3600000}}"))
+            {
+                Press(1, "mSpeedUpButton");
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.Equal(2, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.Equal(System.TimeSpan.Zero, Locator.GlobalModel.MapProxy.GetObjectModel(1).TimeToNextState);
+            }
+        }
+
+        [Fact]
+        public void APlayerInAnABGroupPaysTheGroupsPatchedPrice()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().Group = 1;
+                game.Start();
+                Assert.Equal(80, Locator.Def.GetDefinition<ObjectDefinition>("habitat_fire_1").BuyCost.GameBalance);
+                Assert.True(Buy("habitat_fire_1", 10, 12));
+                Assert.Equal(20, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
         /// <summary>A saved world with a built farm (item 1) and the crop record given (item 2), the player holding 15 gold.</summary>
         private static Boot GameWithAFarm(string cropId, string crops)
         {
