@@ -139,6 +139,7 @@ public class UpgradeTool : AMapToolBase
             UserEventLog.LogEvent(UserEventType.upgrade, null, _targetDefinition.TypeId);
 
 		    _targetView = null;
+		    ToolDone(true);
 		}
 		else
 		{

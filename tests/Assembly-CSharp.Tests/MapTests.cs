@@ -228,6 +228,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("habitat_fire_2", habitat.TypeId);
                 Assert.Equal(new Vector3(10, 0, 12), habitat.Position);
                 Assert.IsType<HabitatMapObjectView>(MapView.GetView(1));
+                Assert.Equal(Constants.CLICK_TOOL, Tools.CurrentToolName);
                 Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"upgrade\"")), 600));
             }
         }
