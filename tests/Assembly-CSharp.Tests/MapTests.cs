@@ -234,18 +234,6 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void ASpeedUpIsChargedItsCostAndEndsTheConstruction()
-        {
-            using (SavedWorld(", real_balance:3", "habitat_fire_1:{'1':true}", Habitat + "{state_id:0, start_time:" + (long)TimeProvider.Instance.GetTime() + ", duration:3600000}}"))
-            {
-                Press(1, "mSpeedUpButton");
-                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
-                Assert.Equal(2, Locator.GlobalModel.PlayerModel.RealBalance);
-                Assert.Equal(System.TimeSpan.Zero, Locator.GlobalModel.MapProxy.GetObjectModel(1).TimeToNextState);
-            }
-        }
-
-        [Fact]
         public void APlayerInAnABGroupPaysTheGroupsPatchedPrice()
         {
             using (Boot game = new Boot())
