@@ -48,6 +48,8 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
     public override void OnCreate()
     {
         base.OnCreate();
+        // The member list's view model exists now (the info page's takes the player's guild itself).
+        _members.ViewModel.GuildInfo = ViewModel.GuildInfo;
         Events.Map(_closeButton.onClick, Close);
         foreach (DialogGuildsTab tab in Tabs)
         {

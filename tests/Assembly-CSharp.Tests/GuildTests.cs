@@ -21,13 +21,13 @@ namespace AssemblyCSharp.Tests
         private static void Knights(Boot game) => game.Server.CreatePlayer().State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_type:0,"
             + " minimum_entry_level:0, guild_members:{u1:{guild_role:'Head'}, u2:{guild_role:'GuildMember'}}}");
 
-        /// <summary>A game whose player is in "Knights" (g1) with the given role, beside the other members given.</summary>
+        /// <summary>A game whose player is in "Knights" (g1) with the given role, beside other worlds of the server with the other roles given.</summary>
         private static Boot InKnights(string role, params string[] others)
         {
             Boot game = new Boot();
             Server.ServerPlayer player = game.Server.Players.Single();
             player.State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + player.Uid + "':{guild_role:'" + role + "'}"
-                + string.Concat(others.Select(o => ", " + o + ":{guild_role:'GuildMember'}")) + "}}");
+                + string.Concat(others.Select(o => ", '" + game.Server.CreatePlayer().Uid + "':{guild_role:'" + o + "'}")) + "}}");
             game.Start();
             return game;
         }
@@ -40,6 +40,16 @@ namespace AssemblyCSharp.Tests
             DialogGuildsMediator dialog = GUIManager.I.ShowDialog<DialogGuildsMediator>();
             EngineLoop.RunFrames(5);
             return dialog;
+        }
+
+        /// <summary>The members tab of the dialog, shown and loaded.</summary>
+        private static GuildMembersListMediator Members(DialogGuildsMediator dialog)
+        {
+            Click(Field<DialogGuildsTab>(dialog, "_membersTab").Button);
+            GuildMembersListMediator members = Field<GuildMembersListMediator>(dialog, "_members");
+            Assert.True(EngineLoop.RunUntil(() => members.ViewModel.IsReady, 300));
+            EngineLoop.RunFrames(2);
+            return members;
         }
 
         private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
@@ -155,14 +165,14 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        [Fact] public void AMemberLeavesTheGuildAfterTheConfirmation() => Assert.Null(Leave("sure_want_quit_guild", "GuildMember", "u1"));
+        [Fact] public void AMemberLeavesTheGuildAfterTheConfirmation() => Assert.Null(Leave("sure_want_quit_guild", "GuildMember", "GuildMember"));
         [Fact] public void TheHeadAloneDisbandsTheGuild() => Assert.Null(Leave("sure_want_destroy_guild", "Head"));
-        [Fact] public void TheHeadOfAGuildWithMembersMayNotLeaveIt() => Assert.Equal(2, Leave("error_guild_is_not_empty_text", "Head", "u1").GuildMembers.Count);
+        [Fact] public void TheHeadOfAGuildWithMembersMayNotLeaveIt() => Assert.Equal(2, Leave("error_guild_is_not_empty_text", "Head", "GuildMember").GuildMembers.Count);
 
         [Fact]
         public void AChatLineIsSentAsAGuildCommandAndShownInTheChat()
         {
-            using (InKnights("GuildMember", "u1"))
+            using (InKnights("GuildMember", "GuildMember"))
             {
                 Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
                 EngineLoop.RunFrames(2);
@@ -174,6 +184,16 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("Hello", line.Text);
                 Assert.Same(line, Locator.GlobalModel.Guild.Chat.ChatMessages.Values.Single());
                 Assert.Equal(1, Field<Transform>(chat, "content").childCount);
+            }
+        }
+
+        [Fact]
+        public void TheMembersTabOfTheOwnGuildListsItsMembers()
+        {
+            using (InKnights("Head", "GuildMember"))
+            {
+                GuildMembersListMediator members = Members(Open());
+                Assert.Equal(2, Field<UIGrid>(members, "Grid").GetComponentsInChildren<GuildMemberScrollElementMediator>().Length);
             }
         }
     }
