@@ -153,7 +153,7 @@ public class GuildMemberViewModel : ViewModelBase
 			// False for other guilds' members, whose GuildMember is null; this hides all
 			// moderation options.
 			return this.Use<IDataCenter>().Guild.CurrentGuild != null && _mem != null && _mem.GuildMember != null &&
-			       this.Use<IDataCenter>().Guild.CurrentGuild.GuildId.Value == _mem.GuildMember.GuildId.Value;
+			       this.Use<IDataCenter>().Guild.CurrentGuild.GuildMembers.ContainsKey(_mem.GuildMember.UserId);
 		}
 	}
 

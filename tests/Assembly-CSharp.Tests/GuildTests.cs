@@ -52,6 +52,16 @@ namespace AssemblyCSharp.Tests
             return members;
         }
 
+        /// <summary>The row's options button, then the button of the menu it opens that has the action given.</summary>
+        private static void Pick(GuildMemberScrollElementMediator row, EGuildDialogAction action)
+        {
+            Click(Field<UIButton>(row, "_options"));
+            EngineLoop.RunFrame();
+            DropDownButtonMediator menu = (DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator));
+            Click(menu.GetComponentsInChildren<ColoredButton>(true)[menu.ViewModel.ButtonValues.FindIndex(v => v.Id == (int)action)]);
+            EngineLoop.RunFrames(2);
+        }
+
         private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
         {
             Click(dialog.CreateTab.Button);
@@ -194,6 +204,26 @@ namespace AssemblyCSharp.Tests
             {
                 GuildMembersListMediator members = Members(Open());
                 Assert.Equal(2, Field<UIGrid>(members, "Grid").GetComponentsInChildren<GuildMemberScrollElementMediator>().Length);
+            }
+        }
+
+        [Fact]
+        public void TheHeadsMemberMenuOffersMuteKickAndRoleAndEachReachesTheServer()
+        {
+            using (Boot game = InKnights("Head", "GuildMember"))
+            {
+                GuildMemberScrollElementMediator row = Members(Open()).GetComponentsInChildren<GuildMemberScrollElementMediator>().Single(r => r.ViewModel.OptionsEnabled);
+                string uid = row.ViewModel.Mem.UserInfo.UserId.ToString();
+                Pick(row, EGuildDialogAction.MUTE);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Pick(row, EGuildDialogAction.CHANGE_ROLE);
+                Click(Field<UIButton>(GUIManager.I.Dialog.Find<DialogGuildRoleMediator>(), "_elderButton"));
+                Pick(row, EGuildDialogAction.EXCLUDE);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Server.ServerPlayer player = game.Server.Players.First();
+                foreach (string command in new[] { "guild_update_mute", "guild_assign_new_role", "guild_kick" })
+                    Assert.True(EngineLoop.RunUntil(() => player.Batches.Any(b => b.ToString().Contains(command)), 600), command);
+                Assert.False(Mine.GuildMembers.ContainsKey(new UserId(uid)));
             }
         }
     }
