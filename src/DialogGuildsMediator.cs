@@ -1,4 +1,4 @@
-// Guilds dialog: the pages (guild info, members, announcements, search,
+// Guilds dialog: the pages (guild info, members, announcements with their input, search,
 // create, settings, emblem) under their tabs, shown by the view model's ContentCases. The pages are
 // child views, so their view models have this dialog's model as parent; the create and settings pages
 // sit in the shared editor (description, type, level) beside its emblem icon, whose models they use.
@@ -21,6 +21,7 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
     [SerializeField] private GuildInfoMediator _info;
     [SerializeField] private GuildMembersListMediator _members;
     [SerializeField] private GuildEventsMediator _events;
+    [SerializeField] private GuildEventInputMediator _eventInput;
     [SerializeField] private GuildSearchMediator _search;
     [SerializeField] private GuildCreateMediator _create;
     [SerializeField] private GuildChangeMediator _edit;
@@ -95,6 +96,7 @@ public class DialogGuildsMediator : View<DialogGuildsViewModel>
         // Laid out before the pages' view models are made, so that theirs find the editor's as parent.
         foreach (Component page in new Component[] { _create, _edit, _emblemIcon })
             page.transform.SetParent(_editor.transform, false);
+        _eventInput.transform.SetParent(_events.transform, false);
         Bind(() => ContentCases, vm => vm.ContentCases);
     }
 

@@ -62,10 +62,12 @@ namespace UnityEngine
             return go.mPlaceholderDepth >= 0 && IsGameScript(type) ? go.AddComponent(type) : null;
         }
 
-        // ... a blank widget (not a prefab's root) the script asked of its children (a button's label), on a blank child ...
+        // ... a blank widget (not a prefab's root) the script asked of its children (a button's label), on a blank child
+        // (a view with a prefab of its own, a list's row, is only ever made from that prefab) ...
         internal static Component ChildScript(GameObject go, Type type)
         {
-            if (go.mPlaceholderDepth < 1 || go.mPlaceholderDepth >= MaxDepth || !IsGameScript(type))
+            if (go.mPlaceholderDepth < 1 || go.mPlaceholderDepth >= MaxDepth || !IsGameScript(type)
+                || Array.Exists(type.GetCustomAttributes(true), a => a.GetType().Name == "PlatformSpecificViewAttribute"))
                 return null;
             return Child(go, type.Name, go.mPlaceholderDepth).AddComponent(type);
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using Garsatia.Gui;
 using Guilds.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -56,9 +57,15 @@ namespace AssemblyCSharp.Tests
         private static void Pick(GuildMemberScrollElementMediator row, EGuildDialogAction action)
         {
             Click(Field<UIButton>(row, "_options"));
+            Pick((int)action);
+        }
+
+        /// <summary>The button of the drop-down menu shown that has the value id given.</summary>
+        private static void Pick(int id)
+        {
             EngineLoop.RunFrame();
             DropDownButtonMediator menu = (DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator));
-            Click(menu.GetComponentsInChildren<ColoredButton>(true)[menu.ViewModel.ButtonValues.FindIndex(v => v.Id == (int)action)]);
+            Click(menu.GetComponentsInChildren<ColoredButton>(true)[menu.ViewModel.ButtonValues.FindIndex(v => v.Id == id)]);
             EngineLoop.RunFrames(2);
         }
 
@@ -224,6 +231,29 @@ namespace AssemblyCSharp.Tests
                 foreach (string command in new[] { "guild_update_mute", "guild_assign_new_role", "guild_kick" })
                     Assert.True(EngineLoop.RunUntil(() => player.Batches.Any(b => b.ToString().Contains(command)), 600), command);
                 Assert.False(Mine.GuildMembers.ContainsKey(new UserId(uid)));
+            }
+        }
+
+        [Fact]
+        public void TheHeadPostsAnAnnouncementThatIsShownAndDeletesIt()
+        {
+            using (InKnights("Head"))
+            {
+                DialogGuildsMediator dialog = Open();
+                Click(Field<DialogGuildsTab>(dialog, "_eventsTab").Button);
+                GuildEventsMediator events = Field<GuildEventsMediator>(dialog, "_events");
+                GuildEventInputMediator input = events.GetComponentInChildren<GuildEventInputMediator>();
+                Field<UIInput>(input, "_inputLabel").value = "Feast at noon";
+                // The label that shows the input's text, as the prefab wires it.
+                Field<UILabel>(input, "_eventLabel").text = "Feast at noon";
+                Click(Field<UIButton>(input, "_enterButton"));
+                EngineLoop.RunFrames(2);
+                GuildEventScrollElementMediator row = events.GetComponentsInChildren<GuildEventScrollElementMediator>().Single();
+                Assert.Equal("Feast at noon", Field<UILabel>(row, "_eventLabel").text);
+                Field<UIEventListener>(row, "_eventListener").onClick(row.gameObject);
+                Pick(0);
+                Assert.Empty(Mine.GuildHouse.Announcements);
+                Assert.Empty(events.GetComponentsInChildren<GuildEventScrollElementMediator>());
             }
         }
     }
