@@ -121,6 +121,23 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void ASearchThatFindsNothingShowsNoRow()
+        {
+            using (Boot game = new Boot())
+            {
+                Knights(game);
+                GuildSearchMediator search = Field<GuildSearchMediator>(Open(), "_search");
+                GuildHouse house = Locator.GlobalModel.Guild.GuildHouse;
+                Assert.True(EngineLoop.RunUntil(() => house.GuildSearchFinished && house.GuildSearchResults.Count > 0, 300));
+                Field<UIInput>(search, "_inputLabel").value = "dragons";
+                search.OnSearch();
+                Assert.True(EngineLoop.RunUntil(() => house.GuildSearchFinished && house.GuildSearchResults.Count == 0, 300));
+                EngineLoop.RunFrames(2);
+                Assert.Empty(search.GetComponentsInChildren<GuildScrollElementMediator>());
+            }
+        }
+
+        [Fact]
         public void TheTopListHoldsTheGuildsTheServerHolds()
         {
             using (Boot game = new Boot())
