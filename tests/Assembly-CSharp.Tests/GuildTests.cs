@@ -69,6 +69,15 @@ namespace AssemblyCSharp.Tests
             EngineLoop.RunFrames(2);
         }
 
+        /// <summary>The emblem page's preview icon, which the dialog's prefab holds (a placeholder cannot know it).</summary>
+        private static void EmblemIcon()
+        {
+            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogGuildsMediator)]);
+            Transform page = Field<GuildEmblemMediator>(prefab.GetComponent<DialogGuildsMediator>(), "_emblem").transform;
+            if (page.GetComponentsInChildren<GuildEmblemIconMediator>(true).Length == 0)
+                page.Find("Icon").gameObject.AddComponent<GuildEmblemIconMediator>();
+        }
+
         private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
         {
             Click(dialog.CreateTab.Button);
@@ -271,6 +280,24 @@ namespace AssemblyCSharp.Tests
                 Pick(0);
                 Assert.Empty(Mine.GuildHouse.Announcements);
                 Assert.Empty(events.GetComponentsInChildren<GuildEventScrollElementMediator>());
+            }
+        }
+
+        [Fact]
+        public void AnEmblemColourIsChosenFromTheColourMenu()
+        {
+            using (new Boot())
+            {
+                EmblemIcon();
+                DialogGuildsMediator dialog = Open();
+                Click(Field<UIButton>(CreatePage(dialog, "Dragons"), "_emblemEditButton"));
+                EngineLoop.RunFrames(2);
+                GuildEmblemMediator emblem = Field<GuildEmblemMediator>(dialog, "_emblem");
+                Click(Field<UIButton>(emblem, "_backgroundColorButton"));
+                EngineLoop.RunFrames(2);
+                Click(Field<UIButton>(Object.FindObjectOfType(typeof(GuildEmblemColorsDropDownDialogMediator)), "_button4"));
+                EngineLoop.RunFrames(2);
+                Assert.Equal(new Color32(0x69, 0xbb, 0x73, 0xff), (Color32)emblem.ViewModel.Emblem.Background.Color);
             }
         }
     }
