@@ -300,5 +300,24 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(new Color32(0x69, 0xbb, 0x73, 0xff), (Color32)emblem.ViewModel.Emblem.Background.Color);
             }
         }
+
+        [Fact]
+        public void AHelpRequestForFoodThatCostsNothingIsAskedFromTheHelpDialog()
+        {
+            using (Boot game = InKnights("GuildMember", "Head"))
+            {
+                for (IView front = GUIManager.I.Dialog.Current; front != null; front = GUIManager.I.Dialog.Current)
+                    front.Close();
+                // As the guild house screen's help button opens it (the dialog's classes are internal).
+                System.Type type = typeof(GuiManager).Assembly.GetType("DorraLin.DragonLands.Guild.HelpRequest.HelpRequestMediator");
+                Component help = (Component)typeof(GuiManager).GetMethod("ShowDialog").MakeGenericMethod(type).Invoke(GuiManager.I, new object[] { null, null, ShowMethod.Queued, null });
+                EngineLoop.RunFrames(2);
+                MonoBehaviour food = help.GetComponentsInChildren<MonoBehaviour>().Single(c => c.GetType().Name == "HelpRequestItemMediator");
+                Assert.Equal("100", Field<UILabel>(food, "_countLabel").text);
+                Click(Field<UIButton>(food, "_requestButton"));
+                Assert.True(Mine.GuildMembers[Locator.GlobalModel.Guild.PlayerId].HelpRequestId > 0);
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.First().Batches.Any(b => b.ToString().Contains("guild_send_help_request")), 600));
+            }
+        }
     }
 }

@@ -152,9 +152,10 @@ namespace DorraLin.DragonLands.Guild.HelpRequest
 
         public bool AskForRealSpendConfirmation { get { return !_item.IsFreeRequest; } }
 
-        public string ResourcePaidByResourceId { get { return _item.RequestPaidByResource; } }
+        /// <summary>The resource the request is paid with (its icon has its name); none, empty, for a request that costs nothing.</summary>
+        public string ResourcePaidByResourceId { get { return _item.RequestPaidByResource ?? string.Empty; } }
 
-        public string ResourcePaidByTextureName { get { return _item.RequestPaidByResource; } }
+        public string ResourcePaidByTextureName { get { return ResourcePaidByResourceId; } }
 
         public bool ShowPayedByResourceIcon { get { return !_item.IsFreeRequest; } }
 
