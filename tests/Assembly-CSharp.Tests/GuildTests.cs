@@ -69,13 +69,11 @@ namespace AssemblyCSharp.Tests
             EngineLoop.RunFrames(2);
         }
 
-        /// <summary>The emblem page's preview icon, which the dialog's prefab holds (a placeholder cannot know it).</summary>
-        private static void EmblemIcon()
+        /// <summary>The emblem page's preview icon, which the dialog's prefab holds (a placeholder cannot know it), with its model the page's child.</summary>
+        private static void EmblemIcon(DialogGuildsMediator dialog)
         {
-            GameObject prefab = ResourceStorage.Instance.Get<GameObject>(GuiMediatorsMap.Shared[typeof(DialogGuildsMediator)]);
-            Transform page = Field<GuildEmblemMediator>(prefab.GetComponent<DialogGuildsMediator>(), "_emblem").transform;
-            if (page.GetComponentsInChildren<GuildEmblemIconMediator>(true).Length == 0)
-                page.Find("Icon").gameObject.AddComponent<GuildEmblemIconMediator>();
+            GuildEmblemMediator page = Field<GuildEmblemMediator>(dialog, "_emblem");
+            GUIManager.I.CreateView<GuildEmblemIconMediator>(page.gameObject, null, page.ViewModel.CreateChildViewModel<GuildEmblemIconViewModel>());
         }
 
         private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
@@ -288,8 +286,8 @@ namespace AssemblyCSharp.Tests
         {
             using (new Boot())
             {
-                EmblemIcon();
                 DialogGuildsMediator dialog = Open();
+                EmblemIcon(dialog);
                 Click(Field<UIButton>(CreatePage(dialog, "Dragons"), "_emblemEditButton"));
                 EngineLoop.RunFrames(2);
                 GuildEmblemMediator emblem = Field<GuildEmblemMediator>(dialog, "_emblem");
@@ -317,6 +315,29 @@ namespace AssemblyCSharp.Tests
                 Click(Field<UIButton>(food, "_requestButton"));
                 Assert.True(Mine.GuildMembers[Locator.GlobalModel.Guild.PlayerId].HelpRequestId > 0);
                 Assert.True(EngineLoop.RunUntil(() => game.Server.Players.First().Batches.Any(b => b.ToString().Contains("guild_send_help_request")), 600));
+            }
+        }
+
+        [Fact]
+        public void ReadingTheChatAndIncomingTabsClearsTheirCounters()
+        {
+            using (Boot game = new Boot())
+            {
+                Server.ServerPlayer player = game.Server.Players.Single();
+                player.State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + player.Uid + "':{guild_role:'Head'}}, chat:{messages:{"
+                    + "'101':{$metaType:'TextMessage', id:101, text:'Hi'}, '102':{$metaType:'TextMessage', id:102, text:'Ho'},"
+                    + "'103':{$metaType:'EntryRequestMessage', id:103, entry_request:{state:'Pending'}}, '104':{$metaType:'EntryRequestMessage', id:104, entry_request:{state:'Pending'}}}}}");
+                game.Start();
+                GuildChat.IChatCounterService counter = Locator.Container.Use<GuildChat.IChatCounterService>();
+                Assert.Equal(new[] { 2, 2 }, new[] { counter.CountNewChatMessage, counter.CountNewIncomingMessage });
+                Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
+                EngineLoop.RunFrames(2);
+                ChatScreen chat = (ChatScreen)GUIManager.I.Screen.Current;
+                UnityEngine.UI.Text chatCount = Field<UnityEngine.UI.Text>(chat, "newChatLabel"), incomingCount = Field<UnityEngine.UI.Text>(chat, "newIncomingLabel");
+                Assert.Equal(new[] { "", "2" }, new[] { chatCount.text, incomingCount.text });
+                chat.btnIncomingTab.isOn = true;
+                EngineLoop.RunFrames(2);
+                Assert.Equal(new[] { "", "" }, new[] { chatCount.text, incomingCount.text });
             }
         }
     }
