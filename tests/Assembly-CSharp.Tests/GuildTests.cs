@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using Garsatia.Gui;
 using Guilds.Models;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -21,13 +22,13 @@ namespace AssemblyCSharp.Tests
         private static void Knights(Boot game) => game.Server.CreatePlayer().State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_type:0,"
             + " minimum_entry_level:0, guild_members:{u1:{guild_role:'Head'}, u2:{guild_role:'GuildMember'}}}");
 
-        /// <summary>A game whose player is in "Knights" (g1) with the given role, beside the other members given.</summary>
+        /// <summary>A game whose player is in "Knights" (g1) with the given role, beside other worlds of the server with the other roles given.</summary>
         private static Boot InKnights(string role, params string[] others)
         {
             Boot game = new Boot();
             Server.ServerPlayer player = game.Server.Players.Single();
             player.State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + player.Uid + "':{guild_role:'" + role + "'}"
-                + string.Concat(others.Select(o => ", " + o + ":{guild_role:'GuildMember'}")) + "}}");
+                + string.Concat(others.Select(o => ", '" + game.Server.CreatePlayer().Uid + "':{guild_role:'" + o + "'}")) + "}}");
             game.Start();
             return game;
         }
@@ -40,6 +41,39 @@ namespace AssemblyCSharp.Tests
             DialogGuildsMediator dialog = GUIManager.I.ShowDialog<DialogGuildsMediator>();
             EngineLoop.RunFrames(5);
             return dialog;
+        }
+
+        /// <summary>The members tab of the dialog, shown and loaded.</summary>
+        private static GuildMembersListMediator Members(DialogGuildsMediator dialog)
+        {
+            Click(Field<DialogGuildsTab>(dialog, "_membersTab").Button);
+            GuildMembersListMediator members = Field<GuildMembersListMediator>(dialog, "_members");
+            Assert.True(EngineLoop.RunUntil(() => members.ViewModel.IsReady, 300));
+            EngineLoop.RunFrames(2);
+            return members;
+        }
+
+        /// <summary>The row's options button, then the button of the menu it opens that has the action given.</summary>
+        private static void Pick(GuildMemberScrollElementMediator row, EGuildDialogAction action)
+        {
+            Click(Field<UIButton>(row, "_options"));
+            Pick((int)action);
+        }
+
+        /// <summary>The button of the drop-down menu shown that has the value id given.</summary>
+        private static void Pick(int id)
+        {
+            EngineLoop.RunFrame();
+            DropDownButtonMediator menu = (DropDownButtonMediator)Object.FindObjectOfType(typeof(DropDownButtonMediator));
+            Click(menu.GetComponentsInChildren<ColoredButton>(true)[menu.ViewModel.ButtonValues.FindIndex(v => v.Id == id)]);
+            EngineLoop.RunFrames(2);
+        }
+
+        /// <summary>The emblem page's preview icon, which the dialog's prefab holds (a placeholder cannot know it), with its model the page's child.</summary>
+        private static void EmblemIcon(DialogGuildsMediator dialog)
+        {
+            GuildEmblemMediator page = Field<GuildEmblemMediator>(dialog, "_emblem");
+            GUIManager.I.CreateView<GuildEmblemIconMediator>(page.gameObject, null, page.ViewModel.CreateChildViewModel<GuildEmblemIconViewModel>());
         }
 
         private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
@@ -90,6 +124,23 @@ namespace AssemblyCSharp.Tests
                 GuildHouse house = Locator.GlobalModel.Guild.GuildHouse;
                 Assert.True(EngineLoop.RunUntil(() => house.GuildSearchFinished, 300));
                 Assert.Equal("Knights", house.GuildSearchResults.Values.Single().Name);
+            }
+        }
+
+        [Fact]
+        public void ASearchThatFindsNothingShowsNoRow()
+        {
+            using (Boot game = new Boot())
+            {
+                Knights(game);
+                GuildSearchMediator search = Field<GuildSearchMediator>(Open(), "_search");
+                GuildHouse house = Locator.GlobalModel.Guild.GuildHouse;
+                Assert.True(EngineLoop.RunUntil(() => house.GuildSearchFinished && house.GuildSearchResults.Count > 0, 300));
+                Field<UIInput>(search, "_inputLabel").value = "dragons";
+                search.OnSearch();
+                Assert.True(EngineLoop.RunUntil(() => house.GuildSearchFinished && house.GuildSearchResults.Count == 0, 300));
+                EngineLoop.RunFrames(2);
+                Assert.Empty(search.GetComponentsInChildren<GuildScrollElementMediator>());
             }
         }
 
@@ -194,14 +245,14 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        [Fact] public void AMemberLeavesTheGuildAfterTheConfirmation() => Assert.Null(Leave("sure_want_quit_guild", "GuildMember", "u1"));
+        [Fact] public void AMemberLeavesTheGuildAfterTheConfirmation() => Assert.Null(Leave("sure_want_quit_guild", "GuildMember", "GuildMember"));
         [Fact] public void TheHeadAloneDisbandsTheGuild() => Assert.Null(Leave("sure_want_destroy_guild", "Head"));
-        [Fact] public void TheHeadOfAGuildWithMembersMayNotLeaveIt() => Assert.Equal(2, Leave("error_guild_is_not_empty_text", "Head", "u1").GuildMembers.Count);
+        [Fact] public void TheHeadOfAGuildWithMembersMayNotLeaveIt() => Assert.Equal(2, Leave("error_guild_is_not_empty_text", "Head", "GuildMember").GuildMembers.Count);
 
         [Fact]
         public void AChatLineIsSentAsAGuildCommandAndShownInTheChat()
         {
-            using (InKnights("GuildMember", "u1"))
+            using (InKnights("GuildMember", "GuildMember"))
             {
                 Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
                 EngineLoop.RunFrames(2);
@@ -213,6 +264,119 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("Hello", line.Text);
                 Assert.Same(line, Locator.GlobalModel.Guild.Chat.ChatMessages.Values.Single());
                 Assert.Equal(1, Field<Transform>(chat, "content").childCount);
+            }
+        }
+
+        [Fact]
+        public void TheMembersTabOfTheOwnGuildListsItsMembers()
+        {
+            using (InKnights("Head", "GuildMember"))
+            {
+                GuildMembersListMediator members = Members(Open());
+                Assert.Equal(2, Field<UIGrid>(members, "Grid").GetComponentsInChildren<GuildMemberScrollElementMediator>().Length);
+            }
+        }
+
+        [Fact]
+        public void TheHeadsMemberMenuOffersMuteKickAndRoleAndEachReachesTheServer()
+        {
+            using (Boot game = InKnights("Head", "GuildMember"))
+            {
+                GuildMemberScrollElementMediator row = Members(Open()).GetComponentsInChildren<GuildMemberScrollElementMediator>().Single(r => r.ViewModel.OptionsEnabled);
+                string uid = row.ViewModel.Mem.UserInfo.UserId.ToString();
+                Pick(row, EGuildDialogAction.MUTE);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Pick(row, EGuildDialogAction.CHANGE_ROLE);
+                Click(Field<UIButton>(GUIManager.I.Dialog.Find<DialogGuildRoleMediator>(), "_elderButton"));
+                Pick(row, EGuildDialogAction.EXCLUDE);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Server.ServerPlayer player = game.Server.Players.First();
+                foreach (string command in new[] { "guild_update_mute", "guild_assign_new_role", "guild_kick" })
+                    Assert.True(EngineLoop.RunUntil(() => player.Batches.Any(b => b.ToString().Contains(command)), 600), command);
+                Assert.False(Mine.GuildMembers.ContainsKey(new UserId(uid)));
+            }
+        }
+
+        [Fact]
+        public void TheHeadPostsAnAnnouncementThatIsShownAndDeletesIt()
+        {
+            using (InKnights("Head"))
+            {
+                DialogGuildsMediator dialog = Open();
+                Click(Field<DialogGuildsTab>(dialog, "_eventsTab").Button);
+                GuildEventsMediator events = Field<GuildEventsMediator>(dialog, "_events");
+                GuildEventInputMediator input = events.GetComponentInChildren<GuildEventInputMediator>();
+                Field<UIInput>(input, "_inputLabel").value = "Feast at noon";
+                // The label that shows the input's text, as the prefab wires it.
+                Field<UILabel>(input, "_eventLabel").text = "Feast at noon";
+                Click(Field<UIButton>(input, "_enterButton"));
+                EngineLoop.RunFrames(2);
+                GuildEventScrollElementMediator row = events.GetComponentsInChildren<GuildEventScrollElementMediator>().Single();
+                Assert.Equal("Feast at noon", Field<UILabel>(row, "_eventLabel").text);
+                Field<UIEventListener>(row, "_eventListener").onClick(row.gameObject);
+                Pick(0);
+                Assert.Empty(Mine.GuildHouse.Announcements);
+                Assert.Empty(events.GetComponentsInChildren<GuildEventScrollElementMediator>());
+            }
+        }
+
+        [Fact]
+        public void AnEmblemColourIsChosenFromTheColourMenu()
+        {
+            using (new Boot())
+            {
+                DialogGuildsMediator dialog = Open();
+                EmblemIcon(dialog);
+                Click(Field<UIButton>(CreatePage(dialog, "Dragons"), "_emblemEditButton"));
+                EngineLoop.RunFrames(2);
+                GuildEmblemMediator emblem = Field<GuildEmblemMediator>(dialog, "_emblem");
+                Click(Field<UIButton>(emblem, "_backgroundColorButton"));
+                EngineLoop.RunFrames(2);
+                Click(Field<UIButton>(Object.FindObjectOfType(typeof(GuildEmblemColorsDropDownDialogMediator)), "_button4"));
+                EngineLoop.RunFrames(2);
+                Assert.Equal(new Color32(0x69, 0xbb, 0x73, 0xff), (Color32)emblem.ViewModel.Emblem.Background.Color);
+            }
+        }
+
+        [Fact]
+        public void AHelpRequestForFoodThatCostsNothingIsAskedFromTheHelpDialog()
+        {
+            using (Boot game = InKnights("GuildMember", "Head"))
+            {
+                for (IView front = GUIManager.I.Dialog.Current; front != null; front = GUIManager.I.Dialog.Current)
+                    front.Close();
+                // As the guild house screen's help button opens it (the dialog's classes are internal).
+                System.Type type = typeof(GuiManager).Assembly.GetType("DorraLin.DragonLands.Guild.HelpRequest.HelpRequestMediator");
+                Component help = (Component)typeof(GuiManager).GetMethod("ShowDialog").MakeGenericMethod(type).Invoke(GuiManager.I, new object[] { null, null, ShowMethod.Queued, null });
+                EngineLoop.RunFrames(2);
+                // Food's row asks for 100 (energy's for 10).
+                MonoBehaviour food = help.GetComponentsInChildren<MonoBehaviour>().Single(c => c.GetType().Name == "HelpRequestItemMediator" && Field<UILabel>(c, "_countLabel").text == "100");
+                Click(Field<UIButton>(food, "_requestButton"));
+                Assert.True(Mine.GuildMembers[Locator.GlobalModel.Guild.PlayerId].HelpRequestId > 0);
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.First().Batches.Any(b => b.ToString().Contains("guild_send_help_request")), 600));
+            }
+        }
+
+        [Fact]
+        public void ReadingTheChatAndIncomingTabsClearsTheirCounters()
+        {
+            using (Boot game = new Boot())
+            {
+                Server.ServerPlayer player = game.Server.Players.Single();
+                player.State["guild"] = JObject.Parse("{guild_id:'g1', name:'Knights', level:3, guild_members:{'" + player.Uid + "':{guild_role:'Head'}}, chat:{messages:{"
+                    + "'101':{$metaType:'TextMessage', id:101, text:'Hi'}, '102':{$metaType:'TextMessage', id:102, text:'Ho'},"
+                    + "'103':{$metaType:'EntryRequestMessage', id:103, entry_request:{state:'Pending'}}, '104':{$metaType:'EntryRequestMessage', id:104, entry_request:{state:'Pending'}}}}}");
+                game.Start();
+                GuildChat.IChatCounterService counter = Locator.Container.Use<GuildChat.IChatCounterService>();
+                Assert.Equal(new[] { 2, 2 }, new[] { counter.CountNewChatMessage, counter.CountNewIncomingMessage });
+                Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
+                EngineLoop.RunFrames(2);
+                ChatScreen chat = (ChatScreen)GUIManager.I.Screen.Current;
+                UnityEngine.UI.Text chatCount = Field<UnityEngine.UI.Text>(chat, "newChatLabel"), incomingCount = Field<UnityEngine.UI.Text>(chat, "newIncomingLabel");
+                Assert.Equal(new[] { "", "2" }, new[] { chatCount.text, incomingCount.text });
+                chat.btnIncomingTab.isOn = true;
+                EngineLoop.RunFrames(2);
+                Assert.Equal(new[] { "", "" }, new[] { chatCount.text, incomingCount.text });
             }
         }
     }
