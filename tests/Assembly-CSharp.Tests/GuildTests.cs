@@ -69,13 +69,6 @@ namespace AssemblyCSharp.Tests
             EngineLoop.RunFrames(2);
         }
 
-        /// <summary>The emblem page's preview icon, which the dialog's prefab holds (a placeholder cannot know it), with its model the page's child.</summary>
-        private static void EmblemIcon(DialogGuildsMediator dialog)
-        {
-            GuildEmblemMediator page = Field<GuildEmblemMediator>(dialog, "_emblem");
-            GUIManager.I.CreateView<GuildEmblemIconMediator>(page.gameObject, null, page.ViewModel.CreateChildViewModel<GuildEmblemIconViewModel>());
-        }
-
         private static GuildCreateMediator CreatePage(DialogGuildsMediator dialog, string name)
         {
             Click(dialog.CreateTab.Button);
@@ -326,7 +319,6 @@ namespace AssemblyCSharp.Tests
             using (new Boot())
             {
                 DialogGuildsMediator dialog = Open();
-                EmblemIcon(dialog);
                 Click(Field<UIButton>(CreatePage(dialog, "Dragons"), "_emblemEditButton"));
                 EngineLoop.RunFrames(2);
                 GuildEmblemMediator emblem = Field<GuildEmblemMediator>(dialog, "_emblem");
