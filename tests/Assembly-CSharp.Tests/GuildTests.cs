@@ -159,8 +159,7 @@ namespace AssemblyCSharp.Tests
                 Assert.True(Locator.SharedController.OnAction("buy_map_item", new System.Collections.Generic.Dictionary<string, object>
                     { { "type_id", "guild_house" }, { "coords", coords }, { "rotation", 0 }, { "buy_for_real_balance", false }, { "archipelago_id", "archipelago_1" } }));
                 int id = Locator.GlobalModel.MapProxy.GetMapObjectsOfMapItemType("guild_house").Single();
-                ((IMapObjectView)Locator.Container.Use<IMapView>().GetView(id)).ShowScreen();
-                EngineLoop.RunFrame();
+                Tap(new Vector3(11.5f, 2, 13.5f));
                 Field<LabeledButton>(GUIManager.I.Screen.Current, "mGuildsButton").Button.OnClick();
                 Assert.NotNull(GUIManager.I.Dialog.Find<DialogGuildsMediator>());
             }

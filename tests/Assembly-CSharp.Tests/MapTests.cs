@@ -263,11 +263,10 @@ namespace AssemblyCSharp.Tests
 
         private const string Habitat = "'1':{item_id:1, type_id:'habitat_fire_1', rotation:0, coords:{x:10, y:12}, state:";
 
-        /// <summary>Opens the screen of map item 1 or 2, as a tap on it does, and presses its button.</summary>
+        /// <summary>Taps map item 1 or 2, which opens its screen, and presses its button.</summary>
         private static void Press(int id, string button)
         {
-            ((IMapObjectView)MapView.GetView(id)).ShowScreen();
-            EngineLoop.RunFrame();
+            Boot.Tap(((IMapObjectView)MapView.GetView(id)).CurrentInstance.transform.position + new Vector3(1, 2, 1));
             object screen = GUIManager.I.Screen.Current;
             ((LabeledButton)screen.GetType().GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
         }
@@ -284,6 +283,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(1, rock.StateId);
                 Assert.Equal(60, System.Math.Round(rock.TimeToNextState.TotalSeconds));
                 Assert.Equal(DragonObjectModel.Activity.Obstacle, Locator.GlobalModel.ModelsPool.Dragons.Single().ActivityType);
+                Assert.Equal("Locations", ((DragonObjectView)MapView.GetView(5)).Creature.transform.parent.parent.name);
             }
         }
 
