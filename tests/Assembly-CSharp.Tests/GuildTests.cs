@@ -299,8 +299,6 @@ namespace AssemblyCSharp.Tests
                 GuildEventsMediator events = Field<GuildEventsMediator>(dialog, "_events");
                 GuildEventInputMediator input = events.GetComponentInChildren<GuildEventInputMediator>();
                 Field<UIInput>(input, "_inputLabel").value = "Feast at noon";
-                // The label that shows the input's text, as the prefab wires it.
-                Field<UILabel>(input, "_eventLabel").text = "Feast at noon";
                 Click(Field<UIButton>(input, "_enterButton"));
                 EngineLoop.RunFrames(2);
                 GuildEventScrollElementMediator row = events.GetComponentsInChildren<GuildEventScrollElementMediator>().Single();
