@@ -54,8 +54,8 @@ namespace AssemblyCSharp.Tests
 
         private const string League = "level:4, league:{stage:1, enemies:{e1:{id:'league_1_0', name:'Rival', level:3, beaten:false, team:[]}}}";
 
-        // Nothing in this version opens a member's popup: the test shows it over an island as the league map would,
-        // the island 40 up on a map scaled by 2.
+        // A member's popup over an island as the league map shows it (BattleSceneTests taps one there), here the island
+        // 40 up on a map scaled by 2, to read where the popup is placed.
         private static DLFMemberInfoMediator Popup(DLFEnemyModel enemy)
         {
             Locator.Container.Use<IScreenMapServices>().ShowLeague();
