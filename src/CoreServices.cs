@@ -32,6 +32,7 @@ public static class CoreServices
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
         container.RegisterType<IObjectTransferService, ObjectTransferService>();
+        container.RegisterType<IMoveDragonService, MoveDragonHelper>();
         container.RegisterType<IScenesController, ScenesController>();
         container.RegisterType<IGameStateService, GameStateService>();
         container.RegisterType<IStartBattleProxy, StartBattleProxy>();

@@ -3,7 +3,7 @@ using Common.Models;
 /// Warns when a creature has no free home. It then offers the shop, or a limit message if the
 /// player already has the maximum number of habitats.
 /// </summary>
-public class MoveDragonHelper
+public class MoveDragonHelper : ServiceBase, IMoveDragonService
 {
     private DataCenter mDataCenter;
     
@@ -13,6 +13,18 @@ public class MoveDragonHelper
 
     private DialogYesNoMediator mYesNoDialog;
     
+    /// <summary>
+    /// As the container's IMoveDragonService, it takes the data center and map view it holds.
+    /// </summary>
+    private MoveDragonHelper()
+    {
+    }
+
+    public void Move(IMovableObject _dragon, System.Action _action, System.Action _onShowMapAction = null)
+    {
+        Move((DataCenter)Use<IDataCenter>(), (MapView)Use<IMapView>(), (DragonObjectModel)_dragon, _action);
+    }
+
     private MoveDragonHelper(
         DataCenter _dataCenter, 
         MapView _mapView

@@ -18,6 +18,7 @@ public class ToolBox : IToolBox
         manager.AddTool(Constants.SELL_TOOL, new SellTool(container));
         manager.AddTool(Constants.UPGRADE_TOOL, new UpgradeTool(container, dragger));
         manager.AddTool(Constants.QUEST_REWARD_TOOL, new QuestRewardTool(container, dragger));
+        manager.AddTool(Constants.HATCH_TOOL, new HatchTool(container));
         if (!container.IsRegistred<IToolManager>())
             container.RegisterInstance<IToolManager>(manager);
         return manager;

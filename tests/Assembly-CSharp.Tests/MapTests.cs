@@ -287,6 +287,30 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // The nursery (item 2) holds an egg whose time is over (it hatches, state 1, and waits there): a tap on the nursery, the egg's button,
+        // the hatch dialog's button and a tap on the habitat (item 1) move the baby dragon there.
+        [Fact]
+        public void AnEggWhoseTimeIsOverWaitsInTheNurseryAndHatchesIntoTheTappedHabitat()
+        {
+            using (Boot game = SavedWorld("", "habitat_fire_1:{'1':true}, nursery_1:{'2':true}, dragon_fire:{'3':true}", Habitat + "{state_id:2}}, '2':{item_id:2, type_id:'nursery_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}, dragons:[3]}",
+                "'3':{item_id:3, type_id:'dragon_fire', location_id:2, state:{state_id:0, start_time:" + (System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 60000) + ", duration:30000}}"))
+            {
+                GUIManager.I.Dialog.CloseAll();
+                EngineLoop.RunUntil(() => false, 90);
+                Assert.Equal(1, Locator.GlobalModel.ModelsPool.GetObjectModel(3).StateId);
+                Boot.Tap(new Vector3(5, 2, 5));
+                Boot.Field<UIButton>(Assert.IsType<ScreenNurseryMediator>(GUIManager.I.Screen.Current).GetComponentInChildren<EggButtonMediator>(), "mButton").OnClick();
+                Boot.Field<UIButton>(GUIManager.I.Dialog.Find<DialogHatchActionMediator>(), "mHatchButton").OnClick();
+                Boot.Tap(new Vector3(11.5f, 2, 13.5f));
+                var dragon = (DragonObjectModel)Locator.GlobalModel.ModelsPool.GetObjectModel(3);
+                Assert.Equal(1, dragon.LocationId);
+                Assert.False(dragon.IsEgg);
+                Assert.Equal(new[] { 3 }, ((DragonLocationModel)Locator.GlobalModel.MapProxy.GetObjectModel(1)).DragonsId);
+                Assert.Empty(((DragonLocationModel)Locator.GlobalModel.MapProxy.GetObjectModel(2)).DragonsId);
+                Assert.True(EngineLoop.RunUntil(() => game.Server.Players.Single().Batches.Any(b => b.ToString().Contains("\"hatch_dragon\"")), 600));
+            }
+        }
+
         [Fact]
         public void TheUpgradeButtonTurnsTheHabitatIntoItsUpgradeInPlace()
         {

@@ -129,8 +129,8 @@ namespace AssemblyCSharp.Tests
             object result = logic.Execute("skip_tutorial", "{archipelago_id:'a1', earth_dragon_name:'E', lava_dragon_name:'L', quests:['tut_1'], time:1000}");
             Assert.Null(ErrorOf(result));
             Logic.AssertJson("{tut_1:true, build_farm_quest:true}", Logic.Read("quests.done"));
-            Logic.AssertJson("{location_id:4, feed_counter:6, perks:{level_up:1}, name:'E', item_id:5, type_id:'earth_dragon'}", Logic.Read("map.dragons.5"));
-            Logic.AssertJson("{location_id:2, feed_counter:0, name:'L', item_id:8, type_id:'lava_dragon'}", Logic.Read("map.dragons.8"));
+            Logic.AssertJson("{location_id:4, state:{start_time:1000, duration:0, state_id:2}, feed_counter:6, perks:{level_up:1}, name:'E', item_id:5, type_id:'earth_dragon'}", Logic.Read("map.dragons.5"));
+            Logic.AssertJson("{location_id:2, state:{start_time:1000, duration:0, state_id:2}, feed_counter:0, name:'L', item_id:8, type_id:'lava_dragon'}", Logic.Read("map.dragons.8"));
         }
 
         [Fact]

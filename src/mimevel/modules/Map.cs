@@ -74,6 +74,35 @@ namespace mimevel.modules
 		}
 		
 		
+		/// <summary>
+		/// Sets the location's dragons list (map.items.&lt;id&gt;.dragons) with the dragon taken out
+		/// and, when add is true, put at its end.
+		/// </summary>
+		public virtual void listDragon(int locationId, int dragonId, bool add)
+		{
+			string path = global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(locationId)), ".dragons");
+			global::haxe.root.Array<object> held = ((global::haxe.root.Array<object>) (global::haxe.root.Array<object>.__hx_cast<object>(((global::haxe.root.Array) (global::haxe.root.globals.context.storage.getProperty(path, false)) ))) );
+			global::haxe.root.Array<object> ids = new global::haxe.root.Array<object>();
+			int i = 0;
+			while (( ( held != null ) && ( i < held.length ) ))
+			{
+				if (( global::haxe.lang.Runtime.toInt(held[i]) != dragonId ))
+				{
+					ids.push(held[i]);
+				}
+				
+				i++;
+			}
+			
+			if (add)
+			{
+				ids.push(dragonId);
+			}
+			
+			global::haxe.root.globals.context.storage.set_property(path, ids);
+		}
+		
+		
 		public virtual string getItemType(int itemId)
 		{
 			this.checkItemExists(itemId);

@@ -37,11 +37,7 @@ namespace mimevel.commands.first_line
 			global::haxe.root.Reflect.setField(egg, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (global::haxe.root.globals.context.map.stateDuration(typeId, 0)) ), "state_id", ((double) (0) )}));
 			// The client keeps eggs with the dragons (map.dragons) and a nursery's eggs in its dragons list.
 			int eggId = global::haxe.root.globals.context.map.items.addItemAt("map.dragons.", egg, null);
-			string eggsPath = global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(nurseryId)), ".dragons");
-			object held = global::haxe.root.globals.context.storage.getProperty(eggsPath, false);
-			global::haxe.root.Array<object> eggs = ( (held == null) ? new global::haxe.root.Array<object>() : ((global::haxe.root.Array<object>) (global::haxe.root.Array<object>.__hx_cast<object>(((global::haxe.root.Array) (global::CopyObject.copyObject<object>(held)) ))) ) );
-			eggs.push(eggId);
-			global::haxe.root.globals.context.storage.set_property(eggsPath, eggs);
+			global::haxe.root.globals.context.map.listDragon(nurseryId, eggId, true);
 		}
 		
 		

@@ -1,4 +1,4 @@
-// HatchDragonCommand: hatches an egg whose time is over into a dragon living in a habitat (args item_id, location_id, name, time).
+// HatchDragonCommand: hatches an egg whose time is over into a baby dragon living in a habitat (args item_id, location_id, name, time).
 namespace mimevel.commands.first_line
 {
 	public class HatchDragonCommand : global::haxe.lang.HxObject, global::mimevel.core.ICommand<object>, global::haxe.lang.IHxObject, global::mimevel.core.ICommand, global::haxe.lang.IGenericObject
@@ -21,7 +21,8 @@ namespace mimevel.commands.first_line
 		
 		/// <summary>
 		/// The egg leaves its place (map.items or map.dragons) and the dragon, with the same id, goes to map.dragons as
-		/// {item_id, type_id, name, location_id, feed_counter: 0}; it stays in the type index.
+		/// {item_id, type_id, name, location_id, feed_counter: 0, state: a baby's (2)}; it stays in the type index. It
+		/// leaves the dragons list of the egg's place for the habitat's.
 		/// </summary>
 		public virtual void execute(object args)
 		{
@@ -49,8 +50,11 @@ namespace mimevel.commands.first_line
 			global::haxe.root.Reflect.setField(dragon, "name", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(args, "name", 1224700491, true)));
 			global::haxe.root.Reflect.setField(dragon, "location_id", habitatId);
 			global::haxe.root.Reflect.setField(dragon, "feed_counter", 0);
+			global::haxe.root.Reflect.setField(dragon, "state", global::mimevel.core.DataStorage.record(new object[]{"start_time", ((double) (time) ), "duration", ((double) (map.stateDuration(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(egg, "type_id", 2027188096, true)), 2)) ), "state_id", ((double) (2) )}));
 			storage.set_property(eggPath, null);
 			storage.set_property(global::mimevel.modules.Dragons.path(eggId), dragon);
+			map.listDragon(global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(egg, "location_id", 54727397, true)), eggId, false);
+			map.listDragon(habitatId, eggId, true);
 		}
 		
 		

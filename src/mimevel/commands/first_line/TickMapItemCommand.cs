@@ -21,7 +21,7 @@ namespace mimevel.commands.first_line
 		
 		/// <summary>
 		/// The next state starts when the finished one ended; nothing happens while the state
-		/// runs or when the definition has no next state.
+		/// runs, when the definition has no next state or for a hatched egg.
 		/// </summary>
 		public virtual void execute(object args)
 		{
@@ -30,12 +30,13 @@ namespace mimevel.commands.first_line
 			global::mimevel.modules.Map map = global::haxe.root.globals.context.map;
 			map.checkItemExists(itemId);
 			int stateId = map.stateId(itemId);
-			if (( ! (map.isStateFinished(itemId, time)) || ( map.stateDef(map.getItemType(itemId), ( stateId + 1 )) == null ) ))
+			// A hatched egg (a dragon's state 1) waits in its nursery for hatch_dragon.
+			if (( ! (map.isStateFinished(itemId, time)) || ( map.stateDef(map.getItemType(itemId), ( stateId + 1 )) == null ) || ( ( stateId == 1 ) && global::mimevel.modules.Dragons.isDragonType(map.getItemType(itemId)) ) ))
 			{
 				return ;
 			}
 			
-			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(global::haxe.lang.Runtime.concat("map.items.", global::haxe.lang.Runtime.toString(itemId)), ".state"), false);
+			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(map.itemPath(itemId), ".state"), false);
 			double ended = ( (state == null) ? time : ( global::haxe.lang.Runtime.getField_f(state, "start_time", 150425674, true) + global::haxe.lang.Runtime.getField_f(state, "duration", 344854356, true) ) );
 			map.changeMapItemState(itemId, ( stateId + 1 ), ended, default(global::haxe.lang.Null<double>), default(global::haxe.lang.Null<double>), default(global::haxe.lang.Null<bool>));
 		}
