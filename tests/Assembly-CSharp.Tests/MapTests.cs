@@ -274,7 +274,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void TheDragonsChosenInTheObstacleDialogGoToCleanIt()
         {
-            using (SavedWorld("", "habitat_fire_1:{'1':true}, dragon_rock_1:{'2':true}", Habitat + "{state_id:2}}, '2':{item_id:2, type_id:'dragon_rock_1', state:{state_id:0}, rotation:0, coords:{x:4, y:4}}",
+            using (SavedWorld(", real_balance:1", "habitat_fire_1:{'1':true}, dragon_rock_1:{'2':true}", Habitat + "{state_id:2}}, '2':{item_id:2, type_id:'dragon_rock_1', state:{state_id:0}, rotation:0, coords:{x:4, y:4}}",
                 "'5':{item_id:5, type_id:'dragon_fire', name:'A', location_id:1, feed_counter:8, state:{state_id:3}}"))
             {
                 Press(2, "mRemoveButton");
@@ -284,6 +284,13 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(60, System.Math.Round(rock.TimeToNextState.TotalSeconds));
                 Assert.Equal(DragonObjectModel.Activity.Obstacle, Locator.GlobalModel.ModelsPool.Dragons.Single().ActivityType);
                 Assert.Equal("Locations", ((DragonObjectView)MapView.GetView(5)).Creature.transform.parent.parent.name);
+                Button("mSpeedUpButton").Button.OnClick();
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.True(EngineLoop.RunUntil(() => MapView.GetView(2) == null, 300));
+                Assert.Null(Locator.GlobalModel.MapProxy.GetObjectModel(2));
+                Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
+                Assert.Null(Locator.GlobalModel.ModelsPool.Dragons.Single().ActivityType);
+                Assert.Equal("habitat_fire_1(Clone)", ((DragonObjectView)MapView.GetView(5)).GameInstance.transform.parent.parent.name);
             }
         }
 

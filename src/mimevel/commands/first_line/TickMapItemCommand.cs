@@ -36,6 +36,20 @@ namespace mimevel.commands.first_line
 				return ;
 			}
 			
+			// A dragon obstacle whose cleaning is over leaves the map instead of entering its last state; its dragons are free again.
+			global::haxe.root.Array<object> cleaners = ((global::haxe.root.Array<object>) (global::haxe.root.Array<object>.__hx_cast<object>(((global::haxe.root.Array) (global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(map.itemPath(itemId), ".dragons_id"), false)) ))) );
+			if (( ( cleaners != null ) && ( map.stateDef(map.getItemType(itemId), ( stateId + 2 )) == null ) ))
+			{
+				int i = 0;
+				while (( i < cleaners.length ))
+				{
+					map.dragons.clearActivity(global::haxe.lang.Runtime.toInt(cleaners[i++]));
+				}
+				
+				map.items.removeItem(itemId);
+				return ;
+			}
+			
 			object state = global::haxe.root.globals.context.storage.getProperty(global::haxe.lang.Runtime.concat(map.itemPath(itemId), ".state"), false);
 			double ended = ( (state == null) ? time : ( global::haxe.lang.Runtime.getField_f(state, "start_time", 150425674, true) + global::haxe.lang.Runtime.getField_f(state, "duration", 344854356, true) ) );
 			map.changeMapItemState(itemId, ( stateId + 1 ), ended, default(global::haxe.lang.Null<double>), default(global::haxe.lang.Null<double>), default(global::haxe.lang.Null<bool>));
