@@ -118,17 +118,13 @@ namespace AssemblyCSharp.Tests
         /// <summary>A finger pressed on the middle of the 2x2 view, moved until the view's corner is on the cell and lifted (NGUI hands a touch on no widget to the input manager).</summary>
         private static void Drag(IMapObjectView view, Vector3 to)
         {
-            Camera camera = Locator.Container.Use<IGameCamera>().Camera;
             Vector3 at = view.CurrentInstance.transform.position + new Vector3(1, 0, 1);
-            Touch(camera.WorldToScreenPoint(at), "OnPress", true);
-            Touch(camera.WorldToScreenPoint(to + at - view.TargetModelPosition), "OnDrag", Vector2.zero);
-            Touch(UICamera.lastTouchPosition, "OnPress", false);
-        }
-
-        private static void Touch(Vector2 at, string message, object value)
-        {
-            UICamera.lastTouchPosition = at;
-            UICamera.fallThrough.SendMessage(message, value, SendMessageOptions.RequireReceiver);
+            Vector3 end = to + at - view.TargetModelPosition;
+            Boot.Touch("OnPress", 0, at, true);
+            EngineLoop.RunFrame();
+            Boot.Touch("OnDrag", 0, end, Vector2.zero);
+            EngineLoop.RunFrame();
+            Boot.Touch("OnPress", 0, end, false);
             EngineLoop.RunFrame();
         }
 

@@ -11,13 +11,11 @@ namespace DorraLin.DragonLands.StarterPack.SharedLogic
         public void StartEvent(EventArguments args)
         {
             Run("event_manager_start_event", args);
-            Use<IActiveEventsHolder>().UpdateCurrentEvents();
         }
 
         public void EndEvent(EventArguments args)
         {
             Run("event_manager_end_event", args);
-            Use<IActiveEventsHolder>().UpdateCurrentEvents();
         }
 
         public void DeleteExpiredQiests()
@@ -29,6 +27,7 @@ namespace DorraLin.DragonLands.StarterPack.SharedLogic
         {
             args.Time = Use<ISharedController>().GetServerTimeNow();
             Use<ISharedController>().OnAction(name, LibrarySharedLogicCommands.ToParams(args), false);
+            Use<IActiveEventsHolder>().UpdateCurrentEvents();
         }
     }
 }
