@@ -127,6 +127,23 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void AtTheTopAttackLevelTheLibraryShowsItReachedAndHpStillLevelsUp()
+        {
+            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:2, WisdomPoints:0}, library_upgrade_health:{Level:0, WisdomPoints:20}}"))
+            {
+                DialogLibraryView library = Open();
+                Assert.True(Field<GameObject>(library, "_blocker").activeSelf);
+                Assert.False(library.LevelUpForRealButtonEnable);
+                Assert.False(library.LevelUpForGoldButtonEnable);
+                library.HpTabToggle.isOn = true;
+                Assert.False(Field<GameObject>(library, "_blocker").activeSelf);
+                library.UpgradeBtn.onClick.Invoke();
+                EngineLoop.RunFrame();
+                Assert.Equal(1, Dragon(5).LibraryUpgrades[LibraryUpgradeParameter.LibraryUpgradeHealth].Level);
+            }
+        }
+
+        [Fact]
         public void TheChangeDragonButtonMovesTheLibraryToTheNextDragon()
         {
             using (GameWith(""))

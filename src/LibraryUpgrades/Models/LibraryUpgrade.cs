@@ -19,9 +19,10 @@ namespace LibraryUpgrades.Models
 
         public bool IsMaxLevelReached
         {
-            get { return NextLevelDef == null; }
+            get { return NextLevelDef == null || NextLevelDef.Id != NextLevel; }
         }
 
+        // At the top level (no next level) the top level's own definition answers, so the view model's getters read it.
         public LibraryUpgradeLevelDefinition NextLevelDef
         {
             get
@@ -29,7 +30,7 @@ namespace LibraryUpgrades.Models
                 LibraryUpgradeParameterDefinition parameter;
                 LibraryUpgradeLevelDefinition level;
                 if (!Locator.Def.LibraryUpgrades.Parameters.TryGetValue(Parameter, out parameter)
-                    || !parameter.Levels.TryGetValue(NextLevel, out level))
+                    || !parameter.Levels.TryGetValue(NextLevel, out level) && !parameter.Levels.TryGetValue(Level, out level))
                     return null;
                 return level;
             }
