@@ -26,8 +26,9 @@ namespace AssemblyCSharp.Tests
             get { return Locator.Container.Use<IMapView>(); }
         }
 
+        // Once built the habitat rests in state 3, where a tap opens its screen (sell, upgrade); its upgrade comes to rest there too.
         [Fact]
-        public void ABoughtBuildingIsPaidForAndShownOnTheMap()
+        public void ABoughtBuildingIsPaidForShownOnTheMapAndOnceBuiltOpensItsScreen()
         {
             using (new Boot())
             {
@@ -39,6 +40,14 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(new Vector3(10, 0, 12), model.Position);
                 Assert.Equal(0, Locator.GlobalModel.PlayerModel.GameBalance);
                 Assert.IsType<HabitatMapObjectView>(MapView.GetView(id));
+                Assert.True(EngineLoop.RunUntil(() => model.StateId == 3, 300));
+                EngineLoop.RunFrames(60);
+                Assert.Equal(3, model.StateId);
+                Press(id, "mUpgradeButton");
+                Assert.True(Button("mSellButton").gameObject.activeSelf);
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                Assert.True(EngineLoop.RunUntil(() => map.GetObjectModel(id).StateId == 3, 300));
+                Assert.Equal("habitat_fire_2", map.GetObjectModel(id).TypeId);
             }
         }
 
@@ -389,21 +398,30 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // Habitats 1-3 are being built with 30 min, 1.5 h and 3 h left: each speed-up takes the gems its dialog shows (1, 2, 3).
         [Fact]
-        public void ASpeedUpConfirmedOnTheBuildingsScreenIsChargedAndFinishesItsConstruction()
+        public void ASpeedUpConfirmedOnTheBuildingsScreenIsChargedWhatItShowsAndFinishesItsConstruction()
         {
             using (Boot game = new Boot())
             {
-                game.Server.Players.Single().State = JObject.Parse("{player:{real_balance:5, month_daily_rewards:{day:1}}, map:{last_item_id:1, item_type_index:{habitat_fire_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
-                    + "items:{'1':{item_id:1, type_id:'habitat_fire_1', state:{state_id:0, start_time:" + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ", duration:5400000}, rotation:0, coords:{x:4, y:4}}}}}");
+                long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                string items = string.Join(", ", new[] { 1, 3, 6 }.Select((halves, i) => "'" + (i + 1) + "':{item_id:" + (i + 1) + ", type_id:'habitat_fire_1', state:{state_id:0, start_time:" + now
+                    + ", duration:" + halves * 1800000 + "}, rotation:0, coords:{x:" + (4 + 4 * i) + ", y:4}}"));
+                game.Server.Players.Single().State = JObject.Parse("{player:{real_balance:7, month_daily_rewards:{day:1}}, map:{last_item_id:3, item_type_index:{habitat_fire_1:{'1':true, '2':true, '3':true}}, "
+                    + "archipelagos:{archipelago_1:{'1':true, '2':true, '3':true}}, items:{" + items + "}}}");
                 game.Start();
-                ((IMapObjectView)MapView.GetView(1)).ShowScreen();
-                EngineLoop.RunFrame();
-                object screen = GUIManager.I.Screen.Current;
-                ((LabeledButton)screen.GetType().GetField("mSpeedUpButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen)).Button.OnClick();
-                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
-                Assert.True(EngineLoop.RunUntil(() => Locator.GlobalModel.MapProxy.GetObjectModel(1).StateId != 0, 120));
-                Assert.Equal(3, Locator.GlobalModel.PlayerModel.RealBalance);
+                for (int id = 1; id <= 3; id++)
+                {
+                    ((IMapObjectView)MapView.GetView(id)).ShowScreen();
+                    EngineLoop.RunFrame();
+                    Button("mSpeedUpButton").Button.OnClick();
+                    DialogYesNoMediator dialog = GUIManager.I.Dialog.Find<DialogYesNoMediator>();
+                    Assert.Equal(id.ToString(), Boot.Field<UILabel>(dialog, "mCostLabel").text);
+                    long balance = Locator.GlobalModel.PlayerModel.RealBalance;
+                    dialog.Confirm();
+                    Assert.True(EngineLoop.RunUntil(() => Locator.GlobalModel.MapProxy.GetObjectModel(id).StateId != 0, 120));
+                    Assert.Equal(balance - id, Locator.GlobalModel.PlayerModel.RealBalance);
+                }
             }
         }
     }

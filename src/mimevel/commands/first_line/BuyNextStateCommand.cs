@@ -20,8 +20,8 @@ namespace mimevel.commands.first_line
 		
 		
 		/// <summary>
-		/// While time is left, the state's buy_next_state_cost (from the definition's states) is
-		/// paid; the state then ends at time. A state already over costs nothing.
+		/// While time is left, one real_balance an hour begun of it is paid (90 minutes cost 2), as the
+		/// client's BuyNextStateCost shows it; the state then ends at time. A state already over costs nothing.
 		/// </summary>
 		public virtual void execute(object args)
 		{
@@ -37,8 +37,8 @@ namespace mimevel.commands.first_line
 				return ;
 			}
 			
-			object stateDef = map.stateDef(typeId, map.stateId(itemId));
-			object cost = ( (stateDef == null) ? null : global::CopyObject.copyObject<object>(global::haxe.lang.Runtime.getField(stateDef, "buy_next_state_cost", 442371918, false)) );
+			double left = ( ( global::haxe.lang.Runtime.getField_f(state, "start_time", 150425674, true) + global::haxe.lang.Runtime.getField_f(state, "duration", 344854356, true) ) - time );
+			object cost = global::mimevel.core.DataStorage.record(new object[]{"real_balance", global::System.Math.Ceiling(( left / 3600000 ))});
 			global::haxe.root.globals.context.market.buy(typeId, cost, global::mimevel.modules._Reason.Reason_Impl_.CreateBuy(typeId), new global::haxe.lang.Null<bool>(true, true));
 			global::haxe.lang.Runtime.setField_f(state, "duration", 344854356, ( time - global::haxe.lang.Runtime.getField_f(state, "start_time", 150425674, true) ));
 			global::haxe.root.globals.context.storage.set_property(statePath, state);
