@@ -1,5 +1,5 @@
 // PlayerModel: mirror of the storage's "player" (balances, level, resources, battle team,
-// league, tournament, battle, energy, item storage, gift for review, month rewards) as the commands change it, with its events.
+// league, tournament, battle, energy, item storage, gift for review, month rewards, the day's gifts, friends' gift and wish times) as the commands change it, with its events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,11 +16,12 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
     public event Action<PlayerModelEvent> OnValueChanged;
     public event Action<IPlayerModel> OnStorageChanged;
     public event Action OnNewsTimestampChanged;
-    // Friends' gift and wish times come from no source in this version: these never fire.
+    // Gifts received and friends' wishes to the player come from no source in this version: OnReceivedGiftChanged,
+    // OnGiftReceived and OnIncomingWishTimeChanged never fire.
     public event Action OnReceivedGiftChanged { add { } remove { } }
-    public event Action OnFreeGiftsChanged { add { } remove { } }
-    public event Action<UserId> OnLastFreeGiftTimeChanged { add { } remove { } }
-    public event Action OnLastWishTimeChanged { add { } remove { } }
+    public event Action OnFreeGiftsChanged;
+    public event Action<UserId> OnLastFreeGiftTimeChanged;
+    public event Action OnLastWishTimeChanged;
     public event Action OnGiftReceived { add { } remove { } }
     public event Action OnTeamChanged;
     public event Action OnLevelUp;
@@ -333,12 +334,34 @@ public class PlayerModel : AContextEventHandler, IPlayerModel
                     foreach (string friend in value.GetPropertyNames())
                         Friend(new UserId(friend)).Help.Update(value[friend]);
                 break;
+            case "gifts":
+                if (OnFreeGiftsChanged != null)
+                    OnFreeGiftsChanged();
+                break;
+            case "friends":
+                if (value != null && value.IsObject)
+                    foreach (string friend in value.GetPropertyNames())
+                        UpdateFriend(new UserId(friend), value[friend]);
+                if (OnLastWishTimeChanged != null)
+                    OnLastWishTimeChanged();
+                break;
             case "last_seen_banner_timestamp":
             case "last_time_news_seen":
                 if (OnNewsTimestampChanged != null)
                     OnNewsTimestampChanged();
                 break;
         }
+    }
+
+    /// <summary>A friend's times from the storage (player.friends.&lt;id&gt;: last_free_gift_time, last_wish_time, last_wish_gift_id).</summary>
+    private void UpdateFriend(UserId id, AJSValue value)
+    {
+        FriendInfo info = Friend(id);
+        info.LastFreeGiftTime = value.HasProperty("last_free_gift_time") ? value["last_free_gift_time"].AsNumber : 0;
+        info.LastWishTime = value.HasProperty("last_wish_time") ? value["last_wish_time"].AsNumber : 0;
+        info.LastWishGiftId = value.HasProperty("last_wish_gift_id") ? value["last_wish_gift_id"].AsString : null;
+        if (OnLastFreeGiftTimeChanged != null)
+            OnLastFreeGiftTimeChanged(id);
     }
 
     private void Raise(PlayerEventType type)

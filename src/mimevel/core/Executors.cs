@@ -38,6 +38,8 @@ namespace mimevel.core
 			this.register("accept_quest", typeof(global::mimevel.commands.first_line.AcceptQuestCommand));
 			this.register("complete_quest", typeof(global::mimevel.commands.first_line.CompleteQuestCommand));
 			this.register("collect_quest_reward", typeof(global::mimevel.commands.first_line.CollectQuestRewardCommand));
+			this.register("send_gift", typeof(global::mimevel.commands.first_line.SendGiftCommand));
+			this.register("send_wish", typeof(global::mimevel.commands.first_line.SendWishCommand));
 			// The guild commands run the player's guild module (context.player.guild); those marked
 			// in-guild are refused outside a guild. They run and commit on the device like the others.
 			string[] guildCommands = new string[]{"createGuild", "joinOpenGuild", "respondInvite", "requestEntry", "updateMute", "updatePreferences", "receiveInvitation", "setFriends", "sendPrivateMessage", "requestFriendship", "respondRequestFriendship"};

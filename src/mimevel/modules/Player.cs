@@ -1,4 +1,4 @@
-// Player module: the player's balances and the player-side modules.
+// Player module: the player's balances, the day's gifts and wishes (player.gifts) and the player-side modules.
 namespace mimevel.modules
 {
 	public class Player : global::haxe.lang.HxObject
@@ -172,6 +172,70 @@ namespace mimevel.modules
 			{
 				global::haxe.root.globals.context.storage.set_property(path, global::mimevel.modules.Player.number(total));
 			}
+		}
+		
+		
+		/// <summary>
+		/// The free gifts left today: defs gifts.freeGiftsPerDay less the free gifts sent today.
+		/// </summary>
+		public virtual int get_free_gifts_left()
+		{
+			return global::mimevel.modules.Player.leftOfDay("freeGiftsPerDay", "free", global::haxe.root.globals.context.env.getTime());
+		}
+		
+		
+		/// <summary>
+		/// The wishes left today: defs gifts.wishesPerDay less the wishes sent today.
+		/// </summary>
+		public virtual int get_wishes_left()
+		{
+			return global::mimevel.modules.Player.leftOfDay("wishesPerDay", "wishes", global::haxe.root.globals.context.env.getTime());
+		}
+		
+		
+		/// <summary>
+		/// The gifts sent today, free or paid, by friend id ({friend_id: count}); null when none was.
+		/// </summary>
+		public virtual object get_sent_gifts()
+		{
+			return ( (global::mimevel.modules.Player.giftsOfDay(global::haxe.root.globals.context.env.getTime()) == null) ? null : global::haxe.root.globals.context.storage.getProperty("player.gifts.sent", true) );
+		}
+		
+		
+		/// <summary>
+		/// player.gifts {day, free, wishes, sent: {friend_id: count}}, the player's gifts and wishes
+		/// of one day (days counted from time 0 in whole 86400000 ms steps), when that day is the
+		/// day of time (ms); null when it is an earlier day's or there is none.
+		/// </summary>
+		public static object giftsOfDay(double time)
+		{
+			object gifts = global::haxe.root.globals.context.storage.getProperty("player.gifts", false);
+			return ( ( ( gifts != null ) && ( global::haxe.lang.Runtime.toDouble(global::haxe.root.Reflect.field(gifts, "day")) == global::System.Math.Floor(( time / 86400000 )) ) ) ? gifts : null );
+		}
+		
+		
+		/// <summary>
+		/// defs gifts.&lt;perDay&gt; less the count at player.gifts.&lt;name&gt; of the day of time.
+		/// </summary>
+		public static int leftOfDay(string perDay, string name, double time)
+		{
+			double sent = ( (global::mimevel.modules.Player.giftsOfDay(time) == null) ? 0.0 : global::mimevel.modules.Player.amountAt(global::haxe.lang.Runtime.concat("player.gifts.", name)) );
+			return ( global::haxe.lang.Runtime.toInt(global::haxe.root.globals.context.defs.searchProperty(new global::haxe.root.Array<object>(new object[]{"gifts", perDay}))) - ((int) (sent) ) );
+		}
+		
+		
+		/// <summary>
+		/// Adds one to the count at player.gifts.&lt;name&gt; ("free", "wishes", "sent.&lt;friend_id&gt;")
+		/// of the day of time; an earlier day's counts are dropped first.
+		/// </summary>
+		public static void countOfDay(string name, double time)
+		{
+			if (( global::mimevel.modules.Player.giftsOfDay(time) == null ))
+			{
+				global::haxe.root.globals.context.storage.set_property("player.gifts", global::mimevel.core.DataStorage.record(new object[]{"day", global::System.Math.Floor(( time / 86400000 ))}));
+			}
+			
+			global::mimevel.modules.Player.addAt(global::haxe.lang.Runtime.concat("player.gifts.", name), 1.0, false);
 		}
 		
 		
