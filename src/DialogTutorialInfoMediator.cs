@@ -1,8 +1,9 @@
-// Tutorial hint dialog: the hint box placed at an absolute position plus an offset.
+// Tutorial hint dialog: the hint box with its text, placed at an absolute position plus an offset.
 using UnityEngine;
 
 public class DialogTutorialInfoMediator : GuiMediatorBaseViewModel<DialogViewModel>
 {
+    [SerializeField] private UILabel mTextLabel;
     private Vector2 mOffset;
     private Vector2 mOffsetAbsolute;
 
@@ -21,6 +22,11 @@ public class DialogTutorialInfoMediator : GuiMediatorBaseViewModel<DialogViewMod
     {
         get { return mOffsetAbsolute; }
         set { mOffsetAbsolute = value; Place(); }
+    }
+
+    public void SetText(string text)
+    {
+        mTextLabel.text = text;
     }
 
     private void Place()

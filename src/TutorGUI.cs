@@ -35,6 +35,11 @@ public class TutorGUI
         mEnabled.Remove(go);
     }
 
+    public void DisableAllTutorialObjects()
+    {
+        mEnabled.Clear();
+    }
+
     /// <summary>Shows or hides the tutorial layer; while shown, input is restricted to the enabled objects.</summary>
     public void TutorialObjectsActive(bool active)
     {

@@ -69,6 +69,7 @@ public class TutorialModel : AContextEventHandler, IDataCenterModel
         _sharedController.OnEventProcessingComplete += OnEventProcessingComplete;
 #pragma warning disable 618
         Container.RegisterInstance<TutorialHelper>(helper);
+        Container.RegisterInstance<ITutorialService>(helper);
 #pragma warning restore 618
     }
 

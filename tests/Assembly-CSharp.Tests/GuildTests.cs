@@ -94,6 +94,16 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        /// <summary>A start whose guild house ended its construction a minute ago: its tick moves it on and the guild tutorial opens the guilds dialog.</summary>
+        private static DialogGuildsMediator GuildTutorial(Boot game)
+        {
+            game.Server.Players.Single().State = JObject.Parse("{map:{last_item_id:1, item_type_index:{guild_house:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, items:{'1':{item_id:1, "
+                + "type_id:'guild_house', state:{state_id:0, start_time:" + (System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 60000) + ", duration:10000}, rotation:0, coords:{x:4, y:4}}}}}");
+            game.Start();
+            Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Dialog.Find<DialogGuildsMediator>() != null, 600));
+            return GUIManager.I.Dialog.Find<DialogGuildsMediator>();
+        }
+
         [Fact]
         public void TheGuildsDialogOpensOnSearchAndAsksTheDirectory()
         {
@@ -367,6 +377,59 @@ namespace AssemblyCSharp.Tests
                 EngineLoop.RunFrames(2);
                 Assert.Equal(new[] { "", "" }, new[] { chatCount.text, incomingCount.text });
             }
+        }
+
+        // Each step: the hint's text, the button pointed at takes input (the one before no more), pressed; at the end the GUI and the map
+        // take input again. The skip button asks, and yes stops the tutorial.
+        [Fact]
+        public void AGuildHouseWhoseConstructionEndsRunsTheGuildTutorialToItsEndOrItsSkip()
+        {
+            var log = new System.Collections.Generic.List<string>();
+            Application.LogCallback onLog = (message, trace, type) => log.Add(message);
+            Application.logMessageReceived += onLog;
+            try
+            {
+                using (Boot game = new Boot())
+                {
+                    DialogGuildsMediator guilds = GuildTutorial(game);
+                    TutorGUI tutor = GUIManager.I.TutorGUI;
+                    DialogTutorialInfoMediator hint = tutor.mContainer.GetComponentInChildren<DialogTutorialInfoMediator>();
+                    Component last = guilds.CloseButton;
+                    void Step(int n, Component button, System.Action press)
+                    {
+                        Assert.Equal(Locale.Get("guild_tutor_step_" + n), Field<UILabel>(hint, "mTextLabel").text);
+                        Assert.True(tutor.IsTutorialEnabled(button.gameObject));
+                        Assert.False(tutor.IsTutorialEnabled(last.gameObject));
+                        last = button;
+                        press();
+                        EngineLoop.RunFrame();
+                    }
+                    Step(1, guilds.CreateTab, () => Click(guilds.CreateTab.Button));
+                    Step(2, guilds.CloseButton, () => Click(guilds.CloseButton));
+                    LabeledButton chatButton = ((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton;
+                    Step(3, chatButton, () => Click(chatButton.Button));
+                    ChatScreen chat = (ChatScreen)GUIManager.I.Screen.Current;
+                    Step(4, chat.btnIncomingTab, () => chat.btnIncomingTab.isOn = true);
+                    Step(5, chat.btnClose, () => chat.btnClose.onClick.Invoke());
+                    DialogQuestNpcMediator npc = GUIManager.I.Dialog.Find<DialogQuestNpcMediator>();
+                    Assert.False(hint.gameObject.activeSelf);
+                    Assert.True(tutor.IsTutorialEnabled(npc.mButton.gameObject));
+                    Click(npc.mButton);
+                    Assert.Contains(log, l => l.Contains("tutorial_finish"));
+                    Assert.False(tutor.HasRestrictions);
+                    Assert.Equal(ScreenInput.Ngui | ScreenInput.Ugui, GUIManager.I.AllowedInput);
+                    Tap(new Vector3(5.5f, 2, 5.5f));
+                    Assert.IsType<ScreenGuildHouseMediator>(GUIManager.I.Screen.Current);
+
+                    GuildTutorial(game);
+                    Click(GUIManager.I.TutorGUI.mContainer.GetComponentInChildren<ColoredButton>());
+                    GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                    Assert.Contains(log, l => l.Contains("params=[skip, tutorial_guild, step_1]"));
+                    Assert.False(Locator.Container.Use<IScenarioService>().ScenarioIsReady(typeof(GuildTutorialScenario)));
+                    Assert.Null(GUIManager.I.Dialog.Find<DialogGuildsMediator>());
+                }
+            }
+            finally { Application.logMessageReceived -= onLog; }
         }
     }
 }
