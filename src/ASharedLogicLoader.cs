@@ -33,6 +33,7 @@ public abstract class ASharedLogicLoader : ServiceBase, ISharedLogicLoader, ISha
     public void Load(string definitions)
     {
         Environment = new LogicEnvironment();
+        Environment.Info["client_type"] = Config.Instance.ClientType;
         _logic = new LogicContext(Environment);
         _logic.init(definitions, null);
         _context = new SharedContext(_logic);

@@ -28,7 +28,10 @@ public static class CoreServices
         container.RegisterType<Assets.Scripts.Common.IAdReward, Assets.Scripts.Common.AdRewardHelper>();
         container.RegisterType<Assets.Scripts.Gui.CrossPromo.ITimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
         container.RegisterType<Assets.Scripts.GameData.Models.IModelTimersService, Assets.Scripts.Gui.CrossPromo.TimersService>();
-        container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
+        if (Config.Instance.ResLoader == Garsatia.Core.Config.ResourceLoaderType.REMOTE)
+            container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.Remote.RemoteBundleNameProvider>();
+        else
+            container.RegisterType<PriteRen.Loading.IBundleNameProvider, PriteRen.Loading.CDN.CdnBundleNameProvider>();
         container.RegisterType<IGcAuthinicateionService, GcAuthinicationService>();
         container.RegisterType<IFaceBookHelper, FacebookHelper>();
         container.RegisterType<IObjectTransferService, ObjectTransferService>();

@@ -36,19 +36,20 @@ public class ResourceStorage : ServiceBase, IResourceStorage
         return asset;
     }
 
+    /// <summary>The callback forms hand null for a name with no asset, as GetUnsafe does.</summary>
     public void Get<T>(string name, Action<T> onLoaded, bool keep = true) where T : Object
     {
-        onLoaded(Get<T>(name));
+        onLoaded(Find<T>(name));
     }
 
     public void Get(string name, Action<Object> onLoaded)
     {
-        onLoaded(Get<Object>(name));
+        onLoaded(Find<Object>(name));
     }
 
     public void Get<T>(string name, object owner, Action<T> onLoaded, bool keep = true) where T : Object
     {
-        onLoaded(Get<T>(name));
+        onLoaded(Find<T>(name));
     }
 
     /// <summary>With no asset of that name the callback gets null (logged when asked).</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,15 @@ namespace AssemblyCSharp.Tests
         public void StatusRoute(string route)
         {
             StatusUrl.SetValue(Game.Config, Server.BaseUrl + route);
+        }
+
+        /// <summary>Keys of a build's config (Content/config.json: resourceLoader, baseUrl, buildType), read as Config reads its config files.</summary>
+        public static void BuildConfig(params string[] keyThenValue)
+        {
+            var config = new Dictionary<string, object>();
+            for (int i = 0; i < keyThenValue.Length; i += 2)
+                config[keyThenValue[i]] = keyThenValue[i + 1];
+            typeof(Config).GetMethod("SetCommonProperties", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Game.Config, new object[] { config, false });
         }
 
         public object Get(string field)

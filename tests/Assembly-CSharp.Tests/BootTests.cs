@@ -81,5 +81,25 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(2, languages);
             }
         }
+
+        [Fact]
+        public void ARemoteLoaderBuildLoadsItsBundlesFromItsBaseUrlAndShowsTheMainScreen()
+        {
+            using (Boot game = new Boot())
+            {
+                try
+                {
+                    Boot.BuildConfig("resourceLoader", "REMOTE", "baseUrl", game.Server.BaseUrl + "cdn/");
+                    new CacheProvider().ClearCache("Locale");
+                    game.Start();
+                    Assert.IsType<ScreenMainMediator>(GUIManager.I.Screen.Current);
+                    Assert.Contains(game.Server.Requests, r => r.Route == "cdn/Locale.unity3d");
+                }
+                finally
+                {
+                    Boot.BuildConfig("resourceLoader", "CDN");
+                }
+            }
+        }
     }
 }

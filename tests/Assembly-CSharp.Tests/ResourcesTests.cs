@@ -214,5 +214,19 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(0, queue.Count);
             }
         }
+
+        [Fact]
+        public void ATextTheBuildDoesNotShipIsHandedAsNullToTheCallbackFormsCallers()
+        {
+            using (new Boot())
+            {
+                Assert.False(new AllowedCharsPool("allowed_chars").CheckSymbolAllowed('a'));
+                var task = new FinishProcessLocaleTask();
+                var queue = new ContainerQueue(Locator.Container);
+                queue.AddTask(task);
+                queue.Start();
+                Assert.True(task.IsFinished);
+            }
+        }
     }
 }

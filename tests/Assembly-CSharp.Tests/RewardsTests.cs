@@ -161,5 +161,37 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
             }
         }
+
+        /// <summary>The command Initializer sends at the start when Game Center has signed the player in.</summary>
+        private static bool GameCenterReward()
+        {
+            return Locator.SharedController.OnAction("first_time_game_center_reward", new Dictionary<string, object> { { "player_name", "" } });
+        }
+
+        [Fact]
+        public void TheFirstGameCenterSignInPaysItsRewardToAGoogleClientAndOnlyMarksItForADefaultOne()
+        {
+            using (new Boot())
+            {
+                Assert.True(GameCenterReward());
+                Assert.True(Locator.GlobalModel.PlayerModel.HasFirstTimeGameCenterReward);
+                Assert.Equal(10, Locator.GlobalModel.PlayerModel.RealBalance);
+            }
+            try
+            {
+                // An Amazon build is the logic's "default" client.
+                Boot.BuildConfig("buildType", "Amazon");
+                using (new Boot())
+                {
+                    Assert.True(GameCenterReward());
+                    Assert.True(Locator.GlobalModel.PlayerModel.HasFirstTimeGameCenterReward);
+                    Assert.Equal(0, Locator.GlobalModel.PlayerModel.RealBalance);
+                }
+            }
+            finally
+            {
+                Boot.BuildConfig("buildType", "Android");
+            }
+        }
     }
 }
