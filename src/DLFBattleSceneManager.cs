@@ -317,7 +317,8 @@ public class DLFBattleSceneManager : MonoBehaviour
 
         mLoadingScreen.Progress = 1f;
 
-        NGUITools.SetActive(mLoadingScreen.gameObject, false);
+        // Closed, not only hidden: a hidden one stays the current dialog and the league map's dialogs queue behind it.
+        GuiManager.I.CloseLoadingDialog();
         LeagueViewManager.Init();
     }
 

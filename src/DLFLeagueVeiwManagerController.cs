@@ -39,7 +39,7 @@ public class DLFLeagueVeiwManagerController : MonoBehaviour
         }
     }
 
-    /// <summary>The league map's islands on its panel, one an enemy not yet beaten; a tap shows the member's popup, whose fight is enqueued and started as the map's.</summary>
+    /// <summary>The league map's islands on its panel's grid, one an enemy not yet beaten; a tap shows the member's popup, whose fight is enqueued and started as the map's.</summary>
     public void ShowIslands(GameObject map)
     {
         DLFMemberInfoMediator memberInfo = GuiManager.I.CreateView<DLFMemberInfoMediator>(map);
@@ -49,12 +49,14 @@ public class DLFLeagueVeiwManagerController : MonoBehaviour
             Locator.Container.Use<IStartBattleProxy>().EnqueueBattle(battleType, enemy.Id, enemy.Name, null, null, false);
             StartEnqueuedBattle();
         };
+        UIGrid islands = map.GetComponentInChildren<UIGrid>();
         foreach (DLFEnemyModel enemy in AvailableEnemies)
         {
-            DLFLeagueIslandMediator island = GuiManager.I.CreateView<DLFLeagueIslandMediator>(map);
+            DLFLeagueIslandMediator island = GuiManager.I.CreateView<DLFLeagueIslandMediator>(islands.gameObject);
             island.ViewModel.Enemy = enemy;
             island.OnClick += i => memberInfo.Refresh(i.ViewModel.Enemy, i.transform, i);
         }
+        islands.Reposition();
     }
 
     /// <summary>A fight without its energy (IScreenMapServices.GetBattleCost) does not start: the energy window tells why.</summary>

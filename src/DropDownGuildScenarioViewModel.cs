@@ -67,9 +67,11 @@ public class DropDownGuildScenarioViewModel : DropDownButtonScenarioViewModel
                 if (!CanVisit()) break;
                 Locator.VisitUserHybridId = HybridId;
                 Use<ISceneUpdater>().SkipAuthentication = true;
+                // Switches room directly only when already in the main scene (read before CloseMap, which loads the main
+                // scene from the arena, whose start then visits VisitUserHybridId).
+                bool inMainScene = Use<ISceneUpdater>().CurrentScene == GameScene.Main;
                 Use<IScreenMapServices>().CloseMap();
-                // Switches room directly only when already in the main scene.
-                if (Use<ISceneUpdater>().CurrentScene == GameScene.Main)
+                if (inMainScene)
                 {
                     Use<ISwitchRoomController>().SwitchRoom(HybridId);
                 }

@@ -506,9 +506,11 @@ public partial class SceneUpdater : ServiceBaseMonoBehaviour, ISceneUpdater
             OnReloadApp(this, EventArgs.Empty);
         }
 
+		// Without the visit the player's own map loads: the map owner (a visited or refused one) is dropped too.
 		if (resetDlfVisitId)
 		{
 			Locator.VisitUserHybridId = UserId.Empty;
+			Use<ISocialManager>().Reset();
 		}
 
         var scenesController = Use<IScenesController>();

@@ -258,7 +258,8 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // A fight costs dlf_common.league_battle_energy_cost (1): with none left the player stays on the league map and the energy window opens.
+        // A fight costs dlf_common.league_battle_energy_cost (1): with none left the player stays on the league map and the energy window
+        // opens in front, with the energy.
         [Fact]
         public void AFightWithoutEnergyLeavesThePlayerOnTheLeagueMapWithTheEnergyWindow()
         {
@@ -266,7 +267,7 @@ namespace AssemblyCSharp.Tests
             {
                 ArenaBattle(game, null, "energy:0, max_energy:10, last_energy_update_time:9e15");
                 FightOnTheLeagueMap();
-                Assert.NotNull(GUIManager.I.Dialog.Find<DialogRestoreEnergyView>());
+                Assert.Equal("0/10", Field<UILabel>(Assert.IsType<DialogRestoreEnergyView>(GUIManager.I.Dialog.Current), "mEnergyLabel").text);
                 LeagueMap();
                 Assert.Null(GUIManager.I.Dialog.Find<DLFScreenBattleLoadingMediator>());
             }

@@ -115,6 +115,36 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // In the arena a new player's league map (the first stage: five members) lays each member's island in its own cell
+        // and a tap shows his popup over it. A visit from the popup that the server refuses (no such player) is sent once,
+        // and the OK of its connection error ends on the player's own main screen.
+        [Fact]
+        public void TheArenasLeagueMapShowsEachIslandApartAndARefusedVisitFromItsPopupEndsAtHome()
+        {
+            using (Boot game = new Boot())
+            {
+                Locator.Updater.SwitchGameMode(GameScene.Battle, EventOnBattleSceneStart.OPEN_LEAGUE);
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is DLFScreenLeagueMediator, 3000), "no league map");
+                DLFLeagueIslandMediator[] islands = GUIManager.I.Screen.Current.Component.GetComponentsInChildren<DLFLeagueIslandMediator>();
+                Assert.Equal(5, islands.Select(island => island.transform.localPosition).Distinct().Count());
+                foreach (DLFLeagueIslandMediator island in islands)
+                {
+                    EventDelegate.Execute(Field<UIButton>(island, "mButton").onClick);
+                    EngineLoop.RunFrame();
+                    DLFMemberInfoMediator popup = GUIManager.I.Screen.Current.Component.GetComponentInChildren<DLFMemberInfoMediator>();
+                    Assert.Equal(island.ViewModel.Enemy.Name, Field<UILabel>(popup, "mNameLable").text);
+                    Assert.Equal(island.transform.localPosition.x, popup.transform.localPosition.x);
+                }
+                Pick(1);
+                EngineLoop.RunUntil(() => false, 120);
+                Assert.True(Locator.HasError);
+                ((AndroidListener)Locator.DialogManager.ActionListener).Answer(true);
+                Assert.True(EngineLoop.RunUntil(() => GUIManager.I.Screen.Current is ScreenMainMediator, 3600), "no main screen");
+                Assert.True(Locator.Container.Use<ISocialManager>().IsAtHome);
+                Assert.Single(game.Server.Requests, r => r.Route == "app/switch");
+            }
+        }
+
         // Nothing in this version shows a reward step's rewards: the test calls SetRewards as its caller would.
         [Fact]
         public void TheRewardsPanelSaysAllReceivedForNoneAndLaysTwoRewardsOnTheTwoRewardPivots()
