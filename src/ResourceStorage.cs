@@ -28,15 +28,12 @@ public class ResourceStorage : ServiceBase, IResourceStorage
         return _added.ContainsKey(name) || _loaded.ContainsKey(name) || Resources.Load(name) != null;
     }
 
+    /// <summary>Every Get form hands null for a name with no asset, as GetUnsafe does; callers check for it.</summary>
     public T Get<T>(string name) where T : Object
     {
-        T asset = Find<T>(name);
-        if (asset == null)
-            throw new KeyNotFoundException("Resource not found: " + name);
-        return asset;
+        return Find<T>(name);
     }
 
-    /// <summary>The callback forms hand null for a name with no asset, as GetUnsafe does.</summary>
     public void Get<T>(string name, Action<T> onLoaded, bool keep = true) where T : Object
     {
         onLoaded(Find<T>(name));

@@ -216,7 +216,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void ATextTheBuildDoesNotShipIsHandedAsNullToTheCallbackFormsCallers()
+        public void ATextTheBuildDoesNotShipIsHandedAsNullToItsCallers()
         {
             using (new Boot())
             {
@@ -226,6 +226,12 @@ namespace AssemblyCSharp.Tests
                 queue.AddTask(task);
                 queue.Start();
                 Assert.True(task.IsFinished);
+
+                Assert.Equal("", IncludePreprocessor.ApplyInclude("no_such_script.js"));
+                ResourceStorage.Instance.AddResources("key_map", null); // drops a key map an earlier test added
+                queue = new ContainerQueue(Locator.Container);
+                queue.AddTask(new ProcessLocaleTaskBundleReady());
+                Assert.Equal("No locale key map file in storage", Assert.Throws<Exception>(() => queue.Start()).Message);
             }
         }
     }
