@@ -343,7 +343,7 @@ namespace Assets.Scripts.GameData.ViewModels
             {
                 Level++;
                 CurrentExp = CurrentExp - expLimit;
-                NextExp = expLimit;
+                NextExp = _sharedLogicQuery.Armors.CalculateRequiredXP(Level, Rarity);
             }
             else
             {
