@@ -34,7 +34,7 @@ namespace Assets.Scripts.Guilds.Models
             // keeps calling the handler.
             if ( oldValue != null )
             {
-                UnbindEnergyChanged();
+                oldValue.EnergyValueUpdated -= OnEnergyChanged;
             }
             if ( newValue != null )
             {
