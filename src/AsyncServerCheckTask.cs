@@ -8,8 +8,8 @@ public class AsyncServerCheckTask : ContainerAsyncTask {
 	public override void Start() {
 		base.Start ();
 		var hardwarInfo = Container.Use<IHardwareInfo> ();
-		// The check runs only when RunFullTest returns true. Otherwise neither OnSuccess nor
-		// OnFail is attached here.
+		// The check runs only when RunFullTest returns true. Otherwise startup stops here, as
+		// Core stops on a failed hardware test: the queue is stopped, not completed.
 		if (hardwarInfo.RunFullTest ()) {
 			SetupJsVersion ();
 
@@ -19,6 +19,8 @@ public class AsyncServerCheckTask : ContainerAsyncTask {
 			serverAndVersionChecker.OnError += OnFail;
 			serverAndVersionChecker.OnServerStateChecked += OnSuccess;
 			serverAndVersionChecker.Check ();
+		} else {
+			Queue.ForceStop ();
 		}
 	}
 
