@@ -411,7 +411,7 @@ public partial class CameraMover : MonoBehaviour, IInputListener
             var touchCollision = GetGroundCollision(mMultiPrevCenter);
             if (touchCollision.HasValue && prevTouchCollision.HasValue)
             {
-                var diff = prevTouchCollision.Value - touchCollision.Value;
+                var diff = touchCollision.Value - prevTouchCollision.Value;
                 MoveCamera(diff);
             }
         }
@@ -476,7 +476,7 @@ public partial class CameraMover : MonoBehaviour, IInputListener
     }
     private void MoveLookPoint()
     {
-        var areaCenter = (Vector3)CenterOfAvailableArea;
+        var areaCenter = new Vector3(CenterOfAvailableArea.x, 0, CenterOfAvailableArea.y);
         areaCenter.y = mLookPoint.y;
         var ray = new Ray(origin: areaCenter, direction: mLookPoint - areaCenter);
         // Pulls the point back along the ray from the area center toward a spot RollBackZone
@@ -671,7 +671,7 @@ public partial class CameraMover : MonoBehaviour, IInputListener
     }
     void OnDrawGizmos()
     {
-        Gizmos.DrawWireSphere(CenterOfAvailableArea, RadiusOfAvailableArea);
+        Gizmos.DrawWireSphere(new Vector3(CenterOfAvailableArea.x, 0, CenterOfAvailableArea.y), RadiusOfAvailableArea);
     }
     private bool DeltaIsGreaterThenRollback(Vector3 _point)
     {
