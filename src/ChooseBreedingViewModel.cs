@@ -191,7 +191,8 @@ public class ChooseBreedingViewModel : ViewModelBase
     {
         get
         {
-            return DesertBredingCaveModel.ItemId;
+            var desertModel = DesertBredingCaveModel;
+            return desertModel == null ? (int?)null : desertModel.ItemId;
         }
     }
 }
