@@ -682,38 +682,38 @@ public partial class Config : IConfig {
             string tmp = null;
 
             if(TryGetConfigValue<string>(keys, "ios", Convert.ToString, ref tmp)) {
-                // Add throws ArgumentException if this build type already has a key, so each
-                // platform key may be given by only one of the config files.
-                mVerticaKeys.Add(BuildType.iOS, tmp);
+                // A key from a later config file replaces the one already set for this build
+                // type.
+                mVerticaKeys[BuildType.iOS] = tmp;
             }
 
             if(TryGetConfigValue<string>(keys, "iosHD", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.iOSHD, tmp);
+                mVerticaKeys[BuildType.iOSHD] = tmp;
             }
             
             if(TryGetConfigValue<string>(keys, "alpha", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.Alpha, tmp);
+                mVerticaKeys[BuildType.Alpha] = tmp;
             }
 
             if(TryGetConfigValue<string>(keys, "android", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.Android, tmp);
+                mVerticaKeys[BuildType.Android] = tmp;
             }
 
             // "int" maps only to iOS_INT; Android_INT takes "androidInt".
             if(TryGetConfigValue<string>(keys, "int", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.iOS_INT, tmp);
+                mVerticaKeys[BuildType.iOS_INT] = tmp;
             }
 
             if(TryGetConfigValue<string>(keys, "intHD", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.iOS_INT_HD, tmp);
+                mVerticaKeys[BuildType.iOS_INT_HD] = tmp;
             }
 
             if(TryGetConfigValue<string>(keys, "androidInt", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.Android_INT, tmp);
+                mVerticaKeys[BuildType.Android_INT] = tmp;
             }
 
             if(TryGetConfigValue<string>(keys, "web", Convert.ToString, ref tmp)) {
-                mVerticaKeys.Add(BuildType.Web, tmp);
+                mVerticaKeys[BuildType.Web] = tmp;
             }
             
             TryGetConfigValue<string>(keys, "loading", Convert.ToString, ref mLoadingVerticaKey);
