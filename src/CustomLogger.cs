@@ -255,12 +255,15 @@ public class CustomLogger
         {
             // The list is cleared all at once rather than trimmed. It can hold up to 5001 entries
             // before the next add clears it.
-            if(consoleLogs.Count > MAX_LOGS_IN_CONSOLE)
+            lock (locker)
             {
-                consoleLogs.Clear();
-            }
+                if(consoleLogs.Count > MAX_LOGS_IN_CONSOLE)
+                {
+                    consoleLogs.Clear();
+                }
 
-            consoleLogs.Add(log);
+                consoleLogs.Add(log);
+            }
         }
 
         public void ClearConsole()
