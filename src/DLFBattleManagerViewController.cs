@@ -847,8 +847,11 @@ public class DLFBattleManagerViewController : DLFBehaviour
 		}
 		// Dialogs are closed before the dragon check, so a selection dialog does not stay open
 		// over the automatic choice.
+		bool changeDragonDialogOpened = mChangeDragonDialogOpened;
 		CloseOpenedDialogs();
+		mChangeDragonDialogOpened = changeDragonDialogOpened;
 		CheckRandomDragon();
+		mChangeDragonDialogOpened = false;
 	}
 
 
