@@ -53,6 +53,9 @@ public class DLFDragonController : MonoBehaviour
 
     public void ShowChanges(List<DLFSkillDefiition.DLFChangedState> _changes)
     {
+        if (mHUDText == null)
+            return;
+
         // Only power changes produce floating text. Other parameters are ignored.
         for (int i = 0; i < _changes.Count; i++)
         {
@@ -173,11 +176,13 @@ public class DLFDragonController : MonoBehaviour
         var pivot = GetFXPoint(DLFSkillDefiition.SpawnPointNames.Center);
         Instantiator.Instance.InstantiateAtRoot(prefab, pivot.position, Quaternion.identity);
 
-		mHUDText.Add(Locale.Get("dlf_amulet_block"), Color.white, 0.2f);
+		if (mHUDText != null)
+			mHUDText.Add(Locale.Get("dlf_amulet_block"), Color.white, 0.2f);
     }
 
 	public void ShowAmuletHeal(string _name, int _healAmount)
 	{
-		mHUDText.Add(Locale.Get("dlf_amulet_heal", _name, _healAmount), Color.green, 0.2f);
+		if (mHUDText != null)
+			mHUDText.Add(Locale.Get("dlf_amulet_heal", _name, _healAmount), Color.green, 0.2f);
 	}
 }
