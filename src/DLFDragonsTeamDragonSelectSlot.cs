@@ -53,6 +53,12 @@ public class DLFDragonsTeamDragonSelectSlot : MonoBehaviour
                 return;
             }
             
+            ClearReferencedMeshesFromDragonModel();
+            if (mDragonInstance != null)
+            {
+                Object.Destroy(mDragonInstance);
+                mDragonInstance = null;
+            }
             mCurDragon = value;
             mDraconLavelLable.text = mCurDragon.Level.ToString();
             mDragonAvatarTexture.LoadTexture(mCurDragon.Icon);
