@@ -302,6 +302,7 @@ public class DLFMemberInfoMediator : View<DLFMemberInfoViewModel>, IDropDownButt
         {
             if (result.Id == (int)DropDownGuildScenarioViewModel.StandartButton.Visit)
                 ViewModel.Visit();
+            return;
         }
         else if (result.Type != typeof(DLFMemberInfoViewModel.Buttons))
             return;
