@@ -105,6 +105,7 @@ public class DLFDragonBuffsDefinition : BaseDefinition
             if (dragonBuff.Value.dragon_type_id == dragonDefName
                 && dragonBuff.Key == buffId)
             {
+                def = dragonBuff.Value;
             }
         }
 
