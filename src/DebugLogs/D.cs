@@ -200,9 +200,9 @@ namespace DebugLogs
             if (dict == null)
                 return "null";
 
-            // Entries are read as Pair<object, object>. A null Data prints as "null" and the key
+            // Entries are read by key. A null value prints as "null" and the key
             // is printed as is.
-            var parts = dict.Cast<Pair<object, object>>().Select(p => "[" + p.Key + "]:" + (p.Data == null ? "null" : p.Data.ToString())).ToArray();
+            var parts = dict.Keys.Cast<object>().Select(k => "[" + k + "]:" + (dict[k] == null ? "null" : dict[k].ToString())).ToArray();
 
             return "{" + string.Join(",", parts) + "}";
         }
