@@ -144,9 +144,9 @@ public sealed class DialogDragonSelectionViewModel : ViewModelBase
         var res = string.Empty;
 
         var currentElementLevel = this.Use<ISharedLogicQuery>().Player.GetTopEssence();
-        // Reading the message overwrites the flag passed to Init with a check of top essence
-        // against the selected tab. ShowBuyButton then reads the updated value.
-        _buyAvailable = currentElementLevel >= SelectedTab;
+        // The message checks top essence against the selected tab. The flag passed to Init is
+        // left as it is for ShowBuyButton.
+        var elementLevelReached = currentElementLevel >= SelectedTab;
 
         if (!FilteredDragons.Any())
         {
@@ -163,7 +163,7 @@ public sealed class DialogDragonSelectionViewModel : ViewModelBase
                 elementName = Locale.Instance.GetString("filter_no_habitats_for_element_type", Locale.Instance.GetString(elementConstantName));
             }
 
-            if (_buyAvailable || habitatDefinition == null)
+            if (elementLevelReached || habitatDefinition == null)
             {
                 res = Locale.Instance.GetString(ShowBuyButton ? "filter_no_dragon" : elementName);
             }
