@@ -328,9 +328,9 @@ public class DialogLibraryViewModel : ViewModelBase
 
     public bool IsEnabledLevelUpButtons()
     {
-        // Points must equal the cost exactly, not exceed it. With a cost of 100, 100 points
-        // enables the buttons and 99 or 101 does not.
+        // Points must reach the cost. With a cost of 100, 100 or 101 points
+        // enables the buttons and 99 does not.
         return !IsMaxLevelReached &&
-               DragonModel.LibraryUpgrades[GradeParameter].WisdomPoints == NextLevelDef.WisdomPointsCost;
+               DragonModel.LibraryUpgrades[GradeParameter].WisdomPoints >= NextLevelDef.WisdomPointsCost;
     }
 }
