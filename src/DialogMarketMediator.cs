@@ -779,7 +779,10 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 		{
 			ClawEventModel clawEventModel = (ClawEventModel)obj;
 			UpdateClawUi();
-			SelectTab(_currentTab.FilterId, force: true);
+			if (_currentCategory != null && _currentTab != null)
+			{
+				SelectTab(_currentTab.FilterId, force: true);
+			}
 			// The congratulations dialog is not stacked on top of itself.
 			if (clawEventModel.IsUsed && !(GuiManager.I.Dialog.Current is DialogGoldenClawTraiderMediator))
 			{
