@@ -50,7 +50,7 @@ public class DialogNewsListMediator : MonoBehaviour
 			// Subscribes the current delegate value; a handler assigned to OnItemSelected after
 			// Init does not reach these items.
 			lMediator.OnItemSelected += OnItemSelected;
-			lMediator.Init(_playerLevel, null);
+			lMediator.Init(_playerLevel, _element);
 			
 			mElements.Add(lMediator);
 		}
