@@ -36,10 +36,12 @@ public class DragonPrefabSettings : MonoBehaviour
         if (_object == null)
             return;
 
-        // Hiding moves the object to x = 100 instead of deactivating it. Showing leaves its
-        // position unchanged.
+        // Hiding moves the object to x = 100 instead of deactivating it. Showing moves it
+        // back to the origin.
         if (_hide)
             _object.transform.position = new Vector3(100f, 0f, 0f);
+        else
+            _object.transform.position = Vector3.zero;
     }
 
     public void DestroyPreviewObject(GameObject _object)
