@@ -250,6 +250,7 @@ public class DropDownButtonMediator : DropDownDialogMediatorBase<DropDownButtonD
     /// </summary>
     Transform CreateButtons()
     {
+        if (_buttonsLabels.Count > 0) return _buttonsLabels[_buttonsLabels.Count - 1].transform;
         UILabel prevButtonLabel = _buttonLabel;
         _buttonLabel.text = Use<ILocale>().GetString(ViewModel.ButtonValues[0].Locale);
         _button.CurrentColor = ViewModel.ButtonValues[0].ButtonColor;
