@@ -77,7 +77,7 @@ public class FriendItemMediator : View<FriendItemViewModel>, ICarouselItem<Frien
     {
         base.OnDispose();
         Clear();
-        foreach (var state in _states)
+        foreach (var state in _states ?? new List<MonoBehaviour>())
         {
             var disposable = state as IDisposable;
             if (disposable != null)
