@@ -103,13 +103,15 @@ public class GameObjectsModel : AContextEventHandler, IGameObjectsModel
     }
 
     /// <summary>
-    /// Replays a created event for every item so a newly attached view factory can build views;
+    /// Replays a created event for every item except hidden islands so a newly attached view factory can build views;
     /// throws if no handler is subscribed.
     /// </summary>
     public void ResendEventsForViewFactory()
     {
         foreach (var item in _items.Values)
         {
+            if (item is IslandObjectModel && !((IslandObjectModel)item).IsVisible)
+                continue;
             OnObjectCreated(new GameModelEvent(item.ItemId));
         }
     }
