@@ -89,6 +89,8 @@ namespace Garsatia.Gui
 
         public void UpdateItem(){
             PropertyChanged(() => Role);
+            PropertyChanged(() => Text);
+            PropertyChanged(() => Time);
         }
 
         public int Id
