@@ -163,7 +163,7 @@ public abstract class GuiMediatorBase : MonoBehaviour, IDisposable
         // tick.
         _animations.RemoveAll(x => x.IsComplete);
 
-        foreach (var animation in _animations)
+        foreach (var animation in _animations.ToArray())
         {
             animation.Update(Time.deltaTime);
         }
