@@ -445,7 +445,7 @@ public class GuildInfoViewModel : ViewModelBase, IEmblemHolder
 		get
 		{
 			// Guilds are matched by GuildId.Value, not by reference.
-			return this.CurrentGuild != null && this.CurrentGuild.GuildId.Value == this.GuildInfo.GuildId.Value;
+			return this.CurrentGuild != null && this.GuildInfo != null && this.CurrentGuild.GuildId.Value == this.GuildInfo.GuildId.Value;
 		}
 	}
 
