@@ -247,6 +247,7 @@ public class GuildTutorialScenario : ScenarioBase<GuildTutorialScenarioViewModel
         Use<ITutorialService>().Reset();
         Use<ITutorialService>().HintDialog.OffsetAbsolute = new Vector2(0, 0);
         Use<ICameraMoverSwitcher>().CurrentCameraMoverEnable = true;
+        Use<IViewInput>().DragHandler.Enabled = true;
         UnityEngine.Object.DestroyImmediate(_skipButton);
         Use<IGuiManager>().Dialog.CloseAll(true);
         Use<IGuiManager>().LockBackButton = false;
