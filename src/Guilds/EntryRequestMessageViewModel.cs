@@ -56,13 +56,15 @@ namespace Guilds
         protected override void Init(IData _data)
         {
             // Rebinding the same message skips the property notifications; a different message
-            // raises them, but the answered flag is not reset.
+            // raises them and resets the answered flag.
             if(_data == data)
                 return;
             
             base.Init(_data);
+            _blockOnAnswer = false;
             PropertyChanged(() => UserId);
             PropertyChanged(() => MessageText);
+            PropertyChanged(() => BlockButtons);
         }
 
         #endregion
