@@ -10,7 +10,7 @@ namespace Guilds
     public class FriendshipRequestMessageViewModel : MessageBaseViewModel<Models.Messages.Incoming.FriendshipRequestMessage>
     {
         /// <summary>
-        /// Set when a response is sent. Nothing in this class clears it again.
+        /// Set when a response is sent. Cleared when the card is bound to a different message.
         /// </summary>
         private bool blockButtons;
 
@@ -59,6 +59,7 @@ namespace Guilds
             }
 
             base.Init(_data);
+            BlockButtons = false;
             PropertyChanged(() => this.UserId);
         }
 
