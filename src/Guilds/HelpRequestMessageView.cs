@@ -153,7 +153,8 @@ namespace Guilds
         {
             isHide = false;
 
-            HOTween.Kill(this);
+            HOTween.Kill(transform);
+            HOTween.Kill(background);
             background.color = activeColor;
             var rect = transform as RectTransform;
 
@@ -164,7 +165,8 @@ namespace Guilds
         {
             isHide = false;
 
-            HOTween.Kill(this);
+            HOTween.Kill(transform);
+            HOTween.Kill(background);
             background.color = activeColor;
 
             var rect = transform as RectTransform;
@@ -181,7 +183,8 @@ namespace Guilds
         {
             isHide = true;
 
-            HOTween.Kill(this);
+            HOTween.Kill(transform);
+            HOTween.Kill(background);
 
             var rect = transform as RectTransform;
 
