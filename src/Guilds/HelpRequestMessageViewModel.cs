@@ -124,6 +124,7 @@ namespace Guilds
             }
 
             base.Init(_data);
+            BlockButtons = false;
             PropertyChanged(() => UserId);
             PropertyChanged(() => RecourceIconName);
             PropertyChanged(() => AvtiveHelpButton);
@@ -134,8 +135,8 @@ namespace Guilds
 
         public void TryHelp()
         {
-            // Buttons are blocked before the command is sent; nothing in this class clears the
-            // block again.
+            // Buttons are blocked before the command is sent; the block is cleared only when a
+            // different message is bound.
             BlockButtons = true;
             Use<IGuildSharedLogicCommands>().RespondHelp(arg);
         }
