@@ -87,6 +87,7 @@ namespace Guilds
 			if(_data == this.data) return;
 			
 			base.Init(_data);
+			this._blockOnAnswer = false;
 			
 			// Raised before the guild load starts, so the buttons block at once. It is raised
 			// again when the guild arrives.
