@@ -28,11 +28,12 @@ namespace Guilds.Models
         {
             if(oldValue != null)
             {
-                UnbindEnergyChanged();
+                oldValue.EnergyValueUpdated -= OnEnergyChanged;
             }
             if(newValue != null)
             {
-                BindEnergyChange();
+                _lastEnergy = newValue.Energy;
+                newValue.EnergyValueUpdated += OnEnergyChanged;
             }
         }
         private void ChatMessagesChanged(global::Parsing.DictionaryEvent evnt, int index, Messages.Message value)
