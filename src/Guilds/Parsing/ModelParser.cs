@@ -151,7 +151,15 @@ namespace Guilds.Parsing
 						valueItem = ReuseItem(dict, v, item, objectName, host);
 						if (valueItem != null)
 						{
-							ParseModel(valueItem, null, item, null, host);
+							if (IsValue(null, valueType))
+							{
+								valueItem = FromBasic(valueType, item);
+								dict[v] = valueItem;
+							}
+							else
+							{
+								ParseModel(valueItem, null, item, null, host);
+							}
 							NotifyDictionary(host, objectName, DictionaryEvent.ItemUpdated, v, valueItem);
 						}
 						else
@@ -757,7 +765,7 @@ namespace Guilds.Parsing
 			if (value != null)
 			{
 				if ((propertyValue != null && propertyValue.IsNull) // to remove item
-					|| (newValueType != value.GetType()))
+					|| (propertyValue != null && newValueType != value.GetType()))
 				{
 					dict.Remove(key);
 					NotifyDictionary(host, dictPropertyName, DictionaryEvent.ItemRemoved, key, value);
@@ -767,7 +775,7 @@ namespace Guilds.Parsing
 			}
 
 
-			if (value != null && value.GetType() == newValueType)
+			if (value != null && (propertyValue == null || value.GetType() == newValueType))
 			{
 				return value;
 			}
