@@ -37,6 +37,7 @@ namespace Guilds
 
             // Drops the previous user's Loaded binding before this item binds its own.
             Binder.Release();
+            _user = null;
 
             base.Init(_data);
 
