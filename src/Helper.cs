@@ -146,8 +146,12 @@ public class Helper
         GameObject go = new GameObject(objectName);
         // The created object is never destroyed here, so it stays in the scene after the coroutine
         // ends.
-        MonoBehaviour mb = go.AddComponent<MonoBehaviour>();
+        MonoBehaviour mb = go.AddComponent<CoroutineRunner>();
         mb.StartCoroutine(coroutine);
+    }
+
+    private class CoroutineRunner : MonoBehaviour
+    {
     }
 
     public static bool CheckPerksToShow(IDataCenter dataCenter, DragonObjectModel dragon, string perkType)
