@@ -124,8 +124,9 @@ public class IncludePreprocessor
 			{
 				// Skips the closing quote plus one more character (includeEndPoint + 2), which is
 				// meant to drop the terminator after the directive; a directive at the very end of
-				// the script would overrun.
-				_script = _script.Substring(0, indexInclude) + Environment.NewLine + inclusion + Environment.NewLine + _script.Substring(includeEndPoint + 2, _script.Length - (includeEndPoint + 2));
+				// the script is clamped to the script length.
+				int restStart = Math.Min(includeEndPoint + 2, _script.Length);
+				_script = _script.Substring(0, indexInclude) + Environment.NewLine + inclusion + Environment.NewLine + _script.Substring(restStart, _script.Length - restStart);
 			}
 			else
 			{
