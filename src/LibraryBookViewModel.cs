@@ -258,5 +258,8 @@ public class LibraryBookViewModel : ViewModelBase
     private void OnStoredChanged(int old, int @new)
     {
         PropertyChanged(() => AvailableToUse);
+        PropertyChanged(() => UseButtonVisible);
+        PropertyChanged(() => BuyButtonVisible);
+        PropertyChanged(() => BooksToUseCount);
     }
 }
