@@ -56,6 +56,9 @@ public partial class MapObjectView : ObjectView, IGameCameraMover
     {
         if (rotating) StopRotate();
         RotationCompleted = null;
+        mModel.OnCoordsChanged -= OnCoordsChangedHandler;
+        mModel.OnRotationChanged -= OnRotationChangedHandler;
+        mModel.OnUpgradeStarted -= OnUpgradeStartedHandler;
 
         base.Destroy();
         mClickable = null;
@@ -328,7 +331,7 @@ public partial class MapObjectView : ObjectView, IGameCameraMover
 
         // A pivot shift is only needed when the turn is an odd number of quarter turns, which
         // swaps width and depth.
-        if (Mathf.Abs(oldRotation - newRotation) % 2 == 1 && diff >= 1)
+        if (Mathf.Abs(oldRotation - newRotation) % 2 == 1 && diff != 0)
         {
             bool positive = newRotation % 2 == 1;
 
