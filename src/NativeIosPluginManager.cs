@@ -89,8 +89,9 @@ public class NativeIosPluginManager : MonoBehaviour
 	{
 		if (mOnDialogClose != null)
 		{
-			mOnDialogClose(_result);
+			Action<bool> onDialogClose = mOnDialogClose;
 			mOnDialogClose = null;
+			onDialogClose(_result);
 		}
 	}
 
@@ -226,7 +227,7 @@ public class NativeIosPluginManager : MonoBehaviour
 		{
 			appStoreApplicationId = AppstoreApplicationIdIntHD;
 		}
-		// OS versions 8 and above match no branch, so no page is opened for them.
+		// OS versions 7 and above open the app page link.
 		if (HardwareManager.Instance.OperatingSystemVersion < 6)
 		{
 			Application.OpenURL("http://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=" + appStoreApplicationId);
@@ -235,7 +236,7 @@ public class NativeIosPluginManager : MonoBehaviour
 		{
 			Application.OpenURL("itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=" + appStoreApplicationId);
 		}
-		else if (HardwareManager.Instance.OperatingSystemVersion == 7)
+		else if (HardwareManager.Instance.OperatingSystemVersion >= 7)
 		{
 			Application.OpenURL("itms-apps://itunes.apple.com/app/id" + appStoreApplicationId);
 		}
