@@ -180,9 +180,9 @@ public class Pagenator<T>
 
         private void UpdateButtons()
         {
-            // With mDisableButtons set (it is true by default), the button states are never
+            // With mDisableButtons cleared (it is true by default), the button states are never
             // touched.
-            if (mDisableButtons)
+            if (!mDisableButtons)
                 return;
             bool can_back = CanGoBack();
             bool can_forward = CanGoForward();
