@@ -157,7 +157,7 @@ namespace PriteRen.Loading.CDN
                     if (jSubItem != null)
                     {
                         if (jSubItem.ContainsKey("ver"))
-                            ver = (int)jSubItem["ver"];
+                            ver = (int)Convert.ToInt64(jSubItem["ver"]);
                         if (jSubItem.ContainsKey("crc"))
                         {
                             crc32 = (string) jSubItem["crc"];
@@ -165,8 +165,8 @@ namespace PriteRen.Loading.CDN
                             if (crc32 == "0") crc32 = string.Empty; 
                         }
                     }
-                    else if (item.Value is long)
-                        ver = (int)(long)item.Value;
+                    else if (item.Value is long || item.Value is int)
+                        ver = (int)Convert.ToInt64(item.Value);
                     // A key repeated in the manifest makes Add throw.
                     mAssetVersions.Add(item.Key, new Pair<int, string>(ver, crc32));
 
@@ -274,6 +274,8 @@ namespace PriteRen.Loading.CDN
                     Locator.DialogManager.ActionListener.ShowOkDialog("Connection error", "The application cannot download data. It's probably due to your network security settings. Please contact the system administrator.",
                         "OK", delegate (bool _result) { Locator.Updater.ReloadApp("Content loading error", true); });
                 }
+                else
+                    InvokeErrorEvent();
             } finally
             {
                 bundle.Close();
