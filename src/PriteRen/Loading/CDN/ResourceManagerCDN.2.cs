@@ -180,10 +180,9 @@ namespace PriteRen.Loading.CDN
 					{
 						if (dict.ContainsKey("ver"))
 						{
-							// This direct cast only succeeds when the deserializer boxes "ver" as
-							// int. A numeric value boxed as long throws here, unlike the
-							// bare-number case below.
-							ver2 = (int)dict["ver"];
+							// The deserializer may box "ver" as int or long; both are read
+							// through Convert.ToInt64.
+							ver2 = (int)Convert.ToInt64(dict["ver"]);
 						}
 
 						if (dict.ContainsKey("crc"))
@@ -200,6 +199,10 @@ namespace PriteRen.Loading.CDN
 					else if (pair.Value is long)
 					{
 						ver2 = (int)(long)pair.Value;
+					}
+					else if (pair.Value is int)
+					{
+						ver2 = (int)pair.Value;
 					}
 
 					// Add throws on a duplicate key, but JSON object keys arriving in one
@@ -321,10 +324,14 @@ namespace PriteRen.Loading.CDN
 				var serverText = certError ?? headerText;
 				UserEventLog.LogEvent(UserEventType.custom_evt, null, "wrong content loading: " + e.Message, serverText ?? string.Empty);
 				// The reload dialog only appears when the bundle itself is missing. Other
-				// exceptions are only logged.
+				// exceptions fire the error event.
 				if (bundleLoader.AssetBundle == null)
 				{
 					Locator.DialogManager.ActionListener.ShowOkDialog("Connection error", "The application cannot download data. It's probably due to your network security settings. Please contact the system administrator.", "OK", _result => Locator.Updater.ReloadApp("Content loading error", true));
+				}
+				else
+				{
+					this.InvokeErrorEvent();
 				}
 			}
 			finally
