@@ -323,6 +323,8 @@ namespace PriteRen.Loading.CDN
                         .ShowOkDialog("Connection error",
                             "The application cannot download data. It's probably due to your network security settings. Please contact the system administrator.",
                                       "OK", (_result) => Locator.Updater.ReloadApp(ReloadResaon.ContentLoadError, true));
+                else
+                    InvokeErrorEvent();
             }
             finally
             {
