@@ -70,9 +70,12 @@ namespace PriteRen.Loading.Local
 
         private void ParseJSONManifrest(string _manifestText)
         {
-            // Empty text returns without calling InvokeInitDoneEvent, so init does not complete on
-            // this path.
-            if (string.IsNullOrEmpty(_manifestText)) return;
+            // Empty text skips the manifest and reports the local content list as done.
+            if (string.IsNullOrEmpty(_manifestText))
+            {
+                InvokeInitDoneEvent(ParseContent());
+                return;
+            }
             Dictionary<string, object> jObject = null;
             try
             {
@@ -91,10 +94,10 @@ namespace PriteRen.Loading.Local
                     if (jSubItem != null)
                     {
                         if (jSubItem.ContainsKey("ver"))
-                            ver = (int) jSubItem["ver"];
+                            ver = (int) Convert.ToInt64(jSubItem["ver"]);
                     }
-                    else if (item.Value is long)
-                        ver = (int) (long) item.Value;
+                    else if (item.Value is long || item.Value is int)
+                        ver = (int) Convert.ToInt64(item.Value);
 
                     // Only the first key containing "JS.unity3d" is used; the loop stops there.
                     if (item.Key.Contains("JS.unity3d"))
