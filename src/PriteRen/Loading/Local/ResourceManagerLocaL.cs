@@ -101,10 +101,10 @@ namespace PriteRen.Loading.Local
 		/// <param name="manifestText">Текст манифеста.</param>
 		private void ParseJsonManifrest(string manifestText)
 		{
-			// An empty manifest returns without raising the init-done event, so subscribers are
-			// never notified on this path.
+			// An empty manifest skips manifest parsing and goes straight to the local content.
 			if (string.IsNullOrEmpty(manifestText))
 			{
+				this.InvokeInitDoneEvent(ParseContent());
 				return;
 			}
 			
