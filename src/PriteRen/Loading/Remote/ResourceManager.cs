@@ -42,10 +42,6 @@ namespace PriteRen.Loading.Remote
 			loader.Load(www, "manifest");
 		}
 
-		/// <summary>
-		/// This handles errors from both the manifest and the content loader. If the content bundle
-		/// itself fails, loading the content starts again, with no retry limit.
-		/// </summary>
 		private void LoaderOnError(RequestLoader _requestLoader)
 		{
 			D.Log("manifest loading error. script version will be in the content file");
@@ -85,10 +81,10 @@ namespace PriteRen.Loading.Remote
 
 		private void ParseJSONManifrest(string _manifestText)
 		{
-			// An empty manifest returns without calling InitContentLoader, so initialisation stops
-			// here.
+			// An empty manifest goes straight to content loading, so the script version stays -1.
 			if (string.IsNullOrEmpty(_manifestText))
 			{
+				InitContentLoader();
 				return;
 			}
 			
@@ -112,14 +108,14 @@ namespace PriteRen.Loading.Remote
 					{
 						if (dico.ContainsKey("ver"))
 						{
-							// JsonFx may produce a long here instead of an int; the direct cast
-							// (int) on a boxed value only succeeds for a boxed int.
-							resver = (int)dico["ver"];
+							// JsonFx may produce a long here instead of an int; both are read
+							// through Convert.ToInt64.
+							resver = (int)Convert.ToInt64(dico["ver"]);
 						}
 					}
-					else if (item.Value is long)
+					else if (item.Value is long || item.Value is int)
 					{
-						resver = (int)(long)item.Value;
+						resver = (int)Convert.ToInt64(item.Value);
 					}
 					
 					// Only the first key containing "JS.unity3d" is used; other manifest entries
@@ -141,7 +137,7 @@ namespace PriteRen.Loading.Remote
 			var www = WebRequestFactory.Instance.CreateBundleRequest(Config.Instance.BaseURL + name + ".unity3d");
 			var loader = new BundleLoader();
 			loader.OnComplete += ProcessContentLoading;
-			loader.OnError += LoaderOnError;
+			loader.OnError += _loader => this.InvokeErrorEvent();
 			loader.Load(www, CONTENT_NAME);
 			
 			D.Log("Start loading content bundle : " + name);
@@ -191,12 +187,16 @@ namespace PriteRen.Loading.Remote
 				                      "wrong content loading: " + ioe.Message, errorText ?? string.Empty);
 
 				// The reload dialog appears only when the bundle itself is missing; a parse
-				// failure is just logged.
+				// failure raises the error event.
 				if (requestLoader.AssetBundle == null)
 				{
 					Locator.DialogManager.ActionListener.ShowOkDialog("Connection error",
 					                                                  "The application cannot download data. It's probably due to your network security settings. Please contact the system administrator.",
 					                                                  "OK", delegate { Locator.Updater.ReloadApp("Content loading error", true); });
+				}
+				else
+				{
+					this.InvokeErrorEvent();
 				}
 			}
 			finally
@@ -230,7 +230,7 @@ namespace PriteRen.Loading.Remote
 
 			XmlNodeList xmlNodeList = doc.GetElementsByTagName("Resources");
 			// If there is no <Resources> element, xmlNodeList[0] is null and the foreach throws.
-			// ProcessContentLoading catches this and logs it, and init done is never raised.
+			// ProcessContentLoading catches this and raises the error event.
 			XmlNode bundles = xmlNodeList[0];
 			foreach (XmlNode nodeBundle in bundles)
 			{
@@ -268,8 +268,7 @@ namespace PriteRen.Loading.Remote
 
 					// A forced reload or a negative version stores -1 for a known bundle. The
 					// final update at the end of the loop only runs when mVersion > 0, so for a
-					// negative version the -1 stays; with ReloadBundles and a positive version it
-					// is overwritten.
+					// negative version the -1 stays; with ReloadBundles it is not overwritten.
 					if (Config.Instance.ReloadBundles || ver < 0)
 					{
 						if (this.mAssetVersions.ContainsKey(bundle.mName))
@@ -337,12 +336,13 @@ namespace PriteRen.Loading.Remote
 					result.Add(bundle);
 				}
 				// A first entry stores ver even when it is zero or negative. Existing entries are
-				// overwritten only when mVersion > 0, and the CRC/Data part is kept.
+				// overwritten only when mVersion > 0 and no forced reload applies, and the CRC/Data
+				// part is kept.
 				if (!this.mAssetVersions.ContainsKey(bundle.mName))
 				{
 					this.mAssetVersions.Add(bundle.mName, new Pair<int, string>(ver, String.Empty));
 				}
-				else if (bundle.mVersion > 0)
+				else if (bundle.mVersion > 0 && !(Config.Instance.ReloadBundles && nodeBundle.Attributes["version"] != null))
 				{
 					this.mAssetVersions[bundle.mName] = new Pair<int, string>(ver, this.mAssetVersions[bundle.mName].Data);
 				}
