@@ -107,10 +107,10 @@ namespace PriteRen.Loading.Remote
 		/// <param name="manifestText">Текст манифеста.</param>
 		private void ParseJsonManifrest(string manifestText)
 		{
-			// An empty manifest returns before the content is requested, so initialisation stops
-			// here with no event.
+			// An empty manifest carries no script version, so the content is requested directly.
 			if (string.IsNullOrEmpty(manifestText))
 			{
+				this.InitContentLoader();
 				return;
 			}
 			
@@ -169,9 +169,8 @@ namespace PriteRen.Loading.Remote
 
 			BundleLoader loader = new BundleLoader();
 			loader.OnComplete += ProcessContentLoading;
-			// A content download error goes back through LoaderOnError, which requests the content
-			// again; repeated failures keep retrying with no limit.
-			loader.OnError += this.LoaderOnError;
+			// A content download error raises the error event.
+			loader.OnError += _loader => this.InvokeErrorEvent();
 			loader.Load(webRequest, CONTENT_NAME);
 			    
 			DebugLogs.D.Log(DebugTags.Resources, "Start loading content bundle : " + resourceName);
@@ -216,7 +215,7 @@ namespace PriteRen.Loading.Remote
 				loader.AssetBundle.Unload(false);
 			
 				// ParseContent throws when the asset is missing from the bundle; the catch below
-				// only logs it and never raises an event.
+				// logs it and reports the failure.
 				this.InvokeInitDoneEvent(ParseContent(content1));
 				
 			}
@@ -229,11 +228,15 @@ namespace PriteRen.Loading.Remote
 				
 				UserEventLog.LogEvent(UserEventType.custom_evt, null, "wrong content loading: " + ex.Message, details ?? string.Empty);
 				// The dialog that reloads the app is shown only when no bundle arrived; parse
-				// errors are just logged.
+				// errors raise the error event.
 				if (loader.AssetBundle == null)
 				{
 					Locator.DialogManager.ActionListener.ShowOkDialog("Connection error", "The application cannot download data. It's probably due to your network security settings. Please contact the system administrator.", "OK", 
 						_result => Locator.Updater.ReloadApp(ReloadResaon.ContentLoadError));
+				}
+				else
+				{
+					this.InvokeErrorEvent();
 				}
 			}
 			finally
@@ -373,7 +376,7 @@ namespace PriteRen.Loading.Remote
 				{
 					_assetVersions.Add(child.Name, new Pair<int, string>(version, string.Empty));
 				}
-				else if (child.Version > 0)
+				else if (child.Version > 0 && !(_container.Use<IConfig>().ReloadBundles && node.Attributes["version"] != null))
 				{
 					_assetVersions [child.Name] = new Pair<int, string> (version, _assetVersions [child.Name].Data);
 				}
