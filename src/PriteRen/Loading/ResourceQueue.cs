@@ -203,7 +203,7 @@ namespace PriteRen.Loading
                 if (OnFailedIsNull)
                     return;
 
-                DebugLogs.D.LogError(DebugTags.Resources, string.Format("Timeout error ({0} of {1}) '{2}'" + current.ErrorCode + " " + current.ErrorMessage, load.FailsCount, _maxFails, load.Resource.ResBundle));
+                DebugLogs.D.LogError(DebugTags.Resources, string.Format("Timeout error ({0} of {1}) '{2}'{3} {4}", load.FailsCount, _maxFails, load.Resource.ResBundle, current.ErrorCode, current.ErrorMessage));
 
                 _current.Remove(load);
                 InvokeOnFailed();
@@ -248,7 +248,7 @@ namespace PriteRen.Loading
             if (OnFailedIsNull)
                 return;
 
-            DebugLogs.D.LogError(DebugTags.Resources, string.Format("Retrying ({0} of {1}) '{2}' last error " + current.ErrorCode + " " + current.ErrorMessage, res.FailsCount, _maxFails, res.Resource.ResBundle));
+            DebugLogs.D.LogError(DebugTags.Resources, string.Format("Retrying ({0} of {1}) '{2}' last error {3} {4}", res.FailsCount, _maxFails, res.Resource.ResBundle, current.ErrorCode, current.ErrorMessage));
 
             _current.Remove(res);
             InvokeOnFailed();
