@@ -212,13 +212,14 @@ public abstract class ScreenMapObjectViewBase<T> : View<T>, IScreenMapObject, IN
     protected virtual void ExecuteSpeedUp(bool forceConfirm = false)
     {
         UpdateElements();
-        if (!MapObjectModel.CanSpeedUpState())
+        bool canSpeedUpMapObject = MapObjectModel.CanSpeedUpState();
+        if (!canSpeedUpMapObject && !ProcessingModel.CanSpeedUpState())
         {
             return; // ускорять особо нечего
         }
 
         // если ускорение апгрейда
-        if (MapObjectModel.IsUpgrading())
+        if (canSpeedUpMapObject && MapObjectModel.IsUpgrading())
         {
             StartSpeedup(MapObjectModel, "speed_up_upgrade", forceConfirm);
             return;
