@@ -302,7 +302,7 @@ public partial class SharedController : ServiceBase, ISharedController
       }
       if (executeResult.Error != null)
       {
-        // With logError false, SendErrorToVertica is skipped, and its rollback is skipped with it.
+        // With logError false, SendErrorToVertica is skipped, so the rollback is done directly.
         if (logError)
         {
           this.LogError(name, @params, executeResult.Error);
@@ -757,8 +757,23 @@ public partial class SharedController : ServiceBase, ISharedController
   public void SharedCommandAccepted(GameAction action)
   {
     ExecuteResult executeResult = this.ExecuteScript(action.Name, action.Params);
-    this.CommitChanges(executeResult, action.Name, action.Params);
-    this._conflictCount = 0;
+    try
+    {
+      if (executeResult.Error != null)
+      {
+        this.LogError(action.Name, action.Params, executeResult.Error);
+        this.SendErrorToVertica(true, executeResult.IsCritical, action.Name, action.Params, executeResult.Error);
+        // The server has already run the command, so any failure here is a conflict (a critical one reloads).
+        this.NotifyConflict(action.Name, action.Params, executeResult.ErrorCode);
+        return;
+      }
+      this.CommitChanges(executeResult, action.Name, action.Params);
+      this._conflictCount = 0;
+    }
+    finally
+    {
+      executeResult.Release(this.Use<IConfig>().Factory);
+    }
   }
 
   public double GetServerTimeNow() => this._environment.GetServerTimeNow();
