@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -16,7 +17,7 @@ public class SharedDebug
 	}
 
 	/// <summary>
-	/// The packet is sent _count times to the first resolved address over IPv4.
+	/// The packet is sent _count times to the first resolved address, using that address's family.
 	/// </summary>
 	public static void SendUdp(String _hostNameOrAddress, int _destinationPort, String _data, int _count)
 	{
@@ -25,7 +26,7 @@ public class SharedDebug
 		byte[] arrData = Encoding.ASCII.GetBytes(_data);
 
 		//Send the packet using a new socket
-		Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+		Socket s = new Socket(addr.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
 
 		for (int i = 0; i < _count; i++)
 		{
@@ -55,7 +56,7 @@ public class SharedDebug
 			}
 			else if (_params[propertyName].IsNumber)
 			{
-				js += "\"" + propertyName + "\": " + _params[propertyName].AsNumber + ", ";
+				js += "\"" + propertyName + "\": " + Convert.ToString(_params[propertyName].AsNumber, CultureInfo.InvariantCulture) + ", ";
 			}
 			else if (_params[propertyName].IsBool)
 			{
