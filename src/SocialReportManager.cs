@@ -37,7 +37,11 @@ public abstract class SocialReportManager
 	
 	public static SocialReportManager CreateInstance(PlayerModel _player)
 	{
+#if UNITY_IPHONE
+		return new SocialReportManagerIOS(_player);
+#else
 		return new SocialReportManagerAndroid(_player);
+#endif
 	}
 	
 	protected virtual void ReportAchievement(string _achievementID)
@@ -492,7 +496,7 @@ public abstract class SocialReportManager
 									 			  100,
                                                   (bool _gameCenterResponce) =>
 				                                   {
-													   OnGameCenterRecievedAchievementReport(_gameCenterResponce, _achievementId);
+													   OnGameCenterRecievedAchievementReport(_gameCenterResponce, _achievementID);
 				                                   });
 			}
 		}
