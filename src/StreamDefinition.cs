@@ -8,10 +8,9 @@ public class StreamDefinition
 	private string mPictureUrl = string.Empty;
 
 	/// <summary>
-	/// The pattern keeps its slash delimiters from another syntax, so .NET reads them as literal
-	/// slashes.
+	/// The pattern matches a whole URL with an optional http or https scheme, a host and a path.
 	/// </summary>
-	private Regex mUrlExpression = new Regex("/^(https?:\\/\\/)?([\\da-z\\.-]+)\\.([a-z\\.]{2,6})([\\/\\w \\.-]*)*\\/?$/");
+	private Regex mUrlExpression = new Regex("^(https?:\\/\\/)?([\\da-z\\.-]+)\\.([a-z\\.]{2,6})([\\/\\w \\.-]*)\\/?$");
 
 	public StreamDefinition(IJSValue _streamDefinition)
 	{
