@@ -150,6 +150,7 @@ public class TrainingCenterScreenLauncher : ITrainingCenterDragonSelectionInitia
 		mLoadedArena = null;
 		mLoadedDragon = null;
 		mLoadedDummyDragon = null;
+		mDialogShown = false;
 		mResourceLoader.UnloadAssets();
 	}
 }
