@@ -29,7 +29,9 @@ public class TweenFillAmount : UITweener
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
         // C# % keeps the dividend's sign, so 1.25 gives 0.25 and -0.25 stays negative.
-        mToFilling = Mathf.Lerp(from,  to, factor) % 1.0f;
+        float value = Mathf.Lerp(from,  to, factor);
+        mToFilling = value % 1.0f;
+        if (mToFilling == 0f && value != 0f) mToFilling = 1.0f;
         // Negatives wrap into 0..1: -0.25 becomes 0.75, so draining continues round the circle.
         fillAmount = mToFilling < 0 ? 1.0f + mToFilling : mToFilling;
 	}
