@@ -110,6 +110,7 @@ internal class WWWShaerdLoader
                         mPool.RemoveAt(i);
                     }
                 }
+                TryLoad();
             }
         }
     }
