@@ -66,7 +66,7 @@ public class WebBuyTool : BuyTool
     {
         if (TutorialModel.InTutorialOld)
         {
-            base.Confirm();
+            return base.Confirm();
         }
 
         // An invalid position leaves the drag running, yet the method still returns true.
