@@ -21,10 +21,11 @@ namespace mimevel
 				this.patchesToOriginal = new global::haxe.root.List<object>();
 				this.defs = defs;
 				// Without a "_patches" section the constructor stops here. No patches are applied
-				// and parseClasses never runs, so entries stay plain dynamic objects.
+				// and only parseClasses runs before returning.
 				this.patchSources = global::haxe.lang.Runtime.getField(this.defs, "_patches", 1073019575, false);
 				if (this.patchSources == default(object))
 				{
+					this.parseClasses(this.defs);
 					return;
 				}
 				
