@@ -132,12 +132,14 @@ namespace mimevel.commands.first_line
 					string quest_id = global::haxe.lang.Runtime.toString(quests[_g]);
 					 ++ _g;
 					// Quests already completed or done are skipped so their effects and rewards
-					// are never granted twice. Ids finished in this loop are not added to that
-					// list, so an id listed twice is handled twice.
+					// are never granted twice. Ids handled in this loop are added to that
+					// list, so an id listed twice is handled once.
 					if (( completed_global_quests_ids.indexOf(quest_id, default(global::haxe.lang.Null<int>)) != -1 ))
 					{
 						continue;
 					}
+					
+					completed_global_quests_ids.push(quest_id);
 					
 					object data = global::haxe.root.globals.context.defs.searchProperty(new global::haxe.root.Array<object>(new object[]{"quests", quest_id}));
 					bool __temp_stmt493 = ( (global::haxe.root.Reflect.hasField(data, "tutorial")) );
