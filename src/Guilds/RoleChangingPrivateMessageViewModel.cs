@@ -27,6 +27,7 @@ namespace Guilds
             // Same item again: skip, so the guild is not requested twice.
             if (_data == data) return;
 
+            GuildInfo = null;
             base.Init(_data);
 
             // The text shows at once with an empty guild name and is rebuilt when the guild loads.
