@@ -112,6 +112,8 @@ public partial class ObjectView
       _destroyed = true;
 
       ModelLoadingDone = null;
+      _model.OnStateIdChanged -= StateIdChangedHandler;
+      _model.OnViewStateIdChanged -= ViewStateIdChangedHandler;
 
       Uninit();
    }
