@@ -20,6 +20,12 @@ public class GuildHouseMapObjectView : MapObjectView<GameData.Models.Map.GuildHo
 			this.Use<IScenarioService>().StartScenario<GuildTutorialScenario>(null);
 	}
 
+	public override void Destroy()
+	{
+		base.Destroy();
+		Model.OnStateIdChanged -= TryExecuteGuildTutorial;
+	}
+
 	public override void ShowScreen()
 	{
 		GuiManager.I.ShowScreen<ScreenGuildHouseMediator>().Init(this);
