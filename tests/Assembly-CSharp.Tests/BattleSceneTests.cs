@@ -97,6 +97,21 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // The turn's time (dlf_common turn_time + turn_time_before_timer, 25 s) runs out with the selection dialog open: the dialog
+        // closes and another alive dragon is picked for the player instead of the turn being skipped.
+        [Fact]
+        public void TimeRunningOutInTheSelectionDialogSwitchesToAnotherAliveDragon()
+        {
+            using (Boot game = new Boot())
+            {
+                DLFBattleManagerViewController view = ArenaBattle(game);
+                view.ChangeDragon(true);
+                Assert.IsType<DLFDialogBattleDragonSelectionMediator>(GUIManager.I.Dialog.Current);
+                Assert.True(EngineLoop.RunUntil(() => Locator.Player.Battles.CurrentBattle.mCurPlayerDragon == "p6", 1200), "the turn was skipped");
+                Assert.Null(GUIManager.I.Dialog.Find<DLFDialogBattleDragonSelectionMediator>());
+            }
+        }
+
         // Skill turns until the log's END_BATTLE opens the result screen; closing it ends the battle, brings the league up to date
         // and shows its map again.
         [Fact]

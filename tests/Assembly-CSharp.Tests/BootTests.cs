@@ -101,5 +101,24 @@ namespace AssemblyCSharp.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ARemoteLoaderBuildWhoseContentListIsMissingShowsTheErrorDialogAfterOneRequest()
+        {
+            using (Boot game = new Boot())
+            {
+                try
+                {
+                    Boot.BuildConfig("resourceLoader", "REMOTE", "baseUrl", game.Server.BaseUrl + "nowhere/");
+                    game.Start(false);
+                    Assert.True(EngineLoop.RunUntil(() => Locator.HasError, 600), "no error dialog");
+                    Assert.Single(game.Server.Requests, r => r.Route == "nowhere/contentAndroid.unity3d");
+                }
+                finally
+                {
+                    Boot.BuildConfig("resourceLoader", "CDN");
+                }
+            }
+        }
     }
 }

@@ -431,5 +431,36 @@ namespace AssemblyCSharp.Tests
             }
             finally { Application.logMessageReceived -= onLog; }
         }
+
+        // Skipped on the chat screen (step 4), the tutorial gives the map's drag back: the guild house's move button lets it be dragged.
+        [Fact]
+        public void TheGuildTutorialSkippedOnTheChatScreenLetsABuildingBeDraggedAgain()
+        {
+            using (Boot game = new Boot())
+            {
+                DialogGuildsMediator guilds = GuildTutorial(game);
+                Click(guilds.CreateTab.Button);
+                Click(guilds.CloseButton);
+                EngineLoop.RunFrame();
+                Click(((ScreenMainMediator)GUIManager.I.Screen.Current).GuildChatButton.Button);
+                EngineLoop.RunFrame();
+                ChatScreen chat = (ChatScreen)GUIManager.I.Screen.Current;
+                Click(GUIManager.I.TutorGUI.mContainer.GetComponentInChildren<ColoredButton>());
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                chat.btnClose.onClick.Invoke();
+                EngineLoop.RunFrame();
+                Tap(new Vector3(5.5f, 2, 5.5f));
+                var house = (ScreenGuildHouseMediator)GUIManager.I.Screen.Current;
+                EventDelegate.Execute(Field<LabeledButton>(house, "mMoveButton").Button.onClick);
+                EngineLoop.RunFrame();
+                Touch("OnPress", 0, new Vector3(5, 0, 5), true);
+                EngineLoop.RunFrame();
+                Touch("OnDrag", 0, new Vector3(11, 0, 13), Vector2.zero);
+                EngineLoop.RunFrame();
+                Touch("OnPress", 0, new Vector3(11, 0, 13), false);
+                EngineLoop.RunFrame();
+                Assert.Equal(new Vector3(10, 0, 12), ((IMapObjectView)Locator.Container.Use<IMapView>().GetView(1)).TargetModelPosition);
+            }
+        }
     }
 }

@@ -113,6 +113,20 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // Points above the cost (25 of 20) still level up: the shared logic refuses only fewer points than the cost.
+        [Fact]
+        public void PointsAboveTheCostLevelTheParameterUpToo()
+        {
+            using (GameWith(", LibraryUpgrades:{library_upgrade_attack:{Level:0, WisdomPoints:25}}"))
+            {
+                DialogLibraryView library = Open();
+                Assert.True(library.LevelUpForRealButtonEnable);
+                library.UpgradeBtn.onClick.Invoke();
+                EngineLoop.RunFrame();
+                Assert.Equal(1, Attack().Level);
+            }
+        }
+
         [Fact]
         public void ALevelUpWithoutEnoughGemsIsRefusedWithAMessage()
         {

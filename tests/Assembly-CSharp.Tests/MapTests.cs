@@ -218,6 +218,29 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // Two fingers dragged 4 east together pan the camera as one finger does: its look point goes 4 west.
+        [Fact]
+        public void ATwoFingerDragPansTheCameraTheWayAOneFingerDragDoes()
+        {
+            using (new Boot())
+            {
+                GUIManager.I.Dialog.CloseAll();
+                CameraMover mover = ((GameCamera)Locator.Container.Use<IGameCamera>()).Mover;
+                EngineLoop.RunFrames(30);
+                Vector3 look = mover.LookPosition;
+                Boot.Touch("OnPress", 1, new Vector3(30, 0, 30), true);
+                Boot.Touch("OnPress", 2, new Vector3(32, 0, 30), true);
+                EngineLoop.RunFrame();
+                Boot.Touch("OnDrag", 1, new Vector3(34, 0, 30), Vector2.zero);
+                Boot.Touch("OnDrag", 2, new Vector3(36, 0, 30), Vector2.zero);
+                EngineLoop.RunFrames(2);
+                Boot.Touch("OnPress", 1, new Vector3(34, 0, 30), false);
+                Boot.Touch("OnPress", 2, new Vector3(36, 0, 30), false);
+                EngineLoop.RunFrame();
+                Assert.True((mover.LookPosition - look - new Vector3(-4, 0, 0)).magnitude < 0.1f, mover.LookPosition.ToString());
+            }
+        }
+
         /// <summary>A saved world with a tree (item 1) on the map, the player holding the gold given (the day's reward is food).</summary>
         private static Boot GameWithATree(int gold)
         {
@@ -395,6 +418,26 @@ namespace AssemblyCSharp.Tests
                 Assert.Null(Locator.GlobalModel.ModelsPool.GetObjectModel(2));
                 Assert.Equal(food + 5, Locator.GlobalModel.PlayerModel.Food);
                 Assert.Equal(15, Locator.GlobalModel.PlayerModel.GameBalance);
+            }
+        }
+
+        // A crop growing on the farm (30 min left) shows the speed-up button on the farm's screen; the speed-up it opens finishes the crop.
+        [Fact]
+        public void TheSpeedUpShownOnTheFarmsScreenFinishesItsGrowingCrop()
+        {
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{player:{real_balance:5, month_daily_rewards:{day:1}}, map:{last_item_id:2, item_type_index:{farm_1:{'1':true}}, archipelagos:{archipelago_1:{'1':true}}, "
+                    + "items:{'1':{item_id:1, type_id:'farm_1', state:{state_id:2}, rotation:0, coords:{x:4, y:4}, crop_id:2}}, crops:{'2':{item_id:2, type_id:'wheat', location_id:1, state:{state_id:0, start_time:" + now + ", duration:1800000}}}}}");
+                game.Start();
+                ((IMapObjectView)MapView.GetView(1)).ShowScreen();
+                EngineLoop.RunFrame();
+                Assert.True(Button("mSpeedUpButton").gameObject.activeSelf);
+                Button("mSpeedUpButton").Button.OnClick();
+                GUIManager.I.Dialog.Find<DialogYesNoMediator>().Confirm();
+                var farm = (FarmMapObjectModel)Locator.GlobalModel.MapProxy.GetObjectModel(1);
+                Assert.True(EngineLoop.RunUntil(() => farm.CropIsGrown, 120));
             }
         }
 

@@ -216,6 +216,20 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void AContentListThatCannotBeReadShowsTheErrorDialog()
+        {
+            using (Boot game = new Boot())
+            {
+                string content = Path.Combine(Folder(), "broken", "contentAndroid.unity3d");
+                Directory.CreateDirectory(content);
+                File.WriteAllText(Path.Combine(content, "contentAndroid.xml"), "<Resources>");
+                game.Server.ContentFolder = Path.GetDirectoryName(content);
+                game.Start(false);
+                Assert.True(EngineLoop.RunUntil(() => Locator.HasError, 600), "no error dialog");
+            }
+        }
+
+        [Fact]
         public void ATextTheBuildDoesNotShipIsHandedAsNullToItsCallers()
         {
             using (new Boot())

@@ -134,6 +134,18 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void SkipTutorialPaysAListedBuildFarmQuestOnce()
+        {
+            Logic logic = new Logic("{" + DragonDefs + ", map_items:{earth_habitat:{states:[{}, {}]}, earth_dragon:{category:'eggs', element_types:1}, "
+                + "fire_dragon:{category:'eggs', element_types:2}, lava_dragon:{category:'eggs', element_types:3}, basic_farm:{states:[{}, {}]}, mushrooms:{}, "
+                + "breeding_cave:{}, fire_habitat:{}}, quests:{build_farm_quest:{complete:{effects:[]}, rewards:{resources:{game_balance:10}}}}}",
+                "{player:{game_balance:0}, map:{items:{'1':{item_id:1, type_id:'breeding_cave'}, '2':{item_id:2, type_id:'fire_habitat'}}, dragons:{'3':{item_id:3, type_id:'fire_dragon', feed_counter:0}}, "
+                + "item_type_index:{breeding_cave:{'1':true}, fire_habitat:{'2':true}, fire_dragon:{'3':true}}}, quests:{}}");
+            Assert.Null(ErrorOf(logic.Execute("skip_tutorial", "{archipelago_id:'a1', earth_dragon_name:'E', lava_dragon_name:'L', quests:['build_farm_quest'], time:1000}")));
+            Logic.AssertJson("10", Logic.Read("player.game_balance"));
+        }
+
+        [Fact]
         public void ClawEventIsStoredAndActiveUntilItsLifetimeEnds()
         {
             new Logic("{_patches:{}, events:{claw:{claw_kind:'gold', claw_duration:3600, claw_factor:2}, "

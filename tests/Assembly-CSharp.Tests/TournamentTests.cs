@@ -192,6 +192,25 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        // The launcher is kept for the next pick: the training center opened again is given its arena once it has loaded.
+        [Fact]
+        public void TheTrainingCenterOpenedAgainIsGivenItsArena()
+        {
+            using (Boot game = new Boot())
+            {
+                game.Server.Players.Single().State = JObject.Parse("{" + TrainingCenter.Replace("NOW", ((long)TimeProvider.Instance.GetTime()).ToString()) + "}");
+                game.Start();
+                DragonObjectModel dragon = Locator.GlobalModel.ModelsPool.GetObjects<DragonObjectModel>().Single();
+                Camera main = Camera.main;
+                TrainingCenterScreenLauncher launcher = new TrainingCenterScreenLauncher(Locator.GlobalModel.ModelsPool.GetObjects<DLFTrainingCenterMapObjectModel>().Single(), Locator.Container);
+                launcher.OnDragonSelected(dragon);
+                ((DLFScreenTrainingCenterMediator)GUIManager.I.Screen.Current).OnBackButtonPress();
+                launcher.OnDragonSelected(dragon);
+                Assert.False(Field<GameObject>(GUIManager.I.Screen.Current, "mLoadingMark").activeSelf);
+                Assert.False(main.gameObject.activeSelf);
+            }
+        }
+
         // Nothing in this version fills the tournament's top list: the test gives a row its player as the carousel would.
         [Fact]
         public void ATopRowShowsOnlyTheSecondCupForSecondPlaceAndItsClickOffersAVisit()
