@@ -1,5 +1,5 @@
 // User info model: another player as the info service and the friend list
-// know them (id, name, level, tokens, avatar, network). Its guild side is in UserInfo.2.cs.
+// know them (id, name, level, tokens, avatar, network). Its guild side is in UserInfo.Guild.cs.
 using Guilds.Models;
 using Parsing;
 

@@ -1,4 +1,4 @@
-// Definitions.2: Definitions' joins: the sections other code reads under other names.
+// Definitions' joins: the sections other code reads under other names.
 using System.Collections.Generic;
 using System.Linq;
 using GameData.Definitions.EventManager;
