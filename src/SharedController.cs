@@ -286,13 +286,13 @@ public partial class SharedController : ServiceBase, ISharedController
       this.AddServerTimeNow(@params);
       this.AddLastCommandId(@params);
       this.AddCurrentArchipelago(@params);
-      bool flag1 = this.IsDelayedCommand(name);
-      bool flag2 = this.IsImmediateCommand(name);
+      bool isDelayed = this.IsDelayedCommand(name);
+      bool isImmediate = this.IsImmediateCommand(name);
       try
       {
         // Delayed commands are only tried and never committed here. They are committed when the
         // server accepts them, in SharedCommandAccepted.
-        executeResult = flag1 ? this.TryExecuteScript(name, @params) : this.ExecuteScript(name, @params);
+        executeResult = isDelayed ? this.TryExecuteScript(name, @params) : this.ExecuteScript(name, @params);
       }
       catch (Exception ex)
       {
@@ -306,20 +306,20 @@ public partial class SharedController : ServiceBase, ISharedController
         if (logError)
         {
           this.LogError(name, @params, executeResult.Error);
-          this.SendErrorToVertica(flag1, executeResult.IsCritical, name, @params, executeResult.Error);
+          this.SendErrorToVertica(isDelayed, executeResult.IsCritical, name, @params, executeResult.Error);
         }
         else
           this._environment.Rollback();
         // Only non-critical failures of delayed commands raise a conflict here. Other failures
         // just return their error code.
-        if (flag1 && !executeResult.IsCritical)
+        if (isDelayed && !executeResult.IsCritical)
           this.NotifyConflict(name, @params, executeResult.ErrorCode);
         return executeResult.ErrorCode;
       }
-      if (!flag1)
+      if (!isDelayed)
         this.CommitChanges(executeResult, name, @params);
       // Reached only without a script error. A missing hash throws out of OnAction.
-      this.UploadAction(name, @params, executeResult, flag2, flag1);
+      this.UploadAction(name, @params, executeResult, isImmediate, isDelayed);
       return executeResult.ErrorCode;
     }
     finally
@@ -457,18 +457,18 @@ public partial class SharedController : ServiceBase, ISharedController
     if (args == null)
       throw new ArgumentNullException(nameof (args));
     IFactory factory = this.Use<IConfig>().Factory;
-    AJSValue jsValue1 = factory.JSValueUtil().ConvertToJsValue((object) args.ToList<object>());
+    AJSValue jsArgs = factory.JSValueUtil().ConvertToJsValue((object) args.ToList<object>());
     AJSValue ajsValue = (AJSValue) null;
     try
     {
-      ajsValue = this._context.Query(name, jsValue1);
+      ajsValue = this._context.Query(name, jsArgs);
       switch (factory.JSValueUtil().GetEnumIndex(ajsValue))
       {
         case 0:
           return factory.JSValueUtil().GetEnumParams(ajsValue)[0];
         case 1:
           AJSValue enumParam = factory.JSValueUtil().GetEnumParams(ajsValue)[0];
-          DebugLogs.D.LogError((object) "SharedLogic", (object) string.Format("Error while executing query '{0}' with args '{1}': {2}", (object) name, (object) JsHelper.JSON.ToString(jsValue1), (object) JsHelper.JSON.ToString(enumParam)));
+          DebugLogs.D.LogError((object) "SharedLogic", (object) string.Format("Error while executing query '{0}' with args '{1}': {2}", (object) name, (object) JsHelper.JSON.ToString(jsArgs), (object) JsHelper.JSON.ToString(enumParam)));
           return factory.CreateValue((object) null);
       }
     }
@@ -579,8 +579,8 @@ public partial class SharedController : ServiceBase, ISharedController
     if (playerModel.CurrentFriendInfo.Help.IsNeedNewSelection)
     {
       DebugLogs.D.Log((object) "SharedLogic", (object) "Выбираем новые хаббитаты...");
-      IList<int> list = (IList<int>) this.GetRandomHabitats(dataCenter).Select<HabitatMapObjectModel, int>((Func<HabitatMapObjectModel, int>) (x => x.ItemId)).ToList<int>();
-      SharedLogicCommands.SetFriendHelp(playerModel.CurrentFriendInfo.UserId, list);
+      IList<int> habitatIds = (IList<int>) this.GetRandomHabitats(dataCenter).Select<HabitatMapObjectModel, int>((Func<HabitatMapObjectModel, int>) (x => x.ItemId)).ToList<int>();
+      SharedLogicCommands.SetFriendHelp(playerModel.CurrentFriendInfo.UserId, habitatIds);
     }
     IEnumerable<HabitatMapObjectView> objectViews = playerModel.CurrentFriendInfo.Help.HabitatIds.Where<int>((Func<int, bool>) (id => dataCenter.ArchipelagosIndex.HasItem(navigationService.CurrentArchipelago, id))).ToList<int>().Select<int, IObjectView>((Func<int, IObjectView>) (x => mapView.GetView(x))).OfType<HabitatMapObjectView>();
     ExtendedEnumerable.ForEach<HabitatMapObjectView>(objectViews, (Action<HabitatMapObjectView>) (x => x.CanHelpFriend = true));
@@ -590,31 +590,31 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     // Only habitats with StateId 2 or higher are eligible. Ordering by fresh GUIDs shuffles them,
     // and Take(3) keeps up to three: two eligible give two, none gives an empty list.
-    IList<HabitatMapObjectModel> list1 = (IList<HabitatMapObjectModel>) dataCenter.ModelsPool.GetObjects<HabitatMapObjectModel>().Where<HabitatMapObjectModel>((Func<HabitatMapObjectModel, bool>) (x => x.StateId >= 2)).ToList<HabitatMapObjectModel>();
-    IList<HabitatMapObjectModel> list2 = (IList<HabitatMapObjectModel>) list1.OrderBy<HabitatMapObjectModel, Guid>((Func<HabitatMapObjectModel, Guid>) (x => Guid.NewGuid())).Take<HabitatMapObjectModel>(3).ToList<HabitatMapObjectModel>();
-    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("Всего хабитатов {0}: {1}", (object) list1.Count, (object) string.Join(", ", list1.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString((IFormatProvider) CultureInfo.InvariantCulture))).ToArray<string>())));
-    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("Выбранны случайно {0}: {1}", (object) list2.Count, (object) string.Join(", ", list2.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString((IFormatProvider) CultureInfo.InvariantCulture))).ToArray<string>())));
-    return list2;
+    IList<HabitatMapObjectModel> eligibleHabitats = (IList<HabitatMapObjectModel>) dataCenter.ModelsPool.GetObjects<HabitatMapObjectModel>().Where<HabitatMapObjectModel>((Func<HabitatMapObjectModel, bool>) (x => x.StateId >= 2)).ToList<HabitatMapObjectModel>();
+    IList<HabitatMapObjectModel> chosenHabitats = (IList<HabitatMapObjectModel>) eligibleHabitats.OrderBy<HabitatMapObjectModel, Guid>((Func<HabitatMapObjectModel, Guid>) (x => Guid.NewGuid())).Take<HabitatMapObjectModel>(3).ToList<HabitatMapObjectModel>();
+    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("Всего хабитатов {0}: {1}", (object) eligibleHabitats.Count, (object) string.Join(", ", eligibleHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString((IFormatProvider) CultureInfo.InvariantCulture))).ToArray<string>())));
+    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("Выбранны случайно {0}: {1}", (object) chosenHabitats.Count, (object) string.Join(", ", chosenHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString((IFormatProvider) CultureInfo.InvariantCulture))).ToArray<string>())));
+    return chosenHabitats;
   }
 
   private void HandleResponse(AJSValue data)
   {
     UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._065_processing_init.ToString(), (object) "000", (object) "0");
     TimeTracker.Instance.Start(EvtLoadingSender.LoadingEvent._065_processing_init.ToString());
-    AJSValue property1 = data.GetProperty("options");
+    AJSValue options = data.GetProperty("options");
     // The admin flag is only changed when the response carries it.
-    if (property1.HasProperty("admin"))
-      this.Container.Use<IConfig>().IsAdmin = property1.GetProperty("admin").AsBool;
-    double asNumber1 = property1.GetProperty("server_time").AsNumber;
+    if (options.HasProperty("admin"))
+      this.Container.Use<IConfig>().IsAdmin = options.GetProperty("admin").AsBool;
+    double serverTime = options.GetProperty("server_time").AsNumber;
     // Both the script environment and the client time provider are synced to the same server time.
-    this._environment.SyncTime(asNumber1);
-    this.Container.Use<ITimeProvider>().SyncTime(asNumber1);
-    string asString = property1.GetProperty("sq_session_id").AsString;
-    DebugLogs.D.Log((object) "SharedLogic", (object) ("Our session:" + asString));
-    if (asString == null)
+    this._environment.SyncTime(serverTime);
+    this.Container.Use<ITimeProvider>().SyncTime(serverTime);
+    string sessionId = options.GetProperty("sq_session_id").AsString;
+    DebugLogs.D.Log((object) "SharedLogic", (object) ("Our session:" + sessionId));
+    if (sessionId == null)
       DebugLogs.D.LogError((object) "SharedLogic", (object) "Received sessionId is NULL");
-    if (PlayerPreferences.SqSessionId != asString)
-      PlayerPreferences.SqSessionId = asString;
+    if (PlayerPreferences.SqSessionId != sessionId)
+      PlayerPreferences.SqSessionId = sessionId;
     // Without a session id or user hybrid id the app reloads and the response is not applied.
     if (PlayerPreferences.SqSessionId == null || this.Container.Use<IConfig>().UserHybridId == null)
     {
@@ -810,9 +810,9 @@ public partial class SharedController : ServiceBase, ISharedController
       {
         // Re-runs the command locally without logging, since the failure is reported through the
         // conflict path instead.
-        ErrorCode errorCode1 = this.SafeOnAction(commandName, commandParams, true, false);
-        if (!errorCode1.IsOk())
-          this.NotifyConflict(commandName, commandParams, errorCode1);
+        ErrorCode rerunErrorCode = this.SafeOnAction(commandName, commandParams, true, false);
+        if (!rerunErrorCode.IsOk())
+          this.NotifyConflict(commandName, commandParams, rerunErrorCode);
         else
           ++this._conflictCount;
       }
