@@ -54,8 +54,8 @@ public partial class SharedController : ServiceBase, ISharedController
   public override void OnContainerSet()
   {
     base.OnContainerSet();
-    DebugLogs.D.Log((object) "Loading", (object) "Context created");
-    Locator.SharedController = (ISharedController) this;
+    DebugLogs.D.Log((object) "Loading", "Context created");
+    Locator.SharedController = this;
     if (this.Container.IsRegistred<ISharedLogicLoader>())
       this.CreateContextAndEnv();
   }
@@ -75,8 +75,8 @@ public partial class SharedController : ServiceBase, ISharedController
   public void Reset()
   {
     this.IsInitialized = false;
-    this.OnSwitchRoomCompleted = (Action) null;
-    this.OnRecursiveActionCallError = (Action) null;
+    this.OnSwitchRoomCompleted = null;
+    this.OnRecursiveActionCallError = null;
     this.Use<CoroutineDispatcher>().StopForObject(this);
     this.ClearInitTask();
     this.Container.Reset<IGameDataLoader>();
@@ -89,11 +89,11 @@ public partial class SharedController : ServiceBase, ISharedController
     // back into this controller.
     if (this._initTask != null)
     {
-      this._initTask.CompleteHandler = (Action<ServerLoaderTask, bool>) null;
+      this._initTask.CompleteHandler = null;
       this._initTask.OnCancel -= new Action<ATask>(this.OnError);
       this._initTask.OnCancel -= new Action<ATask>(this.OnInitSwitchRoomError);
     }
-    this._initTask = (ServerLoaderTask) null;
+    this._initTask = null;
   }
 
   public event Action InitCompleted;
@@ -137,7 +137,7 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     if (this.CheckSwitchRoomInProgress())
     {
-      DebugLogs.D.Log((object) "Common", (object) string.Format("event {0} skipped due to room switching in progress", (object) name));
+      DebugLogs.D.Log((object) "Common", string.Format("event {0} skipped due to room switching in progress", name));
       return false;
     }
     // _currentAction is non-null only while SafeOnActionInternal runs, so this catches a command
@@ -146,7 +146,7 @@ public partial class SharedController : ServiceBase, ISharedController
     {
       if (this.OnRecursiveActionCallError != null)
         this.OnRecursiveActionCallError();
-      throw new Exception(string.Format("Action \"{0}\" called by Action \"{1}\"", (object) name, (object) this._currentAction));
+      throw new Exception(string.Format("Action \"{0}\" called by Action \"{1}\"", name, this._currentAction));
     }
     // CheckIsValidTime returns true when the time provider reports the time as NOT valid. In that
     // case the game data is reloaded and nothing is executed.
@@ -172,7 +172,7 @@ public partial class SharedController : ServiceBase, ISharedController
 
   public void Init()
   {
-    UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._064_init_request.ToString(), (object) "000", (object) "0");
+    UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._064_init_request.ToString(), "000", "0");
     TimeTracker.Instance.Start(EvtLoadingSender.LoadingEvent._064_init_request.ToString());
     // Init may not overlap with a running init or init-style room switch, because both share
     // _initTask.
@@ -185,9 +185,9 @@ public partial class SharedController : ServiceBase, ISharedController
     this._initTask.CompleteHandler = (Action<ServerLoaderTask, bool>) ((_task, _success) =>
     {
       this.InitCompleteHandler(_task, _success);
-      this.UnintTask((ATask) _task);
+      this.UnintTask(_task);
       bool initialized = this._initTask == null;
-      this._initTask = (ServerLoaderTask) null;
+      this._initTask = null;
       if (!initialized)
         return;
       this.IsInitialized = true;
@@ -210,7 +210,7 @@ public partial class SharedController : ServiceBase, ISharedController
       this.Container.Use<ISocialManager>().ApplyMapOwner((UserId) null);
       this.InitCompleteHandler(task, success);
       this.SwitchRoomCompleteHandler(task, success, false);
-      this.UnintTask((ATask) task);
+      this.UnintTask(task);
     });
     this._initTask.OnCancel += new Action<ATask>(this.OnInitSwitchRoomError);
   }
@@ -221,10 +221,10 @@ public partial class SharedController : ServiceBase, ISharedController
   /// </summary>
   public ServerLoaderTask SwitchRoom(UserId hybridId)
   {
-    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("{0} ({1})", (object) nameof (SwitchRoom), (object) hybridId));
+    DebugLogs.D.Log((object) "SharedLogic", string.Format("{0} ({1})", nameof (SwitchRoom), hybridId));
     IGameDataLoader gameDataLoader = this.Use<IGameDataLoader>();
     if (gameDataLoader.SwitchRoomInProgress)
-      return (ServerLoaderTask) null;
+      return null;
     // Stored so that the parameterless SwitchRoom retry can repeat the request for the same
     // target.
     this._goToHybrid = hybridId;
@@ -235,7 +235,7 @@ public partial class SharedController : ServiceBase, ISharedController
       serverLoaderTask.CompleteHandler = (Action<ServerLoaderTask, bool>) ((_task, _success) =>
       {
         this.SwitchRoomCompleteHandler(_task, _success, true);
-        this.UnintTask((ATask) _task);
+        this.UnintTask(_task);
       });
       serverLoaderTask.OnCancel += new Action<ATask>(this.OnSwitchRoomError);
     }
@@ -324,7 +324,7 @@ public partial class SharedController : ServiceBase, ISharedController
     }
     finally
     {
-      this._currentAction = (string) null;
+      this._currentAction = null;
       if (executeResult != null)
         executeResult.Release(this.Use<IConfig>().Factory);
     }
@@ -335,7 +335,7 @@ public partial class SharedController : ServiceBase, ISharedController
   private void RollBackError(string name, Exception ex, bool logError)
   {
     if (logError)
-      DebugLogs.D.LogError((object) "Common", (object) ("Catch on execution of command " + name + Environment.NewLine + " " + ex.Message + " " + Environment.NewLine + ex.StackTrace));
+      DebugLogs.D.LogError((object) "Common", "Catch on execution of command " + name + Environment.NewLine + " " + ex.Message + " " + Environment.NewLine + ex.StackTrace);
     this._environment.Rollback();
   }
 
@@ -351,8 +351,8 @@ public partial class SharedController : ServiceBase, ISharedController
     string hash = result.Hash;
     string longHash = result.LongHash;
     if (string.IsNullOrEmpty(hash))
-      throw new ArgumentException(string.Format("Hash is null for command: {0}", (object) name));
-    DebugLogs.D.Log((object) "SharedLogic", (object) ("name: " + name + " short_hash: " + hash + " long_hash: " + longHash));
+      throw new ArgumentException(string.Format("Hash is null for command: {0}", name));
+    DebugLogs.D.Log((object) "SharedLogic", "name: " + name + " short_hash: " + hash + " long_hash: " + longHash);
     this.Use<IGameDataLoader>().UploadAction(new GameAction()
     {
       Name = name,
@@ -388,19 +388,19 @@ public partial class SharedController : ServiceBase, ISharedController
     Dictionary<string, object> @params,
     CoreShared.Error error)
   {
-    string message = string.Format("Catch on {0} {1} ", isSharedCommand ? (object) "shared" : (object) string.Empty, (object) name);
+    string message = string.Format("Catch on {0} {1} ", isSharedCommand ? "shared" : string.Empty, name);
     StringBuilder stringBuilder = new StringBuilder();
     stringBuilder.AppendLine(error.ToString());
     // A line number is only appended when the script reported a positive one.
     if (error.Line > 0)
-      stringBuilder.AppendLine("  at serverContext.js: " + (object) error.Line);
+      stringBuilder.AppendLine("  at serverContext.js: " + error.Line);
     stringBuilder.AppendLine("  user params:" + Environment.NewLine + JsonUtils.Serialize(@params));
     // Non-critical failures of delayed commands are expected to go through the conflict flow, so
     // they are logged as warnings rather than errors.
     if (isSharedCommand && !isCritical)
-      DebugLogs.D.LogWarning((object) "SharedLogic", (object) (message + ": " + (object) stringBuilder));
+      DebugLogs.D.LogWarning((object) "SharedLogic", message + ": " + stringBuilder);
     else
-      DebugLogs.D.LogError((object) "SharedLogic", (object) (message + (object) stringBuilder));
+      DebugLogs.D.LogError((object) "SharedLogic", message + stringBuilder);
     this._environment.Rollback();
   }
 
@@ -408,23 +408,23 @@ public partial class SharedController : ServiceBase, ISharedController
 
   private void LogError(string name, Dictionary<string, object> args, CoreShared.Error error)
   {
-    DebugLogs.D.Log((object) "SharedLogic", (object) ("request: " + name + " " + JsonUtils.Serialize(args)));
-    DebugLogs.D.Log((object) "SharedLogic", (object) ("error: " + JsonUtils.Serialize((object) error)));
+    DebugLogs.D.Log((object) "SharedLogic", "request: " + name + " " + JsonUtils.Serialize(args));
+    DebugLogs.D.Log((object) "SharedLogic", "error: " + JsonUtils.Serialize(error));
   }
 
   public bool IsDelayedCommand(string name) => this._context.IsDelayedCommand(name);
 
   public bool IsSkippableCommand(string name) => this._context.IsSkippableCommand(name);
 
-  private ExecuteResult ExecuteScript(string name, Dictionary<string, object> args) => this._context.Execute(name, this.Use<IConfig>().Factory.JSValueUtil().ConvertToJsValue((object) args));
+  private ExecuteResult ExecuteScript(string name, Dictionary<string, object> args) => this._context.Execute(name, this.Use<IConfig>().Factory.JSValueUtil().ConvertToJsValue(args));
 
-  private ExecuteResult TryExecuteScript(string name, Dictionary<string, object> args) => this._context.TryExecute(name, this.Use<IConfig>().Factory.JSValueUtil().ConvertToJsValue((object) args));
+  private ExecuteResult TryExecuteScript(string name, Dictionary<string, object> args) => this._context.TryExecute(name, this.Use<IConfig>().Factory.JSValueUtil().ConvertToJsValue(args));
 
   private void AddCurrentArchipelago(Dictionary<string, object> _params)
   {
     if (_params.ContainsKey("archipelago_id"))
       return;
-    _params.Add("archipelago_id", (object) this.Use<INavigationService>().CurrentArchipelago);
+    _params.Add("archipelago_id", this.Use<INavigationService>().CurrentArchipelago);
   }
 
   /// <summary>
@@ -435,14 +435,14 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     if (_params.ContainsKey("command_id"))
       return;
-    _params.Add("command_id", (object) (this.Options.LastCommandId + 1));
+    _params.Add("command_id", this.Options.LastCommandId + 1);
   }
 
   /// <summary>
   /// Always overwrites any existing "time" entry. The cast drops the fraction, e.g. 12345.9 becomes
   /// 12345.
   /// </summary>
-  private void AddServerTimeNow(Dictionary<string, object> _params) => _params["time"] = (object) (long) this._environment.GetServerTimeNow();
+  private void AddServerTimeNow(Dictionary<string, object> _params) => _params["time"] = (long) this._environment.GetServerTimeNow();
 
   private bool CheckIsValidTime() => !this.Container.Use<ITimeProvider>().IsValidTime;
 
@@ -457,8 +457,8 @@ public partial class SharedController : ServiceBase, ISharedController
     if (args == null)
       throw new ArgumentNullException(nameof (args));
     IFactory factory = this.Use<IConfig>().Factory;
-    AJSValue jsArgs = factory.JSValueUtil().ConvertToJsValue((object) args.ToList<object>());
-    AJSValue ajsValue = (AJSValue) null;
+    AJSValue jsArgs = factory.JSValueUtil().ConvertToJsValue(args.ToList<object>());
+    AJSValue ajsValue = null;
     try
     {
       ajsValue = this._context.Query(name, jsArgs);
@@ -468,8 +468,8 @@ public partial class SharedController : ServiceBase, ISharedController
           return factory.JSValueUtil().GetEnumParams(ajsValue)[0];
         case 1:
           AJSValue enumParam = factory.JSValueUtil().GetEnumParams(ajsValue)[0];
-          DebugLogs.D.LogError((object) "SharedLogic", (object) string.Format("Error while executing query '{0}' with args '{1}': {2}", (object) name, (object) JsHelper.JSON.ToString(jsArgs), (object) JsHelper.JSON.ToString(enumParam)));
-          return factory.CreateValue((object) null);
+          DebugLogs.D.LogError((object) "SharedLogic", string.Format("Error while executing query '{0}' with args '{1}': {2}", name, JsHelper.JSON.ToString(jsArgs), JsHelper.JSON.ToString(enumParam)));
+          return factory.CreateValue(null);
       }
     }
     finally
@@ -489,21 +489,21 @@ public partial class SharedController : ServiceBase, ISharedController
 
   private void InitCompleteHandler(ServerLoaderTask task, bool success)
   {
-    UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._064_init_request.ToString(), (object) "100", (object) TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._064_init_request.ToString()).ToString());
-    task.CompleteHandler = (Action<ServerLoaderTask, bool>) null;
+    UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._064_init_request.ToString(), "100", TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._064_init_request.ToString()).ToString());
+    task.CompleteHandler = null;
     // _initTask is compared by reference, so completion of any task other than the current one is
     // rejected.
     if (this._initTask != task)
       throw new Exception("Wrong init completed.");
     this._errorCount = 0;
-    DebugLogs.D.Log((object) "SharedLogic", (object) "On init complete");
+    DebugLogs.D.Log((object) "SharedLogic", "On init complete");
     task.OnCancel -= new Action<ATask>(this.OnError);
     task.OnCancel -= new Action<ATask>(this.OnInitSwitchRoomError);
     // On failure or a reported error the method returns early and _initTask keeps its value.
     if (!success)
       return;
-    string description = (string) null;
-    string errorType = (string) null;
+    string description = null;
+    string errorType = null;
     if (task.HasErrors(out description, out errorType))
       return;
     this.Use<DevelopmentLogger>().Log("Init received");
@@ -514,11 +514,11 @@ public partial class SharedController : ServiceBase, ISharedController
     this.HandleResponse(task.Loader.Data);
     // Cleared before InitCompleted fires, because Init throws while _initTask is set and handlers
     // may start it again.
-    this._initTask = (ServerLoaderTask) null;
+    this._initTask = null;
     if (this.InitCompleted != null)
       this.InitCompleted();
-    DebugLogs.D.Log((object) "SharedLogic", (object) "Initial actions done");
-    if ((UnityEngine.Object) Locator.MainEntry != (UnityEngine.Object) null)
+    DebugLogs.D.Log((object) "SharedLogic", "Initial actions done");
+    if (Locator.MainEntry != null)
     {
       UncaughtExceptionReporter.TryLogCrashReport();
       UncaughtExceptionReporter.ResetReporter(this.Container.Use<IConfig>().BuildNumber);
@@ -542,7 +542,7 @@ public partial class SharedController : ServiceBase, ISharedController
     bool needHandleResponse = true)
   {
     this._errorCount = 0;
-    task.CompleteHandler = (Action<ServerLoaderTask, bool>) null;
+    task.CompleteHandler = null;
     task.OnCancel -= new Action<ATask>(this.OnSwitchRoomError);
     // Cleared before the success check, so a failed switch no longer blocks OnAction.
     this.Use<IGameDataLoader>().SwitchRoomInProgress = false;
@@ -558,7 +558,7 @@ public partial class SharedController : ServiceBase, ISharedController
     if (this.OnSwitchRoomCompleted != null)
       this.OnSwitchRoomCompleted();
     this.CreateSuns();
-    DebugLogs.D.Log((object) "SharedLogic", (object) "Switch room complete in shared controller");
+    DebugLogs.D.Log((object) "SharedLogic", "Switch room complete in shared controller");
   }
 
   /// <summary>
@@ -570,7 +570,7 @@ public partial class SharedController : ServiceBase, ISharedController
     if (this.Container.Use<ISocialManager>().MapState != MapSocialState.FRIEND_MAP)
       return;
     PlayerPreferences.FriendWasVisited = true;
-    DebugLogs.D.Log((object) "SharedLogic", (object) "Создаем солнца");
+    DebugLogs.D.Log((object) "SharedLogic", "Создаем солнца");
     IMapView mapView = this.Use<IMapView>();
     IPlayerModel playerModel = this.Use<IDataCenter>().PlayerModel;
     INavigationService navigationService = this.Use<INavigationService>();
@@ -578,8 +578,8 @@ public partial class SharedController : ServiceBase, ISharedController
     // A new selection is sent to the server through a shared command before the views are flagged.
     if (playerModel.CurrentFriendInfo.Help.IsNeedNewSelection)
     {
-      DebugLogs.D.Log((object) "SharedLogic", (object) "Выбираем новые хаббитаты...");
-      IList<int> habitatIds = (IList<int>) this.GetRandomHabitats(dataCenter).Select<HabitatMapObjectModel, int>((Func<HabitatMapObjectModel, int>) (x => x.ItemId)).ToList<int>();
+      DebugLogs.D.Log((object) "SharedLogic", "Выбираем новые хаббитаты...");
+      IList<int> habitatIds = this.GetRandomHabitats(dataCenter).Select<HabitatMapObjectModel, int>((Func<HabitatMapObjectModel, int>) (x => x.ItemId)).ToList<int>();
       SharedLogicCommands.SetFriendHelp(playerModel.CurrentFriendInfo.UserId, habitatIds);
     }
     IEnumerable<HabitatMapObjectView> objectViews = playerModel.CurrentFriendInfo.Help.HabitatIds.Where<int>((Func<int, bool>) (id => dataCenter.ArchipelagosIndex.HasItem(navigationService.CurrentArchipelago, id))).ToList<int>().Select<int, IObjectView>((Func<int, IObjectView>) (x => mapView.GetView(x))).OfType<HabitatMapObjectView>();
@@ -590,16 +590,16 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     // Only habitats with StateId 2 or higher are eligible. Ordering by fresh GUIDs shuffles them,
     // and Take(3) keeps up to three: two eligible give two, none gives an empty list.
-    IList<HabitatMapObjectModel> eligibleHabitats = (IList<HabitatMapObjectModel>) dataCenter.ModelsPool.GetObjects<HabitatMapObjectModel>().Where<HabitatMapObjectModel>((Func<HabitatMapObjectModel, bool>) (x => x.StateId >= 2)).ToList<HabitatMapObjectModel>();
-    IList<HabitatMapObjectModel> chosenHabitats = (IList<HabitatMapObjectModel>) eligibleHabitats.OrderBy<HabitatMapObjectModel, Guid>((Func<HabitatMapObjectModel, Guid>) (x => Guid.NewGuid())).Take<HabitatMapObjectModel>(3).ToList<HabitatMapObjectModel>();
-    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("Всего хабитатов {0}: {1}", (object) eligibleHabitats.Count, (object) string.Join(", ", eligibleHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString((IFormatProvider) CultureInfo.InvariantCulture))).ToArray<string>())));
-    DebugLogs.D.Log((object) "SharedLogic", (object) string.Format("Выбранны случайно {0}: {1}", (object) chosenHabitats.Count, (object) string.Join(", ", chosenHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString((IFormatProvider) CultureInfo.InvariantCulture))).ToArray<string>())));
+    IList<HabitatMapObjectModel> eligibleHabitats = dataCenter.ModelsPool.GetObjects<HabitatMapObjectModel>().Where<HabitatMapObjectModel>((Func<HabitatMapObjectModel, bool>) (x => x.StateId >= 2)).ToList<HabitatMapObjectModel>();
+    IList<HabitatMapObjectModel> chosenHabitats = eligibleHabitats.OrderBy<HabitatMapObjectModel, Guid>((Func<HabitatMapObjectModel, Guid>) (x => Guid.NewGuid())).Take<HabitatMapObjectModel>(3).ToList<HabitatMapObjectModel>();
+    DebugLogs.D.Log((object) "SharedLogic", string.Format("Всего хабитатов {0}: {1}", eligibleHabitats.Count, string.Join(", ", eligibleHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString(CultureInfo.InvariantCulture))).ToArray<string>())));
+    DebugLogs.D.Log((object) "SharedLogic", string.Format("Выбранны случайно {0}: {1}", chosenHabitats.Count, string.Join(", ", chosenHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString(CultureInfo.InvariantCulture))).ToArray<string>())));
     return chosenHabitats;
   }
 
   private void HandleResponse(AJSValue data)
   {
-    UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._065_processing_init.ToString(), (object) "000", (object) "0");
+    UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._065_processing_init.ToString(), "000", "0");
     TimeTracker.Instance.Start(EvtLoadingSender.LoadingEvent._065_processing_init.ToString());
     AJSValue options = data.GetProperty("options");
     // The admin flag is only changed when the response carries it.
@@ -610,52 +610,52 @@ public partial class SharedController : ServiceBase, ISharedController
     this._environment.SyncTime(serverTime);
     this.Container.Use<ITimeProvider>().SyncTime(serverTime);
     string sessionId = options.GetProperty("sq_session_id").AsString;
-    DebugLogs.D.Log((object) "SharedLogic", (object) ("Our session:" + sessionId));
+    DebugLogs.D.Log((object) "SharedLogic", "Our session:" + sessionId);
     if (sessionId == null)
-      DebugLogs.D.LogError((object) "SharedLogic", (object) "Received sessionId is NULL");
+      DebugLogs.D.LogError((object) "SharedLogic", "Received sessionId is NULL");
     if (PlayerPreferences.SqSessionId != sessionId)
       PlayerPreferences.SqSessionId = sessionId;
     // Without a session id or user hybrid id the app reloads and the response is not applied.
     if (PlayerPreferences.SqSessionId == null || this.Container.Use<IConfig>().UserHybridId == null)
     {
-      DebugLogs.D.LogWarning((object) "SharedLogic", (object) ("RELOADING APP: sessionId='" + PlayerPreferences.SqSessionId + "', userHybridId='" + this.Container.Use<IConfig>().UserHybridId + "'"));
+      DebugLogs.D.LogWarning((object) "SharedLogic", "RELOADING APP: sessionId='" + PlayerPreferences.SqSessionId + "', userHybridId='" + this.Container.Use<IConfig>().UserHybridId + "'");
       Locator.Updater.ReloadApp(ReloadResaon.NoSessionInfo);
     }
     else
     {
-      DebugLogs.D.Log((object) "SharedLogic", (object) "HandleResponse");
+      DebugLogs.D.Log((object) "SharedLogic", "HandleResponse");
       AJSValue ajsValue = this._context.HandleServerResponse(data);
-      UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._065_processing_init.ToString(), (object) "100", (object) TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._065_processing_init.ToString()).ToString());
+      UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._065_processing_init.ToString(), "100", TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._065_processing_init.ToString()).ToString());
       if (ajsValue.HasProperty("error"))
       {
-        UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString(), (object) "000", (object) "0");
+        UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString(), "000", "0");
         TimeTracker.Instance.Start(EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString());
         // The partly applied state is rolled back before the error dialog is shown, and the
         // exception then aborts the init.
         this._environment.Rollback();
-        Locator.Updater.ShowErrorDialog(Locale.Instance.GetString("error_corrupted_state", (object) this.Container.Use<IConfig>().UserHybridId), null, ServerError.HANDLE_SERVER_RESPONSE_COMMAND_ERROR, (Action) (() => Locator.Updater.ReloadApp(ReloadResaon.Error1005)));
+        Locator.Updater.ShowErrorDialog(Locale.Instance.GetString("error_corrupted_state", this.Container.Use<IConfig>().UserHybridId), null, ServerError.HANDLE_SERVER_RESPONSE_COMMAND_ERROR, (Action) (() => Locator.Updater.ReloadApp(ReloadResaon.Error1005)));
         haxe.root.Error asHaxeError = ajsValue.GetProperty("error").As<haxe.root.Error>();
-        string errorMessage = string.Format("Crash on ServerResponseHandlerCommand : {0}. ErrorCode:{3} at {1}:{2}", (object) asHaxeError.message, (object) asHaxeError.line, (object) asHaxeError.column, (object) asHaxeError.error_code);
+        string errorMessage = string.Format("Crash on ServerResponseHandlerCommand : {0}. ErrorCode:{3} at {1}:{2}", asHaxeError.message, asHaxeError.line, asHaxeError.column, asHaxeError.error_code);
         this.LogErrorMessage(errorMessage);
         throw new Exception(asHaxeError.message);
       }
-      DebugLogs.D.Log((object) "SharedLogic", (object) "JS DataStorage Inited");
+      DebugLogs.D.Log((object) "SharedLogic", "JS DataStorage Inited");
       // Committed before dispatching, the same order as in CommitChanges.
       this._environment.Commit();
-      DebugLogs.D.Log((object) "SharedLogic", (object) "Environment commited");
-      UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString(), (object) "000", (object) "0");
+      DebugLogs.D.Log((object) "SharedLogic", "Environment commited");
+      UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString(), "000", "0");
       TimeTracker.Instance.Start(EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString());
       this.DispatchChanges(ajsValue);
-      UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString(), (object) "100", (object) TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString()).ToString());
+      UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString(), "100", TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._067_client_world_creating.ToString()).ToString());
       this.Container.Use<IConfig>().Factory.ReleaseObject(ajsValue);
-      DebugLogs.D.Log((object) "SharedLogic", (object) "Object released");
+      DebugLogs.D.Log((object) "SharedLogic", "Object released");
     }
   }
 
   private void LogErrorMessage(string errorMessage)
   {
-    UserEventLog.LogEvent(UserEventType.loading_evt, (float?) null, (object) EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString(), (object) "100", (object) TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString()).ToString());
-    DebugLogs.D.LogError((object) "SharedLogic", (object) ("Handle response error : " + errorMessage));
+    UserEventLog.LogEvent(UserEventType.loading_evt, null, EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString(), "100", TimeTracker.Instance.End(EvtLoadingSender.LoadingEvent._066_bad_state_processing.ToString()).ToString());
+    DebugLogs.D.LogError((object) "SharedLogic", "Handle response error : " + errorMessage);
   }
 
   private void DispatchChanges(AJSValue result)
@@ -664,7 +664,7 @@ public partial class SharedController : ServiceBase, ISharedController
     this.Use<DevelopmentLogger>().Log("JS init response handled. DS created");
     this.Use<IContextEventDispatcher>().DispatchStorageEvents(jsObj);
     this.Use<DevelopmentLogger>().Log("C# init response handled. Models/views created");
-    DebugLogs.D.Log((object) "SharedLogic", (object) "State applied");
+    DebugLogs.D.Log((object) "SharedLogic", "State applied");
     this.Container.Use<IConfig>().Factory.ReleaseObject(jsObj);
   }
 
@@ -676,7 +676,7 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     this.OnCommonError(task);
     ++this._errorCount;
-    this._initTask = (ServerLoaderTask) null;
+    this._initTask = null;
     this.Use<IGameStateService>().OpenBattleSceneWindowType = EventOnBattleSceneStart.NONE;
     Locator.VisitUserHybridId = UserId.Empty;
     Locator.Updater.ShowErrorDialog("internetConnectionLostMessage", null, ServerError.BUNDLE_DOWNLOAD_FAILED, (Action) (() => Locator.Updater.ErrorDialogOkPressedHandler()));
@@ -686,7 +686,7 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     this.OnCommonError(task);
     ++this._errorCount;
-    this._initTask = (ServerLoaderTask) null;
+    this._initTask = null;
     // With the count after increment: the 1st failure retries after 1s, the 2nd after 2s, and the
     // 3rd resets the count and raises InitFailed.
     if (this._errorCount < 3)
@@ -712,10 +712,10 @@ public partial class SharedController : ServiceBase, ISharedController
       throw new ArgumentNullException(nameof (task));
     if (!(task is ServerLoaderTask serverLoaderTask))
       throw new Exception("task must be ServerLoaderTask in OnCommonError");
-    DebugLogs.D.LogWarning((object) "SharedLogic", (object) ("OnCommonError: " + serverLoaderTask.Loader.RawData));
+    DebugLogs.D.LogWarning((object) "SharedLogic", "OnCommonError: " + serverLoaderTask.Loader.RawData);
     // Clearing the flag lets OnAction run commands again after a failed switch.
     this.Use<IGameDataLoader>().SwitchRoomInProgress = false;
-    serverLoaderTask.CompleteHandler = (Action<ServerLoaderTask, bool>) null;
+    serverLoaderTask.CompleteHandler = null;
     serverLoaderTask.OnCancel -= new Action<ATask>(this.OnError);
     serverLoaderTask.OnCancel -= new Action<ATask>(this.OnInitSwitchRoomError);
   }
@@ -736,7 +736,7 @@ public partial class SharedController : ServiceBase, ISharedController
     this.Use<CoroutineDispatcher>().InvokeMethod(this, new Action(this.SwitchRoom), this._errorTimes[this._errorCount]);
   }
 
-  public void RemoveListeners() => this.OnSwitchRoomCompleted = (Action) null;
+  public void RemoveListeners() => this.OnSwitchRoomCompleted = null;
 
   public void OnSwitchArchipelago() => this.CreateSuns();
 
@@ -847,7 +847,7 @@ public partial class SharedController : ServiceBase, ISharedController
     if (this.Use<IScenarioService>().ScenarioIsReady(typeof (SharedCommandConflictScenario)) && !errorCode.IsCritical())
       return;
     ConflictVm viewModel = new ConflictVm(this.Container, this.Use<IViewModelFactory>(), commandName, commandParams, errorCode);
-    this.Use<IScenarioService>().StartScenario<SharedCommandConflictScenario>((IViewModel) viewModel);
+    this.Use<IScenarioService>().StartScenario<SharedCommandConflictScenario>(viewModel);
   }
 
   private class CommandArgs
