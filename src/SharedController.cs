@@ -182,7 +182,7 @@ public partial class SharedController : ServiceBase, ISharedController
     // A null task means no request was made, so no completion, retry or failure event will follow.
     if (this._initTask == null)
       return;
-    this._initTask.CompleteHandler = (Action<ServerLoaderTask, bool>) ((_task, _success) =>
+    this._initTask.CompleteHandler = (_task, _success) =>
     {
       this.InitCompleteHandler(_task, _success);
       this.UnintTask(_task);
@@ -192,7 +192,7 @@ public partial class SharedController : ServiceBase, ISharedController
         return;
       this.IsInitialized = true;
       this.Use<IActiveEventsHolder>().UpdateCurrentEvents();
-    });
+    };
     this._initTask.OnCancel += new Action<ATask>(this.OnError);
   }
 
@@ -205,13 +205,13 @@ public partial class SharedController : ServiceBase, ISharedController
       return;
     // InitCompleteHandler already handles the response, so SwitchRoomCompleteHandler is told not
     // to handle it a second time.
-    this._initTask.CompleteHandler = (Action<ServerLoaderTask, bool>) ((task, success) =>
+    this._initTask.CompleteHandler = (task, success) =>
     {
       this.Container.Use<ISocialManager>().ApplyMapOwner((UserId) null);
       this.InitCompleteHandler(task, success);
       this.SwitchRoomCompleteHandler(task, success, false);
       this.UnintTask(task);
-    });
+    };
     this._initTask.OnCancel += new Action<ATask>(this.OnInitSwitchRoomError);
   }
 
@@ -232,11 +232,11 @@ public partial class SharedController : ServiceBase, ISharedController
     ServerLoaderTask serverLoaderTask = gameDataLoader.SwitchRoom(hybridId);
     if (serverLoaderTask != null)
     {
-      serverLoaderTask.CompleteHandler = (Action<ServerLoaderTask, bool>) ((_task, _success) =>
+      serverLoaderTask.CompleteHandler = (_task, _success) =>
       {
         this.SwitchRoomCompleteHandler(_task, _success, true);
         this.UnintTask(_task);
-      });
+      };
       serverLoaderTask.OnCancel += new Action<ATask>(this.OnSwitchRoomError);
     }
     return serverLoaderTask;
@@ -457,7 +457,7 @@ public partial class SharedController : ServiceBase, ISharedController
     if (args == null)
       throw new ArgumentNullException(nameof (args));
     IFactory factory = this.Use<IConfig>().Factory;
-    AJSValue jsArgs = factory.JSValueUtil().ConvertToJsValue(args.ToList<object>());
+    AJSValue jsArgs = factory.JSValueUtil().ConvertToJsValue(args.ToList());
     AJSValue ajsValue = null;
     try
     {
@@ -579,21 +579,21 @@ public partial class SharedController : ServiceBase, ISharedController
     if (playerModel.CurrentFriendInfo.Help.IsNeedNewSelection)
     {
       DebugLogs.D.Log((object) "SharedLogic", "Выбираем новые хаббитаты...");
-      IList<int> habitatIds = this.GetRandomHabitats(dataCenter).Select<HabitatMapObjectModel, int>((Func<HabitatMapObjectModel, int>) (x => x.ItemId)).ToList<int>();
+      IList<int> habitatIds = this.GetRandomHabitats(dataCenter).Select(x => x.ItemId).ToList();
       SharedLogicCommands.SetFriendHelp(playerModel.CurrentFriendInfo.UserId, habitatIds);
     }
-    IEnumerable<HabitatMapObjectView> objectViews = playerModel.CurrentFriendInfo.Help.HabitatIds.Where<int>((Func<int, bool>) (id => dataCenter.ArchipelagosIndex.HasItem(navigationService.CurrentArchipelago, id))).ToList<int>().Select<int, IObjectView>((Func<int, IObjectView>) (x => mapView.GetView(x))).OfType<HabitatMapObjectView>();
-    ExtendedEnumerable.ForEach<HabitatMapObjectView>(objectViews, (Action<HabitatMapObjectView>) (x => x.CanHelpFriend = true));
+    IEnumerable<HabitatMapObjectView> objectViews = playerModel.CurrentFriendInfo.Help.HabitatIds.Where(id => dataCenter.ArchipelagosIndex.HasItem(navigationService.CurrentArchipelago, id)).ToList().Select(x => mapView.GetView(x)).OfType<HabitatMapObjectView>();
+    ExtendedEnumerable.ForEach(objectViews, x => x.CanHelpFriend = true);
   }
 
   private IList<HabitatMapObjectModel> GetRandomHabitats(IDataCenter dataCenter)
   {
     // Only habitats with StateId 2 or higher are eligible. Ordering by fresh GUIDs shuffles them,
     // and Take(3) keeps up to three: two eligible give two, none gives an empty list.
-    IList<HabitatMapObjectModel> eligibleHabitats = dataCenter.ModelsPool.GetObjects<HabitatMapObjectModel>().Where<HabitatMapObjectModel>((Func<HabitatMapObjectModel, bool>) (x => x.StateId >= 2)).ToList<HabitatMapObjectModel>();
-    IList<HabitatMapObjectModel> chosenHabitats = eligibleHabitats.OrderBy<HabitatMapObjectModel, Guid>((Func<HabitatMapObjectModel, Guid>) (x => Guid.NewGuid())).Take<HabitatMapObjectModel>(3).ToList<HabitatMapObjectModel>();
-    DebugLogs.D.Log((object) "SharedLogic", string.Format("Всего хабитатов {0}: {1}", eligibleHabitats.Count, string.Join(", ", eligibleHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString(CultureInfo.InvariantCulture))).ToArray<string>())));
-    DebugLogs.D.Log((object) "SharedLogic", string.Format("Выбранны случайно {0}: {1}", chosenHabitats.Count, string.Join(", ", chosenHabitats.Select<HabitatMapObjectModel, string>((Func<HabitatMapObjectModel, string>) (x => x.ItemId.ToString(CultureInfo.InvariantCulture))).ToArray<string>())));
+    IList<HabitatMapObjectModel> eligibleHabitats = dataCenter.ModelsPool.GetObjects<HabitatMapObjectModel>().Where(x => x.StateId >= 2).ToList();
+    IList<HabitatMapObjectModel> chosenHabitats = eligibleHabitats.OrderBy(x => Guid.NewGuid()).Take(3).ToList();
+    DebugLogs.D.Log((object) "SharedLogic", string.Format("Всего хабитатов {0}: {1}", eligibleHabitats.Count, string.Join(", ", eligibleHabitats.Select(x => x.ItemId.ToString(CultureInfo.InvariantCulture)).ToArray())));
+    DebugLogs.D.Log((object) "SharedLogic", string.Format("Выбранны случайно {0}: {1}", chosenHabitats.Count, string.Join(", ", chosenHabitats.Select(x => x.ItemId.ToString(CultureInfo.InvariantCulture)).ToArray())));
     return chosenHabitats;
   }
 
@@ -633,7 +633,7 @@ public partial class SharedController : ServiceBase, ISharedController
         // The partly applied state is rolled back before the error dialog is shown, and the
         // exception then aborts the init.
         this._environment.Rollback();
-        Locator.Updater.ShowErrorDialog(Locale.Instance.GetString("error_corrupted_state", this.Container.Use<IConfig>().UserHybridId), null, ServerError.HANDLE_SERVER_RESPONSE_COMMAND_ERROR, (Action) (() => Locator.Updater.ReloadApp(ReloadResaon.Error1005)));
+        Locator.Updater.ShowErrorDialog(Locale.Instance.GetString("error_corrupted_state", this.Container.Use<IConfig>().UserHybridId), null, ServerError.HANDLE_SERVER_RESPONSE_COMMAND_ERROR, () => Locator.Updater.ReloadApp(ReloadResaon.Error1005));
         haxe.root.Error asHaxeError = ajsValue.GetProperty("error").As<haxe.root.Error>();
         string errorMessage = string.Format("Crash on ServerResponseHandlerCommand : {0}. ErrorCode:{3} at {1}:{2}", asHaxeError.message, asHaxeError.line, asHaxeError.column, asHaxeError.error_code);
         this.LogErrorMessage(errorMessage);
@@ -679,7 +679,7 @@ public partial class SharedController : ServiceBase, ISharedController
     this._initTask = null;
     this.Use<IGameStateService>().OpenBattleSceneWindowType = EventOnBattleSceneStart.NONE;
     Locator.VisitUserHybridId = UserId.Empty;
-    Locator.Updater.ShowErrorDialog("internetConnectionLostMessage", null, ServerError.BUNDLE_DOWNLOAD_FAILED, (Action) (() => Locator.Updater.ErrorDialogOkPressedHandler()));
+    Locator.Updater.ShowErrorDialog("internetConnectionLostMessage", null, ServerError.BUNDLE_DOWNLOAD_FAILED, () => Locator.Updater.ErrorDialogOkPressedHandler());
   }
 
   private void OnError(ATask task)
@@ -787,7 +787,7 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     // Reports a conflict only when at least one failed command is not skippable. An empty list
     // reports nothing.
-    if (failedServerCommands.ToList().Select<AJSValue, ServiceCommandError>((Func<AJSValue, ServiceCommandError>) (p => this.Use<Parsing.IModelParser>().Parse<ServiceCommandError>(p))).Any<ServiceCommandError>((Func<ServiceCommandError, bool>) (p => !this.IsSkippableCommand(p.Name))))
+    if (failedServerCommands.ToList().Select(p => this.Use<Parsing.IModelParser>().Parse<ServiceCommandError>(p)).Any(p => !this.IsSkippableCommand(p.Name)))
       this.NotifyConflict(commandName, commandParams, ErrorCode.WrongGuildId);
   }
 
@@ -826,7 +826,7 @@ public partial class SharedController : ServiceBase, ISharedController
   {
     // Reports the error code of the first failed service that is not skippable. Nothing is
     // reported when all of them are skippable.
-    CoreShared.ServiceError nonSkippable = failedServices.ToList().Select<AJSValue, CoreShared.ServiceError>((Func<AJSValue, CoreShared.ServiceError>) (p => this.Use<Parsing.IModelParser>().Parse<CoreShared.ServiceError>(p))).FirstOrDefault<CoreShared.ServiceError>((Func<CoreShared.ServiceError, bool>) (p => !this._context.IsSkippableService(p.ServiceId)));
+    CoreShared.ServiceError nonSkippable = failedServices.ToList().Select(p => this.Use<Parsing.IModelParser>().Parse<CoreShared.ServiceError>(p)).FirstOrDefault(p => !this._context.IsSkippableService(p.ServiceId));
     if (nonSkippable == null)
       return;
     this.NotifyConflict(commandName, commandParams, nonSkippable.ErrorCode);
@@ -835,13 +835,13 @@ public partial class SharedController : ServiceBase, ISharedController
   /// <summary>
   /// True for an empty list, because All holds when there are no elements.
   /// </summary>
-  public bool OnlySkippableServices(AJSValue failedServices) => failedServices.ToList().Select<AJSValue, CoreShared.ServiceError>((Func<AJSValue, CoreShared.ServiceError>) (p => this.Use<Parsing.IModelParser>().Parse<CoreShared.ServiceError>(p))).All<CoreShared.ServiceError>((Func<CoreShared.ServiceError, bool>) (p => this._context.IsSkippableService(p.ServiceId)));
+  public bool OnlySkippableServices(AJSValue failedServices) => failedServices.ToList().Select(p => this.Use<Parsing.IModelParser>().Parse<CoreShared.ServiceError>(p)).All(p => this._context.IsSkippableService(p.ServiceId));
 
   private void NotifyConflict(string commandName, Dictionary<string, object> commandParams, ErrorCode errorCode)
   {
     // Any reported conflict ends the streak counted in SharedCommandConfilicted.
     this._conflictCount = 0;
-    this.Use<IEventDispatcher>().Publish<SharedCommandConfilctEvent>(new SharedCommandConfilctEvent(commandName, commandParams, errorCode));
+    this.Use<IEventDispatcher>().Publish(new SharedCommandConfilctEvent(commandName, commandParams, errorCode));
     // The event is always published. The conflict scenario is not started when the scenario
     // service reports it ready and the error is not critical; critical errors always start it.
     if (this.Use<IScenarioService>().ScenarioIsReady(typeof (SharedCommandConflictScenario)) && !errorCode.IsCritical())
