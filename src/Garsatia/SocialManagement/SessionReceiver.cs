@@ -48,10 +48,10 @@ namespace Garsatia.SocialManagement
                 }
                 // The new world's "uid" becomes the SessionId and "key" becomes the AuthKey.
                 base.Use<IServerMessageResolver>().ResolveMessage(task.Loader.Data, delegate (bool b) {
-                    string str = task.Loader.Data.GetProperty("uid").AsString;
-                    string str2 = task.Loader.Data.GetProperty("key").AsString;
-                    DLSession obj2 = new DLSession(id, str2, str, type);
-                    this.OnCreateHybrid(obj2);
+                    string sessionId = task.Loader.Data.GetProperty("uid").AsString;
+                    string authKey = task.Loader.Data.GetProperty("key").AsString;
+                    DLSession session = new DLSession(id, authKey, sessionId, type);
+                    this.OnCreateHybrid(session);
                 });
             };
             task.OnCancel += new Action<ATask>(this.OnCancel);
@@ -84,10 +84,10 @@ namespace Garsatia.SocialManagement
                 else
                 {
                     // On success "uid" becomes the SessionId and "key" becomes the AuthKey.
-                    string str = loader.Data.GetProperty("uid").AsString;
-                    string str2 = loader.Data.GetProperty("key").AsString;
-                    DLSession obj2 = new DLSession(id, str2, str, type);
-                    this.OnGetHybrid(obj2);
+                    string sessionId = loader.Data.GetProperty("uid").AsString;
+                    string authKey = loader.Data.GetProperty("key").AsString;
+                    DLSession session = new DLSession(id, authKey, sessionId, type);
+                    this.OnGetHybrid(session);
                 }
             };
             task.OnCancel += new Action<ATask>(this.OnCancel);
@@ -101,15 +101,15 @@ namespace Garsatia.SocialManagement
         public void OnCancel(ATask task)
         {
             DebugLogs.D.Log("Social", "HybridSessionReceiver | OnCancel", new object[0]);
-            AuthLoaderTask task2 = task as AuthLoaderTask;
-            if (task2 == null)
+            AuthLoaderTask authTask = task as AuthLoaderTask;
+            if (authTask == null)
             {
                 throw new Exception("task must be AuthLoaderTask in SessionReceiver");
             }
             this._currentConnectionErrorCnt++;
             // Below MAX_FAIL_COUNT failures, any non-empty error message is handled as a world bound to another account. It
             // starts a new Game Center world for SocialLinkId, whichever request failed.
-            if (!string.IsNullOrEmpty(task2.Loader.ErrorMessage) && this._currentConnectionErrorCnt < MAX_FAIL_COUNT)
+            if (!string.IsNullOrEmpty(authTask.Loader.ErrorMessage) && this._currentConnectionErrorCnt < MAX_FAIL_COUNT)
             {
                 DebugLogs.D.Log("Social", "Error copying world to GC acccount: world already bound to another GC account. Trying to create new world.", new object[0]);
                 this.CreateHybrid(IdType.GAME_CENTER, base.Use<ISocialUser>().SocialLinkId.Id, false);
