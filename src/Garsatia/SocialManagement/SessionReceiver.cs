@@ -114,7 +114,7 @@ namespace Garsatia.SocialManagement
                 DebugLogs.D.Log("Social", "Error copying world to GC acccount: world already bound to another GC account. Trying to create new world.", new object[0]);
                 this.CreateHybrid(IdType.GAME_CENTER, base.Use<ISocialUser>().SocialLinkId.Id, false);
             }
-            else if (this._currentConnectionErrorCnt >= 3)
+            else if (this._currentConnectionErrorCnt >= MAX_FAIL_COUNT)
             {
                 DebugLogs.D.LogException("Sessions", new InvalidOperationException("GetHybrid - Server connection error. Please restart the game."));
                 base.Use<ISceneUpdater>().GameDataLoaderOnReload("criticalErrorMessage");
