@@ -107,8 +107,9 @@ namespace Garsatia.SocialManagement
                 throw new Exception("task must be AuthLoaderTask in SessionReceiver");
             }
             this._currentConnectionErrorCnt++;
-            // Below MAX_FAIL_COUNT failures, any non-empty error message is handled as a world bound to another account. It
-            // starts a new Game Center world for SocialLinkId, whichever request failed.
+            // Below MAX_FAIL_COUNT failures, any non-empty error message is handled as a world
+            // bound to another account. It starts a new Game Center world for SocialLinkId,
+            // whichever request failed.
             if (!string.IsNullOrEmpty(authTask.Loader.ErrorMessage) && this._currentConnectionErrorCnt < MAX_FAIL_COUNT)
             {
                 DebugLogs.D.Log("Social", "Error copying world to GC acccount: world already bound to another GC account. Trying to create new world.", new object[0]);
