@@ -37,7 +37,7 @@ namespace Garsatia.SocialManagement
         public void CreateHybrid(IdType type, string id, bool isFacebook = false)
         {
             DebugLogs.D.Log("Social", "HybridSessionReceiver | CreateHybrid", new object[0]);
-            DebugLogs.D.Log("Social", "CreateHybrid type = " + ((object) type) + "    id = " + id, new object[0]);
+            DebugLogs.D.Log("Social", "CreateHybrid type = " + type + "    id = " + id, new object[0]);
             AuthLoaderTask task = new AuthLoaderTask(new JSONLoader(base.Use<IConfig>().Factory), id, base.Container);
             task.CreateWorldRequest(isFacebook);
             task.OnComplete += delegate (ATask tt) {
@@ -64,7 +64,7 @@ namespace Garsatia.SocialManagement
         public void GetHybrid(IdType type, string id, bool isFacebook = false)
         {
             DebugLogs.D.Log("Social", "HybridSessionReceiver | GetHybrid", new object[0]);
-            DebugLogs.D.Log("Social", "GetHybrid type = " + ((object) type) + "    id = " + id, new object[0]);
+            DebugLogs.D.Log("Social", "GetHybrid type = " + type + "    id = " + id, new object[0]);
             JSONLoader loader = new JSONLoader(base.Use<IConfig>().Factory);
             AuthLoaderTask task = new AuthLoaderTask(loader, id, base.Container);
             task.GetHybridRequest(isFacebook);
