@@ -33,9 +33,9 @@ namespace DebugLogs
         {
             return string.Format(
                            "[{0}] {1}{2}",
-                           (object) tag,
-                           (object) message,
-                           (object) Environment.NewLine
+                           tag,
+                           message,
+                           Environment.NewLine
                        );
         }
 
@@ -46,7 +46,7 @@ namespace DebugLogs
             if (ShowLevel < LogLevel.Warnings)
                 return;
 
-            Debug.LogWarning((object)CreateMessage(tag, message));
+            Debug.LogWarning(CreateMessage(tag, message));
         }
 
         public static void LogError(string tag, object message)
@@ -56,7 +56,7 @@ namespace DebugLogs
             // The caller's stack trace is appended, so error lines from here carry both the
             // message and where it was raised.
             var msg = message + Environment.NewLine + GetStackTrace();
-            Debug.LogError((object)CreateMessage(tag, msg));
+            Debug.LogError(CreateMessage(tag, msg));
         }
 
         public static void Log(string tag, object message)
@@ -64,7 +64,7 @@ namespace DebugLogs
             if (ShowLevel < LogLevel.Info)
                 return;
 
-            Debug.Log((object)CreateMessage(tag, message));
+            Debug.Log(CreateMessage(tag, message));
         }
 
         public static void Log<T>(object message)
@@ -72,7 +72,7 @@ namespace DebugLogs
             if (ShowLevel < LogLevel.Info)
                 return;
 
-            Debug.Log((object)CreateMessage(typeof(T).Name, message));
+            Debug.Log(CreateMessage(typeof(T).Name, message));
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace DebugLogs
         public static void LogException(string tag, Exception e, Object context)
         {
             string msg4 = GetStackTrace(e);
-            Debug.LogError((object) CreateMessage("EXCEPTION:" + tag, msg4), context);
+            Debug.LogError(CreateMessage("EXCEPTION:" + tag, msg4), context);
             Debug.LogException(e);
             LogUi();
         }
@@ -90,7 +90,7 @@ namespace DebugLogs
         public static void LogException(string tag, Exception e)
         {
             string msg = GetStackTrace(e);
-            Debug.LogError((object) CreateMessage("EXCEPTION:" + tag, e.Message + "\n" + msg));
+            Debug.LogError(CreateMessage("EXCEPTION:" + tag, e.Message + "\n" + msg));
             Debug.LogException(e);
             LogUi();
         }
@@ -100,7 +100,7 @@ namespace DebugLogs
             if (ShowLevel < LogLevel.Warnings)
                 return;
 
-            Debug.LogWarning((object)CreateMessage(tag, message), context);
+            Debug.LogWarning(CreateMessage(tag, message), context);
         }
 
         public static void LogError(string tag, object message, Object context)
@@ -108,7 +108,7 @@ namespace DebugLogs
             if (ShowLevel < LogLevel.Errors)
                 return;
             var msg = message + Environment.NewLine + GetStackTrace();
-            Debug.LogError((object)CreateMessage(tag, msg), context);
+            Debug.LogError(CreateMessage(tag, msg), context);
         }
 
         public static void Log(string tag, object message, Object context)
@@ -116,7 +116,7 @@ namespace DebugLogs
             if (ShowLevel < LogLevel.Info)
                 return;
 
-            Debug.Log((object)CreateMessage(tag, message), context);
+            Debug.Log(CreateMessage(tag, message), context);
         }
 
         public static void LogUi()
@@ -164,7 +164,7 @@ namespace DebugLogs
                 // Only direct children are listed, one indented name per line.
                 foreach (Transform child in gameObject.transform)
                 {
-                    sb.AppendLine("    " + (object) child.name);
+                    sb.AppendLine("    " + child.name);
                 }
             }
             else
