@@ -81,8 +81,8 @@ namespace DebugLogs
         /// </summary>
         public static void LogException(string tag, Exception e, Object context)
         {
-            string msg4 = GetStackTrace(e);
-            Debug.LogError(CreateMessage("EXCEPTION:" + tag, msg4), context);
+            string msg = GetStackTrace(e);
+            Debug.LogError(CreateMessage("EXCEPTION:" + tag, msg), context);
             Debug.LogException(e);
             LogUi();
         }
