@@ -362,16 +362,16 @@ public class FriendItemMediator : View<FriendItemViewModel>, ICarouselItem<Frien
         // With no wishes left only an info dialog is shown.
         if (SharedLogicQuery.Instance.Player.GetWishesLeft() == 0)
         {
-            string str1 = Locale.Instance.GetString("send_wish");
-            string str2 = Locale.Instance.GetString("no_wishes_left");
-            var c2 = GuiManager.I.ShowDialog<DialogYesNoMediator>();
-            c2.InitOK(str1, str2, "close");
+            string title = Locale.Instance.GetString("send_wish");
+            string text = Locale.Instance.GetString("no_wishes_left");
+            var dialog = GuiManager.I.ShowDialog<DialogYesNoMediator>();
+            dialog.InitOK(title, text, "close");
             return;
         }
         else if (_friend.FriendInfo.CanSendWish())
         {
-            var c = GuiManager.I.ShowDialog<DialogSelectGiftMediator>();
-            c.Init(WishedGiftSelectedCallback, _friend, Locale.Instance.GetString("send_wish_short"), true);
+            var dialog = GuiManager.I.ShowDialog<DialogSelectGiftMediator>();
+            dialog.Init(WishedGiftSelectedCallback, _friend, Locale.Instance.GetString("send_wish_short"), true);
         }
         else
         {
@@ -379,10 +379,10 @@ public class FriendItemMediator : View<FriendItemViewModel>, ICarouselItem<Frien
             // Looks up the friend's last wished gift by id and shows it with the time until the
             // next wish.
             GiftsDefinition.Gift gift = gifts[_friend.FriendInfo.LastWishGiftId];
-            string str1 = ToolHelper.StringifyTime((double)_friend.FriendInfo.TimeTillNextWish());
-            string str2 = string.Format(Locale.Instance.GetString("wish_already_sent_text"), Locale.Instance.GetString(gift.GiftDesc), str1);
-            var c3 = GuiManager.I.ShowDialog<DialogYesNoMediator>();
-            c3.InitOK(Locale.Instance.GetString("send_wish"), str2, "close");
+            string timeTillNextWish = ToolHelper.StringifyTime((double)_friend.FriendInfo.TimeTillNextWish());
+            string text = string.Format(Locale.Instance.GetString("wish_already_sent_text"), Locale.Instance.GetString(gift.GiftDesc), timeTillNextWish);
+            var dialog = GuiManager.I.ShowDialog<DialogYesNoMediator>();
+            dialog.InitOK(Locale.Instance.GetString("send_wish"), text, "close");
         }
 
         Friend.ResetSubstateToDefault();
