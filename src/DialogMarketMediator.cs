@@ -201,12 +201,12 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 	{
 		ClawEventModel clawEventModel =
 			ViewModel.Use<IActiveEnentHolder>().ActiveHiddenModels.OfType<ClawEventModel>().FirstOrDefault();
-		bool flag = clawEventModel != null;
-		bool flag2 = _currentCategory != null && _currentCategory.CategoryId == MarketCategories.Treasures;
-		bool flag3 = _currentTab != null && _currentTab.FilterId == "real_balance";
+		bool isClawEventActive = clawEventModel != null;
+		bool isTreasuresOpen = _currentCategory != null && _currentCategory.CategoryId == MarketCategories.Treasures;
+		bool isRealBalanceTab = _currentTab != null && _currentTab.FilterId == "real_balance";
 		// The bonus panel replaces the food and gold balances only while a claw event is active,
 		// Treasures is open and its real_balance tab is shown.
-		if (flag && flag2 && flag3)
+		if (isClawEventActive && isTreasuresOpen && isRealBalanceTab)
 		{
 			mFoodBalance.gameObject.SetActive(false);
 			mGameBalance.gameObject.SetActive(false);
@@ -325,12 +325,12 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 
 	private void GoToItem(BaseDefinition item, MarketTabData tab, MarketCategoryData category, bool fastRedirect, bool shouldBlinking)
 	{
-		float str = 0f;
+		float strength = 0f;
 		// Stay in place only when already on this tab and category and no fast redirect is asked
 		// for. Any other case rebuilds the category and tab first.
 		if (!fastRedirect && tab == _currentTab && category == _currentCategory)
 		{
-			str = 10f;
+			strength = 10f;
 		}
 		else
 		{
@@ -341,7 +341,7 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 		}
 		// Subscribe before GotoElement so that a centering raised during the jump is still caught.
 		_carouselHandler.CenterOnItem += CenterOnItem;
-		GotoElement(item, str);
+		GotoElement(item, strength);
 		return;
 		// Local handler that removes itself on its first call, so each GoToItem causes at most one
 		// blink. It captures item and shouldBlinking from this call.
@@ -352,18 +352,18 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 			{
 				return;
 			}
-			MarketElementMediator item2 = _carouselHandler.GetVisibleItem(item) as MarketElementMediator;
-			if (item2 != null)
+			MarketElementMediator elementMediator = _carouselHandler.GetVisibleItem(item) as MarketElementMediator;
+			if (elementMediator != null)
 			{
-				item2.StartBlinking();
+				elementMediator.StartBlinking();
 			}
 		}
 	}
 
 	private void ElementPresentClick(BaseDefinition obj)
 	{
-		DialogPacksMediator obj2 = GuiManager.I.ShowDialog<DialogPacksMediator>();
-		obj2.Init(obj.Filter);
+		DialogPacksMediator packsDialog = GuiManager.I.ShowDialog<DialogPacksMediator>();
+		packsDialog.Init(obj.Filter);
 	}
 
 	private void UpdateBalance()
@@ -622,10 +622,10 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 	{
 		// Re-sends Start to every stretch and anchor, inactive ones included, so they recompute
 		// their layout before the state panels switch.
-		List<Component> list = new List<Component>();
-		list.AddRange(gameObject.GetComponentsInChildren<UIStretch>(true));
-		list.AddRange(gameObject.GetComponentsInChildren<UIAnchor>(true));
-		foreach (Component item in list)
+		List<Component> layoutComponents = new List<Component>();
+		layoutComponents.AddRange(gameObject.GetComponentsInChildren<UIStretch>(true));
+		layoutComponents.AddRange(gameObject.GetComponentsInChildren<UIAnchor>(true));
+		foreach (Component item in layoutComponents)
 		{
 			item.SendMessage("Start", SendMessageOptions.DontRequireReceiver);
 		}
@@ -687,25 +687,25 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 			return 0;
 		}
 		// Used as a set of definitions already seen.
-		Dictionary<BaseDefinition, bool> dictionary = new Dictionary<BaseDefinition, bool>();
-		int num = 0;
+		Dictionary<BaseDefinition, bool> seenDefinitions = new Dictionary<BaseDefinition, bool>();
+		int newCount = 0;
 		MarketTabData[] tabs = category.Tabs;
 		foreach (MarketTabData marketTabData in tabs)
 		{
 			BaseDefinition[] items = marketTabData.Items;
 			foreach (BaseDefinition baseDefinition in items)
 			{
-				if (!dictionary.ContainsKey(baseDefinition))
+				if (!seenDefinitions.ContainsKey(baseDefinition))
 				{
-					dictionary[baseDefinition] = true;
+					seenDefinitions[baseDefinition] = true;
 					if (ViewModel.ShouldAddNewLable(baseDefinition) && baseDefinition is ObjectDefinition && (baseDefinition as ObjectDefinition).Buyable)
 					{
-						num++;
+						newCount++;
 					}
 				}
 			}
 		}
-		return num;
+		return newCount;
 	}
 
 	public void OnSurrenderPressed()
@@ -767,9 +767,9 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 		}
 	}
 
-	private void GotoElement(BaseDefinition item, float str)
+	private void GotoElement(BaseDefinition item, float strength)
 	{
-		_carouselHandler.GotoElement(item, str);
+		_carouselHandler.GotoElement(item, strength);
 	}
 
 	public void Notify(NotificationCenter.Notification notification)
