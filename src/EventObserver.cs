@@ -57,16 +57,16 @@ public class EventObserver : MonoBehaviour
 		ActiveHiddenEvents =
 			new ReadOnlyCollection<HiddenEventDefinition>(Locator.Def.HiddenEventTable.GetActiveEvents().ToList());
 		ActiveEvents = new ReadOnlyCollection<EventDefinition>(Locator.Def.GetEvents(time).ToList());
-		List<HiddenEventDefinition> list = (from x in Locator.Def.HiddenEventTable.GetActiveEvents()
+		List<HiddenEventDefinition> activeClawDefinitions = (from x in Locator.Def.HiddenEventTable.GetActiveEvents()
 			where x.Condition == "claw"
 			select x).ToList();
-		List<HiddenEventModel> list2 = (from x in ((PlayerModel)Locator.Player).HiddenEvents.Values
+		List<HiddenEventModel> clawModels = (from x in ((PlayerModel)Locator.Player).HiddenEvents.Values
 			where x.Definition.Condition == "claw"
 			select x).ToList();
 		// More than one active claw definition only logs a warning and nothing is rejected.
-		if (list.Count > 1)
+		if (activeClawDefinitions.Count > 1)
 		{
-			D.LogWarning("Active hidden events with claw: " + list.Count);
+			D.LogWarning("Active hidden events with claw: " + activeClawDefinitions.Count);
 		}
 
 		// Both are reset first, so either stays null when no model qualifies instead of keeping a
@@ -75,9 +75,9 @@ public class EventObserver : MonoBehaviour
 		CurrentClaw = null;
 		// If several player models match, the last one in enumeration order wins, and
 		// CurrentAnyClaw and CurrentClaw may end up as different models.
-		foreach (HiddenEventModel item in list2)
+		foreach (HiddenEventModel item in clawModels)
 		{
-			if (list.Contains(item.Definition))
+			if (activeClawDefinitions.Contains(item.Definition))
 			{
 				CurrentAnyClaw = item;
 			}
