@@ -10,7 +10,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The game's requests and service calls against the server stand-in (issue 8).</summary>
+    /// <summary>The game's requests and service calls against the server stand-in.</summary>
     [Collection("SharedLogic")]
     public class NetworkTests
     {

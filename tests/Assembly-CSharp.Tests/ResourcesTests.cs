@@ -14,7 +14,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The UI language from the language list, avatars and bundles from the CDN (issue 14).</summary>
+    /// <summary>The UI language from the language list, avatars and bundles from the CDN.</summary>
     [Collection("SharedLogic")]
     public class ResourcesTests
     {

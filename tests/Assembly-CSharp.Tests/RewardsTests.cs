@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>Issue 17 (not friends): the tutorial, quests, the conflict dialog, rate-us, hints and rewards.</summary>
+    /// <summary>The tutorial, quests, the conflict dialog, rate-us, hints and rewards.</summary>
     [Collection("SharedLogic")]
     public class RewardsTests
     {

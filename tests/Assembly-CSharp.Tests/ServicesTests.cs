@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    /// <summary>The config, the task queue and the timers (issue 7).</summary>
+    /// <summary>The config, the task queue and the timers.</summary>
     [Collection("SharedLogic")]
     public class ServicesTests
     {
