@@ -38,8 +38,8 @@ public class WebSessionReceiver : CommonSessionReceiver
 					InvokeApplicationNeedReload();
 				}
 			}
-			DLSession dLSession2 = _keyStorage[IdType.FACEBOOK];
-			if (dLSession2.Id == Use<ISessionType>().LocalUser.FacebookId)
+			DLSession storedSession = _keyStorage[IdType.FACEBOOK];
+			if (storedSession.Id == Use<ISessionType>().LocalUser.FacebookId)
 			{
 				base.CallReceived(_keyStorage[IdType.FACEBOOK]);
 			}
@@ -50,14 +50,14 @@ public class WebSessionReceiver : CommonSessionReceiver
 				authLoaderTask.GetHybridRequest(true);
 				authLoaderTask.OnComplete += delegate(ATask t)
 				{
-					bool flag = false;
+					bool isEmptyWorld = false;
 					// The server returns the literal text "null" when the account has no world.
 					if (loader.RawData == "null")
 					{
 						DebugLogs.D.Log("Loading", "is empty world");
-						flag = true;
+						isEmptyWorld = true;
 					}
-					if (flag)
+					if (isEmptyWorld)
 					{
 						CreateNewWorld(IdType.FACEBOOK, Use<ISessionType>().LocalUser.FacebookId, LinkFacebookToAccount);
 					}
@@ -68,9 +68,9 @@ public class WebSessionReceiver : CommonSessionReceiver
 					}
 					else
 					{
-						string asString = loader.Data.GetProperty("uid").AsString;
-						string asString2 = loader.Data.GetProperty("key").AsString;
-						DLSession sessionData = new DLSession(Use<ISessionType>().LocalUser.FacebookId, asString2, asString, IdType.FACEBOOK);
+						string sessionId = loader.Data.GetProperty("uid").AsString;
+						string authKey = loader.Data.GetProperty("key").AsString;
+						DLSession sessionData = new DLSession(Use<ISessionType>().LocalUser.FacebookId, authKey, sessionId, IdType.FACEBOOK);
 						base.CallReceived(sessionData);
 					}
 				};
