@@ -265,8 +265,8 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 	{
 		// Falls back to the "MarketElement" resource when no prefab is given.
 		UnityEngine.GameObject gameObject = pref ?? ResourceStorage.Instance.Get<UnityEngine.GameObject>("MarketElement");
-		UnityEngine.GameObject gameObject2 = NGUITools.AddChild(parent, gameObject);
-		MarketElementMediator componentInChildren = gameObject2.GetComponent<MarketElementMediator>();
+		UnityEngine.GameObject elementObject = NGUITools.AddChild(parent, gameObject);
+		MarketElementMediator componentInChildren = elementObject.GetComponent<MarketElementMediator>();
 		componentInChildren.SetContainer(_container);
 		componentInChildren.SetIconCache(TextureLoaderCache);
 		GuiMediatorBase.Registrator registrator = CreateRegistrator();
@@ -668,11 +668,11 @@ public class DialogMarketMediator : DialogMarketMediatorBase, IBackButtonHandler
 	{
 		UnityEngine.GameObject gameObject = placeHolder.transform.parent.gameObject;
 		UnityEngine.GameObject original = ResourceStorage.Instance.Get<UnityEngine.GameObject>("MarketCategoryCell");
-		UnityEngine.GameObject gameObject2 = NGUITools.AddChild(gameObject, original);
+		UnityEngine.GameObject cellObject = NGUITools.AddChild(gameObject, original);
 		// The new cell takes the placeholder's world position before the placeholder is destroyed.
-		gameObject2.transform.position = placeHolder.transform.position;
+		cellObject.transform.position = placeHolder.transform.position;
 		NGUITools.Destroy(placeHolder);
-		return gameObject2.GetComponent<MarketCategoryMediator>();
+		return cellObject.GetComponent<MarketCategoryMediator>();
 	}
 
 	/// <summary>

@@ -95,22 +95,22 @@ public class GuildMemberScrollElementMediator : View<GuildMemberViewModel>, ICar
 			return;
 		case 3:
 		{
-			DialogYesNoMediator dialogYesNoMediator = this.Use<IGuiManager>().CreateView<DialogYesNoMediator>(null, null, null);
-			dialogYesNoMediator.InitYesNo(Locale.Get("kick_from_guild"), Locale.Get("kick_message", new object[]
+			DialogYesNoMediator kickDialog = this.Use<IGuiManager>().CreateView<DialogYesNoMediator>(null, null, null);
+			kickDialog.InitYesNo(Locale.Get("kick_from_guild"), Locale.Get("kick_message", new object[]
 			{
 				this.ViewModel.Name
 			}), "yes", "no");
-			dialogYesNoMediator.OnConfirm += new Action<bool>(this.KikUser);
+			kickDialog.OnConfirm += new Action<bool>(this.KikUser);
 			return;
 		}
 		case 4:
 		{
-			DialogYesNoMediator dialogYesNoMediator2 = this.Use<IGuiManager>().CreateView<DialogYesNoMediator>(null, null, null);
-			dialogYesNoMediator2.InitYesNo(Locale.Get("mute_member"), Locale.Get("mute_confirm", new object[]
+			DialogYesNoMediator muteDialog = this.Use<IGuiManager>().CreateView<DialogYesNoMediator>(null, null, null);
+			muteDialog.InitYesNo(Locale.Get("mute_member"), Locale.Get("mute_confirm", new object[]
 			{
 				this.ViewModel.Name
 			}), "yes", "no");
-			dialogYesNoMediator2.OnConfirm += new Action<bool>(this.MuteUser);
+			muteDialog.OnConfirm += new Action<bool>(this.MuteUser);
 			return;
 		}
 		case 5:

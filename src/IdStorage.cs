@@ -47,11 +47,11 @@ public class IdStorage
             DebugLogs.D.Log("Social", "Auth keys loaded. Count:" + this.mIds.Count, new object[0]);
             // Missing types are filled only when "authKeys" existed. Otherwise the dictionary
             // stays empty and the indexer supplies empty sessions.
-            foreach (IdType type2 in Enum.GetValues(typeof(IdType)))
+            foreach (IdType idType in Enum.GetValues(typeof(IdType)))
             {
-                if (!this.mIds.ContainsKey(type2))
+                if (!this.mIds.ContainsKey(idType))
                 {
-                    this.mIds[type2] = new DLSession(type2);
+                    this.mIds[idType] = new DLSession(idType);
                 }
             }
         }
