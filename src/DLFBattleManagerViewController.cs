@@ -282,10 +282,10 @@ public class DLFBattleManagerViewController : DLFBehaviour
 		IStartBattleProxy startBattleProxy = this.Use<IStartBattleProxy>();
 		DLFSharedLogicCommands.StartBattle(startBattleProxy.BattleType, startBattleProxy.EnemyLeagueId);
 
-		var metrics = Container.Use<IResourcesUsageUtility>().GetDebugInfo();
-		var metrics2 = Container.Use<IResourceStorage>().GetDebugInfo();
-		var metrics3 = Container.Use<IInfoLoadingService>().GetDebugInfo();
-		PlayerPreferences.LastPerformaceInfo = string.Join("\n--------------------\n", new string[] {metrics, metrics2, metrics3}) ;
+		var resourcesUsageMetrics = Container.Use<IResourcesUsageUtility>().GetDebugInfo();
+		var resourceStorageMetrics = Container.Use<IResourceStorage>().GetDebugInfo();
+		var infoLoadingMetrics = Container.Use<IInfoLoadingService>().GetDebugInfo();
+		PlayerPreferences.LastPerformaceInfo = string.Join("\n--------------------\n", new string[] {resourcesUsageMetrics, resourceStorageMetrics, infoLoadingMetrics}) ;
 
 		DebugLogs.D.Log("Metrics", PlayerPreferences.LastPerformaceInfo);
 		// Game data is saved before the battle starts.

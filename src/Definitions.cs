@@ -435,9 +435,9 @@ public partial class Definitions : GameScript
                     // its keys are chain members reached by an upgrade and its values are items
                     // that have an upgrade. If two items name the same upgrade, only the last one
                     // seen is kept.
-                    var def2 = mDefs[itemType] as MapObjectDefinition;
-                    if (def2 != null && def2.UpgradeTypeId != null)
-                        upgradeIds[def2.UpgradeTypeId] = itemType;
+                    var itemDef = mDefs[itemType] as MapObjectDefinition;
+                    if (itemDef != null && itemDef.UpgradeTypeId != null)
+                        upgradeIds[itemDef.UpgradeTypeId] = itemType;
                 }
 
                 // A chain head is an item that has an upgrade but is never itself an upgrade
@@ -849,15 +849,15 @@ public partial class Definitions : GameScript
 
         foreach(var def in mDefs.Values){
             if(def is MapObjectDefinition){
-                var def2 = def as MapObjectDefinition;
+                var mapObjectDef = def as MapObjectDefinition;
                 // The generic GetDefinition throws when the id is missing or of the wrong type. A
                 // dangling upgrade or island item type therefore aborts the load here.
-                if(def2.UpgradeTypeId!=null)
-                    def2.UpgradeTypeDef = GetDefinition<MapObjectDefinition>(def2.UpgradeTypeId);
+                if(mapObjectDef.UpgradeTypeId!=null)
+                    mapObjectDef.UpgradeTypeDef = GetDefinition<MapObjectDefinition>(mapObjectDef.UpgradeTypeId);
             }
             if(def is IslandDefinition){
-                var def2 = def as IslandDefinition;
-                foreach(var item in def2.Items){
+                var islandDef = def as IslandDefinition;
+                foreach(var item in islandDef.Items){
                     if(item.ItemType!=null)
                         item.Definition = GetDefinition<MapObjectDefinition>(item.ItemType);
                 }
