@@ -587,10 +587,10 @@ public partial class Config : IConfig {
 
     private void SetCommonProperties(Dictionary<string, object> _config, bool _isStrict = true) {
         if (_config.ContainsKey(BUILD_NUMBER_FIELD)) {
-            var num = _config[BUILD_NUMBER_FIELD] as Dictionary<string, object>;
+            var buildNumbers = _config[BUILD_NUMBER_FIELD] as Dictionary<string, object>;
             // Only the "android" entry is read, and it serves as the build number for every build
             // type.
-            TryGetConfigValue<string>(num, "android", (_s) => { return _s; }, ref mBuildNumber);
+            TryGetConfigValue<string>(buildNumbers, "android", (_s) => { return _s; }, ref mBuildNumber);
         }
 
         // Convert.ToInt32 on a string accepts integers only, so a timeout written as 30.5 throws

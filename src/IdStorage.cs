@@ -99,16 +99,16 @@ public class IdStorage
     public void Save()
     {
         PlayerPreferences.SetPreference("LastId", this.mLastId);
-        string str = string.Empty;
+        string authKeys = string.Empty;
         foreach (KeyValuePair<IdType, DLSession> pair in this.mIds)
         {
             if (!string.IsNullOrEmpty(pair.Value.SessionId))
             {
-                str = str + string.Format("{0}/{1}/{2}/{3}/", new object[] { pair.Key.ToString(), pair.Value.Id, pair.Value.SessionId, pair.Value.AuthKey });
+                authKeys = authKeys + string.Format("{0}/{1}/{2}/{3}/", new object[] { pair.Key.ToString(), pair.Value.Id, pair.Value.SessionId, pair.Value.AuthKey });
             }
         }
-        str = str.TrimEnd(new char[] { '/' });
-        PlayerPreferences.SetPreference("authKeys", str);
+        authKeys = authKeys.TrimEnd(new char[] { '/' });
+        PlayerPreferences.SetPreference("authKeys", authKeys);
     }
 
     public DLSession this[IdType _id]

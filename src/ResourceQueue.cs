@@ -180,13 +180,13 @@ public class ResourceQueue
             else
                 if(current.mNoCache)
                 {
-                    string str = null;
-                    string text = ResourceHelper.GetWWWText(current.Resource.mResBundle, out str);
+                    string error = null;
+                    string text = ResourceHelper.GetWWWText(current.Resource.mResBundle, out error);
                     // Uncached downloads may be plain text; they fail only when neither text nor
                     // an asset bundle could be obtained.
-                    bool needToReload = text == null || str != null;
-                    if(str != null)
-                        Debug.LogError("wrong bundle loading: " + str);
+                    bool needToReload = text == null || error != null;
+                    if(error != null)
+                        Debug.LogError("wrong bundle loading: " + error);
                     if(needToReload && current.Resource.mResBundle.assetBundle == null)
                     {
                         LoadingFailed(current);

@@ -72,8 +72,8 @@ public class SharedDebug
 				List<string> field = _params[propertyName].GetPropertyNames();
 				if (field.Count > 0)
 				{
-					string obj = Helper.JSON.ToString((AJSValue)_params[propertyName]);
-					js += "\"" + propertyName + "\": " + obj + ", ";
+					string objectJson = Helper.JSON.ToString((AJSValue)_params[propertyName]);
+					js += "\"" + propertyName + "\": " + objectJson + ", ";
 				}
 			}
 		}
