@@ -47,11 +47,11 @@ public class IdStorage
             DebugLogs.D.Log("Social", "Auth keys loaded. Count:" + this.mIds.Count, new object[0]);
             // Missing types are filled only when "authKeys" existed. Otherwise the dictionary
             // stays empty and the indexer supplies empty sessions.
-            foreach (IdType type2 in Enum.GetValues(typeof(IdType)))
+            foreach (IdType idType in Enum.GetValues(typeof(IdType)))
             {
-                if (!this.mIds.ContainsKey(type2))
+                if (!this.mIds.ContainsKey(idType))
                 {
-                    this.mIds[type2] = new DLSession(type2);
+                    this.mIds[idType] = new DLSession(idType);
                 }
             }
         }
@@ -99,16 +99,16 @@ public class IdStorage
     public void Save()
     {
         PlayerPreferences.SetPreference("LastId", this.mLastId);
-        string str = string.Empty;
+        string authKeys = string.Empty;
         foreach (KeyValuePair<IdType, DLSession> pair in this.mIds)
         {
             if (!string.IsNullOrEmpty(pair.Value.SessionId))
             {
-                str = str + string.Format("{0}/{1}/{2}/{3}/", new object[] { pair.Key.ToString(), pair.Value.Id, pair.Value.SessionId, pair.Value.AuthKey });
+                authKeys = authKeys + string.Format("{0}/{1}/{2}/{3}/", new object[] { pair.Key.ToString(), pair.Value.Id, pair.Value.SessionId, pair.Value.AuthKey });
             }
         }
-        str = str.TrimEnd(new char[] { '/' });
-        PlayerPreferences.SetPreference("authKeys", str);
+        authKeys = authKeys.TrimEnd(new char[] { '/' });
+        PlayerPreferences.SetPreference("authKeys", authKeys);
     }
 
     public DLSession this[IdType _id]
