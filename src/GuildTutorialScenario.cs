@@ -83,6 +83,8 @@ public class GuildTutorialScenario : ScenarioBase<GuildTutorialScenarioViewModel
     {
         LogSkip();
         Use<IScenarioService>().StopScenario<GuildTutorialScenario>();
+        // The finish path unblocks the main screen's drag itself; a skip may come from another screen.
+        Use<IViewInput>().DragHandler.Enabled = true;
         ClearScenario();
     }
 
@@ -247,7 +249,6 @@ public class GuildTutorialScenario : ScenarioBase<GuildTutorialScenarioViewModel
         Use<ITutorialService>().Reset();
         Use<ITutorialService>().HintDialog.OffsetAbsolute = new Vector2(0, 0);
         Use<ICameraMoverSwitcher>().CurrentCameraMoverEnable = true;
-        Use<IViewInput>().DragHandler.Enabled = true;
         UnityEngine.Object.DestroyImmediate(_skipButton);
         Use<IGuiManager>().Dialog.CloseAll(true);
         Use<IGuiManager>().LockBackButton = false;
