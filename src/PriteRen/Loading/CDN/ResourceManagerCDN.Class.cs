@@ -196,13 +196,9 @@ namespace PriteRen.Loading.CDN
 							}
 						}
 					}
-					else if (pair.Value is long)
+					else if (pair.Value is long || pair.Value is int)
 					{
-						ver2 = (int)(long)pair.Value;
-					}
-					else if (pair.Value is int)
-					{
-						ver2 = (int)pair.Value;
+						ver2 = (int)Convert.ToInt64(pair.Value);
 					}
 
 					// Add throws on a duplicate key, but JSON object keys arriving in one
