@@ -16,6 +16,8 @@ namespace Garsatia.SocialManagement
         /// CreateHybrid does not.
         /// </summary>
         private int _currentConnectionErrorCnt;
+        /// <summary>The task of the last CopyWorld request, the only request a bound world refuses.</summary>
+        private ATask _copyWorldTask;
         private SocialNetworkAuthenticateManager _socialManager;
 
         public event Action<DLSession> OnGetHybrid;
@@ -107,15 +109,15 @@ namespace Garsatia.SocialManagement
                 throw new Exception("task must be AuthLoaderTask in SessionReceiver");
             }
             this._currentConnectionErrorCnt++;
-            // Below MAX_FAIL_COUNT failures, any non-empty error message is handled as a world
-            // bound to another account. It starts a new Game Center world for SocialLinkId,
-            // whichever request failed.
-            if (!string.IsNullOrEmpty(authTask.Loader.ErrorMessage) && this._currentConnectionErrorCnt < MAX_FAIL_COUNT)
+            // Below MAX_FAIL_COUNT failures, a CopyWorld request that fails with an error message is
+            // handled as a world bound to another account, and a new Game Center world is started
+            // for SocialLinkId. Any other failure is reported as a server connection error.
+            if (task == this._copyWorldTask && !string.IsNullOrEmpty(authTask.Loader.ErrorMessage) && this._currentConnectionErrorCnt < MAX_FAIL_COUNT)
             {
                 DebugLogs.D.Log("Social", "Error copying world to GC acccount: world already bound to another GC account. Trying to create new world.", new object[0]);
                 this.CreateHybrid(IdType.GAME_CENTER, base.Use<ISocialUser>().SocialLinkId.Id, false);
             }
-            else if (this._currentConnectionErrorCnt >= MAX_FAIL_COUNT)
+            else
             {
                 DebugLogs.D.LogException("Sessions", new InvalidOperationException("GetHybrid - Server connection error. Please restart the game."));
                 base.Use<ISceneUpdater>().GameDataLoaderOnReload("criticalErrorMessage");
@@ -136,6 +138,7 @@ namespace Garsatia.SocialManagement
                 this.OnCopyWorld(id, typeFrom, typeTo);
             };
             task.OnCancel += new Action<ATask>(this.OnCancel);
+            this._copyWorldTask = task;
             task.Start();
         }
 
