@@ -69,11 +69,11 @@ namespace Garsatia.SocialManagement
                 DebugLogs.D.Log("Social", "WorldSelectionDialog = " + (isContinue ? "continue" : "cancel"), new object[0]);
                 if (isContinue)
                 {
-                    // Continuing makes the Game Center world the last id, then blanks its stored
+                    // Continuing makes the Game Center world the last id, then blanks the device
                     // session. A default DLSession has a null SessionId, so Save no longer writes
                     // that entry.
                     this._keyStorage.LastId = this._keyStorage[IdType.GAME_CENTER].Id;
-                    this._keyStorage[IdType.GAME_CENTER] = new DLSession();
+                    this._keyStorage[IdType.DEVICE_ID] = new DLSession();
                 }
                 else
                 {
