@@ -111,7 +111,7 @@ namespace Garsatia.Core.Services.Social.Strategies
 
         protected override void SessionReceiverCopyWorldProcess(string id, DLSession typeFrom, DLSession typeTo)
         {
-            KeyStorage[typeTo.SocialType] = typeTo;
+            KeyStorage[typeTo.SocialType] = new DLSession(id, typeFrom.AuthKey, typeFrom.SessionId, typeTo.SocialType);
             KeyStorage[typeFrom.SocialType] = default(DLSession);
             KeyStorage.LastId = id;
             Finish();
