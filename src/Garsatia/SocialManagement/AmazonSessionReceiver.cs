@@ -40,7 +40,7 @@ public class AmazonSessionReceiver : AndroidSessionReceiver
         string no = Locale.Instance.GetString("cancel_button");
         string message = Locale.Instance.GetString("conflict_text");
 
-        Locator.DialogManager.ActionListener.ShowYesNoDialog(message, usernameChange, no, yes, (_b) =>
+        Locator.DialogManager.ActionListener.ShowYesNoDialog(message, usernameChange, yes, no, (_b) =>
                                                              {
                                                                  // Dialog answers arriving after uninitialisation are
                                                                  // ignored.
