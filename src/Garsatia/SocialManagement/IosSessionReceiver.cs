@@ -225,14 +225,20 @@ namespace Garsatia.SocialManagement
                     }
                     else
                     {
+                        if (loader.Data.HasProperty("error_code") && loader.Data.GetProperty("error_code").AsString == "auth_failed")
+                        {
+                            DebugLogs.D.LogWarning("Social", "Authorisation Error. Check your account details and restart the game");
+                            UserEventLog.LogEvent(UserEventType.error, null, new string[2] {"Auth failed", "Auth failed"});
+                            Locator.Updater.ShowErrorDialog("wrong_link_key_error", null, ServerError.SERVER_REQUEST_FAILED, Locator.Updater.ErrorDialogOkPressedHandler);
+                            // As in the base class, no session is delivered after this error.
+                            return;
+                        }
                         var worldId = loader.Data.GetProperty("uid").AsString;
                         var authKey = loader.Data.GetProperty("key").AsString;
 
                         _keyStorage[type] = new DLSession(id, authKey, worldId, type);
                         _keyStorage.LastId = _keyStorage[type].Id;
                         
-                        // Unlike the base class, the error_code response is not checked before
-                        // reading uid and key.
                         if (!string.IsNullOrEmpty(_keyStorage[IdType.DEVICE_ID].SessionId))
                             ShowWorldSelectionDialog();
                         else
