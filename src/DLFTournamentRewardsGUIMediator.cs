@@ -82,7 +82,6 @@ public class DLFTournamentRewardsGUIMediator : MonoBehaviour
             }
 
             var hasMapItem = rewards.Exists(_x => _x.RewardType == RewardType.ITEM);
-            var hasBuff = rewards.Exists(_x => _x.IsBuffed == true);
 
             Disabler.SetActive(mItemName.gameObject, hasMapItem);
 
@@ -98,9 +97,9 @@ public class DLFTournamentRewardsGUIMediator : MonoBehaviour
                 if (reward.RewardType == RewardType.ITEM)
                 {
                     rewardItem = mRewardItems[mRewardItems.Count == 5 ? 4 : 0];
-                    // If any reward is buffed, the item's definition is read as
-                    // DLFDragonBuffDefinition and its creature's name is shown.
-                    mItemName.text = (hasBuff) ? ((DLFDragonBuffDefinition)reward.Definition).GetDragonDefinition.Name : reward.Description.Name;               
+                    // A buffed item's definition is read as DLFDragonBuffDefinition and its
+                    // creature's name is shown.
+                    mItemName.text = (reward.IsBuffed) ? ((DLFDragonBuffDefinition)reward.Definition).GetDragonDefinition.Name : reward.Description.Name;               
                 }
                 else
                 {
