@@ -37,9 +37,14 @@ namespace Network.WebRequestBridge.Unity
 			return wr;
 		}
 
+		/// <summary>
+		/// The CRC is checked only by the cached download, so a CRC-only request is cached under
+		/// version 0.
+		/// </summary>
 		public override AWebRequest CreateBundleRequest( string _url, string _crc )
 		{
-			WebRequestBundle wr = new WebRequestBundle( _url );
+			WebRequestCachedBundle wr = new WebRequestCachedBundle( _url );
+			wr.Init( 0, _crc );
 			return wr;
 		}
 
