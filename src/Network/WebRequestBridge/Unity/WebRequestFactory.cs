@@ -43,9 +43,7 @@ namespace Network.WebRequestBridge.Unity
 		/// </summary>
 		public override AWebRequest CreateBundleRequest( string _url, string _crc )
 		{
-			WebRequestCachedBundle wr = new WebRequestCachedBundle( _url );
-			wr.Init( 0, _crc );
-			return wr;
+			return CreateBundleRequest( _url, 0, _crc );
 		}
 
 		/// <summary>
